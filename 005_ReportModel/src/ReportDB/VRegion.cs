@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Report.Model.Log.MyLog;
 using Pro.Common;
 
 namespace Report.Model.ReportDB

@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace Report.MainReport
+{
+    /// <summary>
+    /// The program's start: does the part the hosting program would do, then opens the main window.
+    /// </summary>
+    public partial class App : Application
+    {
+    }
+}
