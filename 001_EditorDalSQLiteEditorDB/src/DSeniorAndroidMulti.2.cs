@@ -3,7 +3,6 @@ using Pro.Common;
 using Editor.DalInterface;
 using Editor.DalInterface.Basic;
 using Editor.DalInterface.EditorDB;
-using Editor.Domain.Basic;
 using Editor.Domain.EditorDB;
 using Editor.DalSQLite.Basic;
 
@@ -167,7 +166,7 @@ public partial class DSeniorAndroidMulti : DBasic, ISeniorAndroidMulti, IBasic
         // The command carries only the text and the connection; the caller must add one parameter
         // for every placeholder before executing it, otherwise execution fails for the missing
         // names.
-        return new System.Data.SQLite.SQLiteCommand() { Connection = aConn, CommandText = sb.ToString() };
+        return new System.Data.SQLite.SQLiteCommand() { Connection = (System.Data.SQLite.SQLiteConnection)aConn, CommandText = sb.ToString() };
     }
 	#endregion
 }

@@ -4,8 +4,6 @@ using Editor.DalInterface.EditorDB;
 using System.Data.Common;
 using Editor.Domain.EditorDB;
 using System.Data.SQLite;
-using Pro.Common.Mathematics;
-using MA = Pro.Common.Mathematics.MathematicsArithmetic;
 
 namespace Editor.DalSQLite.EditorDB
 {
