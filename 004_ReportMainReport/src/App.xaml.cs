@@ -7,5 +7,10 @@ namespace Report.MainReport
     /// </summary>
     public partial class App : Application
     {
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            new MainWindow().Show();
+        }
     }
 }

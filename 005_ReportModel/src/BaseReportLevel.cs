@@ -39,6 +39,11 @@ namespace Report.Model
         /// 搜索词
         /// </summary>
         [AttachBinderData("搜索词报告")]
-        BaseReport_QueryWord = 11
+        BaseReport_QueryWord = 11,
+        /// <summary>
+        /// 城市
+        /// </summary>
+        [AttachBinderData("城市报告")]
+        City
     }
 }

@@ -16,6 +16,12 @@ namespace Report.Model
         [AttachBinderData("xlsx")]
         EXCEL = 1,
         [AttachBinderData("pdf")]
-        PDF = 2
+        PDF = 2,
+        [AttachBinderData("txt")]
+        txt = 3,
+        [AttachBinderData("oll")]
+        oll = 4,
+        [AttachBinderData("R")]
+        R = 5
     }
 }

@@ -63,7 +63,13 @@ namespace Report.Model
         /// <summary>
         /// 质量度报告
         /// </summary>
-        [AttachBinderData("撞线报告")]
-        DataReport_Quality = 10
+        [AttachBinderData("质量度报告")]
+        DataReport_Quality = 10,
+
+        /// <summary>
+        /// 账户分析报告
+        /// </summary>
+        [AttachBinderData("账户分析报告")]
+        DataOptimizeReport = 11
     }
 }

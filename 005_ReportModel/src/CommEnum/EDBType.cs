@@ -125,5 +125,17 @@ namespace Report.Model.CommEnum
         /// </summary>
         [AttachBinderData("模板数据库")]
         TemplateRpt = 18,
+
+        /// <summary>
+        /// 账户的本地SQLite报告数据库（各报告表同在一个文件）
+        /// </summary>
+        [AttachBinderData("本地报告数据库")]
+        SQLite = 19,
+
+        /// <summary>
+        /// 城市报告数据库
+        /// </summary>
+        [AttachBinderData("城市报告数据库")]
+        CityRpt = 20,
     }
 }

@@ -141,7 +141,7 @@ namespace Report.Model.ReportDB
                 this.AccountID = model.AccountID;
                 this.AccountName = model.AccountName;
                 this.SublinkID = model.SublinkID;
-                this.SublinkID = model.SublinkID;
+                this.SublinkDes = model.SublinkDes;
                 this.PlanID = model.PlanID;
                 this.PlanName = model.PlanName;
                 this.GroupID = model.GroupID;

@@ -104,6 +104,30 @@ namespace Report.Model.SQL.Enum
         /// 自定义
         /// </summary>
         [AttachBinderData("自定义")]
-        Custom
+        Custom,
+
+        /// <summary>
+        /// 等于（值直接写成SQL字符串）
+        /// </summary>
+        [AttachBinderData("字符串等于")]
+        StringEqual,
+
+        /// <summary>
+        /// 不等于（值直接写成SQL字符串）
+        /// </summary>
+        [AttachBinderData("字符串不等于")]
+        StringNotEqual,
+
+        /// <summary>
+        /// 存在
+        /// </summary>
+        [AttachBinderData("存在")]
+        Exists,
+
+        /// <summary>
+        /// 括号内的一组条件
+        /// </summary>
+        [AttachBinderData("括号")]
+        Bracket
     }
 }

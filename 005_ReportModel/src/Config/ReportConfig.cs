@@ -1,0 +1,18 @@
+using System;
+using System.IO;
+
+namespace Report.Model.Config
+{
+    /// <summary>
+    /// Folder settings of the report part. Public static fields, so a host or a test can point them
+    /// elsewhere before use.
+    /// </summary>
+    public class ReportConfig
+    {
+        /// <summary>
+        /// 报告下载目录: downloaded report files go into a dated subfolder of it.
+        /// </summary>
+        public static string DownloadReportPath = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Report", "DownloadReport");
+    }
+}
