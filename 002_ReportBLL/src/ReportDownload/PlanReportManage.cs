@@ -192,7 +192,7 @@ namespace Report.Bll.ReportDownload
                 List<SqlWhere> wheres = new List<SqlWhere>();
                 // Converting the date through its short date string drops the time part, so the
                 // match is on today's date only.
-                SqlWhere wheres1 = BLLFactory.Plan.GetWhereEqual(ESqlConnectionSign.And, "RDate", MyConvert.ToDateTime(DateTime.Now.ToShortDateString(), ""));
+                SqlWhere wheres1 = BLLFactory.Plan.GetWhereEqual(ESqlConnectionSign.And, MPlan.CRDate, MyConvert.ToDateTime(DateTime.Now.ToShortDateString(), ""));
                 wheres.Add(wheres1);
                 DbCommand cmd = BLLFactory.Plan.GetDeleteCommand(_Conn, wheres);
                 BLLFactory.Plan.ExecuteNonQuery(cmd);
@@ -477,11 +477,11 @@ namespace Report.Bll.ReportDownload
                 //计算出 开始时间内有多少天
                 //计算出 开始-结束时间内数据中有多少天（已下载过的时间）
                 List<SqlWhere> whereContions = new List<SqlWhere>();
-                SqlWhere where1 = BLLFactory.Plan.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", aStartTime, aEndTime);
+                SqlWhere where1 = BLLFactory.Plan.GetWhereBetweenAnd(ESqlConnectionSign.And, MPlan.CRDate, aStartTime, aEndTime);
                 whereContions.Add(where1);
                 // Only the RDate column is read, because the stored days are needed and not the
                 // figures.
-                List<MPlan> oldDateList = BPlan.GetList(aDBKey, whereContions, null, null, new SqlColumn[] { new SqlColumn() { ColumnName = "RDate" } });
+                List<MPlan> oldDateList = BPlan.GetList(aDBKey, whereContions, null, null, new SqlColumn[] { new SqlColumn() { ColumnName = MPlan.CRDate } });
                 if (oldDateList != null && oldDateList.Count > 0)
                 {
                     foreach (MPlan plan in oldDateList)

@@ -121,7 +121,7 @@ namespace Report.Bll.ReportDownload
                 lWheres.Add(lWhere2);
                 var lMSumQueryword = QuerywordReport.BQueryword.GetSumList(
                     _Key, lWheres, null, null,
-                    new SqlColumn[] { new SqlColumn() { ColumnName = "MSumQuerywordID" } });
+                    new SqlColumn[] { new SqlColumn() { ColumnName = Report.Model.ReportDB.TableColumn.ESumQueryword.ID } });
                 // Any stored row for the same start and end dates means this range was already
                 // downloaded, so the method returns without calling the API.
                 if (lMSumQueryword != null && lMSumQueryword.Count > 0)

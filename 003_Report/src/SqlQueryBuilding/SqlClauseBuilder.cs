@@ -81,27 +81,27 @@ namespace SqlQueryBuilding
                             c.Append(table + colu + " = " + where.Value + " ");
                         }
                         break;
-                    case ESqlSearchSign.NotEqual:
+                    case ESqlSearchSign.UnEqual:
                         {
                             c.Append(table + colu + " != " + where.Value + " ");
                         }
                         break;
-                    case ESqlSearchSign.More:
+                    case ESqlSearchSign.Greater:
                         {
                             c.Append(table + colu + " > " + where.Value + " ");
                         }
                         break;
-                    case ESqlSearchSign.Less:
+                    case ESqlSearchSign.Lesser:
                         {
                             c.Append(table + colu + " < " + where.Value + " ");
                         }
                         break;
-                    case ESqlSearchSign.MoreOrEqual:
+                    case ESqlSearchSign.GreaterEqual:
                         {
                             c.Append(table + colu + " >= " + where.Value + " ");
                         }
                         break;
-                    case ESqlSearchSign.LessOrEqual:
+                    case ESqlSearchSign.LesserEqual:
                         {
                             c.Append(table + colu + " <= " + where.Value + " ");
                         }
@@ -120,7 +120,7 @@ namespace SqlQueryBuilding
                         parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
                     }
                     break;
-                case ESqlSearchSign.NotEqual:
+                case ESqlSearchSign.UnEqual:
                     {
                         c.Append(table + colu + " <> @" + value + " ");
 
@@ -137,28 +137,28 @@ namespace SqlQueryBuilding
                         c.Append(table + colu + " <> " + where.Value.SqlStringGetValue() + " ");
                     }
                     break;
-                case ESqlSearchSign.More:
+                case ESqlSearchSign.Greater:
                     {
                         c.Append(table + colu + " > @" + value + " ");
 
                         parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
                     }
                     break;
-                case ESqlSearchSign.Less:
+                case ESqlSearchSign.Lesser:
                     {
                         c.Append(table + colu + " < @" + value + " ");
 
                         parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
                     }
                     break;
-                case ESqlSearchSign.MoreOrEqual:
+                case ESqlSearchSign.GreaterEqual:
                     {
                         c.Append(table + colu + " >= @" + value + " ");
 
                         parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
                     }
                     break;
-                case ESqlSearchSign.LessOrEqual:
+                case ESqlSearchSign.LesserEqual:
                     {
                         c.Append(table + colu + " <= @" + value + " ");
 
@@ -166,7 +166,7 @@ namespace SqlQueryBuilding
                     }
                     break;
                 //区间查找
-                case ESqlSearchSign.Interval:
+                case ESqlSearchSign.BetweenAnd:
                     {
                         if (where.Value.GetType() == typeof(double[]))
                         {
@@ -231,13 +231,13 @@ namespace SqlQueryBuilding
                     }
                     break;
                 //正空
-                case ESqlSearchSign.StringNull:
+                case ESqlSearchSign.IsNull:
                     {
                         c.Append(table + colu + " is null ");
                     }
                     break;
                 //负空
-                case ESqlSearchSign.StringNotNull:
+                case ESqlSearchSign.NotNull:
                     {
                         c.Append(table + colu + " is not null ");
                     }
@@ -264,7 +264,7 @@ namespace SqlQueryBuilding
                         }
                         else
                         {
-                            var objs = (object[])where.Value;
+                            var objs = ((System.Collections.IEnumerable)where.Value).Cast<object>().ToArray();
                             if (objs == null)
                             {
                                 return;
@@ -278,9 +278,21 @@ namespace SqlQueryBuilding
                                 }
                                 builder.Append(objs[i].SqlStringGetValue());
                             }
-                            builder.Append(")");
                             c.Append(table + colu + " not in (" + builder.ToString() + ") ");
                         }
+                    }
+                    break;
+                case ESqlSearchSign.Like:
+                case ESqlSearchSign.NotLike:
+                    {
+                        c.Append(table + colu + (where.Search == ESqlSearchSign.NotLike ? " not like @" : " like @") + value + " ");
+
+                        parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
+                    }
+                    break;
+                case ESqlSearchSign.NotExists:
+                    {
+                        c.Append("NOT EXISTS(" + where.Tag + ") ");
                     }
                     break;
                 //is special
@@ -303,8 +315,8 @@ namespace SqlQueryBuilding
                         c.Append(") ");
                     }
                     break;
-                //is regexp
-                case ESqlSearchSign.RegExp:
+                //custom condition
+                case ESqlSearchSign.Custom:
                     {
                         c.Append("(" + where.Tag + ") ");
                     }
@@ -357,7 +369,6 @@ namespace SqlQueryBuilding
             {
                 builder.Remove(builder.Length - 1, 1);
             }
-            builder.Append(")");
             return builder;
         }
         #endregion
@@ -509,7 +520,7 @@ namespace SqlQueryBuilding
 
         public static String FormatDateValue(DateTime c)
         {
-            return c.ToString("d");
+            return c.ToString("yyyy-MM-dd");
         }
 
         public static String FormatDateTimeValue(DateTime c)

@@ -14,5 +14,11 @@ namespace Report.Model.Config
         /// </summary>
         public static string DownloadReportPath = Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Report", "DownloadReport");
+
+        /// <summary>
+        /// 报告数据目录: one SQLite database file per account key.
+        /// </summary>
+        public static string ReportDataPath = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Report", "Data");
     }
 }

@@ -739,12 +739,12 @@ namespace Report.MainReport.View.BaseReportControls
                     // EndDate are selected.
                     if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        SqlWhere swhere = BLLFactory.Template.GetWhereEqual(ESqlConnectionSign.And, "ScanDateTime", Pro.Common.MyConvert.ToDateTime("yyyy-MM-dd 23:59:59", ""));
+                        SqlWhere swhere = BLLFactory.Template.GetWhereEqual(ESqlConnectionSign.And, Report.Model.ReportDB.TableColumn.ETemplate.RDate, Pro.Common.MyConvert.ToDateTime("yyyy-MM-dd 23:59:59", ""));
                         wheres.Add(swhere);
                     }
                     else
                     {
-                        SqlWhere swhere = BLLFactory.Template.GetWhereBetweenAnd(ESqlConnectionSign.And, "ScanDateTime", filter.StartDate, filter.EndDate);
+                        SqlWhere swhere = BLLFactory.Template.GetWhereBetweenAnd(ESqlConnectionSign.And, Report.Model.ReportDB.TableColumn.ETemplate.RDate, filter.StartDate, filter.EndDate);
                         wheres.Add(swhere);
                     }
 

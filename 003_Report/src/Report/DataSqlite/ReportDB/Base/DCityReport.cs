@@ -189,11 +189,10 @@ public class DCityReport : DBasic, ICityReport
         }
 
         lbSql.Append($" from {MCityReport.TableName} ");
-        // The order WHERE, then ORDER BY, then GROUP BY follows the append calls exactly. Passing
-        // both sorts and groups in one call puts ORDER BY ahead of GROUP BY in the SQL text.
+        // The order WHERE, then GROUP BY, then ORDER BY follows the append calls exactly.
         SqlClauseBuilder.AppendWhere(lbSql, aWhere, lbAppendParams);
-        SqlClauseBuilder.AppendOrderBy(lbSql, aSorts);
         SqlClauseBuilder.AppendGroupBy(lbSql, aGroups);
+        SqlClauseBuilder.AppendOrderBy(lbSql, aSorts);
         lbSql.Append(";");
 
         DbCommand lbComm = new SQLiteCommand();
@@ -304,7 +303,7 @@ public class DCityReport : DBasic, ICityReport
     /// </summary>
     public SqlWhere GetWhereNotEqual(Report.Model.SQL.Enum.ESqlConnectionSign aConnectionSign, string aColumnName, object aValue)
     {
-        return GetWhere(TableName, aColumnName, aConnectionSign, Report.Model.SQL.Enum.ESqlSearchSign.NotEqual, aValue);
+        return GetWhere(TableName, aColumnName, aConnectionSign, Report.Model.SQL.Enum.ESqlSearchSign.UnEqual, aValue);
     }
 
     /// <summary>
@@ -623,13 +622,13 @@ public class DCityReport : DBasic, ICityReport
         // A new instance is created only to build the date condition. It uses the same TableName
         // as this instance.
         DCityReport lbDCityReport = new DCityReport();
-        // When the start date falls on today, the query matches R_Date by equality against the
-        // value returned by MyConvert.ToDateTime("", ""), and the end date is ignored. Otherwise
+        // When the start date falls on today, the query matches R_Date by equality against
+        // today's date, and the end date is ignored. Otherwise
         // it uses the full StartDate to EndDate range. The comparison uses short date strings,
         // which depend on the current culture.
         if (fileFilter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
         {
-            SqlWhere lbWhere = lbDCityReport.GetWhereEqual(Report.Model.SQL.Enum.ESqlConnectionSign.And, "R_Date", MyConvert.ToDateTime("", ""));
+            SqlWhere lbWhere = lbDCityReport.GetWhereEqual(Report.Model.SQL.Enum.ESqlConnectionSign.And, "R_Date", DateTime.Now.Date);
             lbAppendWheres.Add(lbWhere);
         }
         else
@@ -672,11 +671,10 @@ public class DCityReport : DBasic, ICityReport
         lbSql.Append($" T1.R_Ctr as Total_Ctr,");
         lbSql.Append($" T1.R_Cpc as Total_Cpc ");
         lbSql.Append($" from {MCityReport.TableName} ");
-        // The grouped subquery T1 is joined back to every detail row on Plan_ID alone. When the
-        // grouping also uses R_Date or City_ID, T1 has several rows per plan, and each detail row
-        // is repeated once for each of them.
+        // The grouped subquery T1 is joined back to every detail row on the columns it is grouped by.
         lbSql.Append($" inner join ({lbFilterSql.ToString()}) T1 ");
         lbSql.Append($" on T1.Plan_ID = {MCityReport.TableName}.Plan_ID ");
+        lbAppendGroups.ForEach(g => lbSql.Append($" and T1.{g.ColumnName} = {MCityReport.TableName}.{g.ColumnName} "));
         // IDs are written directly into the SQL text rather than passed as parameters. Because
         // they are longs, only digits and a minus sign can appear. Passing a null or empty list
         // adds no ID filter.

@@ -184,8 +184,8 @@ namespace Report.DataSqlite.ReportDB.Base
 
 
             SqlClauseBuilder.AppendWhere(lSql, aWhere, lParams);
-            SqlClauseBuilder.AppendOrderBy(lSql, aSorts);
             SqlClauseBuilder.AppendGroupBy(lSql, aGroups);
+            SqlClauseBuilder.AppendOrderBy(lSql, aSorts);
 
             #endregion
 
@@ -337,7 +337,7 @@ namespace Report.DataSqlite.ReportDB.Base
         /// <returns>条件对象</returns>
         public SqlWhere GetWhereNotEqual(ESqlConnectionSign aConnectionSign, string aColumnName, object aValue)
         {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.NotEqual, aValue);
+            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.UnEqual, aValue);
         }
 
         /// <summary>
@@ -686,10 +686,10 @@ namespace Report.DataSqlite.ReportDB.Base
             // name.
             lGroupData = new DGroup();
             // When the start date falls on today's date, the range is not used. The filter matches
-            // only rows whose RDate equals the 1900-01-01 value, and the end date is ignored.
+            // only today's rows, and the end date is ignored.
             if (fileFilter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
             {
-                SqlWhere lDateWhere = lGroupData.GetWhereEqual(ESqlConnectionSign.And, "RDate", MyConvert.ToDateTime("1900-01-01 00:00:00", ""));
+                SqlWhere lDateWhere = lGroupData.GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Now.Date);
                 lWhere.Add(lDateWhere);
             }
             else

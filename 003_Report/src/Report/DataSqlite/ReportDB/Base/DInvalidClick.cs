@@ -220,8 +220,8 @@ namespace Report.DataSqlite.ReportDB.Base
             // The WHERE clause is appended first, and any parameters it creates are collected so
             // they can be attached to the command below.
             SqlClauseBuilder.AppendWhere(sql, aWhere, Parameters);
-            SqlClauseBuilder.AppendOrderBy(sql, aSorts);
             SqlClauseBuilder.AppendGroupBy(sql, aGroups);
+            SqlClauseBuilder.AppendOrderBy(sql, aSorts);
 
             #region 清理多余逗号、空格
             sql.Append(" ");
@@ -368,7 +368,7 @@ namespace Report.DataSqlite.ReportDB.Base
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereNotEqual(ESqlConnectionSign aConnectionSign, string aColumnName, object aValue)
         {
-            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.NotEqual, aValue, false, "");
+            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.UnEqual, aValue, false, "");
         }
 
         /// <summary>
@@ -385,7 +385,7 @@ namespace Report.DataSqlite.ReportDB.Base
         {
             long[] value = new long[] { aLeft, aRight };
             // The two bounds travel as a two-element array, lower bound first.
-            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.Between, value, false, "");
+            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, value, false, "");
         }
 
         /// <summary>
@@ -401,7 +401,7 @@ namespace Report.DataSqlite.ReportDB.Base
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, string aLeft, string aRight)
         {
             string[] value = new string[] { aLeft, aRight };
-            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.Between, value, false, "");
+            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, value, false, "");
         }
 
         /// <summary>
@@ -417,7 +417,7 @@ namespace Report.DataSqlite.ReportDB.Base
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, int aLeft, int aRight)
         {
             int[] value = new int[] { aLeft, aRight };
-            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.Between, value, false, "");
+            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, value, false, "");
         }
 
         /// <summary>
@@ -433,7 +433,7 @@ namespace Report.DataSqlite.ReportDB.Base
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, double aLeft, double aRight)
         {
             double[] value = new double[] { aLeft, aRight };
-            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.Between, value, false, "");
+            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, value, false, "");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -442,7 +442,7 @@ namespace Report.DataSqlite.ReportDB.Base
             // The lower bound is formatted as a date value and the upper bound as a date-time
             // value. Both are passed to the condition as strings.
             string[] value = new string[] { SqlClauseBuilder.FormatDateValue(aLeft), SqlClauseBuilder.FormatDateTimeValue(aRight) };
-            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.Between, value, false, "");
+            return base.GetWhere(this.TableName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, value, false, "");
         }
 
         /// <summary>
@@ -735,14 +735,14 @@ namespace Report.DataSqlite.ReportDB.Base
                 db = new DInvalidClick();
                 if (fileFilter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    SqlWhere w = db.GetWhereEqual(ESqlConnectionSign.AND, "RDate", MyConvert.ToDateTime("2020-07-20", ""));
+                    SqlWhere w = db.GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Now.Date);
                     tWheres.Add(w);
                 }
                 else
                 {
                     // On any start day other than the current one, rows whose RDate falls between
                     // the filter's start and end dates are selected.
-                    SqlWhere w = db.GetWhereBetweenAnd(ESqlConnectionSign.AND, "RDate", fileFilter.StartDate, fileFilter.EndDate);
+                    SqlWhere w = db.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", fileFilter.StartDate, fileFilter.EndDate);
                     tWheres.Add(w);
                 }
 

@@ -76,7 +76,7 @@ StringBuilder();
         /// <param name="aColumns">要查询的columns(可为null)</param>
         /// <returns>已经绑定sqlparameter.parametername的command</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DbCommand GetSelectCommand(DbConnection aConn, List<SqlWhere> aWhere, List<SqlSort> aSorts, List<SqlGroup> aGroups, params SqlColumn[] aColumns) { StringBuilder lCommSb = new StringBuilder(); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); lCommSb.Append("SELECT "); if (aColumns == null || aColumns.Length == 0) { lCommSb.Append(MPlan.TableName + ".*,"); } else { SqlColumn[] lColumns = aColumns; for (int i = 0; i < lColumns.Length; i++) { SqlColumn tmpColumn = lColumns[i]; if (String.IsNullOrEmpty(tmpColumn.TableName)) lCommSb.Append(tmpColumn.ColumnName + ","); else lCommSb.Append(tmpColumn.TableName + "." + tmpColumn.ColumnName + ","); } lCommSb.Remove(lCommSb.Length - 1, 1); } lCommSb.Append(" FROM " + MPlan.TableName); SqlClauseBuilder.AppendWhere(lCommSb, aWhere, lCommParms); SqlClauseBuilder.AppendOrderBy(lCommSb, aSorts); SqlClauseBuilder.AppendGroupBy(lCommSb, aGroups); lCommSb.Append(";"); DbCommand lResuly = new SQLiteCommand(); lResuly.Connection = aConn; lResuly.CommandText = lCommSb.ToString(); lResuly.Parameters.AddRange(lCommParms.ToArray()); return lResuly; }
+        public DbCommand GetSelectCommand(DbConnection aConn, List<SqlWhere> aWhere, List<SqlSort> aSorts, List<SqlGroup> aGroups, params SqlColumn[] aColumns) { StringBuilder lCommSb = new StringBuilder(); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); lCommSb.Append("SELECT "); if (aColumns == null || aColumns.Length == 0) { lCommSb.Append(MPlan.TableName + ".* "); } else { SqlColumn[] lColumns = aColumns; for (int i = 0; i < lColumns.Length; i++) { SqlColumn tmpColumn = lColumns[i]; if (String.IsNullOrEmpty(tmpColumn.TableName)) lCommSb.Append(tmpColumn.ColumnName + ","); else lCommSb.Append(tmpColumn.TableName + "." + tmpColumn.ColumnName + ","); } lCommSb.Remove(lCommSb.Length - 1, 1); } lCommSb.Append(" FROM " + MPlan.TableName); SqlClauseBuilder.AppendWhere(lCommSb, aWhere, lCommParms); SqlClauseBuilder.AppendGroupBy(lCommSb, aGroups); SqlClauseBuilder.AppendOrderBy(lCommSb, aSorts); lCommSb.Append(";"); DbCommand lResuly = new SQLiteCommand(); lResuly.Connection = aConn; lResuly.CommandText = lCommSb.ToString(); lResuly.Parameters.AddRange(lCommParms.ToArray()); return lResuly; }
         /// <summary>
         /// 功能：更新指令
         /// </summary>
@@ -145,7 +145,7 @@ StringBuilder();
         /// <returns>已经绑定sqlwhere的对象</returns>
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereEqual(ESqlConnectionSign aConnectionSign, string aColumnName, object aValue)
-        { return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Equals, aValue, false, ""); }
+        { return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Equal, aValue, false, ""); }
 
         /// <summary>
         /// 功能：获取sqlwhere_notequal开头sqlwhere
@@ -156,7 +156,7 @@ StringBuilder();
         /// <returns>已经绑定sqlwhere的对象</returns>
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereNotEqual(ESqlConnectionSign aConnectionSign, string aColumnName, object aValue)
-        { return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.NotEq, aValue, false, ""); }
+        { return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.UnEqual, aValue, false, ""); }
 
         /// <summary>
         /// 功能：获取sqlwhere_between开头sqlwhere
@@ -169,7 +169,7 @@ StringBuilder();
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, long aLeft, long aRight)
         {long[] lRight = new long[] { aLeft, aRight };
-            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Between, lRight, false, "");}
+            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lRight, false, "");}
 
 
         /// <summary>
@@ -183,7 +183,7 @@ StringBuilder();
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, string aLeft, string aRight)
         {string[] lRight = new string[] { aLeft, aRight };
-            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Between, lRight, false, "");}
+            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lRight, false, "");}
 
 
         /// <summary>
@@ -197,7 +197,7 @@ StringBuilder();
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, int aLeft, int aRight)
         {int[] lRight = new int[] { aLeft, aRight };
-            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Between, lRight, false, "");}
+            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lRight, false, "");}
         /// <summary>
         /// 功能：获取sqlwhere_between开头sqlwhere
         /// </summary>
@@ -209,7 +209,7 @@ StringBuilder();
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, double aLeft, double aRight)
         {double[] lRight = new double[] { aLeft, aRight };
-            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Between, lRight, false, "");}
+            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lRight, false, "");}
         /// <summary>
         /// 功能：获取sqlwhere_between开头sqlwhere
         /// </summary>
@@ -221,7 +221,7 @@ StringBuilder();
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, DateTime aLeft, DateTime aRight)
         {string[] lRight = new string[] { SqlClauseBuilder.FormatDateValue(aLeft), SqlClauseBuilder.FormatDateTimeValue(aRight) };
-            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Between, lRight, false, "");}
+            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lRight, false, "");}
         /// <summary>
         /// 功能：获取sqlwhere_contain开头sqlwhere
         /// </summary>
@@ -231,7 +231,7 @@ StringBuilder();
         /// <returns>已经绑定sqlwhere的对象</returns>
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereContain(ESqlConnectionSign aConnectionSign, string aColumnName, List<Int64> aValue)
-        { return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Contains, aValue.ToArray(), false, ""); }
+        { return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Contain, aValue.ToArray(), false, ""); }
         /// <summary>
         /// 功能：获取sqlwhere_contain开头sqlwhere
         /// </summary>
@@ -241,7 +241,7 @@ StringBuilder();
         /// <returns>已经绑定sqlwhere的对象</returns>
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereContain(ESqlConnectionSign aConnectionSign, string aColumnName, List<Int32> aValue)
-        { return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Contains, aValue.ToArray(), false, ""); }
+        { return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Contain, aValue.ToArray(), false, ""); }
         /// <summary>
         /// 功能：获取sqlwhere_contain开头sqlwhere
         /// </summary>
@@ -251,7 +251,7 @@ StringBuilder();
         /// <returns>已经绑定sqlwhere的对象</returns>
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereContain(ESqlConnectionSign aConnectionSign, string aColumnName, List<String> aValue)
-        { return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Contains, aValue.ToArray(), false, ""); }
+        { return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.Contain, aValue.ToArray(), false, ""); }
         /// <summary>
         /// 功能：获取sqlwhere_notcontain开头sqlwhere
         /// </summary>
@@ -401,29 +401,28 @@ List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); string lTableNam
             // columns of the "Previous" and "SecondPrevious" tables, exposed as Pre* and SPre* so
             // a plan can be compared with the two earlier periods. The left joins keep plans that
             // have no earlier row; their Pre* and SPre* columns come back NULL.
-            lCommSb.Append(@"SELECT * From 
-(SELECT row_id() as NO, p.* , 
+            lCommSb.Append(@"(SELECT row_number() over() as NO, p.* , 
 s2.NO as PreNO, s2.c_rcost as PreRCost, s2.c_rimpression as PreRImpression, s2.c_rclick as PreRClick,
 s3.NO as SPreNO, s3.c_rcost as SPreRCost, s3.c_rimpression as SPreRImpression, s3.c_rclick as SPreRClick
 FROM " + lTableName);
              lCommSb.Append(@" p
 left join 
-(select row_id() as NO, c_plan_id, c_rcost, c_rimpression, c_rclick FROM " + lPreviousTableName);
+(select row_number() over() as NO, c_plan_id, c_rcost, c_rimpression, c_rclick FROM " + lPreviousTableName);
             lCommSb.Append(@") s2 
 on p.c_plan_id = s2.c_plan_id 
 left join 
-(select row_id() as NO, c_plan_id, c_rcost, c_rimpression, c_rclick FROM " + lSecondPreviousTableName);
+(select row_number() over() as NO, c_plan_id, c_rcost, c_rimpression, c_rclick FROM " + lSecondPreviousTableName);
             lCommSb.Append(@") s3 on p.c_plan_id = s3.c_plan_id");
             List<SqlWhere> lSqlWheres = new List<SqlWhere>(); 
             // Rows are always grouped per plan id. A single-day filter also groups by file date,
             // so each plan produces one summary row per date rather than one row for the whole
             // range.
             List<SqlGroup> lSqlGroups = new List<SqlGroup>(){new SqlGroup()
-            { ColumnName = MPlan.CPlanID, TableName = MPlan.TableName }};
+            { ColumnName = MPlan.CPlanID, TableName = "p" }};
             if(fileFilter.IsSingleDay)
             {
                 lSqlGroups.Add(new SqlGroup()
-                    { ColumnName = MFile.CFileDate, TableName = MPlan.TableName });
+                    { ColumnName = MFile.CFileDate, TableName = "p" });
             }
             IPlan iPlan = new DPlan();
             // The day is compared by its short date string, which follows the current culture.
@@ -431,10 +430,8 @@ left join
             // range from StartDate to EndDate.
             if(fileFilter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
             {
-                // The equality value here is produced from the column-name constant, not from the
-                // filter's dates.
                 SqlWhere lSqlWhereEqual = iPlan.GetWhereEqual(ESqlConnectionSign.And, MFile.CFileDate,
-                    MyConvert.ToDateTime(MFile.CFileDate, ""));
+                    DateTime.Now.Date);
                 lSqlWheres.Add(lSqlWhereEqual);                             
             }
             else
@@ -447,6 +444,8 @@ left join
             // The WHERE and GROUP BY are applied to the inner query, so the outer query only adds
             // the ID filter and ordering. The parameters gathered here are the only ones bound to
             // the command.
+            // The inner query names the plan table p, so its conditions do too.
+            lSqlWheres.ForEach(w => w.TableName = "p");
             SqlClauseBuilder.AppendWhere(lCommSb, lSqlWheres, lCommParms);
             SqlClauseBuilder.AppendGroupBy(lCommSb, lSqlGroups);
             StringBuilder lResultSb = new StringBuilder();

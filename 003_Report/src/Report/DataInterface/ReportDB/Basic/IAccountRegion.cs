@@ -1,0 +1,14 @@
+using Report.DataInterface.Basic;
+using Report.Model.Common;
+using Report.Model.ReportDB;
+using Report.Model.SQL.Model;
+using System.Collections.Generic;
+using System.Data.Common;
+
+namespace Report.DataInterface.ReportDB.Basic
+{
+    public interface IAccountRegion : IBasicTable<MAccountRegion>
+    {
+        DbCommand GetSelectSingleCommand(DbConnection aConn, BaseReportFileFilter fileFilter, List<long> IDs, List<SqlWhere> aWhere, List<SqlSort> aSorts, List<SqlGroup> aGroups, params SqlColumn[] aColumns);
+    }
+}

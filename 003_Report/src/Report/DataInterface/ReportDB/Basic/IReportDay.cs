@@ -1,0 +1,9 @@
+using Report.DataInterface.Basic;
+using Report.Model;
+
+namespace Report.DataInterface.ReportDB.Basic
+{
+    public interface IReportDay : IBasicTable<MReportDay>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Report.DataInterface.Basic;
+using Report.Model.MReportClient;
+
+namespace Report.DataInterface.ReportDB.Basic
+{
+    public interface IReportFile : IBasicTable<MReportFile>
+    {
+    }
+}
