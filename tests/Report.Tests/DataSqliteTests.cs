@@ -18,7 +18,7 @@ using Xunit;
 namespace Report.Tests
 {
     // Tests that point ReportConfig at their own folders share one collection, so they never run at once.
-    [Collection("ReportConfig")]
+    [Collection("Platform")]
     public class DataSqliteTests : IDisposable
     {
         readonly string _dir = Directory.CreateTempSubdirectory().FullName;

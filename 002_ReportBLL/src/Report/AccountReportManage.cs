@@ -44,7 +44,7 @@ namespace Report.BLL.Report
             key = new DBKey();
             // Report rows live in a SQLite database identified by the same key as the task
             // command.
-            key.DBType = EDBType.Sqlite;
+            key.DBType = EDBType.SQLite;
             key.Key = aComm.Key.Key;
         }
 
@@ -133,7 +133,7 @@ namespace Report.BLL.Report
                 // failed, since failures are only logged.
                 var oReportDay = new MReportDay();
                 oReportDay.RDateTime = DateTime.Now.Date;
-                oReportDay.DeviceType = (long)EDeviceType.ENone;
+                oReportDay.DeviceType = (long)DeviceType.none;
                 BReportDay.Replace(key, new List<MReportDay>() { oReportDay });
 
                 // 提交事务
@@ -213,7 +213,7 @@ namespace Report.BLL.Report
 
                 var helper = new BReportHelper();
                 var ret = helper.DownloadCustom(comm, header, download);
-                if (ret.status == ResultStatus.SUCCESS)
+                if (ret.status == Jwsem.shenmaapi.ResultStatus.Success)
                 {
                     if (ret.body != null)
                     {
@@ -266,13 +266,13 @@ namespace Report.BLL.Report
                             return;
                         }
 
-                        csv.Configuration.ReadingExceptionCallback = AddReadingExceptionCallback;
+                        csv.Configuration.ReadingExceptionOccurred = ex => { AddReadingExceptionCallback(ex, csv); return false; };
                         csv.Configuration.Delimiter = delimiter;
-                        // The header must be read before Read is called, or FieldHeaders stays
-                        // empty.
+                        // The header is read right after the first Read, which fills HeaderRecord.
+                        csv.Read();
                         csv.ReadHeader();
 
-                        var heads = csv.FieldHeaders;
+                        var heads = csv.Context.HeaderRecord;
                         if (heads == null || heads.Length == 0)
                         {
                             BllLog.Bll.Print.Error("domain数据头为空");
@@ -363,11 +363,12 @@ namespace Report.BLL.Report
                             return;
                         }
 
-                        csv.Configuration.ReadingExceptionCallback = AddReadingExceptionCallback;
+                        csv.Configuration.ReadingExceptionOccurred = ex => { AddReadingExceptionCallback(ex, csv); return false; };
                         csv.Configuration.Delimiter = delimiter;
+                        csv.Read();
                         csv.ReadHeader();
 
-                        var heads = csv.FieldHeaders;
+                        var heads = csv.Context.HeaderRecord;
                         if (heads == null || heads.Length == 0)
                         {
                             BllLog.Bll.Print.Error("domain数据头为空");
@@ -438,7 +439,7 @@ namespace Report.BLL.Report
             }
         }
 
-        void AddReadingExceptionCallback(Exception ex, ICsvReader reader)
+        void AddReadingExceptionCallback(Exception ex, IReader reader)
         {
             BllLog.Bll.Print.Error(ex);
         }

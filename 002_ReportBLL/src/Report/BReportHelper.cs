@@ -1,15 +1,11 @@
 using Jwsem.shenmaapi;
 using Jwsem.shenmaapi.Api;
 using Jwsem.shenmaapi.Model;
-using Report.Bll.Backup;
 using Report.Bll.BCommons;
 using Report.Bll.Common;
 using Report.Bll.Log;
 using Report.Model.Common;
-using Report.Model.CommonModel;
 using Report.Model.Config;
-using Report.Model.CsvModel;
-using Report.Model.ExcelModel;
 using Report.Model.Log;
 using System;
 using System.IO;

@@ -5,8 +5,8 @@ using System.Text;
 using Report.Model.Common;
 using System.Data.Common;
 using System.IO;
-using Privonex.shenmaapi;
-using Privonex.shenmaapi.Model;
+using Jwsem.shenmaapi;
+using Jwsem.shenmaapi.Model;
 using CsvHelper;
 using Report.Model.SQL.Model;
 using System.Threading.Tasks;
@@ -78,7 +78,7 @@ namespace Report.Bll.ReportDownload
 
             MyaApiHeader = BLLManager.AuthHeaderFactory.GetAuthHeaderByID(aComm.Key.Key);
             _DBKey = new DBKey();
-            _DBKey.DBType = Model.CommEnum.EDBType.InvalidClick;
+            _DBKey.DBType = Model.CommEnum.EDBType.InvalidClickRpt;
             _DBKey.Key = aComm.Key.Key;
         }
 
@@ -242,9 +242,9 @@ namespace Report.Bll.ReportDownload
             try
             {
                 List<SqlWhere> _List = new List<SqlWhere>();
-                // Only rows whose RowType equals this converted value are deleted. A failure here
+                // Only rows whose RDate equals this converted value are deleted. A failure here
                 // is logged and the download still goes on.
-                SqlWhere _SqlWhere = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.And, "RowType", MyConvert.ToDateTime("oaxb$sF(/Uu29{/(s{E3X5B-a/24ji,o'o3BX*g", ""));
+                SqlWhere _SqlWhere = BLLFactory.InvalidClick.GetWhereEqual(ESqlConnectionSign.And, "RDate", MyConvert.ToDateTime("oaxb$sF(/Uu29{/(s{E3X5B-a/24ji,o'o3BX*g", ""));
                 _List.Add(_SqlWhere);
 
                 DbCommand _DbCommand = BLLFactory.InvalidClick.GetDeleteCommand(_DbConnection, _List);
@@ -281,9 +281,9 @@ namespace Report.Bll.ReportDownload
 
 
                 ReportRequestType _ReportRequest = new ReportRequestType();
-                // Dates are formatted with the current culture's default ToString format.
-                _ReportRequest.startDate = aStartDate.ToString();
-                _ReportRequest.endDate = aEndDate.ToString();
+                // Dates are sent as yyyy-MM-dd, as in every other request.
+                _ReportRequest.startDate = aStartDate.ToString("yyyy-MM-dd");
+                _ReportRequest.endDate = aEndDate.ToString("yyyy-MM-dd");
                 _ReportRequest.idOnly = true;
                 _ReportRequest.levelOfDetails = 2;
                 _ReportRequest.reportType = 24;
@@ -294,7 +294,7 @@ namespace Report.Bll.ReportDownload
                 // On success the body is treated as the path of the downloaded CSV file.
                 ApiResult<object> _Result = _BReport.DownloadCustom(MyTaskCommand, MyaApiHeader, _ReportRequest);
 
-                if (_Result.status == ResultStatus.Success)
+                if (_Result.status == Jwsem.shenmaapi.ResultStatus.Success)
                 {
                     if (_Result.body != null)
                     {
@@ -353,14 +353,15 @@ namespace Report.Bll.ReportDownload
 
                         // Read errors inside CsvHelper are logged through this callback instead of
                         // stopping the loop.
-                        _CsvReader.Configuration.ReadingExceptionCallback = (ex, csvReader) =>
+                        _CsvReader.Configuration.ReadingExceptionOccurred = ex =>
                         {
-                            BllLog.Bll.Print.Error(ex);
+                            BllLog.Bll.Print.Error(ex); return false;
                         };
                         _CsvReader.Configuration.Delimiter = _delimiter;
+                        _CsvReader.Read();
                         _CsvReader.ReadHeader();
 
-                        string[] _Header = _CsvReader.FieldHeaders;
+                        string[] _Header = _CsvReader.Context.HeaderRecord;
                         // A file with no header row is logged and skipped without writing
                         // anything.
                         if (_Header == null || _Header.Length == 0)
@@ -425,14 +426,15 @@ namespace Report.Bll.ReportDownload
                             return;
                         }
 
-                        _CsvReader.Configuration.ReadingExceptionCallback = (ex, csvReader) =>
+                        _CsvReader.Configuration.ReadingExceptionOccurred = ex =>
                         {
-                            BllLog.Bll.Print.Error(ex);
+                            BllLog.Bll.Print.Error(ex); return false;
                         };
                         _CsvReader.Configuration.Delimiter = _delimiter;
+                        _CsvReader.Read();
                         _CsvReader.ReadHeader();
 
-                        string[] _Header = _CsvReader.FieldHeaders;
+                        string[] _Header = _CsvReader.Context.HeaderRecord;
                         if (_Header == null || _Header.Length == 0)
                         {
                             BllLog.Bll.Print.Error("@@2310'097}71212 2'1.,-1,'&&&1'{{25}l32`0--2(^%!#!7`&dFLPTb");
@@ -484,6 +486,9 @@ namespace Report.Bll.ReportDownload
                                 // cast to long.
                                 _ModelAll.InvalidCtr = (long)((((double)_ModelAll.InvalidClicks / _ModelAll.Clicks) * MyTools.CtrMultiples));
                             }
+
+                            BLLFactory.InvalidClick.SetParameter(_DbCommand, _ModelAll);
+                            BLLFactory.InvalidClick.ExecuteNonQuery(_DbCommand);
                         }
                     }
                 }
@@ -533,7 +538,7 @@ namespace Report.Bll.ReportDownload
         /// </summary>
         /// <param name="exception"></param>
         /// <param name="context"></param>
-        private void OnReadingException(Exception exception, ICsvReader context)
+        private void OnReadingException(Exception exception, IReader context)
         {
             BllLog.Bll.Print.Error(exception);
         }

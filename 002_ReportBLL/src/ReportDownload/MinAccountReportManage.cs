@@ -40,7 +40,7 @@ namespace Report.Bll.ReportDownload
             // null without downloading.
             auth = AuthHeaderFactory.GetAuthHeaderByID(aComm.Key.Key);
             dbkey = new DBKey();
-            dbkey.DBType = EDBType.Account;
+            dbkey.DBType = EDBType.AccountRpt;
             dbkey.Key = aComm.Key.Key;
         }
         #endregion
@@ -195,7 +195,7 @@ namespace Report.Bll.ReportDownload
                 var baret = reportHelper.DownloadCustom(taskcom, auth, param);
                 // On success the body holds the path of the downloaded file, which is parsed and
                 // then deleted.
-                if (baret.status == ResultStatus.OK)
+                if (baret.status == ResultStatus.Success)
                 {
                     if (baret.body != null)
                     {
@@ -247,15 +247,16 @@ namespace Report.Bll.ReportDownload
                         return;
 
                     //添加CSV读取异常处理
-                    csv.Configuration.ReadingExceptionCallback = (ex2, arg2) =>
+                    csv.Configuration.ReadingExceptionOccurred = ex2 =>
                     {
-                        BllLog.Bll.Print.Error(ex2);
+                        BllLog.Bll.Print.Error(ex2); return false;
                     };
 
                     csv.Configuration.Delimiter = split;
+                    csv.Read();
                     csv.ReadHeader();
 
-                    string[] header = csv.FieldHeaders;
+                    string[] header = csv.Context.HeaderRecord;
                     if (header == null || header.Length == 0)
                     {
                         BllLog.Bll.Print.Error("未能找到文件标题行：");
@@ -322,7 +323,7 @@ namespace Report.Bll.ReportDownload
             }
         }
         Encoding encoding = Encoding.UTF8;
-        string split = "\\t";
+        string split = "\t";
         /// <summary>
         /// 取得账户一页式报表，最小数据
         /// </summary>
@@ -345,15 +346,16 @@ namespace Report.Bll.ReportDownload
                         return null;
 
                     //添加CSV读取异常处理
-                    csv.Configuration.ReadingExceptionCallback = (ex2, arg2) =>
+                    csv.Configuration.ReadingExceptionOccurred = ex2 =>
                     {
-                        BllLog.Bll.Print.Error(ex2);
+                        BllLog.Bll.Print.Error(ex2); return false;
                     };
 
                     csv.Configuration.Delimiter = split;
+                    csv.Read();
                     csv.ReadHeader();
 
-                    string[] header = csv.FieldHeaders;
+                    string[] header = csv.Context.HeaderRecord;
                     if (header == null || header.Length == 0)
                     {
                         BllLog.Bll.Print.Error("未能找到文件标题行：");
@@ -420,7 +422,7 @@ namespace Report.Bll.ReportDownload
         }
         #endregion
 
-        void OnCsvReadingException(Exception exception, CsvHelper.ICsvReader csvReader)
+        void OnCsvReadingException(Exception exception, CsvHelper.IReader csvReader)
         {
             BllLog.Bll.Print.Error(exception);
         }

@@ -3,8 +3,8 @@ using System.Data.Common;
 using System.Linq;
 using System.Threading.Tasks;
 using CsvHelper;
-using Privonex.shenmaapi;
-using Privonex.shenmaapi.Model;
+using Jwsem.shenmaapi;
+using Jwsem.shenmaapi.Model;
 using Pro.Common;
 using Report.BLL.Report;
 using Report.Bll.BLLManager;
@@ -54,7 +54,7 @@ namespace Report.Bll.ReportDownload
             _DBKey = new DBKey();
             // The report database is the local SQLite store selected by the same key as the auth
             // header.
-            _DBKey.DBType = EDBType.Sqlite;
+            _DBKey.DBType = EDBType.SQLite;
             _DBKey.Key = aComm.Key.Key;
         }
 
@@ -228,7 +228,7 @@ namespace Report.Bll.ReportDownload
                 BReportHelper breportHelper = new BReportHelper();
                 // The result body is used as the path of the downloaded CSV file.
                 ApiResult<object> apiResult = breportHelper.DownloadCustom(_Comm, _Header, req);
-                if (apiResult.status == ResultStatus.Ok)
+                if (apiResult.status == Jwsem.shenmaapi.ResultStatus.Success)
                 {
                     if (apiResult.body != null)
                     {
@@ -273,10 +273,11 @@ namespace Report.Bll.ReportDownload
                 using (var reader = new CsvReader(sr))
                 {
                     if (_Comm.IsCancel || _Comm.IsComplate) return;
-                    reader.Configuration.ReadingExceptionCallback = (ex, row) => BllLog.Bll.Print.Error(ex);
+                    reader.Configuration.ReadingExceptionOccurred = ex => { BllLog.Bll.Print.Error(ex); return false; };
                     reader.Configuration.Delimiter = Separator;
+                    reader.Read();
                     reader.ReadHeader();
-                    var header = reader.FieldHeaders;
+                    var header = reader.Context.HeaderRecord;
                     // A file without a header line is skipped entirely, and nothing from it is
                     // written.
                     if (header == null || header.Length == 0)
@@ -318,10 +319,11 @@ namespace Report.Bll.ReportDownload
                 using (var reader = new CsvReader(sr))
                 {
                     if (_Comm.IsCancel || _Comm.IsComplate) return;
-                    reader.Configuration.ReadingExceptionCallback = (ex, row) => BllLog.Bll.Print.Error(ex);
+                    reader.Configuration.ReadingExceptionOccurred = ex => { BllLog.Bll.Print.Error(ex); return false; };
                     reader.Configuration.Delimiter = Separator;
+                    reader.Read();
                     reader.ReadHeader();
-                    var header = reader.FieldHeaders;
+                    var header = reader.Context.HeaderRecord;
                     if (header == null || header.Length == 0)
                     {
                         BllLog.Bll.Print.Error("文件首行不是列名");

@@ -1,7 +1,7 @@
 namespace Report.Bll.ReportDownload
 {
-    using Privonex.shenmaapi;
-    using Privonex.shenmaapi.Model;
+    using Jwsem.shenmaapi;
+    using Jwsem.shenmaapi.Model;
     using Pro.Common;
     using Report.BLL.Report;
     using Report.Bll.BLLManager;
@@ -38,7 +38,7 @@ namespace Report.Bll.ReportDownload
         /// <summary>
         /// Api认证信息
         /// </summary>
-        private Privonex.shenmaapi.ApiHeader _ApiHeader;
+        private Jwsem.shenmaapi.ApiHeader _ApiHeader;
         /// <summary>
         /// 数据库链接
         /// </summary>
@@ -73,7 +73,7 @@ namespace Report.Bll.ReportDownload
             // request.
             _ApiHeader = AuthHeaderFactory.GetAuthHeaderByID(aComm.Key.Key);
             _Key = new DBKey();
-            _Key.DBType = EDBType.ManageDB;
+            _Key.DBType = EDBType.ReportClient;
             _Key.Key = aComm.Key.Key;
         }
         /// <summary>
@@ -283,7 +283,7 @@ namespace Report.Bll.ReportDownload
                 BReportHelper lbReportHelper = new BReportHelper();
                 var lResultReport = lbReportHelper.DownloadCustom(
                     _TaskCommand, _ApiHeader, lReport);
-                if (lResultReport.status == ResultStatus.SUCCESS)
+                if (lResultReport.status == Jwsem.shenmaapi.ResultStatus.Success)
                 {
                     if (null != lResultReport.body)
                     {
@@ -341,12 +341,13 @@ namespace Report.Bll.ReportDownload
                         }
                         // Read errors on a row are passed to the callback and logged, so a bad
                         // line does not stop the import.
-                        lCsvReader.Configuration.ReadingExceptionCallback = CsvExceptionHandler;
+                        lCsvReader.Configuration.ReadingExceptionOccurred = ex => { CsvExceptionHandler(ex, lCsvReader); return false; };
                         //分隔符
                         lCsvReader.Configuration.Delimiter = _Delimiter;
                         //读取表头
+                        lCsvReader.Read();
                         lCsvReader.ReadHeader();
-                        var lHeadStrs = lCsvReader.FieldHeaders;
+                        var lHeadStrs = lCsvReader.Context.HeaderRecord;
                         // An empty header usually means an empty file or a file that is not UTF-8.
                         if (lHeadStrs == null || lHeadStrs.Length == 0)
                         {
@@ -461,7 +462,7 @@ namespace Report.Bll.ReportDownload
         /// </summary>
         /// <param name="aEx"></param>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		void CsvExceptionHandler(Exception aEx, ICsvReader aReader)
+		void CsvExceptionHandler(Exception aEx, IReader aReader)
         {
             BllLog.Bll.Print.Error(aEx);
         }
