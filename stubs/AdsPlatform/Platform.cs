@@ -41,8 +41,8 @@ namespace AdsPlatform
             { 14, new[] { "accountId", "account", "planId", "plan", "groupId", "group", "keywordId", "keyword" } },
             { 12, new[] { "accountId", "account", "planId", "plan", "groupId", "group", "creativeId", "creative" } },
             { 6, new[] { "accountId", "account", "planId", "plan", "groupId", "group", "creativeId", "creative", "keywordId", "keyword", "searchTerm", "matchType" } },
-            { 8, new[] { "accountId", "account", "region" } },
-            { 9, new[] { "accountId", "account", "region", "city" } },
+            { 8, new[] { "accountId", "account", "planId", "plan", "regionId", "region" } },
+            { 9, new[] { "accountId", "account", "planId", "plan", "region", "cityId", "city" } },
             { InvalidClickReport, new string[0] },
         };
         static readonly string[] Measures = { "impressions", "clicks", "cost", "ctr", "cpc" };
@@ -68,9 +68,10 @@ namespace AdsPlatform
         /// <summary>
         /// Builds the report file of the account for the days startDate..endDate (yyyy-MM-dd): UTF-8,
         /// a header line, then one row per period and key, no total row. Rows are per day, per minute
-        /// (tab-separated) or summed over the whole range ("start~end" in the date column).
+        /// (tab-separated) or summed over the whole range ("start~end" in the date column). A creative
+        /// style, when given, keeps only the figures of creatives of that style.
         /// </summary>
-        public static long CreateReport(PlatformAccount aAccount, int aReportType, int aUnitOfTime, string aStartDate, string aEndDate)
+        public static long CreateReport(PlatformAccount aAccount, int aReportType, int aUnitOfTime, string aStartDate, string aEndDate, int? aCreativeStyle = null)
         {
             string[] keys;
             if (!KeyColumns.TryGetValue(aReportType, out keys))
@@ -96,7 +97,8 @@ namespace AdsPlatform
             foreach (var row in PlatformData.ReadDaily().Where(r => PlatformData.Text(r, "accountId") == accountId))
             {
                 DateTime date = DateTime.ParseExact(PlatformData.Text(row, "date"), DateForms, CultureInfo.InvariantCulture, DateTimeStyles.None);
-                if (date < start || date >= end.AddDays(1))
+                if (date < start || date >= end.AddDays(1)
+                    || aCreativeStyle != null && PlatformData.Text(row, "creativeStyle") != aCreativeStyle.Value.ToString(CultureInfo.InvariantCulture))
                 {
                     continue;
                 }

@@ -27,7 +27,7 @@ namespace AdsPlatform
     /// names the columns (any order; values hold no commas). A missing folder or file reads as empty.
     /// accounts.csv: id,name,username,password,token,balance,budget,status
     /// daily.csv: date,accountId,planId,plan,groupId,group,keywordId,keyword,creativeId,creative,
-    /// searchTerm,region,city,impressions,clicks,cost,invalidClicks,invalidCost
+    /// creativeStyle,searchTerm,regionId,region,cityId,city,impressions,clicks,cost,invalidClicks,invalidCost
     /// (date is yyyy-MM-dd, or yyyy-MM-dd HH:mm for figures of one minute).
     /// </summary>
     public static class PlatformData

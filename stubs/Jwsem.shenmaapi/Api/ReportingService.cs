@@ -19,7 +19,7 @@ namespace Jwsem.shenmaapi.Api
         {
             return ApiCall.Run(header, a => new GetReportResponse
             {
-                taskId = Platform.CreateReport(a, aRequest.reportType, aRequest.unitOfTime, aRequest.startDate, aRequest.endDate)
+                taskId = Platform.CreateReport(a, aRequest.reportType, aRequest.unitOfTime, aRequest.startDate, aRequest.endDate, aRequest.creativeStyle)
             });
         }
 

@@ -4,7 +4,8 @@ namespace Jwsem.shenmaapi.Model
     /// <summary>
     /// A report request. reportType: 2 account, 10 plan, 11 group, 14 keyword, 12 creative,
     /// 6 search term, 8 region, 9 city, 24 invalid click. unitOfTime: 5 day, 8 summed over the
-    /// range, 9 minute. Dates are yyyy-MM-dd. The other fields are taken and not used.
+    /// range, 9 minute. Dates are yyyy-MM-dd. creativeStyle (creative report): only creatives of that
+    /// style. The other fields are taken and not used.
     /// </summary>
     public class ReportRequestType
     {
@@ -16,6 +17,7 @@ namespace Jwsem.shenmaapi.Model
         public int unitOfTime { get; set; }
         public int statRange { get; set; }
         public int searchQuerySource { get; set; }
+        public int? creativeStyle { get; set; }
     }
 
     public class GetReportResponse

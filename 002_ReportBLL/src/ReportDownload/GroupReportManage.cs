@@ -1,0 +1,35 @@
+using CsvHelper;
+using Pro.Common;
+using Report.Bll.BLLManager;
+using Report.Model.Common;
+using Report.Model.ReportDB;
+
+namespace Report.Bll.ReportDownload
+{
+    /// <summary>
+    /// 下载并保存单元日报告到报表中心 (report 11, group level)
+    /// </summary>
+    public class GroupReportManage : BaseReportManage<MGroup>
+    {
+        public GroupReportManage(TaskCommand aComm) : base(aComm, BLLFactory.Group, MGroup.CnRDate, 11, 5)
+        {
+        }
+
+        // date, accountId, account, planId, plan, groupId, group, impressions, clicks, cost, ctr, cpc
+        protected override MGroup Read(CsvReader a)
+        {
+            MGroup m = new MGroup();
+            m.RDate = MyConvert.ToDateTime(a.GetField<string>(0), "");
+            m.PlanID = a.GetField<long>(3);
+            m.PlanName = a.GetField<string>(4);
+            m.GroupID = a.GetField<long>(5);
+            m.GroupName = a.GetField<string>(6);
+            m.RImpression = a.GetField<long>(7);
+            m.RClick = a.GetField<long>(8);
+            m.RCost = a.GetField<double>(9);
+            m.RCtr = Ctr(m.RClick, m.RImpression);
+            m.RCpc = a.GetField<double>(11);
+            return m;
+        }
+    }
+}
