@@ -22,6 +22,8 @@ namespace Report.Model
         [AttachBinderData("oll")]
         oll = 4,
         [AttachBinderData("R")]
-        R = 5
+        R = 5,
+        [AttachBinderData("xls")]
+        xls = 6
     }
 }

@@ -2,7 +2,7 @@ using Jwsem.shenmaapi.Protocol.Api;
 
 namespace Report.Bll.BCommons
 {
-    public static class BCommon
+    public static partial class BCommon
     {
         /// <summary>
         /// The answer header of a call that failed on this side (an exception): one failure with the message.

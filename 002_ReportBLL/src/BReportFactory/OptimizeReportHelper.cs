@@ -42,7 +42,7 @@ namespace Report.Bll.BReportFactory
                 reportData.AccountSevenRpt = accountSevenRpt;
                 //账户部分
                 //######统计区间账户层数据##################################################################################################################################################
-                key.DBType = EDBType.PCAccount;
+                key.DBType = EDBType.AccountRpt;
                 //PC账户数据
                 List<MAccountRpt> listAccountRpt_PC = null;
                 // The current and comparison ranges are loaded separately; a null result is logged
@@ -100,7 +100,7 @@ namespace Report.Bll.BReportFactory
                     reportData.RefList_AccountRpt.AddRange(tmp_list2);
                 }
                 //######计划TOP10(PC)##################################################################################################################################################
-                key.DBType = EDBType.PCPlan;
+                key.DBType = EDBType.PlanRpt;
                 // Top plans, keywords and search terms cover only the current range and have no
                 // comparison data.
                 List<MPlan> planList = BPlan.GetTop10CostPlan(key, config.CurrentStartDate, config.CurrentEndDate);
@@ -108,13 +108,13 @@ namespace Report.Bll.BReportFactory
                 else BllLog.Bll.Print.Error("计划Top10报表集为空!");
 
                 //######关键词TOP10(PC)##################################################################################################################################################
-                key.DBType = EDBType.PCKeyword;
+                key.DBType = EDBType.KeywordRpt;
                 // The last argument asks for ten keywords, matching the method name.
-                List<KeywordTopViewModel> keywordList = BKeyword.GetKeywordTop10Cost(key, config.CurrentStartDate, config.CurrentEndDate, 10);
+                List<MKeyword> keywordList = BKeyword.GetKeywordTop10Cost(key, config.CurrentStartDate, config.CurrentEndDate, 10);
                 if (keywordList != null) reportData.List_KeywordRpt.AddRange(keywordList);
                 else BllLog.Bll.Print.Error("关键词报表集Top10为空!");
                 //######搜索词TOP20##################################################################################################################################################
-                key.DBType = EDBType.PCQueryword;
+                key.DBType = EDBType.QuerywordRpt;
                 List<MSumQueryword> queryList = BQueryword.GetTop20(key, config.CurrentStartDate, config.CurrentEndDate);
                 if (queryList != null) reportData.List_QuerywordRpt.AddRange(queryList);
                 else BllLog.Bll.Print.Error("搜索词报表集TOP20为空!");

@@ -1,8 +1,12 @@
 using Report.Bll.BLLManager;
 using Report.Model.Common;
 using Report.Model.ReportDB;
+using Report.Model.ReportDB.TableColumn;
+using Report.Model.SQL.Enum;
 using Report.Model.SQL.Model;
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data.Common;
 
 namespace Report.Bll.QuerywordReport
@@ -35,6 +39,21 @@ namespace Report.Bll.QuerywordReport
         public static void ReaderSumToModel(DbDataReader aReader, MSumQueryword aTargetModel)
         {
             BTable.ReaderToModel(aReader, aTargetModel);
+        }
+
+        /// <summary>
+        /// The twenty search terms of most clicks in the sums stored for ranges within the days, each
+        /// with its summed clicks; null when the read failed.
+        /// </summary>
+        public static List<MSumQueryword> GetTop20(DBKey aKey, DateTime aStartDate, DateTime aEndDate)
+        {
+            List<MSumQueryword> list = GetSumList(aKey,
+                new List<SqlWhere> { BLLFactory.SumQueryword.GetWhereBetweenAnd(ESqlConnectionSign.And, ESumQueryword.RStartDate, aStartDate.Date, aEndDate.Date.AddDays(1).AddSeconds(-1)),
+                    BLLFactory.SumQueryword.GetWhereBetweenAnd(ESqlConnectionSign.And, ESumQueryword.REndDate, aStartDate.Date, aEndDate.Date.AddDays(1).AddSeconds(-1)) },
+                new List<SqlSort> { new SqlSort { ColumnName = ESumQueryword.RClick, Order = ESqlOrder.Desc } },
+                new List<SqlGroup> { BLLFactory.SumQueryword.GetGroup(ESumQueryword.Queryword) },
+                new SqlColumn { ColumnName = "Queryword, SUM(RClick) AS RClick" });
+            return list == null ? null : list.Take(20).ToList();
         }
     }
 }

@@ -12,7 +12,6 @@ using Report.Model.Log;
 using Report.Model.SQL.Model;
 using Report.Model.SQL.Enum;
 using Report.Model.ReportDB;
-using Report.Model.ReportDB.Basic;
 using Report.Model.Common;
 
 using Report.DataInterface;
@@ -22,14 +21,13 @@ using Report.DataInterface.Basic;
 using Report.Bll.BLLManager;
 using Report.Bll.Log;
 
-using Privonex.shenmaapi.Utility;
-using Privonex.shenmaapi;
-using Privonex.shenmaapi.Model;
-using Privonex.shenmaapi.Api;
-using Privonex.shenmaapi.Protocol.Api;
+using Jwsem.shenmaapi.Utility;
+using Jwsem.shenmaapi;
+using Jwsem.shenmaapi.Model;
+using Jwsem.shenmaapi.Api;
+using Jwsem.shenmaapi.Protocol.Api;
 using Report.BLL.Report;
 using Pro.Common;
-using Report.Model.QueueMgs;
 
 namespace Report.Bll.ReportDB
 {
@@ -347,9 +345,8 @@ namespace Report.Bll.ReportDB
                             }
                             vmodel.CopyNew(tmodel);
                             ((MAccountRpt)vmodel).AccountName = fileFilter.AccountName;
-                            // A row whose date prints as this literal is labelled with today's
-                            // date instead of its own.
-                            if (tmodel.RDate.ToShortDateString().Equals("0001/1/1 0:00:00"))
+                            // A row without a date is labelled with today's date.
+                            if (tmodel.RDate == default(DateTime))
                             {
                                 vmodel.VDataRange = DateTime.Now.ToShortDateString();
                             }
@@ -559,11 +556,10 @@ namespace Report.Bll.ReportDB
             try
             {
                 List<SqlWhere> wheres = new List<SqlWhere>();
-                SqlWhere w = Dal.GetWhereEqual(ESqlConnectionSign.ALang, "AccountID", aAccountID);
+                SqlWhere w = Dal.GetWhereEqual(ESqlConnectionSign.And, "AccountID", aAccountID);
                 wheres.Add(w);
-                Dal.GetWhereEqual(ESqlConnectionSign.ALang, "AccountID", aAccountID);
-                wheres.Add(w);
-                Dal.GetWhereEqual(ESqlConnectionSign.ALang, "AccountID", aAccountID);
+                // The table has no report type column, so aRType is not filtered on.
+                w = Dal.GetWhereEqual(ESqlConnectionSign.And, "RDate", aRDate);
                 wheres.Add(w);
                 //实例化列表
                 List<MAccountRpt> list = new List<MAccountRpt>();
@@ -955,10 +951,10 @@ namespace Report.Bll.ReportDB
                     // stamped at any time on the last day still match. A last date of the 10th
                     // gives an upper bound of the 10th at 23:59:59.
                     List<SqlWhere> wheres = new List<SqlWhere> { new SqlWhere {ColumnName="RDate",
-                                      Connection=ESqlConnectionSign.ALang, Search=ESqlSearchSign.Between,Value=new object[]{queryStartDate,
+                                      Connection=ESqlConnectionSign.And, Search=ESqlSearchSign.BetweenAnd,Value=new object[]{queryStartDate,
                                                queryEndDate.AddDays(1).AddSeconds(-1) } } };
 
-                    List<SqlSort> orders = new List<SqlSort> { new SqlSort { ColumnName = "RDate", Order = ESqlOrder.ALang } };
+                    List<SqlSort> orders = new List<SqlSort> { new SqlSort { ColumnName = "RDate", Order = ESqlOrder.Asc } };
                     GetDataReader(aKey, wheres, orders, null, delegate (DbDataReader reader)
                     {
                         if (reader != null)
@@ -1041,8 +1037,8 @@ namespace Report.Bll.ReportDB
                     var queryEndDate = dateMap.Last().Key;
                     var moReports = new List<MAccountRpt>();
                     List<SqlWhere> wheres = new List<SqlWhere> { new SqlWhere {ColumnName="RDate",
-                                 Connection=ESqlConnectionSign.ALang, Search=ESqlSearchSign.Between,Value=new object[]{queryStartDate, queryEndDate.AddDays(1).AddSeconds(-1) } } };
-                    List<SqlSort> orders = new List<SqlSort> { new SqlSort { ColumnName = "RDate", Order = ESqlOrder.ALang } };
+                                 Connection=ESqlConnectionSign.And, Search=ESqlSearchSign.BetweenAnd,Value=new object[]{queryStartDate, queryEndDate.AddDays(1).AddSeconds(-1) } } };
+                    List<SqlSort> orders = new List<SqlSort> { new SqlSort { ColumnName = "RDate", Order = ESqlOrder.Asc } };
                     GetDataReader(aKey, wheres, orders, null, delegate (DbDataReader reader)
                     {
 
@@ -1115,9 +1111,9 @@ namespace Report.Bll.ReportDB
                     // This query uses the caller's startDate and endDate. The clamped dateMap
                     // bounds are not used here, so the range can reach past today.
                     List<SqlWhere> wheres = new List<SqlWhere> { new SqlWhere {ColumnName=ReportFileFilter.RPT_RESDATE,
-                                 Connection=ESqlConnectionSign.ALang, Search=ESqlSearchSign.Between,Value=new object[]{startDate.Date,
+                                 Connection=ESqlConnectionSign.And, Search=ESqlSearchSign.BetweenAnd,Value=new object[]{startDate.Date,
                                                endDate.AddDays(1).Date.AddSeconds(-1) } } };
-                    List<SqlSort> orders = new List<SqlSort> { new SqlSort { ColumnName = ReportFileFilter.RPT_RESDATE, Order = ESqlOrder.ALang } };
+                    List<SqlSort> orders = new List<SqlSort> { new SqlSort { ColumnName = ReportFileFilter.RPT_RESDATE, Order = ESqlOrder.Asc } };
                     GetDataReader(aKey, wheres, orders, null, delegate (DbDataReader reader)
                     {
 
@@ -1140,12 +1136,11 @@ namespace Report.Bll.ReportDB
                                 var value1 = (Int64)reader[ReportFileFilter.RPT_RESCTR];
                                 moReport.RCtr = MyTools.ConvertCtrToPer(value1);
                                 moReports.Add(moReport);
-
+                                dateMap.Remove(moReport.RDate.Date);
                             }
                         }
                     });
-                    // No day is removed from dateMap in this method, so a filler row is appended
-                    // for every date in the clamped range.
+                    // Only the days without a stored row are left in dateMap and get filler rows.
                     if (dateMap.Count != 0)
                     {
                         foreach (var date in dateMap)
@@ -1174,7 +1169,7 @@ namespace Report.Bll.ReportDB
                 AccountService accServices = new AccountService(AuthHeaderFactory.GetAuthHeaderByID(aKey.Key));
                 AccountInfoType info = null;
                 var r = accServices.getAccountInfo();
-                if (r.status == ResultStatus.success)
+                if (r.status == Jwsem.shenmaapi.ResultStatus.Success)
                 {
                     info = r.body.accountInfoType;
                     if (r.body != null)
@@ -1198,7 +1193,7 @@ namespace Report.Bll.ReportDB
                 // fresh data for the window.
                 accFDowner.Download(startDate, endDate);
                 List<SqlWhere> wheres = new List<SqlWhere> { };
-                SqlWhere swhere = Dal.GetWhereBetweenAnd(ESqlConnectionSign.ALang, ("RDate"), startDate, endDate);
+                SqlWhere swhere = Dal.GetWhereBetweenAnd(ESqlConnectionSign.And, ("RDate"), startDate, endDate);
                 wheres.Add(swhere);
                 // If this returns null because of a database error, the totals stay at their
                 // defaults and eDto is still returned.
@@ -1256,7 +1251,7 @@ namespace Report.Bll.ReportDB
                 // Downloads the requested range before reading it back from the local table.
                 accFDowner.Download(startDate, endDate);
                 List<SqlWhere> wheres = new List<SqlWhere> { };
-                SqlWhere swhere = Dal.GetWhereBetweenAnd(ESqlConnectionSign.ALang, ("RDate"), startDate, endDate);
+                SqlWhere swhere = Dal.GetWhereBetweenAnd(ESqlConnectionSign.And, ("RDate"), startDate, endDate);
                 wheres.Add(swhere);
                 var list = GetList(aKey, wheres, null, null, null);
                 if (list != null && list.Count > 0)

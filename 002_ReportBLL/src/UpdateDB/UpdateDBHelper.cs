@@ -1,19 +1,9 @@
 using Jwsem.MainSDK.Models;
 using Report.Bll.BLLManager;
 using Report.Bll.Log;
-using Report.DataSqlite.Access;
-using Report.DataSqlite.Common;
-using Report.DataSqlite.Coms;
-using Report.DataSqlite.Entity;
 using Report.DataSqlite.Manager;
-using Report.DataSqlite.Reports;
-using Report.DataSqlite.SQLReleaser;
-using Report.DataSqlite.SQLStruct;
 using Report.Model;
-using Report.Model.ApiResponse.Report;
 using Report.Model.Common;
-using Report.Model.Common.Retrieval.ComboBox;
-using Report.Model.ExcelModel;
 using Report.Model.Log;
 using System;
 using System.Collections.Generic;
@@ -44,34 +34,34 @@ namespace Report.Bll.UpdateDB
                 {
                     // Each account gets one key per report database, ten in all. CityReport has no
                     // version list in GetVersionList, so its databases are never changed.
-                    DBKey tAccount = new DBKey() { DBType = CommEnum.EDBType.AccountReport, Key = tItem.AccID.ToString() };
+                    DBKey tAccount = new DBKey() { DBType = Model.CommEnum.EDBType.AccountRpt, Key = tItem.AccID.ToString() };
                     tKeyList.Add(tAccount);
 
-                    DBKey tPlan = new DBKey() { DBType = CommEnum.EDBType.PlanReport, Key = tItem.AccID.ToString() };
+                    DBKey tPlan = new DBKey() { DBType = Model.CommEnum.EDBType.PlanRpt, Key = tItem.AccID.ToString() };
                     tKeyList.Add(tPlan);
 
-                    DBKey tGroup = new DBKey() { DBType = CommEnum.EDBType.GroupReport, Key = tItem.AccID.ToString() };
+                    DBKey tGroup = new DBKey() { DBType = Model.CommEnum.EDBType.GroupRpt, Key = tItem.AccID.ToString() };
                     tKeyList.Add(tGroup);
 
-                    DBKey tKeyword = new DBKey() { DBType = CommEnum.EDBType.KeywordReport, Key = tItem.AccID.ToString() };
+                    DBKey tKeyword = new DBKey() { DBType = Model.CommEnum.EDBType.KeywordRpt, Key = tItem.AccID.ToString() };
                     tKeyList.Add(tKeyword);
 
-                    DBKey tCreative = new DBKey() { DBType = CommEnum.EDBType.CreativeReport, Key = tItem.AccID.ToString() };
+                    DBKey tCreative = new DBKey() { DBType = Model.CommEnum.EDBType.IdeaRpt, Key = tItem.AccID.ToString() };
                     tKeyList.Add(tCreative);
 
-                    DBKey tQueryword = new DBKey() { DBType = CommEnum.EDBType.QuerywordReport, Key = tItem.AccID.ToString() };
+                    DBKey tQueryword = new DBKey() { DBType = Model.CommEnum.EDBType.QuerywordRpt, Key = tItem.AccID.ToString() };
                     tKeyList.Add(tQueryword);
 
-                    DBKey tRegion = new DBKey() { DBType = CommEnum.EDBType.Region, Key = tItem.AccID.ToString() };
+                    DBKey tRegion = new DBKey() { DBType = Model.CommEnum.EDBType.RegionRpt, Key = tItem.AccID.ToString() };
                     tKeyList.Add(tRegion);
 
-                    DBKey tClient = new DBKey() { DBType = CommEnum.EDBType.ReportClient, Key = tItem.AccID.ToString() };
+                    DBKey tClient = new DBKey() { DBType = Model.CommEnum.EDBType.ReportClient, Key = tItem.AccID.ToString() };
                     tKeyList.Add(tClient);
 
-                    DBKey tInvalidate = new DBKey() { DBType = CommEnum.EDBType.InvalidateReport, Key = tItem.AccID.ToString() };
+                    DBKey tInvalidate = new DBKey() { DBType = Model.CommEnum.EDBType.InvalidClickRpt, Key = tItem.AccID.ToString() };
                     tKeyList.Add(tInvalidate);
 
-                    DBKey tCity = new DBKey() { DBType = CommEnum.EDBType.CityReport, Key = tItem.AccID.ToString() };
+                    DBKey tCity = new DBKey() { DBType = Model.CommEnum.EDBType.CityRpt, Key = tItem.AccID.ToString() };
                     tKeyList.Add(tCity);
                 }
 
@@ -247,35 +237,35 @@ namespace Report.Bll.UpdateDB
             }
             switch (aDBKey.GetDBType())
             {
-                case Model.CommEnum.EDBType.AccountReport:
+                case Model.CommEnum.EDBType.AccountRpt:
                     {
                         return UpdateVersion.Version_AccountReport;
                     }
-                case Model.CommEnum.EDBType.PlanReport:
+                case Model.CommEnum.EDBType.PlanRpt:
                     {
                         return UpdateVersion.Version_PlanReport;
                     }
-                case Model.CommEnum.EDBType.KeywordReport:
+                case Model.CommEnum.EDBType.KeywordRpt:
                     {
                         return UpdateVersion.Version_KeywordReport;
                     }
-                case Model.CommEnum.EDBType.QuerywordReport:
+                case Model.CommEnum.EDBType.QuerywordRpt:
                     {
                         return UpdateVersion.Version_QuerywordReport;
                     }
-                case Model.CommEnum.EDBType.GroupReport:
+                case Model.CommEnum.EDBType.GroupRpt:
                     {
                         return UpdateVersion.Version_GroupReport;
                     }
-                case Model.CommEnum.EDBType.CreativeReport:
+                case Model.CommEnum.EDBType.IdeaRpt:
                     {
                         return UpdateVersion.Version_CreativeReport;
                     }
-                case Model.CommEnum.EDBType.InvalidateReport:
+                case Model.CommEnum.EDBType.InvalidClickRpt:
                     {
                         return UpdateVersion.Version_InvalidateReport;
                     }
-                case Model.CommEnum.EDBType.Region:
+                case Model.CommEnum.EDBType.RegionRpt:
                     {
                         return UpdateVersion.Version_RegionReport;
                     }

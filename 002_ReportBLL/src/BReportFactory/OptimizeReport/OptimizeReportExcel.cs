@@ -10,7 +10,6 @@ using Report.Model.Common;
 using Report.Bll.BReportFactory.OptimizeReport;
 using Report.Model;
 using Report.Model.ReportDB;
-using Report.Bll.Log.BllLog;
 using Report.Bll.BCommons;
 
 
@@ -34,7 +33,7 @@ namespace Report.Bll.BReportFactory.OptimizeReport
             //任务取消？
             if (aTaskMate.TaskCancel)
             {
-                return new ActionResult { Status = ResultStatus.Error, ErrorMessage = "*Cancel*" };
+                return new ActionResult { Status = ResultStatus.Fail, ErrorMessage = "*Cancel*" };
             }
             try
             {
@@ -52,22 +51,22 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                 //执行结果
                 if (!BCommon.InitReportFile(aTempPath, aFileName, Report.Model.FileExtension.xls.GetAttachBinderData(), out aTempFile))
                 {
-                    return new ActionResult { Status = ResultStatus.Error, ErrorMessage = "初始化模糊否定建议pdf报告模板出错" };
+                    return new ActionResult { Status = ResultStatus.Fail, ErrorMessage = "初始化模糊否定建议pdf报告模板出错" };
                 }
              
                 if (!File.Exists(aTempFile))
                 {
-                    return new ActionResult { Status = ResultStatus.Error, ErrorMessage = "*模糊否定建议测检测模板文件为空*" };
+                    return new ActionResult { Status = ResultStatus.Fail, ErrorMessage = "*模糊否定建议测检测模板文件为空*" };
                 }
 
                 //任务取消？
                 if (aTaskMate.TaskCancel)
                 {
-                    return new ActionResult { Status = ResultStatus.Error, ErrorMessage = "*Cancel*" };
+                    return new ActionResult { Status = ResultStatus.Fail, ErrorMessage = "*Cancel*" };
                 }
                 //取数据
                 aData = new OptimizeReportData();
-                bool bDataGet = OptimizeReportDataMgr.GetReportData(aDBKey, aReportInfo, out aData,aComm);
+                bool bDataGet = OptimizeReportHelper.GetReportData(aDBKey, aReportInfo, out aData,aComm);
                 //设置excel工作簿。
 
                 aBExcelHelper = new BExcelHelper(aTempFile);
@@ -76,12 +75,12 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                 // calling SaveData, so nothing is written back.
                 if (!bDataGet)
                 {
-                    return new ActionResult { Status = ResultStatus.Error, ErrorMessage = "*取数失败*" };
+                    return new ActionResult { Status = ResultStatus.Fail, ErrorMessage = "*取数失败*" };
                 }
                 //任务取消？
                 if (aTaskMate.TaskCancel)
                 {
-                    return new ActionResult { Status = ResultStatus.Error, ErrorMessage = "*Cancel*" };
+                    return new ActionResult { Status = ResultStatus.Fail, ErrorMessage = "*Cancel*" };
                 }
 
                 string sDateOld = "优化前时间：" + aReportInfo.CurrentStartDate.ToString("yyyy年MM月dd日");
@@ -507,13 +506,13 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                 catch (Exception ex)
                 {
                     Report.Bll.Log.BllLog.Bll.Print.Error(ex);
-                    return new ActionResult { Status = ResultStatus.Error, ErrorMessage = ex.Message };
+                    return new ActionResult { Status = ResultStatus.Fail, ErrorMessage = ex.Message };
                 }
             }
             catch (Exception ex)
             {
                 Report.Bll.Log.BllLog.Bll.Print.Error(ex);
-                return new ActionResult { Status = ResultStatus.Error, ErrorMessage = ex.Message };
+                return new ActionResult { Status = ResultStatus.Fail, ErrorMessage = ex.Message };
             }
         }
 
