@@ -1,7 +1,7 @@
 namespace Report.Bll.BReportFactory
 {
     /// <summary>
-    /// The region list as JSON: the provinces and the cities the reports name, by administrative code.
+    /// The region list as JSON: the provinces (level 1) and two cities (level 2), by administrative division code.
     /// </summary>
     public class RegionDataSource
     {

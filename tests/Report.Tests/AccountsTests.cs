@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.IO;
+using System.Linq;
+using NPOI.HSSF.UserModel;
+using Report.Bll.BCommons;
+using Report.Bll.BLLManager;
+using Report.Bll.BReportFactory;
+using Report.Bll.BReportFactory.OptimizeReport;
+using Report.Bll.ReportDB;
+using Report.Bll.UpdateDB;
+using Report.Bll.ReportDownload;
+using Report.Model;
+using Report.Model.CommEnum;
+using Report.Model.Common;
+using Report.Model.ReportDB;
+using Report.Model.SQL.Model;
+using Xunit;
+
+namespace Report.Tests
+{
+    [Collection("Platform")]
+    public class AccountsTests
+    {
+        static DateTime D(int aDays) => DateTime.Today.AddDays(aDays);
+
+        static readonly DBKey Key = new DBKey { DBType = EDBType.SQLite, Key = "7" };
+
+        // date, account, plan, impressions, clicks, cost, invalid clicks, invalid cost
+        readonly string _dir = TestPlatform.Create("p7", D(-3).ToString("yyyy-MM-dd") + ",7,1,100,10,30,0,0", D(-2).ToString("yyyy-MM-dd") + ",7,2,200,20,40,0,0");
+
+        public AccountsTests()
+        {
+            File.WriteAllText(Path.Combine(_dir, "accounts.csv"), "id,name,username,password,token,balance,budget,status\n7,a7,u7,p7,t7,1000,50,100\n");
+            BGlobalConfig.ReportFileFolder = Path.Combine(_dir, "files");
+        }
+
+        static MAccountRpt Row(DateTime aDay, double aCost) => new MAccountRpt { AccountID = 7, AccountName = "a7", RDate = aDay, RCost = aCost, RImpression = 100, RClick = 4, RCpc = 2.5, RCtr = 400 };
+
+        static DbConnection Conn() => BLLFactory.DBManager.DbCon.GetConn(Key);
+
+        static object Scalar(string aSql) { var c = Conn().CreateCommand(); c.CommandText = aSql; return c.ExecuteScalar(); }
+
+        static void Exec(string aSql) { var c = Conn().CreateCommand(); c.CommandText = aSql; c.ExecuteNonQuery(); }
+
+        [Fact]
+        public void GridLoadsRowsInTheCallersOrderFromItsIndexQuery()
+        {
+            Assert.Equal(3, BAccountRpt.Replace(Key, new List<MAccountRpt> { Row(D(-3), 1), Row(D(-2), 2), Row(D(-1), 3) }));
+            var filter = new BaseReportFileFilter { StartDate = D(-3), EndDate = D(-2), IsSingleDay = true, AccountName = "a7" };
+            var ids = new List<long>();
+            using (var reader = BAccountRpt.GridSelectIndexCommand(Key, filter, null, null, new SqlColumn { ColumnName = "ID" }).ExecuteReader())
+                while (reader.Read()) ids.Add((long)reader[0]);
+            ids.Reverse();
+            var rows = BAccountRpt.GridLoadData(Key, ids, filter, null).Cast<VAccountRpt>().ToList();
+            Assert.Equal(new[] { 2.0, 1.0 }, rows.Select(r => r.RCost));
+            Assert.Equal(D(-2).ToShortDateString(), rows[0].VDataRange);
+        }
+
+        [Fact]
+        public void GetByIndexFindsTheAccountsRowOfThatDate()
+        {
+            BAccountRpt.Insert(Key, new List<MAccountRpt> { Row(D(-3), 1), Row(D(-2), 2) });
+            Assert.Equal(2, BAccountRpt.GetByIndex(Conn(), 7, 0, D(-2)).RCost);
+            BAccountRpt.Update(Key, new List<SqlWhere> { BLLFactory.AccountRpt.GetWhereEqual(Model.SQL.Enum.ESqlConnectionSign.And, "RDate", D(-3)) }, 9.0, "RCost");
+            Assert.Equal(9, BAccountRpt.GetByIndex(Conn(), 7, 0, D(-3)).RCost);
+            Assert.Equal(2, BAccountRpt.Delete(Key, null));
+            Assert.Null(BAccountRpt.GetByIndex(Conn(), 7, 0, D(-2)));
+        }
+
+        // Each day of the range appears once: with its stored row, or as a filler row holding only the date.
+        [Fact]
+        public void DaySeriesFillsEachDayWithoutData()
+        {
+            BAccountRpt.Replace(Key, new List<MAccountRpt> { Row(D(-3), 1), Row(D(-1), 3) });
+            foreach (var days in new[] { BAccountRpt.GetPcReportData(Key, D(-3), D(-1)), BAccountRpt.GetAllReportData(Key, D(-3), D(-1)) })
+            {
+                Assert.Equal(new[] { D(-3), D(-1), D(-2) }, days.Select(r => r.RDate));
+                Assert.Equal(new[] { 1.0, 3.0, 0.0 }, days.Select(r => r.RCost));
+                Assert.Equal(4, days[0].RCtr);
+            }
+            Assert.Null(BAccountRpt.GetMobileReportData(Key, D(0), D(1)));
+        }
+
+        [Fact]
+        public void SevenDayBannerSumsTheDownloadedDaysWithThePlatformsAccountInfo()
+        {
+            var seven = BAccountRpt.GetSevenDaysReport(Key, new TaskCommand(Key, "报告下载", null));
+            Assert.Equal(("a7", 7L, "正常状态", 1000.0, 50.0), (seven.AccName, seven.AccId, seven.AccStatus, seven.Blance, seven.Budget));
+            Assert.Equal((70.0, 300L, 30L, 10.0, 28.0), (seven.RCost, seven.RImpression, seven.RClick, seven.SevenCostAvg, seven.LeftDays));
+            Assert.Equal(40, BAccountRpt.GetAccountReportFromDateRange(Key, D(-2), D(-2), new TaskCommand(Key, "报告下载", null)).RCost);
+        }
+
+        [Fact]
+        public void OptimizeReportWritesTheFiguresIntoTheTemplate()
+        {
+            new PlanReportManage(new TaskCommand(Key, "报告下载", null)).Download(D(-3), D(-2));
+            var config = new OptimizeReportConfig { CurrentStartDate = D(-3), CurrentEndDate = D(-2), RelativeStartDate = D(-5), RelativeEndDate = D(-4), FileName = "r", IsCircleDate = true };
+            var result = OptimizeReportExcel.CreateReportWork(new TaskMate { TaskAccountID = 7 }, config, out string path, new TaskCommand(Key, "报告导出任务", null));
+            Assert.Equal(ResultStatus.Success, result.Status);
+            var book = new HSSFWorkbook(File.OpenRead(Path.Combine(BGlobalConfig.ReportFileFolder, "r.xls")));
+            var trend = book.GetSheet("PC&移动端消费趋势");
+            Assert.Equal(new[] { 30.0, 40.0 }, new[] { 1, 2 }.Select(r => trend.GetRow(r).GetCell(1).NumericCellValue));
+            Assert.Equal(D(-3), trend.GetRow(1).GetCell(0).DateCellValue);
+            Assert.Equal("a7", book.GetSheet("优化建议对比表").GetRow(13).GetCell(18).StringCellValue);
+            Assert.Equal("70.00", book.GetSheet("优化建议对比表").GetRow(17).GetCell(24).StringCellValue);
+            Assert.Contains("账户名称：a7", ((HSSFPatriarch)book.GetSheet("优化建议对比表").DrawingPatriarch).Children.OfType<HSSFTextbox>().ElementAt(1).String.String);
+            Assert.Equal(0.5714, book.GetSheet("计划优化前后对比").GetRow(1).GetCell(1).NumericCellValue);
+        }
+
+        [Fact]
+        public void RegionFoundByCodeAndByName()
+        {
+            Assert.Equal("广东", RegionFactory.GetRegionByAreaCode(440000).areaname);
+            Assert.Equal(440100, RegionFactory.GetRegionByAreaName("广州").areacode);
+            Assert.Equal("广州", RegionFactory.GetRegionContainAreaName(2, "广").areaname);
+        }
+
+        static readonly List<DBKey> Region = new List<DBKey> { new DBKey { DBType = EDBType.RegionRpt, Key = "7" } };
+
+        // A new database is at the newest version, so no script runs (the RegionReport one would fail: no such table).
+        [Fact]
+        public void UpgradeFromAnOlderVersionRunsTheNewerScripts()
+        {
+            Assert.True(UpdateDBHelper.ToUpdateDB(Region));
+            Exec("UPDATE DatabaseVersion SET Version = '0.9.0.0'; CREATE TABLE RegionReport (RPlatformID INTEGER); INSERT INTO RegionReport VALUES (0)");
+            Assert.True(UpdateDBHelper.ToUpdateDB(Region));
+            Assert.Equal(1L, Scalar("SELECT RPlatformID FROM RegionReport WHERE unique_index IS NULL"));
+        }
+
+        [Fact]
+        public void UpgradeMeetingAFailingScriptRollsBack()
+        {
+            Exec("UPDATE DatabaseVersion SET Version = '0.9.0.0'; CREATE TABLE RegionReport (RPlatformID INTEGER, unique_index TEXT); INSERT INTO RegionReport VALUES (0, '')");
+            Assert.False(UpdateDBHelper.ToUpdateDB(Region));
+            Assert.Equal(0L, Scalar("SELECT RPlatformID FROM RegionReport"));
+        }
+    }
+}
