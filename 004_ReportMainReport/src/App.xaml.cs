@@ -1,4 +1,6 @@
 using System.Windows;
+using Jwsem.MainSDK;
+using Report.Bll.BCommons;
 
 namespace Report.MainReport
 {
@@ -10,6 +12,8 @@ namespace Report.MainReport
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            // The host hands over its report permission; the report folders keep their settings' defaults.
+            BGlobalConfig.ReportPermission = SdkManager.GetReportPermission();
             new MainWindow().Show();
         }
     }
