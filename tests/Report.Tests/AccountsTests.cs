@@ -129,6 +129,26 @@ namespace Report.Tests
             Assert.Equal(1L, Scalar("SELECT RPlatformID FROM RegionReport WHERE unique_index IS NULL"));
         }
 
+        // The ten keys of each account share its one connection: their upgrades must not run into each other.
+        [Fact]
+        public void UpgradeOfSeveralAccountsReachesEachDatabase()
+        {
+            var keys = new[] { Key, new DBKey { DBType = EDBType.SQLite, Key = "8" } };
+            foreach (var key in keys)
+            {
+                var c = BLLFactory.DBManager.DbCon.GetConn(key).CreateCommand();
+                c.CommandText = "UPDATE DatabaseVersion SET Version = '0.9.0.0'; CREATE TABLE RegionReport (RPlatformID INTEGER); INSERT INTO RegionReport VALUES (0)";
+                c.ExecuteNonQuery();
+            }
+            UpdateDBHelper.ToUpdateDB(new List<Jwsem.MainSDK.Models.ResGetAccList> { new() { AccID = 7 }, new() { AccID = 8 } });
+            foreach (var key in keys)
+            {
+                var c = BLLFactory.DBManager.DbCon.GetConn(key).CreateCommand();
+                c.CommandText = "SELECT RPlatformID FROM RegionReport WHERE unique_index IS NULL";
+                Assert.Equal(1L, c.ExecuteScalar());
+            }
+        }
+
         [Fact]
         public void UpgradeMeetingAFailingScriptRollsBack()
         {

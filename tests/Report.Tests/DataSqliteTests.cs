@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
+using System.Linq;
+using Report.Bll.InvalidClickReport;
 using Report.DataInterface.Basic;
 using Report.DataSqlite.Manager;
 using Report.DataSqlite.ReportDB.Base;
@@ -95,11 +97,13 @@ namespace Report.Tests
         {
             var plan = new DPlan();
             Replace(plan, P(1, D1, 1, 10, 100), P(2, D1, 2, 30, 100), P(1, D2, 50, 50, 50), P(1, Today, 4, 1, 10), P(2, Today, 6, 1, 10));
-            var range = new BaseReportFileFilter { StartDate = D1, EndDate = D1, IsSingleDay = true };
-            Assert.Equal(new[] { "3:40:200:20:0.075" }, Rows(plan.GetSelectSingleCommand(_conn, range, null, null, null, null), r => $"{r["ALLCOST"]}:{r["ALLCLICK"]}:{r["ALLIMPRESSION"]}:{r["CTR"]}:{r["CPC"]}"));
-            Assert.Equal(new object[] { 1.0 }, Rows(plan.GetSelectSingleCommand(_conn, range, new List<long> { 1 }, null, null, null), r => r["ALLCOST"]));
+            var byPlan = new List<SqlSort> { plan.GetSort(MPlan.CPlanID, ESqlOrder.Asc) };
+            var range = new BaseReportFileFilter { StartDate = D1, EndDate = D2 };
+            Assert.Equal(new[] { "1:51:60:150:40", "2:2:30:100:30" }, Rows(plan.GetSelectSingleCommand(_conn, range, null, null, byPlan, null), r => $"{r[MPlan.CPlanID]}:{r["ALLCOST"]}:{r["ALLCLICK"]}:{r["ALLIMPRESSION"]}:{r["CTR"]}"));
+            range.IsSingleDay = true;
+            Assert.Equal(new object[] { 1.0, 50.0 }, Rows(plan.GetSelectSingleCommand(_conn, range, new List<long> { 1 }, null, byPlan, null), r => r["ALLCOST"]));
             var today = new BaseReportFileFilter { StartDate = Today, EndDate = Today, IsSingleDay = true };
-            Assert.Equal(new object[] { 10.0 }, Rows(plan.GetSelectSingleCommand(_conn, today, null, null, null, null), r => r["ALLCOST"]));
+            Assert.Equal(new object[] { 4.0, 6.0 }, Rows(plan.GetSelectSingleCommand(_conn, today, null, null, byPlan, null), r => r["ALLCOST"]));
 
             // City level: each city row carries its own city's totals.
             var city = new DCityReport();
@@ -119,6 +123,27 @@ namespace Report.Tests
             var account = new DAccountRpt();
             Replace(account, new MAccountRpt { AccountID = 42, RDate = D1, RCost = 3, RClick = 2, RImpression = 4 }, new MAccountRpt { AccountID = 42, RDate = D2, RCost = 5, RClick = 2, RImpression = 4 });
             Assert.Equal(new[] { "2:42:" + D2 + ":8:4:2:5000" }, Rows(account.GetSelectAllCommand(_conn, D1, D2, null, null, null), r => $"{r["ID"]}:{r["AccountID"]}:{(DateTime)r["RDate"]}:{r["RCost"]}:{r["RClick"]}:{r["RCpc"]}:{r["RCtr"]}"));
+        }
+
+        // Per day, each row carries its own day's totals and date; the caller's conditions pick the rows.
+        [Fact]
+        public void SingleDayReportRowsKeepTheirOwnDayAndTheCallersConditions()
+        {
+            var group = new DGroup();
+            Replace(group, G(1, 10, "a", D1, 1), G(1, 10, "a", D2, 2), G(1, 11, "b", D1, 4));
+            var days = new BaseReportFileFilter { StartDate = D1, EndDate = D2, IsSingleDay = true };
+            Assert.Equal(new[] { "10:1", "10:2", "11:4" }, Rows(group.GetSelectSingleCommand(_conn, days, null, null, new List<SqlSort> { group.GetSort("UUID", ESqlOrder.Asc) }, null), r => r["GroupID"] + ":" + r["SumRClick"]));
+
+            var invalid = new DInvalidClick();
+            Replace(invalid, new MInvalidClick { RDate = D1, Clicks = 5 }, new MInvalidClick { RDate = D2, Clicks = 3 });
+            var models = new List<MInvalidClick>();
+            BInvalidClick.GetDataReader(invalid.GetSelectSingleCommand(_conn, days, null, null, null, null), r => { while (r.Read()) { var m = new MInvalidClick(); BInvalidClick.ReaderToModel(r, m); models.Add(m); } });
+            Assert.Equal(new[] { D1 + ":5", D2 + ":3" }, models.Select(m => m.RDate + ":" + m.Clicks));
+
+            var template = new DTemplate();
+            Replace(template, new MTemplate { TemIdeaID = 1, GroupID = 1, RDate = D1, RClick = 1 }, new MTemplate { TemIdeaID = 2, GroupID = 2, RDate = D1, RClick = 2 });
+            var oneGroup = new List<SqlWhere> { template.GetWhereEqual(ESqlConnectionSign.And, "GroupID", 1L) };
+            Assert.Equal(new object[] { 1L }, Rows(template.GetSelectSingleCommand(_conn, days, null, oneGroup, null, null), r => r["SumRClick"]));
         }
 
         [Fact]

@@ -86,9 +86,11 @@ namespace Report.Bll.UpdateDB
                 {
                     return true;
                 }
-                // Each database is upgraded on its own thread.
+                // Each database is upgraded on its own thread; the keys of one account share its
+                // connection, so each upgrade holds that file's writer lock.
                 Parallel.ForEach(aKeyList, taskKey =>
                 {
+                    BLLFactory.DBManager.DBLock.AcquireWriter(taskKey);
                     try
                     {
                         if (!ExecuteUpdateDB(taskKey))
@@ -101,6 +103,10 @@ namespace Report.Bll.UpdateDB
                         // An exception here is logged but does not clear updateResult. Only a
                         // false return from ExecuteUpdateDB marks the batch as failed.
                         Report.Bll.Log.BllLog.Bll.Print.Error(ex);
+                    }
+                    finally
+                    {
+                        BLLFactory.DBManager.DBLock.ReleaseWriter(taskKey);
                     }
                 });
                 return updateResult;
@@ -157,8 +163,8 @@ namespace Report.Bll.UpdateDB
         private static bool Update(DBKey aDBKey, List<IUpdateCommand> aCommandList)
         {
             var tConn = BLLFactory.DBManager.DbCon.GetConn(aDBKey);
-            // The transaction is opened on the shared connection for this key. Other users of that
-            // connection during the upgrade fall inside it.
+            // The transaction is opened on the shared connection for this key, under its writer
+            // lock. Other users of that connection during the upgrade fall inside it.
             DbTransaction tTransaction = tConn.BeginTransaction();
             try
             {

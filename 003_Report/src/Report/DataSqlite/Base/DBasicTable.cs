@@ -87,7 +87,8 @@ namespace Report.DataSqlite.Base
         /// Report query with totals: the rows (all, or those whose key is in IDs) joined to the sums of
         /// clicks, cost and impressions, with CTR and CPC, of their report key over the filter's dates
         /// (today's rows when it starts today), per day when the filter is single-day. The totals come
-        /// back as SumRClick, SumRCost, SumRImpression, SumRCtr and SumRCpc.
+        /// back as SumRClick, SumRCost, SumRImpression, SumRCtr and SumRCpc; the caller's conditions and
+        /// groups apply to the rows.
         /// </summary>
         public DbCommand GetSelectSingleCommand(DbConnection aConn, BaseReportFileFilter fileFilter, List<long> IDs, List<SqlWhere> aWhere, List<SqlSort> aSorts, List<SqlGroup> aGroups, params SqlColumn[] aColumns)
         {
@@ -108,12 +109,12 @@ namespace Report.DataSqlite.Base
             {
                 lSql.Append(" AND b.RDate=" + mTableName + ".RDate");
             }
+            List<SqlWhere> lWhere = new List<SqlWhere>(aWhere ?? new List<SqlWhere>());
             if (IDs != null && IDs.Count > 0)
             {
-                lSql.Append(" WHERE " + mTableName + "." + mKey + " IN (" + string.Join(",", IDs) + ")");
+                lWhere.Add(GetWhereContain(ESqlConnectionSign.And, mKey, IDs));
             }
-            SqlClauseBuilder.AppendOrderBy(lSql, aSorts);
-            return Command(aConn, lSql, null, null, null, lParams.ToArray());
+            return Command(aConn, lSql, lWhere, aGroups, aSorts, lParams.ToArray());
         }
         #endregion
 

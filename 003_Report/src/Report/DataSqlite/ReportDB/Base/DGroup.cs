@@ -663,7 +663,7 @@ namespace Report.DataSqlite.ReportDB.Base
             lSubSql.Append(lSumCost + "/ " + lSumClick + "AS RCpc");
             lSubSql.Append(",");
             lSubSql.Append("GroupID");
-            lSubSql.Append(" ");
+            lSubSql.Append(fileFilter.IsSingleDay ? ",RDate " : " ");
             lSubSql.Append("FROM " + MGroup.TableName + " ");
 
             var lWhere = new List<SqlWhere>();
@@ -740,9 +740,14 @@ namespace Report.DataSqlite.ReportDB.Base
             lSql.Append(" ");
             lSql.Append(" FROM " + MGroup.TableName + " ");
             // The subquery is aliased as b. Each detail row is joined to its group's totals by
-            // GroupID, so detail rows whose group has no rows in the date range drop out.
+            // GroupID (and by date when single-day), so detail rows whose group has no rows in the
+            // date range drop out.
             lSql.Append("JOIN (" + lSubSql.ToString() + ") b ON ");
             lSql.Append("b.GroupID=" + MGroup.TableName + ".GroupID ");
+            if (fileFilter.IsSingleDay)
+            {
+                lSql.Append("AND b.RDate=" + MGroup.TableName + ".RDate ");
+            }
             // A null or empty ID list adds no filter, so every joined group is returned. The IDs
             // are Int64 values written straight into the text, so only digits and signs can
             // appear.

@@ -711,7 +711,8 @@ namespace Report.DataSqlite.ReportDB.Base
                 // MAX(RDate) and MAX(ID) give the Stat row a date and an ID to join on. With
                 // grouping by ID these are simply the row's own values. Without grouping, the
                 // totals row carries the largest ID in the range, so the join below returns the
-                // range totals on that one record only.
+                // range totals on that one record only. The date is read from that record, where
+                // it keeps its column's date type.
                 sqlStat.Append("MAX(RDate) AS RDate");
                 sqlStat.Append(",MAX(ID) AS ID");
                 sqlStat.Append(" FROM " + MInvalidClick.TableName + " ");
@@ -776,7 +777,7 @@ namespace Report.DataSqlite.ReportDB.Base
                     }
                 }
 
-                sqlSelect.Append("Stat.RDate");
+                sqlSelect.Append("[" + MInvalidClick.TableName + "].RDate");
                 sqlSelect.Append(",");
                 sqlSelect.Append("Stat.Clicks");
                 sqlSelect.Append(",");

@@ -418,11 +418,11 @@ left join
             // so each plan produces one summary row per date rather than one row for the whole
             // range.
             List<SqlGroup> lSqlGroups = new List<SqlGroup>(){new SqlGroup()
-            { ColumnName = MPlan.CPlanID, TableName = "p" }};
+            { ColumnName = MPlan.CPlanID, TableName = MPlan.TableName }};
             if(fileFilter.IsSingleDay)
             {
                 lSqlGroups.Add(new SqlGroup()
-                    { ColumnName = MFile.CFileDate, TableName = "p" });
+                    { ColumnName = MFile.CFileDate, TableName = MPlan.TableName });
             }
             IPlan iPlan = new DPlan();
             // The day is compared by its short date string, which follows the current culture.
@@ -441,13 +441,12 @@ left join
                 lSqlWheres.Add(lSqlWhereBetweenAnd);
             }
 
-            // The WHERE and GROUP BY are applied to the inner query, so the outer query only adds
-            // the ID filter and ordering. The parameters gathered here are the only ones bound to
-            // the command.
+            // The WHERE is applied to the inner query; the outer query adds the ID filter, sums
+            // each group over the derived table and orders. The parameters gathered here are the
+            // only ones bound to the command.
             // The inner query names the plan table p, so its conditions do too.
             lSqlWheres.ForEach(w => w.TableName = "p");
             SqlClauseBuilder.AppendWhere(lCommSb, lSqlWheres, lCommParms);
-            SqlClauseBuilder.AppendGroupBy(lCommSb, lSqlGroups);
             StringBuilder lResultSb = new StringBuilder();
             lResultSb.Append("SELECT ");
             if (aColumns == null || aColumns.Length == 0)
@@ -508,6 +507,7 @@ left join
                     }
                 }
             }
+            SqlClauseBuilder.AppendGroupBy(lResultSb, lSqlGroups);
             // Ordering is applied to the outer query, so sort columns must be names visible on the
             // derived table, such as the aliases ALLCOST or CTR.
             SqlClauseBuilder.AppendOrderBy(lResultSb, aSorts);
