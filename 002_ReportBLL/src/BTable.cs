@@ -44,6 +44,57 @@ namespace Report.Bll
         }
 
         /// <summary>
+        /// Inserts the rows; the number written, -1 when the write failed.
+        /// </summary>
+        public static int Insert<T>(IBasicTable<T> aDal, DBKey aKey, List<T> aList)
+        {
+            return Execute(aDal, aDal.GetInsertCommand(BLLFactory.DBManager.DbCon.GetConn(aKey)), aList, null);
+        }
+
+        /// <summary>
+        /// Sets the value columns of the rows that meet the conditions, once per value row; the number
+        /// of rows changed, -1 when the write failed.
+        /// </summary>
+        public static int Update<T>(IBasicTable<T> aDal, DBKey aKey, List<SqlWhere> aWheres, List<T> aValueList, string[] aValueColumns)
+        {
+            return Execute(aDal, aDal.GetUpdateCommand(BLLFactory.DBManager.DbCon.GetConn(aKey), aWheres, aValueColumns), aValueList, aValueColumns);
+        }
+
+        /// <summary>
+        /// Deletes the rows that meet the conditions; the number deleted, -1 when it failed.
+        /// </summary>
+        public static int Delete<T>(IBasicTable<T> aDal, DBKey aKey, List<SqlWhere> aWheres)
+        {
+            return Execute(aDal, aDal.GetDeleteCommand(BLLFactory.DBManager.DbCon.GetConn(aKey), aWheres), new List<T> { default(T) }, new string[0]);
+        }
+
+        private static int Execute<T>(IBasicTable<T> aDal, DbCommand aComm, List<T> aList, string[] aColumns)
+        {
+            try
+            {
+                int total = 0;
+                foreach (T model in aList)
+                {
+                    if (aColumns == null)
+                    {
+                        aDal.SetParameter(aComm, model);
+                    }
+                    else
+                    {
+                        aDal.SetParameter(aComm, model, aColumns);
+                    }
+                    total += aDal.ExecuteNonQuery(aComm);
+                }
+                return total;
+            }
+            catch (Exception ex)
+            {
+                BllLog.Bll.Print.Error(ex);
+                return -1;
+            }
+        }
+
+        /// <summary>
         /// Runs the command and hands its reader to the callback; the reader is closed afterwards.
         /// </summary>
         public static void GetDataReader(IBasic aDal, DbCommand aComm, IDbDataReaderCallBack aCallback)

@@ -26,6 +26,12 @@ namespace Jwsem.MainSDK
             }).ToList();
         }
 
+        /// <summary>Whether the host's user is signed in: yes.</summary>
+        public static bool IsLogin()
+        {
+            return true;
+        }
+
         /// <summary>The report permission bundle: unpaid, every permission false.</summary>
         public static ResPermissions GetReportPermission()
         {

@@ -22,5 +22,7 @@ namespace Report.Bll.BLLManager
         public static readonly IReportDay ReportDay = new DReportDay();
         public static readonly IAccountRegion AccountRegion = new DAccountRegion();
         public static readonly ICityReport CityReport = new DCityReport();
+        public static readonly IReportFile ReportFile = new DReportFile();
+        public static readonly IReportTask ReportTask = new DReportTask();
     }
 }

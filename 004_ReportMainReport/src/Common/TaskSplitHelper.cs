@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 
 namespace Report.MainReport.Common
 {
@@ -68,7 +68,7 @@ namespace Report.MainReport.Common
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
 
             return result;
@@ -114,7 +114,7 @@ namespace Report.MainReport.Common
             }
             catch (Exception ex)
             {
-                Log.Print.Error(ex);
+                MyLog.Log.Print.Error(ex);
             }
 
             return result;

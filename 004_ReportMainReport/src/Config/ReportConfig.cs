@@ -119,17 +119,17 @@ namespace Report.MainReport.Config
         /// <summary>
         /// 当前登陆的方式
         /// </summary>
-        public static Privonex.MainSDK.Enums.ELogonWayType LogonWayType;
+        public static Jwsem.MainSDK.Enums.ELogonWayType LogonWayType;
 
         /// <summary>
         /// 产品级的区分
         /// </summary>
-        public static Privonex.MainSDK.EProductUserType ProductUserType;
+        public static Jwsem.MainSDK.EProductUserType ProductUserType;
 
         /// <summary>
         /// 产品级的区分
         /// </summary>
-        public static Privonex.MainSDK.Models.ResPermissions ProductPermission;
+        public static Jwsem.MainSDK.Models.ResPermissions ProductPermission;
 
         /// <summary>
         /// 系统存储的默认路径类文件

@@ -31,9 +31,9 @@ namespace Report.MainReport.Controls
         {
             try
             {
-                // The enum is formatted by its member name, so {0} shows e.g. "xlsx", used twice
-                // in the message.
-                TextBlock_Desc.Text = string.Format("目前支持：{0}文件类型。\r\n若要上传{0}文件，您可以使用以下方式将文件导出为支持的类型。",FileExtension);
+                // The enum is formatted by its member name, so {0} shows e.g. "PPT", the type that is
+                // not available, used twice in the message.
+                TextBlock_Desc.Text = string.Format("目前不支持：{0}文件类型。\r\n若要使用{0}文件，您可以使用以下方式联系我们。",FileExtension);
                 Button_Add.Click += Button_Add_Click;
                 Button_OK.Click += Button_OK_Click;
             }
@@ -57,17 +57,17 @@ namespace Report.MainReport.Controls
                 // registered, Process.Start throws and the catch below logs it.
                 switch (FileExtension)
                 {
-                    case FileExtension.xlsx:
-                        System.Diagnostics.Process.Start(string.Format("mailto:{0}", "support.team@example.com"));
+                    case FileExtension.EXCEL:
+                        System.Diagnostics.Process.Start(new ProcessStartInfo(string.Format("mailto:{0}", "support.team@example.com")) { UseShellExecute = true });
                         break;
                     case FileExtension.txt:
-                        System.Diagnostics.Process.Start(string.Format("mailto:{0}", "support.team@example.com"));
+                        System.Diagnostics.Process.Start(new ProcessStartInfo(string.Format("mailto:{0}", "support.team@example.com")) { UseShellExecute = true });
                         break;
                     case FileExtension.oll:
-                        System.Diagnostics.Process.Start(string.Format("mailto:{0}", "support.team@example.com"));
+                        System.Diagnostics.Process.Start(new ProcessStartInfo(string.Format("mailto:{0}", "support.team@example.com")) { UseShellExecute = true });
                         break;
                     default:
-                        System.Diagnostics.Process.Start(string.Format("mailto:{0}", "support.team@example.com"));
+                        System.Diagnostics.Process.Start(new ProcessStartInfo(string.Format("mailto:{0}", "support.team@example.com")) { UseShellExecute = true });
                         break;
                 }
             }

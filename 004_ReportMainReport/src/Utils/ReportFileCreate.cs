@@ -85,7 +85,7 @@ namespace Report.MainReport.Utils
         {
             try
             {
-                _BeforeReportValueStep = DownloadReportValueStep.Start;
+                _BeforeReportValueStep = DownloadReportValueStep.SendReques;
                 // The progress thread is created only once per instance. A second call to Create
                 // reuses the existing thread field and does not start another one.
                 if (_ReportThread == null)
@@ -103,11 +103,11 @@ namespace Report.MainReport.Utils
                 ActionResult actionRet = CreateReport(aTaskMate, aComm);
                 // Setting Finish stops the progress loop before the bar is forced to its final
                 // value below. Otherwise the loop could overwrite that value on its next tick.
-                _BeforeReportValueStep = DownloadReportValueStep.Finish;
+                _BeforeReportValueStep = DownloadReportValueStep.Complate;
 
                 CreateReportViewModel createReport = new CreateReportViewModel
                 {
-                    Step = DownloadReportValueStep.Model,
+                    Step = DownloadReportValueStep.SaveData,
                     StepCurrentValue = 20.0,
                     StepMaxValue = 20.0
                 };
@@ -129,7 +129,7 @@ namespace Report.MainReport.Utils
             finally
             {
                 // This guarantees the progress thread exits even when CreateReport throws.
-                _BeforeReportValueStep = DownloadReportValueStep.Finish;
+                _BeforeReportValueStep = DownloadReportValueStep.Complate;
             }
         }
 
@@ -143,7 +143,7 @@ namespace Report.MainReport.Utils
                 if (_Command.IsCancel || _Command.IsComplate) return;
                 //为了实现动态滚动条
                 //滚动条一开始就开启一个线程一直滚 因为生成报表和下载图片等操作都在一个try中-暂时当做一步
-                DownloadReportValueStep beforeStep = DownloadReportValueStep.Start;
+                DownloadReportValueStep beforeStep = DownloadReportValueStep.SendReques;
                 //模拟生成报告滚动条在上一步的值
                 _ModelCreateBeforeSubValue = 0.0;
                 //报告生成滚动条在上一步的值
@@ -159,7 +159,7 @@ namespace Report.MainReport.Utils
                 // The loop polls the step field set by Create and CreateReport every 100 ms. It
                 // ends only when the step becomes Finish, or when the command is cancelled or
                 // completed.
-                while (_BeforeReportValueStep != DownloadReportValueStep.Finish)
+                while (_BeforeReportValueStep != DownloadReportValueStep.Complate)
                 {
                     if (_Command.IsCancel || _Command.IsComplate) return;
                     // When the worker moves to a new step, the previous step is first shown at its
@@ -189,7 +189,7 @@ namespace Report.MainReport.Utils
                         // extra 10, so with its ordinal it starts 10 points further on than its
                         // ordinal alone gives.
                         beforeSubStep = ((int)beforeStep) * 10;
-                        if (beforeStep == DownloadReportValueStep.Model) beforeSubStep += 10;
+                        if (beforeStep == DownloadReportValueStep.SaveData) beforeSubStep += 10;
                         _ModelCreateBValue = beforeSubStep;
                     }
 
@@ -213,7 +213,7 @@ namespace Report.MainReport.Utils
                         _ModelCreateBValue = beforeSubStep + _ModelCreateBeforeSubValue;
                     }
                     //生成表格和图片这两步
-                    else if (beforeStep < DownloadReportValueStep.Model)
+                    else if (beforeStep < DownloadReportValueStep.SaveData)
                     {
                         // For the table and picture steps the bar creeps 1% of the remaining gap
                         // per tick. It stops once it passes 70% of the span, so it never shows the
@@ -226,7 +226,7 @@ namespace Report.MainReport.Utils
                         _ModelCreateBValue = beforeSubStep + _ModelCreateBeforeSubValue;
                     }
                     //最后保存报告
-                    else if (beforeStep == DownloadReportValueStep.Model)
+                    else if (beforeStep == DownloadReportValueStep.SaveData)
                     {
                         // This guards the division below. While nothing has been reported yet, the
                         // sub-value stays at 0 rather than becoming NaN or infinity.
@@ -262,18 +262,18 @@ namespace Report.MainReport.Utils
             {
                 if (_Command.IsCancel)
                 {
-                    return new ActionResult() { Status = ResultStatus.Error, ErrorMessage = "主动停止" };
+                    return new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "主动停止" };
                 }
 
                 // The account must have an auth header before any download starts.
                 if (Report.Bll.BLLManager.AuthHeaderFactory.GetAuthHeaderByID(aTaskMate.TaskAccountID) == null)
                 {
-                    return new ActionResult() { Status = ResultStatus.Error, ErrorMessage = "主账户信息为空" };
+                    return new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "主账户信息为空" };
                 }
 
                 if (!(aTaskMate.TaskReportConfig is OptimizeReportConfig))
                 {
-                    return new ActionResult() { Status = ResultStatus.Error, ErrorMessage = "无效的报告配置类型" };
+                    return new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "无效的报告配置类型" };
                 }
 
                 //增加账户，创意，账户词汇，精准词汇的并行下载
@@ -308,7 +308,7 @@ namespace Report.MainReport.Utils
             }
             catch (Exception ex)
             {
-                return new ActionResult() { Status = ResultStatus.Error, ErrorMessage = "数据下载并构建失败：" + ex.ToString() };
+                return new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "数据下载并构建失败：" + ex.ToString() };
             }
         }
 
@@ -324,38 +324,38 @@ namespace Report.MainReport.Utils
             {
                 if (_Command.IsCancel)
                 {
-                    aReturn = new ActionResult() { Status = ResultStatus.Error, ErrorMessage = "主动停止" };
+                    aReturn = new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "主动停止" };
                     return aReturn;
                 }
 
                 DBKey tDbKey = new DBKey()
                 {
                     Key = aTaskMate.TaskAccountID.ToString(),
-                    DBType = EDBType.SQL_Account
+                    DBType = EDBType.ReportClient
                 };
 
                 OptimizeReportConfig tConfig = aTaskMate.TaskReportConfig as OptimizeReportConfig;
                 //读报告所有板块数据
                 if (_Command.IsCancel)
                 {
-                    aReturn = new ActionResult() { Status = ResultStatus.Error, ErrorMessage = "主动停止" };
+                    aReturn = new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "主动停止" };
                     return aReturn;
                 }
                 aReturn = DownLoadReport(aTaskMate, tConfig.DeviceType, tConfig.CurrentStartDate, tConfig.CurrentEndDate);
-                _BeforeReportValueStep = DownloadReportValueStep.Download_union_source;
+                _BeforeReportValueStep = DownloadReportValueStep.CreateTask;
                 if (_Command.IsCancel)
                 {
-                    aReturn = new ActionResult() { Status = ResultStatus.Error, ErrorMessage = "主动停止" };
+                    aReturn = new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "主动停止" };
                     return aReturn;
                 }
                 // The comparison period downloads account data only, because needExceptAcc is
                 // false. The result of the current-period download is overwritten here, so a
                 // failure there does not stop the run.
                 aReturn = DownLoadReport(aTaskMate, tConfig.DeviceType, tConfig.RelativeStartDate, tConfig.RelativeEndDate, false);
-                _BeforeReportValueStep = DownloadReportValueStep.DownloadTest;
+                _BeforeReportValueStep = DownloadReportValueStep.CreateData;
                 if (_Command.IsCancel)
                 {
-                    aReturn = new ActionResult() { Status = ResultStatus.Error, ErrorMessage = "主动停止" };
+                    aReturn = new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "主动停止" };
                     return aReturn;
                 }
                 //加载PPT，PDF，EXCEL模板，生成对应格式的报告文件
@@ -365,13 +365,13 @@ namespace Report.MainReport.Utils
                 switch (tConfig.Extension)
                 {
                     case FileExtension.PPT:
-                        aReturn = OptimizeReportPPT.CreateReportWork(aTaskMate, tConfig, ref TempFilePath, aComm);
+                        aReturn = OptimizeReportPPT.CreateReportWork(aTaskMate, tConfig, out TempFilePath, aComm);
                         break;
                     case FileExtension.PDF:
-                        aReturn = OptimizeReportPDF.CreateReportWork(aTaskMate, tConfig, ref TempFilePath, aComm);
+                        aReturn = OptimizeReportPDF.CreateReportWork(aTaskMate, tConfig, out TempFilePath, aComm);
                         break;
-                    case FileExtension.Excel:
-                        aReturn = OptimizeReportExcel.CreateReportWork(aTaskMate, tConfig, ref TempFilePath, aComm);
+                    case FileExtension.xls:
+                        aReturn = OptimizeReportExcel.CreateReportWork(aTaskMate, tConfig, out TempFilePath, aComm);
                         break;
                 } 
                 _BeforeReportValueStep = DownloadReportValueStep.AllFinish;
@@ -379,31 +379,38 @@ namespace Report.MainReport.Utils
                 if (aReturn.Status == ResultStatus.Success)
                 {
                     //成功
-                    aTaskMate.TaskState = ReportTaskState.Action_Success;
+                    aTaskMate.TaskState = ReportTaskState.Success;
                     MReportTask sTask = new MReportTask()
                     {
                         TaskUuid = aTaskMate.TaskUuid,
-                        TaskStatus = (int)ReportTaskState.Action_Success,
+                        TaskStatus = (int)ReportTaskState.Success,
                         Remark = ""
                     };
                     // A cancel at this point skips the database update, but the finally block
                     // still reports the error to the callback.
                     if (_Command.IsCancel)
                     {
-                        aReturn = new ActionResult() { Status = ResultStatus.Error, ErrorMessage = "主动停止" };
+                        aReturn = new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "主动停止" };
                         return aReturn;
                     }
-                    BReportTask.Update(tDbKey, new List<SqlWhere>(), new List<MReportTask>() { sTask }, new string[] { MReportTask.Column_TaskUuid, MReportTask.Column_TaskStatus });
+                    SqlWhere here1 = new SqlWhere()
+                    {
+                        ColumnName = MReportTask.Column_TaskUuid,
+                        Search = ESqlSearchSign.Equal,
+                        Connection = ESqlConnectionSign.And,
+                        Value = aTaskMate.TaskUuid
+                    };
+                    BReportTask.Update(tDbKey, new List<SqlWhere>() { here1 }, new List<MReportTask>() { sTask }, new string[] { MReportTask.Column_TaskStatus });
                 }
                 else
                 {
-                    aTaskMate.TaskState = ReportTaskState.ActionError;
+                    aTaskMate.TaskState = ReportTaskState.Fail;
                     aTaskMate.ReportFileInfo = null;
                     aTaskMate.TaskRemark = aReturn.ErrorMessage;
                     MReportTask err2 = new MReportTask()
                     {
                         TaskUuid = aTaskMate.TaskUuid,
-                        TaskStatus = (int)ReportTaskState.ActionError,
+                        TaskStatus = (int)ReportTaskState.Fail,
                         Remark = aReturn.ErrorMessage
                     };
                     // On failure, the update is filtered by task UUID and writes only the status
@@ -425,7 +432,7 @@ namespace Report.MainReport.Utils
             }
             catch (Exception ex)
             {
-                aReturn = new ActionResult() { Status = ResultStatus.Error, ErrorMessage = "报告启动执行报告板块过程异常:" + ex };
+                aReturn = new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "报告启动执行报告板块过程异常:" + ex };
                 return aReturn;
             }
             finally
@@ -434,10 +441,10 @@ namespace Report.MainReport.Utils
                 // The finally block runs on every path, including cancellation and exceptions. The
                 // callback therefore always receives this single account's final state, so the
                 // caller can act on each account without waiting for the rest.
-                if (aReturn.Status == ResultStatus.Error)
+                if (aReturn.Status == ResultStatus.Fail)
                 {
                     //失败 
-                    aTaskMate.TaskState = ReportTaskState.ActionError;
+                    aTaskMate.TaskState = ReportTaskState.Fail;
                     aTaskMate.ReportFileInfo = null;
                     aTaskMate.TaskRemark = aReturn.ErrorMessage;
                 }
@@ -445,7 +452,7 @@ namespace Report.MainReport.Utils
                 #endregion
                 // Entering the Model step here switches the progress loop to the save step, which
                 // reads the real saved-step values. Create later overrides this with Finish.
-                _BeforeReportValueStep = DownloadReportValueStep.Model;
+                _BeforeReportValueStep = DownloadReportValueStep.SaveData;
             } 
         }
 

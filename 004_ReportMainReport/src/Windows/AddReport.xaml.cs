@@ -5,9 +5,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Privonex.MainSDK.Models;
+using Jwsem.MainSDK.Models;
 using log4net;
 using Report.Bll;
+using BLLManager = Report.Bll.BLLManager;
 using Report.ExControls.Windows;
 using Report.MainReport.Config;
 using Report.Model.Common;
@@ -109,10 +110,9 @@ namespace Report.MainReport.Windows
                     // The filtered list replaces the collection object, so anything that held the
                     // old _allAccount instance no longer sees changes.
                     this._allAccount = new ObservableCollection<MoudleAccountViewModel>(_list);
-                    // The chosen list becomes the caller's collection itself, not a copy, so Add
-                    // and Remove change the caller's collection directly, whether the dialog later
-                    // closes by OK or by Cancel.
-                    this._chosedAccount = aHadAcc;
+                    // The chosen list is a copy of the caller's collection, so Add and Remove reach
+                    // the caller only through ResultAccount when the dialog closes by OK.
+                    this._chosedAccount = new ObservableCollection<MoudleAccountViewModel>(aHadAcc);
                 }
 
                 // ItemsSource gets a List snapshot, not the ObservableCollection, so the ListBoxes

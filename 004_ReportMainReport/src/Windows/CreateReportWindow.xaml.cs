@@ -10,7 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using Pro.Common;
-using Privonex.MainSDK.Models;
+using Jwsem.MainSDK.Models;
 using Report.Bll;
 using Report.Bll.BLLManager;
 using Report.Bll.BReportClient;
@@ -30,12 +30,11 @@ using Report.MainReport.Controls;
 using Report.MainReport.Log;
 using Report.MainReport.Manage;
 using Report.MainReport.Model;
-using Report.MainReport.Type;
 using Report.MainReport.View;
 using Report.MainReport.Utils;
-using Privonex.Tracking.model;
-using Privonex.Tracking;
-using Privonex.Tracking.interfaces;
+using Jwsem.Tracking.model;
+using Jwsem.Tracking;
+using Jwsem.Tracking.interfaces;
 using Report.ExControls.Controls.Date;
 
 namespace Report.MainReport.Windows
@@ -55,7 +54,7 @@ namespace Report.MainReport.Windows
 
         private TaskCommand mCommand = null;
 
-        public ETaskStatus mTaskStatus = ETaskStatus.Waiting;
+        public ETaskStatus mTaskStatus = ETaskStatus.NotStart;
         public bool? mTaskResult = null;
         public ReportListManage aMainControl = null;
 
@@ -64,7 +63,7 @@ namespace Report.MainReport.Windows
         private MoudleAccountViewModel selectMoudleAccountViewModel = null;
         private MoudleAccountViewModel aCurrentAccount = null;
 
-        private FileExtension mFileExtension = FileExtension.XLS;
+        private FileExtension mFileExtension = FileExtension.xls;
 
         private Action<TaskCommand, double, double, object> repor_value_changed_event = null;
         public event Action<TaskCommand, double, double, object> ReportValueChanged
@@ -120,6 +119,21 @@ namespace Report.MainReport.Windows
         private static volatile bool g_is_running = false;
 
         private PermissionConfig mPermissionConfig = null;
+
+        /// <summary>
+        /// A report of the given file type for the account, with the date types the permission allows.
+        /// </summary>
+        public CreateReportWindow(MoudleAccountViewModel aAccount, FileExtension aFileExtension, PermissionConfig aPermissionConfig)
+        {
+            InitializeComponent();
+            aCurrentAccount = aAccount;
+            mFileExtension = aFileExtension;
+            mPermissionConfig = aPermissionConfig;
+            ReportStatus = new VReportFileNew();
+            cbAccount.SelectedItemChanged += cbAccount_SelectionChanged_1;
+            initView();
+            IsRadioButtonBInding();
+        }
         #endregion
 
         #region 事件，属性
@@ -178,18 +192,18 @@ namespace Report.MainReport.Windows
 
             switch (mTaskStatus)
             {
-                case ETaskStatus.Waiting:
+                case ETaskStatus.NotStart:
                     mCommand.Complate(false, null);
                     break;
 
-                case ETaskStatus.Running:
+                case ETaskStatus.Start:
                     if (!mCommand.IsCancel)
                     {
                         if (MessageDialog.Show("报表正在导出，确定要取消吗？", "提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             // The task may finish while the confirm dialog is open. In that case
                             // the close goes ahead with the real result instead of cancelling.
-                            if (mTaskStatus == ETaskStatus.Completed)
+                            if (mTaskStatus == ETaskStatus.End)
                             {
                                 mCommand.Complate(mTaskResult, null);
                             }
@@ -210,7 +224,7 @@ namespace Report.MainReport.Windows
                     }
                     break;
 
-                case ETaskStatus.Completed:
+                case ETaskStatus.End:
                     mCommand.Complate(mTaskResult, null);
                     break;
             }
@@ -277,6 +291,7 @@ namespace Report.MainReport.Windows
             mCommand.ReportValueEvent += task_report_value_changed;
 
             mCommand.AsynExcute(new object[] { aDBKey, aMate });
+            mTaskStatus = ETaskStatus.Start;
 
             // The command is registered as a background task after it starts. task_work removes it
             // when the work ends.
@@ -407,7 +422,7 @@ namespace Report.MainReport.Windows
             fileTask.ReportStartDate = startdate;
             fileTask.ReportEndDate = enddate;
             fileTask.TaskCreateTime = DateTime.Now;
-            fileTask.TaskStatus = (int)ReportTaskState.Living;
+            fileTask.TaskStatus = (int)ReportTaskState.Progress;
             fileTask.TaskUuid = MyTools.NewGuid();
 
             aMate.TaskUuid = fileTask.TaskUuid;
@@ -429,14 +444,14 @@ namespace Report.MainReport.Windows
             aReportFile.FileCreateTime = DateTime.Now;
             aReportFile.FileExtension = fileTask.FileExtension;
             aReportFile.FileName = siteName;
-            aReportFile.FileStatus = (int)EReportTaskStatus.Living;
+            aReportFile.FileStatus = (int)ReportFileState.Process;
             // The file shares the task's UUID. That lets a failed task be deleted by UUID through
             // EditContainer.
             aReportFile.FileUuid = fileTask.TaskUuid;
             aReportFile.ReportEndDate = enddate;
             aReportFile.ReportStartDate = startdate;
             aReportFile.ReportDetails = fileTask.ReportDetails;
-            aReportFile.ReportType = (int)EReportType.File;
+            aReportFile.ReportType = (int)ReportCatagory.Optimize_Account;
             // If the file insert fails, the task row inserted above stays in the database.
             if (!insertFileToContainer(aReportFile))
             {
@@ -548,7 +563,7 @@ namespace Report.MainReport.Windows
 
                 var where = new SqlWhere();
                 where.ColumnName = MReportTask.TaskUuid_C;
-                where.Connection = ESqlConnectionSign.AND;
+                where.Connection = ESqlConnectionSign.And;
                 where.Search = ESqlSearchSign.Equal;
                 where.Value = uuid;
 
@@ -609,7 +624,7 @@ namespace Report.MainReport.Windows
 
             switch (state)
             {
-                case ReportTaskState.Failed: // 文件执行失败
+                case ReportTaskState.Fail: // 文件执行失败
                     {
                         // Deleting a failed task's row runs on the thread pool so the status
                         // callback is not blocked. Deleting by UUID removes only the row for this
@@ -808,7 +823,7 @@ namespace Report.MainReport.Windows
                 // The status is marked Completed before the close is dispatched. That way
                 // Window_Closing completes the command with the stored result instead of
                 // prompting.
-                mTaskStatus = ETaskStatus.Completed;
+                mTaskStatus = ETaskStatus.End;
                 if (add_file_finished_event != null)
                 {
                     add_file_finished_event(mCommand, mTaskResult.Value);
@@ -825,7 +840,7 @@ namespace Report.MainReport.Windows
             }
             finally
             {
-                mTaskStatus = ETaskStatus.Completed;
+                mTaskStatus = ETaskStatus.End;
             }
         }
 
@@ -1009,7 +1024,7 @@ namespace Report.MainReport.Windows
                 var dbDateDic = new Dictionary<DateTime, DateTime>();
                 var showhaveTime = new List<SqlWhere>(); ;
                 //显示数据库内已有的时间
-                var sqlDayWhere = Report.Bll.BLLManager.BLLFactory.ReportDay.GetWhereBetweenAnd(ESqlConnectionSign.AND, "RDateTime", aStartDate.ToString("yyyy-MM-dd"), aEndDate.ToString("yyyy-MM-dd 23:59:59"));
+                var sqlDayWhere = Report.Bll.BLLManager.BLLFactory.ReportDay.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDateTime", aStartDate.ToString("yyyy-MM-dd"), aEndDate.ToString("yyyy-MM-dd 23:59:59"));
                 showhaveTime.Add(sqlDayWhere);
                 var dbDate = BReportDay.GetList(aKey, showhaveTime, null, null, new SqlColumn { ColumnName = "RDateTime" });
                 if (dbDate != null && dbDate.Count > 0)

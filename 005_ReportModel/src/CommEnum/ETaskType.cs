@@ -18,5 +18,11 @@ namespace Report.Model.CommEnum
         /// </summary>
         [AttachBinderData("初始化报告")]
         ReportLoad = 1,
+
+        /// <summary>
+        /// 报告文件导出
+        /// </summary>
+        [AttachBinderData("报告导出")]
+        File = 2,
     }
 }

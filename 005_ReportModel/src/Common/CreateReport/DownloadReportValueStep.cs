@@ -41,6 +41,12 @@ namespace Report.Model.Common.CreateReport
         /// 下载完成
         /// </summary>
         [AttachBinderData("下载完成")]
-        Complate
+        Complate,
+
+        /// <summary>
+        /// 文件生成完成
+        /// </summary>
+        [AttachBinderData("生成完成")]
+        AllFinish
     }
 }
