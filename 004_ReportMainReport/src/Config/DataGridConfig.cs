@@ -1,6 +1,5 @@
-using Report.Bll.Helper;
-using Report.Model.MKey;
 using Report.Model.ReportDB;
+using Report.Model.ReportDB.TableColumn;
 using Report.Model.SQL.Enum;
 using Report.Model.SQL.Model;
 using System.Collections.Generic;
@@ -30,12 +29,12 @@ namespace Report.MainReport.Config
           { 
               new SqlSort
               { 
-                // ColumnName comes from nameof, so it is the C# property name as written. Renaming
-                // the property on MAccountRpt silently changes this column name too, and it must
+                // ColumnName is the table's column name, taken from EAccountRpt. Renaming the
+                // column in the table means changing that constant too, and it must
                 // still match the stored column for sorting to work. This sort is on the same date
                 // column as IndexColumn, ascending, so the oldest date comes first.
-                ColumnName = nameof(MAccountRpt.RptDate),
-                Order = ESqlOrder.ASC,
+                ColumnName = EAccountRpt.RDate,
+                Order = ESqlOrder.Asc,
                 TableName = MAccountRpt.TableName
               }
           };
@@ -50,22 +49,22 @@ namespace Report.MainReport.Config
                           // order here is the order they appear. It is kept separately from
                           // ReportColumns. Cpc is in ReportColumns but not shown, so the two lists
                           // do not have to match.
-                          ColumnName  = nameof(MAccountRpt.Name),
+                          ColumnName  = EAccountRpt.AccountName,
                           TableName = MAccountRpt.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MAccountRpt.Cost),
+                          ColumnName  =EAccountRpt.RCost,
                           TableName = MAccountRpt.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MAccountRpt.Click),
+                          ColumnName  =EAccountRpt.RClick,
                           TableName = MAccountRpt.TableName
                       },
                        new SqlColumn
                       {
-                          ColumnName  =nameof(MAccountRpt.Inviwes),
+                          ColumnName  =EAccountRpt.RImpression,
                           TableName = MAccountRpt.TableName
                       }
           };
@@ -74,7 +73,7 @@ namespace Report.MainReport.Config
           /// </summary>
           public static SqlColumn IndexColumn = new SqlColumn
           {
-              ColumnName = nameof(MAccountRpt.RptDate),
+              ColumnName = EAccountRpt.RDate,
               TableName = MAccountRpt.TableName
           };
           /// <summary>
@@ -82,17 +81,16 @@ namespace Report.MainReport.Config
           /// </summary>
           public static List<string> ReportColumns = new List<string>
           {
-                 MAccountRpt.__Name,
-                 MAccountRpt.__Cost,
-                 MAccountRpt.__Click,
-                 MAccountRpt.__Cpc,
-                 MAccountRpt.__Inviwes
+                 EAccountRpt.AccountName,
+                 EAccountRpt.RCost,
+                 EAccountRpt.RClick,
+                 EAccountRpt.RCpc,
+                 EAccountRpt.RImpression
           };
       }
       /// <summary>
-      /// ReportColumns uses the double-underscore constants of the model rather than nameof. Those
-      /// constants may differ from the property names used in GridShowColumns, so keep both in step
-      /// when a model column is renamed.
+      /// ReportColumns and GridShowColumns both hold the table's column names, so keep both in step
+      /// when a table column is renamed.
       /// </summary>
       public class AccountRegion
       {
@@ -105,8 +103,8 @@ namespace Report.MainReport.Config
               { 
                 // Sorted by report date, ascending, like most reports in this file. To show newest
                 // first, change Order here rather than reordering data afterwards.
-                ColumnName = nameof(MAccountRegion.RptDate),
-                Order = ESqlOrder.ASC,
+                ColumnName = EAccountRegion.RDate,
+                Order = ESqlOrder.Asc,
                 TableName = MAccountRegion.TableName
               }
           };
@@ -117,20 +115,20 @@ namespace Report.MainReport.Config
           {
                       new SqlColumn
                       {
-                          // Province is the row label for the region grid, and Cost and Click
-                          // follow it. Inviwes is left out of the grid here, though ReportColumns
-                          // has it.
-                          ColumnName  = nameof(MAccountRegion.Province),
+                          // RegionName is the row label for the region grid, and Cost and Click
+                          // follow it. Impressions are left out of the grid here, though
+                          // ReportColumns has them.
+                          ColumnName  = EAccountRegion.RegionName,
                           TableName = MAccountRegion.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MAccountRegion.Cost),
+                          ColumnName  =EAccountRegion.RCost,
                           TableName = MAccountRegion.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MAccountRegion.Click),
+                          ColumnName  =EAccountRegion.RClick,
                           TableName = MAccountRegion.TableName
                       }
           };
@@ -139,7 +137,7 @@ namespace Report.MainReport.Config
           /// </summary>
           public static SqlColumn IndexColumn = new SqlColumn
           {
-              ColumnName = nameof(MAccountRegion.RptDate),
+              ColumnName = EAccountRegion.RDate,
               TableName = MAccountRegion.TableName
           };
           /// <summary>
@@ -147,16 +145,16 @@ namespace Report.MainReport.Config
           /// </summary>
           public static List<string> ReportColumns = new List<string>
           {
-                 MAccountRegion.__Province,
-                 MAccountRegion.__Cost,
-                 MAccountRegion.__Click,
-                 MAccountRegion.__Cpc,
-                 MAccountRegion.__Inviwes
+                 EAccountRegion.RegionName,
+                 EAccountRegion.RCost,
+                 EAccountRegion.RClick,
+                 EAccountRegion.RCpc,
+                 EAccountRegion.RImpression
           };
       }
       /// <summary>
-      /// The city grid also shows Conversions, but ReportColumns leaves it out. Extending one list
-      /// does not extend the other.
+      /// The city table's columns (City_Name, R_Date, R_Cost, ...) are not those of ECityReport, so
+      /// they are written out here. Extending one list does not extend the other.
       /// </summary>
       public class CityReport
       {
@@ -167,10 +165,10 @@ namespace Report.MainReport.Config
           { 
               new SqlSort
               { 
-                // The sort key and IndexColumn are both RptDate. Changing one without the other
+                // The sort key and IndexColumn are both R_Date. Changing one without the other
                 // leaves the index and the default order on different columns.
-                ColumnName = nameof(MCityReport.RptDate),
-                Order = ESqlOrder.ASC,
+                ColumnName = "R_Date",
+                Order = ESqlOrder.Asc,
                 TableName = MCityReport.TableName
               }
           };
@@ -181,29 +179,24 @@ namespace Report.MainReport.Config
           {
                       new SqlColumn
                       {
-                          // City is the row label for the city grid, which shows five columns,
+                          // City_Name is the row label for the city grid, which shows four columns,
                           // more than the region grid.
-                          ColumnName  = nameof(MCityReport.City),
+                          ColumnName  = "City_Name",
                           TableName =  MCityReport.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MCityReport.Cost),
+                          ColumnName  ="R_Cost",
                           TableName =  MCityReport.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MCityReport.Click),
+                          ColumnName  ="R_Click",
                           TableName = MCityReport.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MCityReport.Inviwes),
-                          TableName = MCityReport.TableName
-                      },
-                      new SqlColumn
-                      {
-                          ColumnName  =nameof(MCityReport.Conversions),
+                          ColumnName  ="R_Impression",
                           TableName = MCityReport.TableName
                       }
           };
@@ -212,7 +205,7 @@ namespace Report.MainReport.Config
           /// </summary>
           public static SqlColumn IndexColumn = new SqlColumn
           {
-              ColumnName = nameof(MCityReport.RptDate),
+              ColumnName = "R_Date",
               TableName = MCityReport.TableName
           };
           /// <summary>
@@ -220,17 +213,17 @@ namespace Report.MainReport.Config
           /// </summary>
           public static List<string> ReportColumns = new List<string>
           {
-                 MCityReport.__City,
-                 MCityReport.__Cost,
-                 MCityReport.__Click,
-                 MCityReport.__Cpc,
-                 MCityReport.__Inviwes
+                 "City_Name",
+                 "R_Cost",
+                 "R_Click",
+                 "R_Cpc",
+                 "R_Impression"
           };
       }
 
       /// <summary>
-      /// This report has a single grid column, Cost. Its ReportColumns list holds rates and a
-      /// per-action figure that none of the other reports use.
+      /// This report has a single grid column, InvalidCost. Its ReportColumns list holds the invalid
+      /// clicks, their rate and the day's total clicks, which none of the other reports use.
       /// </summary>
       public class InvalidateReport
       {
@@ -241,11 +234,10 @@ namespace Report.MainReport.Config
           { 
               new SqlSort
               { 
-                // The invalid-click report sorts and indexes on PVDate, not RptDate like the other
-                // reports. Code that expects a column called RptDate on every report will not find
-                // it here.
-                ColumnName = nameof(MInvalidClick.PVDate),
-                Order = ESqlOrder.ASC,
+                // The invalid-click report sorts and indexes on RDate, its only date column; it
+                // holds one row per day.
+                ColumnName = EInvalidClick.RDate,
+                Order = ESqlOrder.Asc,
                 TableName = MInvalidClick.TableName
               }
           };
@@ -258,7 +250,7 @@ namespace Report.MainReport.Config
                       {
                           // This is the only column the grid shows for invalid clicks. An empty
                           // list here would give a grid with no value columns.
-                          ColumnName  = nameof(MInvalidClick.Cost),
+                          ColumnName  = EInvalidClick.InvalidCost,
                           TableName =  MInvalidClick.TableName
                       }
           };
@@ -267,7 +259,7 @@ namespace Report.MainReport.Config
           /// </summary>
           public static SqlColumn IndexColumn = new SqlColumn
           {
-              ColumnName = nameof(MInvalidClick.PVDate),
+              ColumnName = EInvalidClick.RDate,
               TableName = MInvalidClick.TableName
           };
           /// <summary>
@@ -276,10 +268,10 @@ namespace Report.MainReport.Config
           public static List<string> ReportColumns = new List<string>
           {
             
-                 MInvalidClick.__Cost,
-                 MInvalidClick.__CostInviwes,
-                 MInvalidClick.__CostRate,
-                 MInvalidClick.__CPA
+                 EInvalidClick.InvalidCost,
+                 EInvalidClick.InvalidClicks,
+                 EInvalidClick.InvalidCtr,
+                 EInvalidClick.Clicks
           };
       }
       /// <summary>
@@ -296,8 +288,8 @@ namespace Report.MainReport.Config
               new SqlSort
               { 
                 // Default order for campaigns is by report date, ascending, not by cost or name.
-                ColumnName = nameof(MPlan.RptDate),
-                Order = ESqlOrder.ASC,
+                ColumnName = MPlan.CRDate,
+                Order = ESqlOrder.Asc,
                 TableName = MPlan.TableName
               }
           };
@@ -309,12 +301,12 @@ namespace Report.MainReport.Config
                       new SqlColumn
                       {
                           // The first grid column is the campaign name, and Cost follows it.
-                          ColumnName  = nameof(MPlan.Name),
+                          ColumnName  = MPlan.CPlanName,
                           TableName = MPlan.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MPlan.Cost),
+                          ColumnName  =MPlan.CRCost,
                           TableName = MPlan.TableName
                       }
           };
@@ -323,7 +315,7 @@ namespace Report.MainReport.Config
           /// </summary>
           public static SqlColumn IndexColumn = new SqlColumn
           {
-              ColumnName = nameof(MPlan.RptDate),
+              ColumnName = MPlan.CRDate,
               TableName = MPlan.TableName
           };
           /// <summary>
@@ -331,16 +323,16 @@ namespace Report.MainReport.Config
           /// </summary>
           public static List<string> ReportColumns = new List<string>
           {
-                 MPlan.__Name,
-                 MPlan.__Cost,
-                 MPlan.__Click,
-                 MPlan.__Cpc,
-                 MPlan.__Inviwes
+                 MPlan.CPlanName,
+                 MPlan.CRCost,
+                 MPlan.CRClick,
+                 MPlan.CRCpc,
+                 MPlan.CRImpression
           };
       }
       /// <summary>
-      /// Ad-group setup. The grid shows both Name and Title, but ReportColumns starts at Title and
-      /// has no Name entry.
+      /// Ad-group setup. The grid shows the group name and Cost, while ReportColumns adds Click, Cpc
+      /// and Inviwes.
       /// </summary>
       public class Group
       {
@@ -353,8 +345,8 @@ namespace Report.MainReport.Config
               { 
                 // Ad groups are sorted by date only. Rows that share a date get no further order
                 // from this list.
-                ColumnName = nameof(MGroup.RptDate),
-                Order = ESqlOrder.ASC,
+                ColumnName = MGroup.CnRDate,
+                Order = ESqlOrder.Asc,
                 TableName = MGroup.TableName
               }
           };
@@ -365,19 +357,14 @@ namespace Report.MainReport.Config
           {
                       new SqlColumn
                       {
-                          // Name and Title are shown side by side, and the grid follows the order
+                          // The group name comes first, and the grid follows the order
                           // of this list.
-                          ColumnName  = nameof(MGroup.Name),
+                          ColumnName  = MGroup.CnGroupName,
                           TableName = MGroup.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  = nameof(MGroup.Title),
-                          TableName = MGroup.TableName
-                      },
-                      new SqlColumn
-                      {
-                          ColumnName  =nameof(MGroup.Cost),
+                          ColumnName  =MGroup.CnRCost,
                           TableName = MGroup.TableName
                       }
           };
@@ -386,7 +373,7 @@ namespace Report.MainReport.Config
           /// </summary>
           public static SqlColumn IndexColumn = new SqlColumn
           {
-              ColumnName = nameof(MGroup.RptDate),
+              ColumnName = MGroup.CnRDate,
               TableName = MGroup.TableName
           };
           /// <summary>
@@ -394,11 +381,11 @@ namespace Report.MainReport.Config
           /// </summary>
           public static List<string> ReportColumns = new List<string>
           {
-                 MGroup.__Title,
-                 MGroup.__Cost,
-                 MGroup.__Click,
-                 MGroup.__Cpc,
-                 MGroup.__Inviwes
+                 MGroup.CnGroupName,
+                 MGroup.CnRCost,
+                 MGroup.CnRClick,
+                 MGroup.CnRCpc,
+                 MGroup.CnRImpression
           };
       }
         /// <summary>
@@ -416,8 +403,8 @@ namespace Report.MainReport.Config
               { 
                 // A single sort entry on the date. Add more entries to this list to sort within a
                 // date, since the list form allows several keys.
-                ColumnName = nameof(MTemplate.RptDate),
-                Order = ESqlOrder.ASC,
+                ColumnName = ETemplate.RDate,
+                Order = ESqlOrder.Asc,
                 TableName = MTemplate.TableName 
               }
           };
@@ -430,23 +417,23 @@ namespace Report.MainReport.Config
                       {
                           // The grid shows the creative name first, then the three figures in the
                           // order listed.
-                          ColumnName  = nameof(MTemplate.Name),
+                          ColumnName  = ETemplate.TemIdeaDes,
                           TableName = MTemplate.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MTemplate.Cost),
+                          ColumnName  =ETemplate.RCost,
                           TableName = MTemplate.TableName
                           
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MTemplate.Click),
+                          ColumnName  =ETemplate.RClick,
                           TableName = MTemplate.TableName
                       },
                        new SqlColumn
                       {
-                          ColumnName  =nameof(MTemplate.Inviwes),
+                          ColumnName  =ETemplate.RImpression,
                           TableName= MTemplate.TableName
                       }
           };
@@ -455,7 +442,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static SqlColumn IndexColumn = new SqlColumn
             {
-                ColumnName = nameof(MTemplate.RptDate),
+                ColumnName = ETemplate.RDate,
                 TableName = MTemplate.TableName
             };
             /// <summary>
@@ -463,16 +450,15 @@ namespace Report.MainReport.Config
             /// </summary>
             public static List<string> ReportColumns = new List<string>
           {
-                 MTemplate.__Name,
-                 MTemplate.__Cost,
-                 MTemplate.__Click,
-                 MTemplate.__Cpc,
-                 MTemplate.__Inviwes
+                 ETemplate.TemIdeaDes,
+                 ETemplate.RCost,
+                 ETemplate.RClick,
+                 ETemplate.RCpc,
+                 ETemplate.RImpression
           };
         }
         /// <summary>
-        /// Keyword setup. ReportColumns adds __Class after the usual five entries. Only Keyword and
-        /// Queryword carry that entry.
+        /// Keyword setup, laid out the same way as Account.
         /// </summary>
         public class Keyword
         {
@@ -485,8 +471,8 @@ namespace Report.MainReport.Config
               { 
                 // Keywords are sorted ascending on their report date, which is also the index
                 // column below.
-                ColumnName = nameof(MKeyword.RptDate),
-                Order = ESqlOrder.ASC,
+                ColumnName = EKeyword.RDate,
+                Order = ESqlOrder.Asc,
                 TableName = MKeyword.TableName
               }
           };
@@ -499,22 +485,22 @@ namespace Report.MainReport.Config
                       {
                           // The keyword grid shows the same four columns as the Account and
                           // creative grids.
-                          ColumnName  = nameof(MKeyword.Name),
+                          ColumnName  = EKeyword.KeywordName,
                           TableName= MKeyword.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MKeyword.Cost),
+                          ColumnName  =EKeyword.RCost,
                           TableName= MKeyword.TableName
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MKeyword.Click),
+                          ColumnName  =EKeyword.RClick,
                           TableName= MKeyword.TableName
                       },
                        new SqlColumn
                       {
-                          ColumnName  =nameof(MKeyword.Inviwes),
+                          ColumnName  =EKeyword.RImpression,
                           TableName= MKeyword.TableName
                       }
           };
@@ -523,7 +509,7 @@ namespace Report.MainReport.Config
             /// </summary>
             public static SqlColumn IndexColumn = new SqlColumn
             {
-                ColumnName = nameof(MKeyword.RptDate),
+                ColumnName = EKeyword.RDate,
                 TableName= MKeyword.TableName
             };
             /// <summary>
@@ -531,18 +517,16 @@ namespace Report.MainReport.Config
             /// </summary>
             public static List<string> ReportColumns = new List<string>
           {
-                 MKeyword.__Name,
-                 MKeyword.__Cost,
-                 MKeyword.__Click,
-                 MKeyword.__Cpc,
-                 MKeyword.__Inviwes,
-                 MKeyword.__Class
+                 EKeyword.KeywordName,
+                 EKeyword.RCost,
+                 EKeyword.RClick,
+                 EKeyword.RCpc,
+                 EKeyword.RImpression
           };
         }
       /// <summary>
-      /// Search-term setup. It shows the most grid columns of any report here: the base four,
-      /// Conversions, and the Bid, Pv and Ip query counts with their rates. ReportColumns still
-      /// lists only six entries.
+      /// Search-term setup. The grid shows the base four columns (the queryword table has no
+      /// conversion or query-count columns), and ReportColumns adds Cpc.
       /// </summary>
       public class Queryword
       {
@@ -555,8 +539,8 @@ namespace Report.MainReport.Config
               { 
                 // Unlike its grid and index columns, this sort does set TableName, so it is
                 // qualified by table even though the columns are not.
-                ColumnName = nameof(MQueryword.RptDate),
-                Order = ESqlOrder.ASC,
+                ColumnName = EQueryword.RDate,
+                Order = ESqlOrder.Asc,
                 TableName = MQueryword.TableName
               }
           };
@@ -568,70 +552,41 @@ namespace Report.MainReport.Config
                       new SqlColumn
                       {
                           // Unlike every other report here, these search-term columns and the
-                          // index column below set no TableName, so they carry only the property
+                          // index column below set no TableName, so they carry only the column
                           // name. Any code that qualifies columns by table gets no table from this
                           // class.
-                          ColumnName  = nameof(MQueryword.Name)
+                          ColumnName  = EQueryword.Queryword
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MQueryword.Cost)
+                          ColumnName  =EQueryword.RCost
                       },
                       new SqlColumn
                       {
-                          ColumnName  =nameof(MQueryword.Click)
+                          ColumnName  =EQueryword.RClick
                       },
                        new SqlColumn
                       {
-                          ColumnName  =nameof(MQueryword.Inviwes)
-                      },
-                       new SqlColumn
-                      {
-                          ColumnName  =nameof(MQueryword.Conversions)
-                      },
-                       new SqlColumn
-                       {
-                           ColumnName  =nameof(MQueryword.BidQuery)
-                       },
-                       new SqlColumn
-                       {
-                           ColumnName  =nameof(MQueryword.PvQuery)
-                       },
-                       new SqlColumn
-                       {
-                           ColumnName  =nameof(MQueryword.IpQuery)
-                       },
-                       new SqlColumn
-                       {
-                           ColumnName  =nameof(MQueryword.BidQueryrate)
-                       },
-                       new SqlColumn
-                       {
-                           ColumnName  =nameof(MQueryword.PvQueryRate)
-                       },
-                       new SqlColumn
-                       {
-                           ColumnName  =nameof(MQueryword.IpQueryRate)
-                       }
+                          ColumnName  =EQueryword.RImpression
+                      }
           };
           /// <summary>
           /// 索引列
           /// </summary>
           public static SqlColumn IndexColumn = new SqlColumn
           {
-              ColumnName = nameof(MQueryword.RptDate)
+              ColumnName = EQueryword.RDate
           };
           /// <summary>
           /// 报表所有列
           /// </summary>
           public static List<string> ReportColumns = new List<string>
           {
-                 MQueryword.__Name,
-                 MQueryword.__Cost,
-                 MQueryword.__Click,
-                 MQueryword.__Cpc,
-                 MQueryword.__Inviwes,
-                 MQueryword.__Class
+                 EQueryword.Queryword,
+                 EQueryword.RCost,
+                 EQueryword.RClick,
+                 EQueryword.RCpc,
+                 EQueryword.RImpression
           };
       }
   }
