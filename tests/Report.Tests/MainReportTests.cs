@@ -5,7 +5,6 @@ using Report.DataSqlite.Manager;
 using Report.MainReport.Config;
 using Report.Model.CommEnum;
 using Report.Model.Common;
-using Report.Model.Config;
 using Report.Model.SQL.Model;
 using Xunit;
 
@@ -19,7 +18,7 @@ namespace Report.Tests
         public void EveryGridConfigSelectsColumnsOfItsTable()
         {
             string dir = Directory.CreateTempSubdirectory().FullName;
-            ReportConfig.ReportDataPath = dir;
+            Report.Model.Config.ReportConfig.ReportDataPath = dir;
             try
             {
                 using var conn = new DBManager().DbCon.GetConn(new DBKey { DBType = EDBType.SQLite, Key = "7" });
