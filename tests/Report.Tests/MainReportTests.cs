@@ -1,7 +1,14 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using CsvHelper;
+using Report.Bll.BReportClient;
+using Report.Bll.Export;
 using Report.DataSqlite.Manager;
+using Report.MainReport.Common;
+using Report.Model;
+using Report.Model.MReportClient;
 using Report.MainReport.Config;
 using Report.Model.CommEnum;
 using Report.Model.Common;
@@ -40,6 +47,44 @@ namespace Report.Tests
                 }
             }
             finally { Directory.Delete(dir, true); }
+        }
+        // The list shows the account's files of the chosen type made between the dates; a file goes by its uid.
+        [Fact]
+        public void ReportFilesAreListedByTheFilterAndDeletedByUid()
+        {
+            string dir = Directory.CreateTempSubdirectory().FullName;
+            Report.Model.Config.ReportConfig.ReportDataPath = dir;
+            var key = new DBKey { DBType = EDBType.ReportClient, Key = "7" };
+            MReportFile File(string aUuid, int aType, DateTime aCreated) => new MReportFile { AccountID = 7, FileUuid = aUuid, ReportType = aType, FileCreateTime = aCreated };
+            Assert.Equal(3, BReportFile.Insert(key, new List<MReportFile> { File("a", 1, DateTime.Today.AddHours(9)), File("b", 2, DateTime.Today), File("c", 1, DateTime.Today.AddDays(-9)) }));
+            var filter = new ReportFileFilter { AccountId = 7, ReportType = ReportCatagory.Optimize_Account, StartDate = DateTime.Today.AddDays(-7), EndDate = DateTime.Today };
+            Assert.Equal(new[] { "a" }, BReportFile.GetReportFile(key, filter).Select(f => f.FileUuid));
+            Assert.True(BReportFile.DeleteByUid(key, "a"));
+            Assert.Null(BReportFile.GetByIndex(key, "a"));
+            Assert.Equal(new[] { "b", "c" }, BReportFile.GetList(key, null, null, null).Select(f => f.FileUuid));
+        }
+
+        [Fact]
+        public void TaskSplitKeepsTheOrderBySizeAndByGroupCount()
+        {
+            var ids = new List<long> { 1, 2, 3, 4, 5 };
+            Assert.Equal(new[] { "1,2", "3,4", "5" }, TaskSplitHelper<long>.SplitCollectionsByPer(ids, 2).Select(l => string.Join(",", l)));
+            Assert.Equal(new[] { "1,3,5", "2,4" }, TaskSplitHelper<long>.SplitCollectionsByGroup(ids, 2).Select(l => string.Join(",", l)));
+        }
+
+        [Fact]
+        public void ExportWritesOneCsvRowPerList()
+        {
+            var text = new StringWriter();
+            using (var csv = new CsvWriter(text))
+            {
+                foreach (var row in new[] { new List<string> { "日期", "a,b" }, new List<string> { "1", "2" } })
+                {
+                    ExportReport.SaveDataToCSV(row, csv);
+                    csv.NextRecord();
+                }
+            }
+            Assert.Equal("日期,\"a,b\"\r\n1,2\r\n", text.ToString());
         }
     }
 }
