@@ -48,6 +48,7 @@ namespace Report.Tests
             }
             finally { Directory.Delete(dir, true); }
         }
+
         // The list shows the account's files of the chosen type made between the dates; a file goes by its uid.
         [Fact]
         public void ReportFilesAreListedByTheFilterAndDeletedByUid()
