@@ -3,7 +3,12 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
 using System.Linq;
+using DocumentFormat.OpenXml.Packaging;
 using NPOI.HSSF.UserModel;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Pdf.Content;
+using PdfSharpCore.Pdf.Content.Objects;
+using PdfSharpCore.Pdf.IO;
 using Report.Bll.BCommons;
 using Report.Bll.BLLManager;
 using Report.Bll.BReportFactory;
@@ -107,6 +112,28 @@ namespace Report.Tests
             Assert.Equal("70.00", book.GetSheet("优化建议对比表").GetRow(17).GetCell(24).StringCellValue);
             Assert.Contains("账户名称：a7", ((HSSFPatriarch)book.GetSheet("优化建议对比表").DrawingPatriarch).Children.OfType<HSSFTextbox>().ElementAt(1).String.String);
             Assert.Equal(0.5714, book.GetSheet("计划优化前后对比").GetRow(1).GetCell(1).NumericCellValue);
+        }
+
+        // The PDF's content streams are compressed; ContentReader decodes them. ASCII text is WinAnsi-encoded, so it reads back as CString.
+        [Fact]
+        public void OptimizeReportPPTAndPDFHoldTheFigures()
+        {
+            new PlanReportManage(new TaskCommand(Key, "报告下载", null)).Download(D(-3), D(-2));
+            var config = new OptimizeReportConfig { CurrentStartDate = D(-3), CurrentEndDate = D(-2), RelativeStartDate = D(-5), RelativeEndDate = D(-4), FileName = "r", IsCircleDate = true };
+            Assert.Equal(ResultStatus.Success, OptimizeReportPPT.CreateReportWork(new TaskMate { TaskAccountID = 7 }, config, out string ppt, new TaskCommand(Key, "报告导出任务", null)).Status);
+            Assert.Equal(ResultStatus.Success, OptimizeReportPDF.CreateReportWork(new TaskMate { TaskAccountID = 7 }, config, out string pdf, new TaskCommand(Key, "报告导出任务", null)).Status);
+            Assert.Equal(Path.Combine(BGlobalConfig.ReportFileFolder, "r.pdf"), pdf);
+            using var slides = PresentationDocument.Open(ppt, false);
+            var pptText = slides.PresentationPart.SlideParts.SelectMany(s => s.Slide.Descendants<DocumentFormat.OpenXml.Drawing.Text>()).SelectMany(t => t.Text.Split('\t')).ToList();
+            var pdfText = new List<string>();
+            foreach (PdfPage page in PdfReader.Open(pdf, PdfDocumentOpenMode.Import).Pages)
+                foreach (CObject o in ContentReader.ReadContent(page))
+                    if (o is COperator op && op.Operands.Count > 0 && op.Operands[0] is CString text) pdfText.Add(text.Value);
+            foreach (var figure in new[] { "a7", "70.00", D(-2).ToString("yyyy-MM-dd"), "40.00", "57.14%" })
+            {
+                Assert.Contains(figure, pptText);
+                Assert.Contains(figure, pdfText);
+            }
         }
 
         [Fact]

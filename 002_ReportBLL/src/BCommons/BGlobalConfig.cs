@@ -16,6 +16,11 @@ namespace Report.Bll.BCommons
         public static string OptimizeNoCompeteSuggestReportExcel = Path.Combine(AppContext.BaseDirectory, "Template", "OptimizeNoCompeteSuggestReport.xls");
 
         /// <summary>
+        /// 账户优化报告(.pptx)模板: the slide master and layout the report's slides use; copied next to the program from Template/.
+        /// </summary>
+        public static string OptimizeNoCompeteSuggestReportPPT = Path.Combine(AppContext.BaseDirectory, "Template", "OptimizeNoCompeteSuggestReport.pptx");
+
+        /// <summary>
         /// 报告文件目录: the report files made from the templates.
         /// </summary>
         public static string ReportFileFolder = Path.Combine(

@@ -9,6 +9,7 @@ using Report.Bll.KeywordReport;
 using Report.Bll.PlanReport;
 using Report.Bll.QuerywordReport;
 using Report.Bll.BReportFactory.OptimizeReport;
+using Report.Bll.BCommons;
 using BllLog = Report.Bll.Log.BllLog;
 
 
@@ -128,6 +129,87 @@ namespace Report.Bll.BReportFactory
             return true;
         }
 
+        /// <summary>
+        /// 报告各部分：标题和文字行（每行若干列）。The figures of the Excel report as text, for the PPT
+        /// and PDF reports to lay out.
+        /// </summary>
+        public static List<(string Title, List<string[]> Rows)> GetReportSections(OptimizeReportData data, OptimizeReportConfig config)
+        {
+            AccountSevenCost seven = data.AccountSevenRpt;
+            MAccountRpt now = GetTotal(data.List_AccountRpt), before = GetTotal(data.RefList_AccountRpt);
+            double budgetSum = ((config.CurrentEndDate - config.CurrentStartDate).Days + 1) * seven.Budget;
+            double percentNow = BCommon.GetDoubleValue(SafeDivide(now.RCost, budgetSum), 4), percentBefore = BCommon.GetDoubleValue(SafeDivide(before.RCost, budgetSum), 4);
+            string days = "[" + DateTime.Now.Date.AddDays(-7).ToString("M.d") + "-" + DateTime.Now.Date.AddDays(-1).ToString("M.d") + "]";
+            Func<double, double, string> change = (a, b) => BCommon.GetRelativeCircleString(SafeDivide(a - b, b));
 
+            //账户
+            List<string[]> account = new List<string[]>
+            {
+                new[] { "统计时段：" + config.CurrentStartDate.ToString("yyyy年MM月dd日") + "  至  " + config.CurrentEndDate.ToString("yyyy年MM月dd日") },
+                new[] { "账户名称", "账户状态", "日预算", "账户余额", "日均消费" + days, "可用天数" },
+                new[] { seven.AccName, seven.AccStatus, BCommon.GetDoubleString(seven.Budget, 0) + "(元)", BCommon.GetDoubleString(seven.Blance, 2), BCommon.GetDoubleString(seven.SevenCostAvg, 2), seven.LeftDaysString }
+            };
+            //账户整体数据，环比
+            List<string[]> total = new List<string[]>
+            {
+                new[] { "", "消费", "展现", "点击", "平均点击价格", "点击率" },
+                new[] { "本期", BCommon.GetDoubleString(now.RCost, 2), now.RImpression.ToString(), now.RClick.ToString(), BCommon.GetDoubleString(now.RCpc, 2), BCommon.GetRatioString(now.RCtr) }
+            };
+            //预算
+            List<string[]> budget = new List<string[]>
+            {
+                new[] { "", "日预算", "预算使用率", "预算剩余" },
+                new[] { "本期", BCommon.GetDoubleString(seven.Budget, 0), BCommon.GetRatioString(percentNow), BCommon.GetRatioString(1 - percentNow) }
+            };
+            if (config.IsCircleDate)
+            {
+                total.Add(new[] { "环比", change(now.RCost, before.RCost), change(now.RImpression, before.RImpression), change(now.RClick, before.RClick), change(now.RCpc, before.RCpc), change(now.RCtr, before.RCtr) });
+                budget.Add(new[] { "环比", "", change(percentNow, percentBefore), "" });
+            }
+            //消费和点击率趋势，每天一行
+            Dictionary<DateTime, MAccountRpt> pc = new Dictionary<DateTime, MAccountRpt>(), mobile = new Dictionary<DateTime, MAccountRpt>();
+            data.List_AccountRpt_PC.ForEach(acc => pc[acc.RDate] = acc);
+            data.List_AccountRpt_Mobile.ForEach(acc => mobile[acc.RDate] = acc);
+            List<string[]> trend = new List<string[]> { new[] { "日期", "PC消费", "总消费", "点击率" } };
+            for (DateTime day = config.CurrentStartDate.Date; day <= config.CurrentEndDate.Date; day = day.AddDays(1))
+            {
+                MAccountRpt dayPc = pc.TryGetValue(day, out MAccountRpt p) ? p : new MAccountRpt();
+                double costMobile = mobile.TryGetValue(day, out MAccountRpt m) ? m.RCost : 0;
+                trend.Add(new[] { day.ToString("yyyy-MM-dd"), BCommon.GetDoubleString(dayPc.RCost, 2), BCommon.GetDoubleString(dayPc.RCost + costMobile, 2), BCommon.GetRatioString(BCommon.GetDoubleValue(SafeDivide(dayPc.RClick, dayPc.RImpression), 4)) });
+            }
+            //计划、关键词：消费占账户消费的比例
+            Func<string, double, long, long, string[]> item = (name, cost, click, impression) => new[] { name, BCommon.GetDoubleString(cost, 2), BCommon.GetRatioString(BCommon.GetDoubleValue(SafeDivide(cost, now.RCost), 4)), click.ToString(), impression.ToString() };
+            List<string[]> plans = new List<string[]> { new[] { "计划", "消费", "消费占比", "点击", "展现" } };
+            plans.AddRange(data.List_PlanRpt.Select(a => item(a.PlanName, a.RCost, a.RClick, a.RImpression)));
+            List<string[]> keywords = new List<string[]> { new[] { "关键词", "消费", "消费占比", "点击", "展现" } };
+            keywords.AddRange(data.List_KeywordRpt.Select(a => item(a.KeywordName, a.RCost, a.RClick, a.RImpression)));
+            List<string[]> querywords = new List<string[]> { new[] { "搜索词", "点击" } };
+            querywords.AddRange(data.List_QuerywordRpt.Select(a => new[] { a.Queryword, a.RClick.ToString() }));
+
+            return new List<(string Title, List<string[]> Rows)>
+            {
+                ("账户概况", account), ("账户整体数据", total), ("预算使用", budget), ("消费趋势", trend),
+                ("计划TOP10", plans), ("关键词TOP10", keywords), ("搜索词TOP20", querywords)
+            };
+        }
+
+        /// <summary>
+        /// The sums of a period's rows, with the click rate (rounded to 4 decimals) and the cost per click of the sums.
+        /// </summary>
+        private static MAccountRpt GetTotal(List<MAccountRpt> list)
+        {
+            MAccountRpt total = new MAccountRpt { RCost = list.Sum(a => a.RCost), RImpression = list.Sum(a => a.RImpression), RClick = list.Sum(a => a.RClick) };
+            total.RCtr = BCommon.GetDoubleValue(SafeDivide(total.RClick, total.RImpression), 4);
+            total.RCpc = SafeDivide(total.RCost, total.RClick);
+            return total;
+        }
+
+        /// <summary>
+        /// a / c, or 0 when c is 0.
+        /// </summary>
+        private static double SafeDivide(double a, double c)
+        {
+            return c == 0 ? 0 : a / c;
+        }
     }
 } 

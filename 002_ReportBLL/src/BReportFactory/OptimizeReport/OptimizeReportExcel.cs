@@ -501,6 +501,7 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                     // SaveData runs only after every table is filled. Any exception before this
                     // point leaves the workbook unsaved.
                     aBExcelHelper.SaveData();
+                    aSavePath = aTempFile;
                     return new ActionResult { Status = ResultStatus.Success, ErrorMessage = "" };
                 }
                 catch (Exception ex)
