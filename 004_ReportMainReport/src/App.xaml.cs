@@ -1,6 +1,7 @@
 using System.Windows;
 using Jwsem.MainSDK;
 using Report.Bll.BCommons;
+using Report.Bll.BLLManager;
 
 namespace Report.MainReport
 {
@@ -12,8 +13,10 @@ namespace Report.MainReport
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
-            // The host hands over its report permission; the report folders keep their settings' defaults.
+            // The host hands over its report permission and its account list; the report folders keep
+            // their settings' defaults.
             BGlobalConfig.ReportPermission = SdkManager.GetReportPermission();
+            AccountManager.D_GetAccountList = SdkManager.GetAccountList;
             new MainWindow().Show();
         }
     }

@@ -11,6 +11,7 @@ using PdfSharpCore.Pdf.Content.Objects;
 using PdfSharpCore.Pdf.IO;
 using Report.Bll.BCommons;
 using Report.Bll.BLLManager;
+using Report.Bll.BReportClient;
 using Report.Bll.BReportFactory;
 using Report.Bll.BReportFactory.OptimizeReport;
 using Report.Bll.ReportDB;
@@ -19,6 +20,8 @@ using Report.Bll.ReportDownload;
 using Report.Model;
 using Report.Model.CommEnum;
 using Report.Model.Common;
+using Report.Model.MReportClient;
+using Report.MainReport.Utils;
 using Report.Model.ReportDB;
 using Report.Model.SQL.Model;
 using Xunit;
@@ -114,26 +117,51 @@ namespace Report.Tests
             Assert.Equal(0.5714, book.GetSheet("计划优化前后对比").GetRow(1).GetCell(1).NumericCellValue);
         }
 
+        // One task per file type, each through the program's report-file maker: its file holds the figures and its task row is marked.
         // The PDF's content streams are compressed; ContentReader decodes them. ASCII text is WinAnsi-encoded, so it reads back as CString.
         [Fact]
-        public void OptimizeReportPPTAndPDFHoldTheFigures()
+        public void ReportFileCreateWritesEachFileTypeAndMarksItsTask()
         {
-            new PlanReportManage(new TaskCommand(Key, "报告下载", null)).Download(D(-3), D(-2));
-            var config = new OptimizeReportConfig { CurrentStartDate = D(-3), CurrentEndDate = D(-2), RelativeStartDate = D(-5), RelativeEndDate = D(-4), FileName = "r", IsCircleDate = true };
-            Assert.Equal(ResultStatus.Success, OptimizeReportPPT.CreateReportWork(new TaskMate { TaskAccountID = 7 }, config, out string ppt, new TaskCommand(Key, "报告导出任务", null)).Status);
-            Assert.Equal(ResultStatus.Success, OptimizeReportPDF.CreateReportWork(new TaskMate { TaskAccountID = 7 }, config, out string pdf, new TaskCommand(Key, "报告导出任务", null)).Status);
-            Assert.Equal(Path.Combine(BGlobalConfig.ReportFileFolder, "r.pdf"), pdf);
-            using var slides = PresentationDocument.Open(ppt, false);
-            var pptText = slides.PresentationPart.SlideParts.SelectMany(s => s.Slide.Descendants<DocumentFormat.OpenXml.Drawing.Text>()).SelectMany(t => t.Text.Split('\t')).ToList();
-            var pdfText = new List<string>();
-            foreach (PdfPage page in PdfReader.Open(pdf, PdfDocumentOpenMode.Import).Pages)
-                foreach (CObject o in ContentReader.ReadContent(page))
-                    if (o is COperator op && op.Operands.Count > 0 && op.Operands[0] is CString text) pdfText.Add(text.Value);
-            foreach (var figure in new[] { "a7", "70.00", D(-2).ToString("yyyy-MM-dd"), "40.00", "57.14%" })
+            var texts = new Dictionary<FileExtension, List<string>>();
+            foreach (var type in new[] { FileExtension.xls, FileExtension.PPT, FileExtension.PDF })
             {
-                Assert.Contains(figure, pptText);
-                Assert.Contains(figure, pdfText);
+                var mate = Task(7, type);
+                Assert.True(new ReportFileCreate(new TaskCommand(Key, "报告导出任务", null)).Create(mate, new TaskCommand(Key, "报告导出任务", null)));
+                Assert.Equal((long)ReportTaskState.Success, Scalar("SELECT TaskStatus FROM reporttask WHERE TaskUuid = '" + mate.TaskUuid + "'"));
+                texts[type] = new List<string>();
             }
+            var book = new HSSFWorkbook(File.OpenRead(Path.Combine(BGlobalConfig.ReportFileFolder, "r" + FileExtension.xls + ".xls")));
+            texts[FileExtension.xls].Add(book.GetSheet("优化建议对比表").GetRow(13).GetCell(18).StringCellValue);
+            texts[FileExtension.xls].Add(book.GetSheet("优化建议对比表").GetRow(17).GetCell(24).StringCellValue);
+            using var slides = PresentationDocument.Open(Path.Combine(BGlobalConfig.ReportFileFolder, "r" + FileExtension.PPT + ".pptx"), false);
+            texts[FileExtension.PPT].AddRange(slides.PresentationPart.SlideParts.SelectMany(s => s.Slide.Descendants<DocumentFormat.OpenXml.Drawing.Text>()).SelectMany(t => t.Text.Split('\t')));
+            foreach (PdfPage page in PdfReader.Open(Path.Combine(BGlobalConfig.ReportFileFolder, "r" + FileExtension.PDF + ".pdf"), PdfDocumentOpenMode.Import).Pages)
+                foreach (CObject o in ContentReader.ReadContent(page))
+                    if (o is COperator op && op.Operands.Count > 0 && op.Operands[0] is CString text) texts[FileExtension.PDF].Add(text.Value);
+            foreach (var text in texts.Values)
+            {
+                Assert.Contains("a7", text);
+                Assert.Contains("70.00", text);
+            }
+            foreach (var figure in new[] { D(-2).ToString("yyyy-MM-dd"), "40.00", "57.14%" })
+                Assert.All(new[] { texts[FileExtension.PPT], texts[FileExtension.PDF] }, text => Assert.Contains(figure, text));
+
+            // Account 8 has no credentials: the download fails and so does its task.
+            var refused = Task(8, FileExtension.xls);
+            var key8 = new DBKey { DBType = EDBType.SQLite, Key = "8" };
+            Assert.False(new ReportFileCreate(new TaskCommand(key8, "报告导出任务", null)).Create(refused, new TaskCommand(key8, "报告导出任务", null)));
+            var status = BLLFactory.DBManager.DbCon.GetConn(key8).CreateCommand();
+            status.CommandText = "SELECT TaskStatus FROM reporttask WHERE TaskUuid = '" + refused.TaskUuid + "'";
+            Assert.Equal((long)ReportTaskState.Fail, status.ExecuteScalar());
+            Assert.Equal(ReportTaskState.Fail, refused.TaskState);
+        }
+
+        // A task as the create-report window stores it before the maker runs.
+        static TaskMate Task(long aAccount, FileExtension aType)
+        {
+            var mate = new TaskMate { TaskAccountID = aAccount, TaskUuid = Guid.NewGuid().ToString(), TaskReportConfig = new OptimizeReportConfig { CurrentStartDate = D(-3), CurrentEndDate = D(-2), RelativeStartDate = D(-5), RelativeEndDate = D(-4), FileName = "r" + aType, IsCircleDate = true, Extension = aType } };
+            BReportTask.Insert(new DBKey { DBType = EDBType.ReportClient, Key = aAccount.ToString() }, new List<MReportTask> { new MReportTask { AccountID = aAccount, TaskUuid = mate.TaskUuid, TaskStatus = (int)ReportTaskState.Progress } });
+            return mate;
         }
 
         [Fact]

@@ -105,6 +105,21 @@ namespace Report.MainReport.Config
         /// </summary>
         public static double ReportZoomingSpeed = 0.2;
 
+        /// <summary>
+        /// 图表关闭动画
+        /// </summary>
+        public static bool DisableAnimations = false;
+
+        /// <summary>
+        /// 图表x轴默认标签间隔
+        /// </summary>
+        public static int Chart_X_DefaultNum = 1;
+
+        /// <summary>
+        /// 图表x轴最多标签数
+        /// </summary>
+        public static int Chart_X_PrettyNum = 7;
+
 
         /// <summary>
         /// 批处理的数据量从这里读取

@@ -360,8 +360,10 @@ namespace Report.MainReport.Utils
                 }
                 //加载PPT，PDF，EXCEL模板，生成对应格式的报告文件
                 string TempFilePath = "";
-                // Any other extension leaves aReturn as the last download result. In that case no
-                // file is produced, but the task can still be marked as successful.
+                // A failed download makes no file, and the task is marked failed below. Any other
+                // extension leaves aReturn as the last download result. In that case no file is
+                // produced, but the task can still be marked as successful.
+                if (aReturn.Status == ResultStatus.Success)
                 switch (tConfig.Extension)
                 {
                     case FileExtension.PPT:

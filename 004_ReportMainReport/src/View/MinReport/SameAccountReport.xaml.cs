@@ -19,6 +19,7 @@ using Report.Model;
 using Report.Model.CommEnum;
 using Report.Model.Common;
 using Report.Model.Config;
+using ReportConfig = Report.MainReport.Config.ReportConfig;
 using Report.Model.Log;
 using Report.Model.ReportDB;
 using Report.Model.CommonEnum;
@@ -52,6 +53,22 @@ namespace Report.MainReport.View.MinReport
         public object freshTokenLock;
         public Action<ConcurrentDictionary<long, List<MAccountRpt>>> EditDataSource;
         BlockingCollection<MAccountRpt> reportData;
+
+        public SameAccountReport()
+        {
+            InitializeComponent();
+            leftStrokeBrush = new SolidColorBrush(Color.FromRgb(0x2D, 0x8C, 0xF0));
+            rightStrokeBrush = new SolidColorBrush(Color.FromRgb(0xF5, 0x9A, 0x23));
+            leftFillBrush = new SolidColorBrush(Color.FromArgb(0x30, 0x2D, 0x8C, 0xF0));
+            rightFillBrush = new SolidColorBrush(Color.FromArgb(0x30, 0xF5, 0x9A, 0x23));
+            reportData = new BlockingCollection<MAccountRpt>();
+            isFirstLoad = true;
+            // The countdown ticks every second; the chart reloads every five minutes.
+            timerInterval = 1000;
+            refreshInterval = TimeSpan.FromMinutes(5);
+            ChartInit();
+            AnotherInit();
+        }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         List<string> GetMinuteStep()
@@ -147,7 +164,7 @@ namespace Report.MainReport.View.MinReport
             EditAccount.Click += EditAccount_Click;
             button_Refresh.Click += Refresh_Click;
             //添加时间维度
-            dateComboxLeft.DisplayMemberPath = "";
+            dateComboxLeft.DisplayMemberPath = "Text";
             dateComboxLeft.SelectedValuePath = "";
             dateComboxLeft.ItemsSource = CommonDataSource.RDataTypeSource;
 
@@ -158,7 +175,7 @@ namespace Report.MainReport.View.MinReport
             // second.
             dateComboxLeft.SelectedIndex = 0;
 
-            dateComboxRight.DisplayMemberPath = "";
+            dateComboxRight.DisplayMemberPath = "Text";
             dateComboxRight.SelectedValuePath = "";
             dateComboxRight.ItemsSource = CommonDataSource.RDataTypeSource;
             dateComboxRight.SelectionChanged += DateComboxRight_SelectionChanged;
@@ -335,7 +352,7 @@ namespace Report.MainReport.View.MinReport
                 // up to now. For example, 10:00 to 11:00 gives 61 slots.
                 for (DateTime dt = start; dt <= end; dt = dt.AddMinutes(1))
                 {
-                    var rdate = MyConvert.ToDateTime(dt.ToString(""), "");
+                    var rdate = MyConvert.ToDateTime(dt.ToString("yyyy-MM-dd HH:mm"), "yyyy-MM-dd HH:mm");
                     var sItem = new MAccountRpt
                     {
                         RDate = rdate
@@ -370,7 +387,9 @@ namespace Report.MainReport.View.MinReport
                     datalist.Sort((x, y) => DateTime.Compare(x.RDate, y.RDate));
                     // reportData is replaced as a whole. Both series are rebuilt from it
                     // afterwards in Reset_Chart.
-                    reportData.Clear();
+                    while (reportData.TryTake(out _))
+                    {
+                    }
                     foreach (var item in datalist)
                     {
                         reportData.Add(item);
@@ -508,8 +527,8 @@ namespace Report.MainReport.View.MinReport
                 List<string> _AxisLabels = new List<string>();
                 for (DateTime dt = start; dt <= end; dt = dt.AddMinutes(1))
                 {
-                    var rdate = MyConvert.ToDateTime(dt.ToString(""), "");
-                    _AxisLabels.Add(string.Format("", rdate.Hour.ToString(), rdate.Minute.ToString()));
+                    var rdate = MyConvert.ToDateTime(dt.ToString("yyyy-MM-dd HH:mm"), "yyyy-MM-dd HH:mm");
+                    _AxisLabels.Add(string.Format("{0}:{1}", rdate.Hour.ToString(), rdate.Minute.ToString("00")));
                 }
                 InvokeHelper.Invoke(MinReportChart, () =>
                 {
@@ -651,12 +670,12 @@ namespace Report.MainReport.View.MinReport
                     {
                         refreshWatch.Restart();
                     }
-                    // This is the time left until the automatic reload. While the seconds part is
-                    // positive, only the countdown label is updated. Otherwise the data is
+                    // This is the time left until the automatic reload. While some time is left,
+                    // only the countdown label is updated. Otherwise the data is
                     // reloaded and the watch restarts, which begins the next interval.
                     var timeSpan = refreshInterval - refreshWatch.Elapsed;
 
-                    if (timeSpan.Seconds > 0)
+                    if (timeSpan.TotalSeconds > 0)
                     {
                         remainingTimeText = MinuteReport.GetTotalTime(timeSpan);
 
