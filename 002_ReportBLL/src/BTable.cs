@@ -6,6 +6,7 @@ using Report.Model.SQL.Model;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Linq;
 using System.Reflection;
 
 namespace Report.Bll
@@ -16,6 +17,43 @@ namespace Report.Bll
     /// </summary>
     public static class BTable
     {
+        /// <summary>
+        /// A table's report query: its rows over the filter's dates (those of the given keys when IDs is
+        /// given), as the data-access classes' GetSelectSingleCommand/OldGetSelectCommand build it.
+        /// </summary>
+        public delegate DbCommand GridSelect(DbConnection aConn, BaseReportFileFilter aFilter, List<long> IDs, List<SqlWhere> aWheres, List<SqlSort> aSorts, List<SqlGroup> aGroups, params SqlColumn[] aColumns);
+
+        /// <summary>
+        /// The grid's index query over the filter's dates: each row's key (the column the table's query
+        /// picks rows by), then the index column.
+        /// </summary>
+        public static DbCommand GridSelectIndexCommand(GridSelect aSelect, DBKey aKey, BaseReportFileFilter aFilter, List<SqlWhere> aWheres, List<SqlSort> aSorts, string aKeyColumn, SqlColumn aIndexColumn)
+        {
+            return aSelect(BLLFactory.DBManager.DbCon.GetConn(aKey), aFilter, null, aWheres, aSorts, null, new SqlColumn { ColumnName = aKeyColumn, TableName = aIndexColumn.TableName }, aIndexColumn);
+        }
+
+        /// <summary>
+        /// The grid's rows of the given keys over the filter's dates, each made by aRow from its model, in
+        /// the order of aUUIDs (a key may have several rows, one per day).
+        /// </summary>
+        public static List<object> GridLoadData<T>(IBasic aDal, GridSelect aSelect, DBKey aKey, List<long> aUUIDs, BaseReportFileFilter aFilter, SqlColumn[] aColumns, Func<T, long> aRowKey, Func<T, object> aRow) where T : new()
+        {
+            List<T> list = new List<T>();
+            if (aUUIDs != null && aUUIDs.Count > 0)
+            {
+                GetDataReader(aDal, aSelect(BLLFactory.DBManager.DbCon.GetConn(aKey), aFilter, aUUIDs, null, null, null, aColumns), aReader =>
+                {
+                    while (aReader.Read())
+                    {
+                        T model = new T();
+                        ReaderToModel(aReader, model);
+                        list.Add(model);
+                    }
+                });
+            }
+            return list.OrderBy(m => aUUIDs.IndexOf(aRowKey(m))).Select(aRow).ToList();
+        }
+
         /// <summary>
         /// The selected rows as models; null when the read failed.
         /// </summary>

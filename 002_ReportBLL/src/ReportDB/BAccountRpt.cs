@@ -130,13 +130,14 @@ namespace Report.Bll.ReportDB
                 if (!fileFilter.IsSingleDay)
                 {
                     // Multi-day ranges use the aggregate query, and a single day uses the per-day
-                    // query. The returned command is not executed here; the caller runs it.
-                    oCommand = Dal.GetSelectAllCommand(conn, fileFilter.StartDate, fileFilter.EndDate, aWheres, aSorts, null, aIndexColumn);
+                    // query. Each row's ID comes first, then the index column. The returned command
+                    // is not executed here; the caller runs it.
+                    oCommand = Dal.GetSelectAllCommand(conn, fileFilter.StartDate, fileFilter.EndDate, aWheres, aSorts, null, new SqlColumn { ColumnName = "ID", TableName = aIndexColumn.TableName }, aIndexColumn);
                 }
                 else
                 {
                     //通过sql组合得到Select命令对象
-                    oCommand = Dal.GetSelectSingleCommand(conn, fileFilter.StartDate, fileFilter.EndDate, null, aWheres, aSorts, null, aIndexColumn);
+                    oCommand = Dal.GetSelectSingleCommand(conn, fileFilter.StartDate, fileFilter.EndDate, null, aWheres, aSorts, null, new SqlColumn { ColumnName = "ID", TableName = aIndexColumn.TableName }, aIndexColumn);
                 }
                 return oCommand;
             }

@@ -39,11 +39,11 @@ namespace Report.Bll.TemplateReport
         }
 
         /// <summary>
-        /// The command that selects the grid's index column over the filter's dates.
+        /// The command that selects each grid row's ID, then the index column, over the filter's dates.
         /// </summary>
         public static DbCommand GridSelectIndexCommand(DBKey aKey, BaseReportFileFilter fileFilter, List<SqlWhere> aWheres, List<SqlSort> aSorts, SqlColumn aIndexColumn)
         {
-            return BLLFactory.Template.GetSelectSingleCommand(BLLFactory.DBManager.DbCon.GetConn(aKey), fileFilter, null, aWheres, aSorts, null, aIndexColumn);
+            return BTable.GridSelectIndexCommand(BLLFactory.Template.GetSelectSingleCommand, aKey, fileFilter, aWheres, aSorts, "ID", aIndexColumn);
         }
 
         public static void GetDataReader(DbCommand aComm, IDbDataReaderCallBack aCallback)

@@ -250,7 +250,7 @@ namespace Report.MainReport.Command
                     return false;
 
                 //下载时间范围不能超过90天，否则提示报告工具超期
-                if (reportFileFilter.ReportLevel == BaseReportLevel.Querywork)
+                if (reportFileFilter.ReportLevel == BaseReportLevel.BaseReport_QueryWord)
                 {
                     // Search-term data is measured from yesterday, so the allowed window is one
                     // day shorter than the general 90-day check above.
@@ -260,7 +260,7 @@ namespace Report.MainReport.Command
                         return false;
                     }
                 }
-                if (reportFileFilter.ReportMold == ReportMold.City)
+                if (reportFileFilter.ReportMold == ReportMold.CityReport)
                 {
                     // City data is limited by calendar months, not days: with today being the 31st
                     // of a month, AddMonths(-3) clamps to the last valid day of that earlier
@@ -320,74 +320,77 @@ namespace Report.MainReport.Command
         {
             switch (e.ReportMold)
             {
-                case ReportMold.Account:
+                case ReportMold.DataReport:
                     switch (e.ReportLevel)
                     {
-                        case BaseReportLevel.Account:
+                        case BaseReportLevel.BaseReport_Account:
                             new AccountReportManage(d).Download(e.StartDate, e.EndDate);
                             break;
-                        case BaseReportLevel.Plan:
+                        case BaseReportLevel.BaseReport_Plan:
                             new PlanReportManage(d).Download(e.StartDate, e.EndDate);
                             break;
-                        case BaseReportLevel.Group:
+                        case BaseReportLevel.BaseReport_Group:
                             new GroupReportManage(d).Download(e.StartDate, e.EndDate);
                             break;
-                        case BaseReportLevel.Keyword:
+                        case BaseReportLevel.BaseReport_Keyword:
                             new KeywordReportManage(d).Download(e.StartDate, e.EndDate);
                             break;
-                        case BaseReportLevel.Creative:
+                        case BaseReportLevel.BaseReport_Cretive:
                             // Every creative type passes its own enum value as an int; a
                             // templateMold not listed here downloads nothing.
                             switch (e.templateMold)
                             {
-                                case TemplateMold.txt:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.txt);
+                                case TemplateMold.IdeaRpt:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.IdeaRpt);
                                     break;
-                                case TemplateMold.pic:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.pic);
+                                case TemplateMold.Andorid:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.Andorid);
                                     break;
-                                case TemplateMold.imagetext:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.imagetext);
+                                case TemplateMold.Ios:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.Ios);
                                     break;
-                                case TemplateMold.mobilefirst:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.mobilefirst);
+                                case TemplateMold.Phone:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.Phone);
                                     break;
-                                case TemplateMold.included:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.included);
+                                case TemplateMold.Sublink:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.Sublink);
                                     break;
-                                case TemplateMold.mini:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.mini);
+                                case TemplateMold.HighLight:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.HighLight);
                                     break;
-                                case TemplateMold.family:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.family);
+                                case TemplateMold.SeniorCss:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.SeniorCss);
                                     break;
-                                case TemplateMold.pair:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.pair);
+                                case TemplateMold.SeniorAndroidApp:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.SeniorAndroidApp);
                                     break;
-                                case TemplateMold.video:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.video);
+                                case TemplateMold.SeniorImgLink:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.SeniorImgLink);
                                     break;
-                                case TemplateMold.richmedia:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.richmedia);
+                                case TemplateMold.SeniorGolden:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.SeniorGolden);
                                     break;
-                                case TemplateMold.Product:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.Product);
+                                case TemplateMold.SeniorAndroidMulti:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.SeniorAndroidMulti);
                                     break;
-                                case TemplateMold.Information:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.Information);
+                                case TemplateMold.SeniorBooth:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.SeniorBooth);
                                     break;
-                                case TemplateMold.openspread:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.openspread);
+                                case TemplateMold.SeniorBanner:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.SeniorBanner);
                                     break;
-                                case TemplateMold.pairtwice:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.pairtwice);
+                                case TemplateMold.SeniorDetail:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.SeniorDetail);
                                     break;
-                                case TemplateMold.openbanner:
-                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.openbanner);
+                                case TemplateMold.SeniorIosApp:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.SeniorIosApp);
+                                    break;
+                                case TemplateMold.SeniorIosMulti:
+                                    new TemplateReportManage(d).Download(e.StartDate, e.EndDate, (int)TemplateMold.SeniorIosMulti);
                                     break;
                             }
                             break;
-                        case BaseReportLevel.Querywork:
+                        case BaseReportLevel.BaseReport_QueryWord:
                             // A single day uses the per-day search-term report; a range uses the
                             // summary report.
                             if (e.IsSingleDay)
@@ -399,13 +402,13 @@ namespace Report.MainReport.Command
                             break;
                     }
                     break;
-                case ReportMold.Invalid:
+                case ReportMold.InvalidateReport:
                     new InvalidRptManage(d).Download(e.StartDate, e.EndDate);
                     break;
-                case ReportMold.Area:
+                case ReportMold.ProvinceReport:
                     new RegionReportManage(d).Download(e.StartDate, e.EndDate);
                     break;
-                case ReportMold.City:
+                case ReportMold.CityReport:
                     new CityReportManage(d).Download(e.StartDate, e.EndDate);
                     break;
                 default:
@@ -426,51 +429,51 @@ namespace Report.MainReport.Command
             strName = "";
             switch (aFilter.ReportLevel)
             {
-                case BaseReportLevel.Creative:
+                case BaseReportLevel.BaseReport_Cretive:
                     // The timestamp suffix to the second keeps repeated exports from proposing the
                     // same file name.
                     strName = aFilter.AccountName + "_创意_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                     break;
-                case BaseReportLevel.Keyword:
+                case BaseReportLevel.BaseReport_Keyword:
                     strName = aFilter.AccountName + "_关键词_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                     break;
-                case BaseReportLevel.Group:
+                case BaseReportLevel.BaseReport_Group:
                     strName = aFilter.AccountName + "_推广单元_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                     break;
                 // Plan level is shared by the region and city molds, so the name follows the mold
                 // rather than the level.
-                case BaseReportLevel.Plan:
+                case BaseReportLevel.BaseReport_Plan:
                     switch (aFilter.ReportMold)
                     {
-                        case ReportMold.Area:
+                        case ReportMold.ProvinceReport:
                             strName = aFilter.AccountName + "_地域_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                             break;
-                        case ReportMold.City:
+                        case ReportMold.CityReport:
                             strName = aFilter.AccountName + "_城市_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                             break;
-                        case ReportMold.Account:
+                        case ReportMold.DataReport:
                             strName = aFilter.AccountName + "_推广计划_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                             break;
                     }
                     break;
-                case BaseReportLevel.Account:
+                case BaseReportLevel.BaseReport_Account:
                     switch (aFilter.ReportMold)
                     {
-                        case ReportMold.City:
+                        case ReportMold.CityReport:
                             strName = aFilter.AccountName + "_城市_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                             break;
-                        case ReportMold.Area:
+                        case ReportMold.ProvinceReport:
                             strName = aFilter.AccountName + "_地域_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                             break;
-                        case ReportMold.Account:
+                        case ReportMold.DataReport:
                             strName = aFilter.AccountName + "_账户_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                             break;
-                        case ReportMold.Invalid:
+                        case ReportMold.InvalidateReport:
                             strName = aFilter.AccountName + "_无效_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                             break;
                     }
                     break;
-                case BaseReportLevel.Querywork:
+                case BaseReportLevel.BaseReport_QueryWord:
                     strName = aFilter.AccountName + "_搜索词_" + DateTime.Now.ToString("yyyyMMddHHmmss");
                     break;
             }
@@ -487,7 +490,7 @@ namespace Report.MainReport.Command
                 saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                 saveFileDialog.FileName = GenerateDefaultFileName(fileFilter);
                 saveFileDialog.DefaultExt = ".csv";
-                saveFileDialog.Filter = "(CSV文件.csv;.csv|csv|所有文件.*|*";
+                saveFileDialog.Filter = "CSV文件(*.csv)|*.csv|所有文件(*.*)|*.*";
                 saveFileDialog.RestoreDirectory = true;
 
                 // ShowDialog returns a nullable bool; only an explicit true starts the export, so
@@ -525,36 +528,36 @@ namespace Report.MainReport.Command
                 // task.
                 switch (filter.ReportMold)
                 {
-                    case ReportMold.Account:
+                    case ReportMold.DataReport:
                         switch (filter.ReportLevel)
                         {
-                            case BaseReportLevel.Account:
+                            case BaseReportLevel.BaseReport_Account:
                                 ExportAccountReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
-                            case BaseReportLevel.Plan:
+                            case BaseReportLevel.BaseReport_Plan:
                                 ExportPlanReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
-                            case BaseReportLevel.Group:
+                            case BaseReportLevel.BaseReport_Group:
                                 ExportGroupReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
-                            case BaseReportLevel.Keyword:
+                            case BaseReportLevel.BaseReport_Keyword:
                                 ExportKeywordReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
-                            case BaseReportLevel.Querywork:
+                            case BaseReportLevel.BaseReport_QueryWord:
                                 ExportQueryReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
-                            case BaseReportLevel.Creative:
+                            case BaseReportLevel.BaseReport_Cretive:
                                 ExportCreativeReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
                         }
                         break;
-                    case ReportMold.Invalid:
+                    case ReportMold.InvalidateReport:
                         ExportInvalideReport(akey, d, list, IDs, strFilePath, filter);
                         break;
-                    case ReportMold.Area:
+                    case ReportMold.ProvinceReport:
                         ExportRegionReport(akey, d, list, IDs, strFilePath, filter);
                         break;
-                    case ReportMold.City:
+                    case ReportMold.CityReport:
                         ExportCityReport(akey, d, list, IDs, strFilePath, filter);
                         break;
                 }
@@ -612,7 +615,10 @@ namespace Report.MainReport.Command
 
                             foreach (List<long> id in ids)
                             {
-                                BAccountRpt.GetDataReader(BLLFactory.AccountRpt.GetSelectSingleCommand(con, accountFilter.StartDate, accountFilter.EndDate, id, null, null, null, DataGridConfig.Account.GridShowColumns.ToArray()),
+                                // Over a range the ticked row is the account's total of the days
+                                // (as the grid shows it), not one day's row.
+                                BAccountRpt.GetDataReader(accountFilter.IsSingleDay ? BLLFactory.AccountRpt.GetSelectSingleCommand(con, accountFilter.StartDate, accountFilter.EndDate, id, null, null, null, null)
+                                    : BLLFactory.AccountRpt.GetSelectAllCommand(con, accountFilter.StartDate, accountFilter.EndDate, null, null, null, null),
                                     _Reader =>
                                 {
                                     while (_Reader.Read())
@@ -683,7 +689,7 @@ namespace Report.MainReport.Command
 
                             foreach (List<long> id in ids)
                             {
-                                BPlan.GetDataReader(BLLFactory.Plan.GetSelectSingleCommand(con, accountFilter, id, null, null, null, DataGridConfig.Plan.GridShowColumns.ToArray()),
+                                BPlan.GetDataReader(BLLFactory.Plan.GetSelectSingleCommand(con, accountFilter, id, null, null, null, null),
                                 _Reader =>
                                 {
                                     while (_Reader.Read())
@@ -750,7 +756,7 @@ namespace Report.MainReport.Command
                             foreach (List<long> id in ids)
                             {
 
-                                BGroup.GetDataReader(BLLFactory.Group.GetSelectSingleCommand(con, accountFilter, id, null, null, null, DataGridConfig.Group.GridShowColumns.ToArray()),
+                                BGroup.GetDataReader(BLLFactory.Group.GetSelectSingleCommand(con, accountFilter, id, null, null, null, null),
                                 _Reader =>
                                 {
                                     while (_Reader.Read())
@@ -815,7 +821,7 @@ namespace Report.MainReport.Command
 
                             foreach (List<long> id in ids)
                             {
-                                BTemplate.GetDataReader(BLLFactory.Template.GetSelectSingleCommand(con, accountFilter, id, null, null, null, DataGridConfig.Template.GridShowColumns.ToArray()),
+                                BTemplate.GetDataReader(BLLFactory.Template.GetSelectSingleCommand(con, accountFilter, id, null, null, null, null),
                                 _Reader =>
                                 {
                                     while (_Reader.Read())
@@ -880,7 +886,7 @@ namespace Report.MainReport.Command
 
                             foreach (List<long> id in ids)
                             {
-                                BKeyword.GetDataReader(BLLFactory.Keyword.GetSelectSingleCommand(con, accountFilter, id, null, null, null, DataGridConfig.Keyword.GridShowColumns.ToArray()),
+                                BKeyword.GetDataReader(BLLFactory.Keyword.GetSelectSingleCommand(con, accountFilter, id, null, null, null, null),
                                 _Reader =>
                                 {
                                     while (_Reader.Read())
@@ -951,10 +957,10 @@ namespace Report.MainReport.Command
 
                             foreach (List<long> id in ids)
                             {
-                                // The single-day query passes null instead of the filter, so its
-                                // rows are limited by ids alone; each row's own date is shown.
+                                // The single-day rows are read whole, with their own date,
+                                // which is shown.
                                 if (accountFilter.IsSingleDay)
-                                    BQueryword.GetDataReader(BLLFactory.Queryword.OldGetSelectCommand(con, null, id, null, null, null, DataGridConfig.Queryword.GridShowColumns.ToArray()),
+                                    BQueryword.GetDataReader(BLLFactory.Queryword.OldGetSelectCommand(con, accountFilter, id, null, null, null, null),
                                     _querywordReader =>
                                     {
                                         while (_querywordReader.Read())
@@ -966,7 +972,7 @@ namespace Report.MainReport.Command
 
                                             MQueryword model = new MQueryword();
 
-                                            BQueryword.ReaderToModel(_querywordReader, model, DataGridConfig.Queryword.GridShowColumns.ToArray());
+                                            BQueryword.ReaderToModel(_querywordReader, model, null);
                                             viewModel.CopyNew(model);
                                             viewModel.VAccountName = accountFilter.AccountName;
                                             viewModel.VDateRange = model.RDate.ToShortDateString();
@@ -1044,7 +1050,7 @@ namespace Report.MainReport.Command
 
                             foreach (List<long> id in ids)
                             {
-                                BInvalidClick.GetDataReader(BLLFactory.InvalidClick.GetSelectSingleCommand(con, accountFilter, id, null, null, null, DataGridConfig.InvalidateReport.GridShowColumns.ToArray()),
+                                BInvalidClick.GetDataReader(BLLFactory.InvalidClick.GetSelectSingleCommand(con, accountFilter, id, null, null, null, null),
                                 _Reader =>
                                 {
                                     while (_Reader.Read())
@@ -1108,7 +1114,7 @@ namespace Report.MainReport.Command
 
                             foreach (List<long> id in ids)
                             {
-                                BAccountRegion.GetDataReader(BLLFactory.AccountRegion.GetSelectSingleCommand(con, accountFilter, id, null, null, null, DataGridConfig.AccountRegion.GridShowColumns.ToArray()),
+                                BAccountRegion.GetDataReader(BLLFactory.AccountRegion.GetSelectSingleCommand(con, accountFilter, id, null, null, null, null),
                                 _Reader =>
                                 {
                                     while (_Reader.Read())
@@ -1176,7 +1182,7 @@ namespace Report.MainReport.Command
 
                             foreach (List<long> id in ids)
                             {
-                                BCityReport.GetDataReader(BLLFactory.CityReport.GetSelectSingleCommand(con, accountFilter, id, null, null, null, DataGridConfig.CityReport.GridShowColumns.ToArray()),
+                                BCityReport.GetDataReader(BLLFactory.CityReport.GetSelectSingleCommand(con, accountFilter, id, null, null, null, null),
                                 _Reader =>
                                 {
                                     while (_Reader.Read())
@@ -1370,7 +1376,7 @@ namespace Report.MainReport.Command
                 saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                 saveFileDialog.FileName = aMacc.VAccountName + "一页报告" + DateTime.Now.ToString("yyyyMMddHHmmss");
                 saveFileDialog.DefaultExt = ".csv";
-                saveFileDialog.Filter = "(CSV文件.csv;.csv|csv|所有文件.*|*";
+                saveFileDialog.Filter = "CSV文件(*.csv)|*.csv|所有文件(*.*)|*.*";
                 saveFileDialog.RestoreDirectory = true;
 
                 var showResult = saveFileDialog.ShowDialog();

@@ -10,6 +10,7 @@ namespace Report.Model.ReportDB
     {
         string _VAccountName;
         string _VDataRange;
+        bool _ProSelected;
 
         public string VAccountName
         {
@@ -21,6 +22,15 @@ namespace Report.Model.ReportDB
         {
             get { return _VDataRange; }
             set { _VDataRange = value; NotifyPropertyChanged("VDataRange"); }
+        }
+
+        /// <summary>
+        /// Whether the row is ticked (for export).
+        /// </summary>
+        public bool ProSelected
+        {
+            get { return _ProSelected; }
+            set { _ProSelected = value; NotifyPropertyChanged("ProSelected"); }
         }
 
         /// <summary>

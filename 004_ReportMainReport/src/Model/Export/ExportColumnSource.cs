@@ -110,6 +110,17 @@ namespace Report.MainReport.Model.Export
             { "template.week",                                  new Model.Export.ExportColumnItem{Column = "week", Title = "模板限定星期"} },
             { "template.time_range",                            new Model.Export.ExportColumnItem{Column = "time_range", Title = "模板限定时间段"} },
             { "template.max_bid",                               new Model.Export.ExportColumnItem{Column = "bid_multiplier", Title = "基础出价乘数"} },
+            // the creative report's own columns (CenterCreativeHelper.GetContentData)
+            { "template.date_range",                            new Model.Export.ExportColumnItem{Column = "date_range", Title = "日期范围"} },
+            { "template.account_name",                          new Model.Export.ExportColumnItem{Column = "account_name", Title = "账户名称"} },
+            { "template.plan_name",                             new Model.Export.ExportColumnItem{Column = "plan_name", Title = "计划名称"} },
+            { "template.group_name",                            new Model.Export.ExportColumnItem{Column = "group_name", Title = "推广组名称"} },
+            { "template.idea_description",                      new Model.Export.ExportColumnItem{Column = "idea_description", Title = "创意描述"} },
+            { "template.impressions",                           new Model.Export.ExportColumnItem{Column = "impressions", Title = "展现次数"} },
+            { "template.clicks",                                new Model.Export.ExportColumnItem{Column = "clicks", Title = "点击次数"} },
+            { "template.ctr",                                   new Model.Export.ExportColumnItem{Column = "ctr", Title = "点击率"} },
+            { "template.cost",                                  new Model.Export.ExportColumnItem{Column = "cost", Title = "花费"} },
+            { "template.cpc",                                   new Model.Export.ExportColumnItem{Column = "cpc", Title = "平均点击价格"} },
         };
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Pro.PlatformShenma;
 using Report.Bll;
+using BLLManager = Report.Bll.BLLManager;
 using Report.MainReport.Command;
 using Report.MainReport.Controls;
 using Report.MainReport.Log;
@@ -54,9 +55,15 @@ namespace Report.MainReport.View.BaseReportControls
 
         private MAccountSelect _currAccount;
 
+        /// <summary>
+        /// 当前显示的数据的查询条件
+        /// </summary>
+        private BaseReportFileFilter _shownFilter;
+
         public BaseReport()
         {
             InitializeComponent();
+            brAccountList.SelectedItemChanged += InitialAccount;
             HotkeyManager.LoadConfig("");
 
             // The date range ends today by default.
@@ -498,9 +505,16 @@ namespace Report.MainReport.View.BaseReportControls
             if (flag)
             {
                 IsSingleDay.Visibility = Visibility.Visible;
-                // Only the row and its label are shown. Day buttons that an invalid-click choice
-                // collapsed stay collapsed until Region_Click restores them.
+                // The row, its label and both day buttons (an invalid-click choice may have
+                // collapsed one) are shown.
                 SumMethod.Visibility = Visibility.Visible;                
+                foreach (var visibleChild in IsSingleDay.Children)
+                {
+                    if (visibleChild is RadioButton)
+                    {
+                        (visibleChild as RadioButton).Visibility = Visibility.Visible;
+                    }
+                }
             }
             else
             {
@@ -687,19 +701,19 @@ namespace Report.MainReport.View.BaseReportControls
                             switch (rb.Name)
                             {
                                 case "AccountLevel":
-                                    _baseReportLevel = BaseReportLevel.ACCOUNT;
+                                    _baseReportLevel = BaseReportLevel.BaseReport_Account;
                                     break;
                                 case "PlanLevel":
-                                    _baseReportLevel = BaseReportLevel.PLAN;
+                                    _baseReportLevel = BaseReportLevel.BaseReport_Plan;
                                     break;
                                 case "GroupLevel":
-                                    _baseReportLevel = BaseReportLevel.GROUP;
+                                    _baseReportLevel = BaseReportLevel.BaseReport_Group;
                                     break;
                                 case "KeyWordLevel":
-                                    _baseReportLevel = BaseReportLevel.KEYWORD;
+                                    _baseReportLevel = BaseReportLevel.BaseReport_Keyword;
                                     break;
                                 case "CreativeLevel":
-                                    _baseReportLevel = BaseReportLevel.CREATIVE;
+                                    _baseReportLevel = BaseReportLevel.BaseReport_Cretive;
 
                                     // At creative level the sub-type decides _templateMold. If no
                                     // creative type is checked, the previous value stays.
@@ -716,7 +730,7 @@ namespace Report.MainReport.View.BaseReportControls
                                                     switch (temp.Name)
                                                     {
                                                         case "normalCreative":
-                                                            _templateMold = TemplateMold.NONE;
+                                                            _templateMold = TemplateMold.IdeaRpt;
                                                             break;
                                                         case "attachCreative":
                                                             HandlerAttachCreative();
@@ -734,7 +748,7 @@ namespace Report.MainReport.View.BaseReportControls
                                     }
                                     break;
                                 case "QuerywordLevel":
-                                    _baseReportLevel = BaseReportLevel.QUERYWORD;
+                                    _baseReportLevel = BaseReportLevel.BaseReport_QueryWord;
                                     break;
                                 default:
                                     ReportLog.Report.Print.Error("报告级别获取，时出现异常");
@@ -769,11 +783,11 @@ namespace Report.MainReport.View.BaseReportControls
                             {
                                 //一般报告
                                 case "DataReport":
-                                    _generalReportType = ReportMold.TABLE;
+                                    _generalReportType = ReportMold.DataReport;
                                     break;
                                 //无效点击
                                 case "InvalidClickReport":
-                                    _generalReportType = ReportMold.INVALIDCLICK;
+                                    _generalReportType = ReportMold.InvalidateReport;
                                     break;
                                 //区域报告
                                 case "DistrictReport":
@@ -788,11 +802,11 @@ namespace Report.MainReport.View.BaseReportControls
                                         {
                                             if (temp.Name.Equals("Province"))
                                             {
-                                                _generalReportType = ReportMold.DISTRICT_TABLE_ONLY;
+                                                _generalReportType = ReportMold.ProvinceReport;
                                             }
                                             if (temp.Name.Equals("City"))
                                             {
-                                                _generalReportType = ReportMold.CITY_TABLE_ONLY;
+                                                _generalReportType = ReportMold.CityReport;
                                             }
                                         }
                                     }
@@ -829,19 +843,19 @@ namespace Report.MainReport.View.BaseReportControls
                             switch (temp.Name)
                             {
                                 case "Android":
-                                    _templateMold = TemplateMold.ANDROID;
+                                    _templateMold = TemplateMold.Andorid;
                                     break;
                                 case "IOS":
-                                    _templateMold = TemplateMold.IOS;
+                                    _templateMold = TemplateMold.Ios;
                                     break;
                                 case "Phone":
-                                    _templateMold = TemplateMold.PHONE;
+                                    _templateMold = TemplateMold.Phone;
                                     break;
                                 case "Sublink":
-                                    _templateMold = TemplateMold.SUBLINK;
+                                    _templateMold = TemplateMold.Sublink;
                                     break;
                                 case "Highlight":
-                                    _templateMold = TemplateMold.HIGHLIGHT;
+                                    _templateMold = TemplateMold.HighLight;
                                     break;
                             }
                         }
@@ -870,34 +884,34 @@ namespace Report.MainReport.View.BaseReportControls
                             switch (temp.Name)
                             {
                                 case "SeniorCss":
-                                    _templateMold = TemplateMold.HIGHLEVELCSS;
+                                    _templateMold = TemplateMold.SeniorCss;
                                     break;
                                 case "SeniorAndroid":
-                                    _templateMold = TemplateMold.HIGHLEVELANDROID;
+                                    _templateMold = TemplateMold.SeniorAndroidApp;
                                     break;
                                 case "SeniorImgLink":
-                                    _templateMold = TemplateMold.HIGHLEVELIMAGELINK;
+                                    _templateMold = TemplateMold.SeniorImgLink;
                                     break;
                                 case "SeniorGolden":
-                                    _templateMold = TemplateMold.HIGHLEVELAVX;
+                                    _templateMold = TemplateMold.SeniorGolden;
                                     break;
                                 case "SeniorAndroidMulti":
-                                    _templateMold = TemplateMold.HLANDROIDMUL;
+                                    _templateMold = TemplateMold.SeniorAndroidMulti;
                                     break;
                                 case "SeniorBooth":
-                                    _templateMold = TemplateMold.HLSAOYISAO;
+                                    _templateMold = TemplateMold.SeniorBooth;
                                     break;
                                 case "SeniorBanner":
-                                    _templateMold = TemplateMold.HLBANNER;
+                                    _templateMold = TemplateMold.SeniorBanner;
                                     break;
                                 case "SeniorDetail":
-                                    _templateMold = TemplateMold.HLAD;
+                                    _templateMold = TemplateMold.SeniorDetail;
                                     break;
                                 case "SeniorIos":
-                                    _templateMold = TemplateMold.HLIOS;
+                                    _templateMold = TemplateMold.SeniorIosApp;
                                     break;
                                 case "SeniorIosMulti":
-                                    _templateMold = TemplateMold.HLIOSMUL;
+                                    _templateMold = TemplateMold.SeniorIosMulti;
                                     break;
                             }
                         }
@@ -932,14 +946,14 @@ namespace Report.MainReport.View.BaseReportControls
             // they were. The level handlers normally hide those report types.
             switch (_baseReportLevel)
             {
-                case BaseReportLevel.ACCOUNT:
+                case BaseReportLevel.BaseReport_Account:
                     switch (_generalReportType)
                     {
-                        case ReportMold.TABLE:
+                        case ReportMold.DataReport:
                             HandlerCleanGrid();
                             AccountPanel.Visibility = Visibility.Visible;
                             break;
-                        case ReportMold.DISTRICT_TABLE_ONLY:
+                        case ReportMold.ProvinceReport:
                             HandlerCleanGrid();
                             RegionPanel.Visibility = Visibility.Visible;
                             // At account level both inner grids of the region panel stay hidden.
@@ -947,7 +961,7 @@ namespace Report.MainReport.View.BaseReportControls
                             RegionPanel.DistrictGrid.Visibility = Visibility.Collapsed;
                             RegionPanel.NormalDataGrid.Visibility = Visibility.Collapsed;
                             break;
-                        case ReportMold.CITY_TABLE_ONLY:
+                        case ReportMold.CityReport:
                             HandlerCleanGrid();
                             CityPanel.Visibility = Visibility.Visible;
                             // At account level both city grids are hidden. At plan level
@@ -955,7 +969,7 @@ namespace Report.MainReport.View.BaseReportControls
                             CityPanel.NormalDataGrid.Visibility = Visibility.Collapsed;
                             CityPanel.CityDataGrid.Visibility = Visibility.Collapsed;
                             break;
-                        case ReportMold.INVALIDCLICK:
+                        case ReportMold.InvalidateReport:
                             HandlerCleanGrid();
                             InvalidPanel.Visibility = Visibility.Visible;
                             InvalidPanel.NormalDataGrid.Visibility = Visibility.Collapsed;
@@ -963,20 +977,20 @@ namespace Report.MainReport.View.BaseReportControls
                             break;
                     }
                     break;
-                case BaseReportLevel.PLAN:
+                case BaseReportLevel.BaseReport_Plan:
                     switch (_generalReportType)
                     {
-                        case ReportMold.TABLE:
+                        case ReportMold.DataReport:
                             HandlerCleanGrid();
                             PlanPanel.Visibility = Visibility.Visible;
                             break;
-                        case ReportMold.DISTRICT_TABLE_ONLY:
+                        case ReportMold.ProvinceReport:
                             HandlerCleanGrid();
                             RegionPanel.Visibility = Visibility.Visible;
                             RegionPanel.DistrictGrid.Visibility = Visibility.Visible;
                             RegionPanel.NormalDataGrid.Visibility = Visibility.Collapsed;
                             break;
-                        case ReportMold.CITY_TABLE_ONLY:
+                        case ReportMold.CityReport:
                             HandlerCleanGrid();
                             CityPanel.Visibility = Visibility.Visible;
                             CityPanel.NormalDataGrid.Visibility = Visibility.Visible;
@@ -984,10 +998,10 @@ namespace Report.MainReport.View.BaseReportControls
                             break;
                     }
                     break;
-                case BaseReportLevel.GROUP:
+                case BaseReportLevel.BaseReport_Group:
                     switch (_generalReportType)
                     {
-                        case ReportMold.TABLE:
+                        case ReportMold.DataReport:
                             HandlerCleanGrid();
                             GroupPanel.Visibility = Visibility.Visible;
                             break;
@@ -995,15 +1009,15 @@ namespace Report.MainReport.View.BaseReportControls
                     break;
                 // Creative, keyword and search-word levels ignore the report type. Their level
                 // handlers leave only the data report selectable.
-                case BaseReportLevel.CREATIVE:
+                case BaseReportLevel.BaseReport_Cretive:
                     HandlerCleanGrid();
                     CreativePanel.Visibility = Visibility.Visible;
                     break;
-                case BaseReportLevel.KEYWORD:
+                case BaseReportLevel.BaseReport_Keyword:
                     HandlerCleanGrid();
                     KeywordPanel.Visibility = Visibility.Visible;
                     break;
-                case BaseReportLevel.QUERYWORD:
+                case BaseReportLevel.BaseReport_QueryWord:
                     HandlerCleanGrid();
                     QuerywordPanel.Visibility = Visibility.Visible;
                     break;
@@ -1036,8 +1050,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             catch (System.Exception)
             {
-                // Any failure while building the filter yields null. Callers must check for it;
-                // ButtonExportReport_Click does.
+                // Any failure while building the filter yields null.
                 return null;
             }
         }
@@ -1051,30 +1064,30 @@ namespace Report.MainReport.View.BaseReportControls
             // array, not from this control's fields, so the data lands in the panel matching what
             // was requested even if the selections changed while it was downloading.
             var param = ((object[])d.Params)[0] as BaseReportFileFilter;
-
+            _shownFilter = param;
 
             // Data reports are routed by level. The region, city and invalid-click reports each
             // have a single helper whatever the level.
-            if (param.ReportMold == ReportMold.TABLE)
+            if (param.ReportMold == ReportMold.DataReport)
             {
                 switch (param.ReportLevel)
                 {
-                    case BaseReportLevel.ACCOUNT:
+                    case BaseReportLevel.BaseReport_Account:
                         _accountHelper.LoadDataByFilter(param);
                         break;
-                    case BaseReportLevel.PLAN:
+                    case BaseReportLevel.BaseReport_Plan:
                         _planHelper.LoadDataByFilter(param);
                         break;
-                    case BaseReportLevel.GROUP:
+                    case BaseReportLevel.BaseReport_Group:
                         _groupHelper.LoadDataByFilter(param);
                         break;
-                    case BaseReportLevel.CREATIVE:
+                    case BaseReportLevel.BaseReport_Cretive:
                         _creativeHelper.LoadDataByFilter(param);
                         break;
-                    case BaseReportLevel.KEYWORD:
+                    case BaseReportLevel.BaseReport_Keyword:
                         _keywordHelper.LoadDataByFilter(param);
                         break;
-                    case BaseReportLevel.QUERYWORD:
+                    case BaseReportLevel.BaseReport_QueryWord:
                         _querywordHelper.LoadDataByFilter(param);
                         break;
                 }
@@ -1083,17 +1096,17 @@ namespace Report.MainReport.View.BaseReportControls
             }
             // These checks are mutually exclusive. Each branch returns, so at most one helper
             // loads data.
-            if (param.ReportMold == ReportMold.DISTRICT_TABLE_ONLY)
+            if (param.ReportMold == ReportMold.ProvinceReport)
             {
                 _regionHelper.LoadDataByFilter(param);
                 return;
             }
-            if (param.ReportMold == ReportMold.CITY_TABLE_ONLY)
+            if (param.ReportMold == ReportMold.CityReport)
             {
                 _cityHelper.LoadDataByFilter(param);
                 return;
             }
-            if (param.ReportMold == ReportMold.INVALIDCLICK)
+            if (param.ReportMold == ReportMold.InvalidateReport)
             {
                 _invalidateHelper.LoadDataByFilter(param);
             }
@@ -1123,54 +1136,51 @@ namespace Report.MainReport.View.BaseReportControls
         /// <param name="e">事件</param>
         private void ButtonExportReport_Click(object sender, RoutedEventArgs e)
         {
-            // Export builds a new filter from the current fields and the date picker as they are
-            // now, not from the last download. If the dates or account were changed after viewing,
-            // the exported filter reflects the new values.
-            var param = InitialReportFileFilter();
-            // The filter is null when building it threw. Before the first successful view,
-            // _currAccount is still null, so reading its AccounID fails and this message appears
-            // instead.
+            // Export uses the filter of the rows on screen (the last download), so the exported
+            // dates and rows match them even if the choices were changed after viewing.
+            var param = _shownFilter;
+            // The filter is null before the first view.
             if (param == null)
             {
                 MessageDialog.Show("请先点击查看按钮获取数据");
                 return;
             }
-            if (param.ReportMold == ReportMold.TABLE)
+            if (param.ReportMold == ReportMold.DataReport)
             {
                 switch (param.ReportLevel)
                 {
-                    case BaseReportLevel.ACCOUNT:
+                    case BaseReportLevel.BaseReport_Account:
                         _accountHelper.Export(param);
                         break;
-                    case BaseReportLevel.PLAN:
+                    case BaseReportLevel.BaseReport_Plan:
                         _planHelper.Export(param);
                         break;
-                    case BaseReportLevel.GROUP:
+                    case BaseReportLevel.BaseReport_Group:
                         _groupHelper.Export(param);
                         break;
-                    case BaseReportLevel.CREATIVE:
+                    case BaseReportLevel.BaseReport_Cretive:
                         _creativeHelper.Export(param);
                         break;
-                    case BaseReportLevel.KEYWORD:
+                    case BaseReportLevel.BaseReport_Keyword:
                         _keywordHelper.Export(param);
                         break;
-                    case BaseReportLevel.QUERYWORD:
+                    case BaseReportLevel.BaseReport_QueryWord:
                         _querywordHelper.Export(param);
                         break;
                 }
                 return;
             }
-            if (param.ReportMold == ReportMold.DISTRICT_TABLE_ONLY)
+            if (param.ReportMold == ReportMold.ProvinceReport)
             {
                 _regionHelper.Export(param);
                 return;
             }
-            if (param.ReportMold == ReportMold.CITY_TABLE_ONLY)
+            if (param.ReportMold == ReportMold.CityReport)
             {
                 _cityHelper.Export(param);
                 return;
             }
-            if (param.ReportMold == ReportMold.INVALIDCLICK)
+            if (param.ReportMold == ReportMold.InvalidateReport)
             {
                 _invalidateHelper.Export(param);
             }

@@ -4,13 +4,12 @@ using System.Data.Common;
 using System.Linq;
 using System.Windows.Input;
 using Report.Model.CommEnum;
-using Report.Model.Log.MyLog;
+using Report.Model.Log;
 using Report.Model.ReportDB;
 using Report.MainReport.Config;
 using Report.Bll.BCommons;
 using Report.Model.Common;
 using Report.Model.SQL.Model;
-using Report.MainReport.Model.Item;
 using System.ComponentModel;
 using Report.MainReport.Command;
 using Report.Bll.TemplateReport;
@@ -20,7 +19,6 @@ using Report.Model.SQL.Enum;
 using Report.Bll.BLLManager;
 using Report.MainReport.Manage;
 using Report.MainReport.CustomControls.CenterGrid;
-using Report.ExControls.Animation;
 
 namespace Report.MainReport.View.BaseReportControls
 {
@@ -627,31 +625,31 @@ namespace Report.MainReport.View.BaseReportControls
                 else
                 {
                     sorts = new List<SqlSort>();
-                    ESqlOrder order=ESqlOrder.ASC;
+                    ESqlOrder order=ESqlOrder.Asc;
                     switch (sortDirection)
                     {
                         case ListSortDirection.Ascending:
-                            order = ESqlOrder.ASC;
+                            order = ESqlOrder.Asc;
                             break;
                         case ListSortDirection.Descending:
-                            order = ESqlOrder.DESC;
+                            order = ESqlOrder.Desc;
                             break;
                         default:
-                            order = ESqlOrder.ASC;
+                            order = ESqlOrder.Asc;
                             break;
                     }
-                    // The account column is not a database column. Sorting by it orders by Name
-                    // and then Budget, both in the chosen direction.
+                    // The account column is not a database column. Sorting by it orders by
+                    // AccountName and then AccountID, both in the chosen direction.
                     if (sortMemberPath == "VAccountInfo")
                     {
                         var s = new SqlSort();
-                        s.ColumnName = "Name";
+                        s.ColumnName = Report.Model.ReportDB.TableColumn.ETemplate.AccountName;
                         s.Order = order;
                         s.TableName = MTemplate.TableName;
                         sorts.Add(s);
 
 					    var s3 = new SqlSort();
-                        s3.ColumnName = "Budget";
+                        s3.ColumnName = Report.Model.ReportDB.TableColumn.ETemplate.AccountID;
                         s3.Order = order;
                         s3.TableName = MTemplate.TableName;
                         sorts.Add(s3);
@@ -732,14 +730,14 @@ namespace Report.MainReport.View.BaseReportControls
 
                     DBKey key = new DBKey();
                     key.Key = filter.AccountId.ToString();
-                    key.DBType = EDBType.MyReport;
+                    key.DBType = EDBType.TemplateRpt;
 
                     // When the start date is today, the date-range filter is replaced by a single
-                    // equality condition on ScanDateTime. Otherwise rows between StartDate and
-                    // EndDate are selected.
+                    // equality condition on RDate (today's date). Otherwise rows between StartDate
+                    // and EndDate are selected.
                     if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        SqlWhere swhere = BLLFactory.Template.GetWhereEqual(ESqlConnectionSign.And, Report.Model.ReportDB.TableColumn.ETemplate.RDate, Pro.Common.MyConvert.ToDateTime("yyyy-MM-dd 23:59:59", ""));
+                        SqlWhere swhere = BLLFactory.Template.GetWhereEqual(ESqlConnectionSign.And, Report.Model.ReportDB.TableColumn.ETemplate.RDate, DateTime.Now.Date);
                         wheres.Add(swhere);
                     }
                     else
@@ -788,7 +786,7 @@ namespace Report.MainReport.View.BaseReportControls
 
             // The export key is rebuilt from the given filter's account id. It does not come from
             // the key currently shown.
-            return ReportCommand.ExportReportCommand(new DBKey { Key = fileFilter.AccountId.ToString(), DBType = EDBType.MyReport }, lstTitle, lstIndex, fileFilter);
+            return ReportCommand.ExportReportCommand(new DBKey { Key = fileFilter.AccountId.ToString(), DBType = EDBType.TemplateRpt }, lstTitle, lstIndex, fileFilter);
         }
         /// <summary>
         /// Returns ten values in a fixed order: date range, account, plan, group, creative

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Report.Bll;
+using Report.Bll.BLLManager;
+using Report.Bll.PlanReport;
+using Report.Bll.ReportDB;
+using Report.MainReport.Command;
+using Report.MainReport.Model;
+using Report.MainReport.View.BaseReportControls;
+using Report.Model;
+using Report.Model.CommEnum;
+using Report.Model.Common;
+using Report.Model.Config;
+using Report.Model.ReportDB;
+using Xunit;
+
+namespace Report.Tests
+{
+    /// <summary>
+    /// ReportCommand's workers, each run by a TaskCommand as the command's progress window runs it.
+    /// </summary>
+    [Collection("Platform")]
+    public class ReportCommandTests
+    {
+        static string D(int aDays) => DateTime.Today.AddDays(aDays).ToString("yyyy-MM-dd");
+
+        static readonly DBKey Key = new DBKey { DBType = EDBType.SQLite, Key = "7" };
+
+        public ReportCommandTests()
+        {
+            string dir = TestPlatform.Create("p7");
+            File.WriteAllText(Path.Combine(dir, "daily.csv"), "date,accountId,planId,plan,groupId,group,keywordId,keyword,creativeId,creative,creativeStyle,searchTerm,regionId,region,cityId,city,impressions,clicks,cost\n"
+                + D(-3) + ",7,1,P1,11,G11,111,k1,1001,c1,0,q1,1,R1,101,C1,100,10,5\n" + D(-3) + ",7,2,P2,21,G21,211,k2,2001,c2,10,q2,2,R2,201,C3,50,5,2.5\n"
+                + D(-2) + ",7,1,P1,12,G12,121,k3,1003,c3,10,q1,2,R2,201,C3,30,3,1.5\n" + D(-1) + ",7,2,P2,21,G21,211,k2,2001,c2,10,q1,1,R1,101,C1,40,4,2\n");
+        }
+
+        static BaseReportFileFilter Filter(ReportMold aMold, BaseReportLevel aLevel, bool aSingleDay = false, TemplateMold aStyle = TemplateMold.IdeaRpt) => new BaseReportFileFilter
+        {
+            AccountId = 7, AccountName = "a7", StartDate = DateTime.Today.AddDays(-3), EndDate = DateTime.Today.AddDays(-1),
+            ReportMold = aMold, ReportLevel = aLevel, IsSingleDay = aSingleDay, templateMold = aStyle
+        };
+
+        /// <summary>Runs the named private worker under a command, as TaskProgressBar starts it, until it completes.</summary>
+        static TaskCommand Run(string aWorker, params object[] aParams)
+        {
+            MethodInfo worker = typeof(ReportCommand).GetMethod(aWorker, BindingFlags.NonPublic | BindingFlags.Static, new[] { typeof(TaskCommand), typeof(object[]) });
+            TaskCommand cmd = new TaskCommand(Key, aWorker, (Action<TaskCommand, object[]>)Delegate.CreateDelegate(typeof(Action<TaskCommand, object[]>), worker));
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                cmd.CompleteEvent += (d, result, message, data) => done.Set();
+                cmd.AsynExcute(aParams);
+                Assert.True(done.Wait(TimeSpan.FromMinutes(2)));
+            }
+            return cmd;
+        }
+
+        static List<T> Stored<T>(Report.DataInterface.Basic.IBasicTable<T> aDal) where T : new() => BTable.GetList(aDal, Key, null, null, null, null);
+
+        [Fact]
+        public void BaseReportDownloadStoresTheChosenLevelStyleOrMold()
+        {
+            Run("DownLoadBaseReport", Filter(ReportMold.DataReport, BaseReportLevel.BaseReport_Account));
+            Run("DownLoadBaseReport", Filter(ReportMold.DataReport, BaseReportLevel.BaseReport_Cretive, aStyle: TemplateMold.SeniorCss));
+            Run("DownLoadBaseReport", Filter(ReportMold.CityReport, BaseReportLevel.BaseReport_Account));
+
+            Assert.Equal(new[] { (D(-3), 150L, 7.5), (D(-2), 30L, 1.5), (D(-1), 40L, 2.0) },
+                Stored(BLLFactory.AccountRpt).OrderBy(a => a.RDate).Select(a => (a.RDate.ToString("yyyy-MM-dd"), a.RImpression, a.RCost)));
+            Assert.Equal(new[] { (D(-3), 2001L, 50L), (D(-2), 1003L, 30L), (D(-1), 2001L, 40L) },
+                Stored(BLLFactory.Template).OrderBy(t => t.RDate).Select(t => (t.RDate.ToString("yyyy-MM-dd"), t.TemIdeaID, t.RImpression)));
+            Assert.Equal(new[] { (D(-3), 1L, "C1", 100L), (D(-3), 2L, "C3", 50L), (D(-2), 1L, "C3", 30L), (D(-1), 2L, "C1", 40L) },
+                Stored(BLLFactory.CityReport).OrderBy(c => c.RDate).ThenBy(c => c.PlanID).Select(c => (c.RDate.ToString("yyyy-MM-dd"), c.PlanID, c.CityName, c.RImpression)));
+        }
+
+        /// <summary>The export's CSV lines after the title line: each ticked row's fields joined by commas.</summary>
+        static List<string> Export(BaseReportFileFilter aFilter, List<long> aTicked)
+        {
+            string path = Path.Combine(ReportConfig.DownloadReportPath, "export.csv");
+            Run("DoExportReport", Key, new List<string> { "日期范围", "账户名称" }, path, aTicked, aFilter);
+            string[] lines = File.ReadAllLines(path);
+            Assert.Equal("日期范围,账户名称", lines[0]);
+            return lines.Skip(1).OrderBy(l => l, StringComparer.Ordinal).ToList();
+        }
+
+        [Fact]
+        public void ExportWritesTheTickedRowsAsTheirHelperGivesThem()
+        {
+            var plan = Filter(ReportMold.DataReport, BaseReportLevel.BaseReport_Plan, true);
+            Run("DownLoadBaseReport", plan);
+            var planRows = BPlan.GetList(Key, null, null, null).Where(p => p.PlanID == 2).Select(m =>
+            {
+                VPlan v = new VPlan();
+                v.CopyNew(m);
+                v.VAccountName = "a7";
+                return string.Join(",", CenterPlanHelper.GetContentData(v));
+            });
+            Assert.Equal(planRows.OrderBy(l => l, StringComparer.Ordinal), Export(plan, new List<long> { 2 }));
+            Assert.Equal(2, planRows.Count(l => l.Contains(",a7,P2,")));
+
+            var region = Filter(ReportMold.ProvinceReport, BaseReportLevel.BaseReport_Plan);
+            Run("DownLoadBaseReport", region);
+            var ticked = Stored(BLLFactory.AccountRegion).Where(r => r.RegionID == 1).ToList();
+            var regionRows = ticked.Select(m =>
+            {
+                VRegion v = new VRegion();
+                v.CopyNew(m);
+                v.VAccountName = "a7";
+                v.VDateRange = region.StartDate.ToShortDateString() + " 到 " + region.EndDate.ToShortDateString();
+                return string.Join(",", CenterRegionHelper.GetContentData(v, region));
+            });
+            Assert.Equal(regionRows.OrderBy(l => l, StringComparer.Ordinal), Export(region, ticked.Select(r => r.ID).ToList()));
+            Assert.Equal(new[] { "P1,R1,100", "P2,R1,40" }, ticked.OrderBy(r => r.PlanID).Select(r => r.PlanName + "," + r.RegionName + "," + r.RImpression));
+        }
+
+        [Fact]
+        public void OverviewDownloadFillsTheBannerAndThePlanKeywordAndSearchTermData()
+        {
+            var cmd = Run("DownLoadReport", new ReportFileFilter { AccountId = 7, StartDate = DateTime.Today.AddDays(-3), EndDate = DateTime.Today.AddDays(-1) }, true, true);
+
+            GaiLanReport banner = Assert.IsType<GaiLanReport>(cmd.Data);
+            Assert.Equal((11.0, 220L), (banner.R_Report.RCost, banner.R_Report.RImpression));
+            Assert.Equal(("a7", 11.0), (banner.L_Report.AccName, banner.L_Report.RCost));
+            Assert.Equal(4, BPlan.GetList(Key, null, null, null).Count);
+            Assert.Equal(new[] { 111L, 121L, 211L, 211L }, Stored(BLLFactory.Keyword).Select(k => k.KeywordID).OrderBy(k => k));
+            // the search-term sums are fetched (their rows' delimiter is a hidden string, so none is stored)
+            Assert.Contains(Directory.GetFiles(ReportConfig.DownloadReportPath, "*", SearchOption.AllDirectories).Select(File.ReadAllText),
+                text => text.Contains(D(-3) + "~" + D(-1) + ",7,a7,1,P1,11,G11,1001,c1,111,k1,q1,"));
+        }
+    }
+}
