@@ -129,5 +129,26 @@ namespace Report.Tests
             Assert.Contains(Directory.GetFiles(ReportConfig.DownloadReportPath, "*", SearchOption.AllDirectories).Select(File.ReadAllText),
                 text => text.Contains(D(-3) + "~" + D(-1) + ",7,a7,1,P1,11,G11,1001,c1,111,k1,q1,"));
         }
+
+        // The minute report's refresh: each account's minute rows of today reach the first callback, then the second runs once.
+        [Fact]
+        public void MinuteRefreshHandsEachAccountsMinuteRowsToItsCallbacks()
+        {
+            string dir = Environment.GetEnvironmentVariable("ADS_PLATFORM_DATA");
+            File.WriteAllText(Path.Combine(dir, "accounts.csv"), "id,name,username,password,token,balance,budget,status\n7,a7,u7,p7,t7,0,0,1\n9,a9,u9,p9,t9,0,0,1\n");
+            File.WriteAllText(Path.Combine(dir, "daily.csv"), "date,accountId,planId,impressions,clicks,cost\n" + D(0) + " 10:01,7,1,20,2,1\n" + D(0) + " 10:02,7,1,30,3,1.5\n" + D(0) + " 10:01,9,1,5,1,0.5\n" + D(-1) + ",9,1,50,5,2\n");
+            var rows = new System.Collections.Concurrent.ConcurrentDictionary<long, List<MAccountRpt>>();
+            int refreshed = 0;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                ReportCommand.RefreshSingeReport(new List<DBKey> { new DBKey { DBType = EDBType.AccountRpt, Key = "7" }, new DBKey { DBType = EDBType.AccountRpt, Key = "9" } },
+                    d => rows = d, () => { Interlocked.Increment(ref refreshed); done.Set(); });
+                Assert.True(done.Wait(TimeSpan.FromMinutes(1)));
+            }
+            Assert.Equal(new[] { "10:01 2", "10:02 3" }, rows[7].OrderBy(r => r.RDate).Select(r => r.RDate.ToString("HH:mm") + " " + r.RClick));
+            Assert.Equal(new[] { "10:01 1" }, rows[9].Select(r => r.RDate.ToString("HH:mm") + " " + r.RClick));
+            Thread.Sleep(100);
+            Assert.Equal(1, refreshed);
+        }
     }
 }

@@ -243,7 +243,7 @@ namespace Report.MainReport.View.MinReport
                     foreach (var q0 in result)
                     {
                         // One union key per chosen account, keyed by its account ID as text.
-                        var mDbKey = new DBKey { DBType = EDBType.dtUnion, Key = q0.VAccountID.ToString() };
+                        var mDbKey = new DBKey { DBType = EDBType.AccountRpt, Key = q0.VAccountID.ToString() };
                         dbKeyList.Add(mDbKey);
                     }
                     // LoadChartData is passed as the callback, so the chart is rebuilt once the
