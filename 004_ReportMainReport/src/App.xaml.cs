@@ -2,6 +2,7 @@ using System.Windows;
 using Jwsem.MainSDK;
 using Report.Bll.BCommons;
 using Report.Bll.BLLManager;
+using Report.Bll.UpdateDB;
 
 namespace Report.MainReport
 {
@@ -17,6 +18,8 @@ namespace Report.MainReport
             // their settings' defaults.
             BGlobalConfig.ReportPermission = SdkManager.GetReportPermission();
             AccountManager.D_GetAccountList = SdkManager.GetAccountList;
+            // The host's accounts' report databases are brought up to the newest version first.
+            UpdateDBHelper.ToUpdateDB(SdkManager.GetAccountList());
             new MainWindow().Show();
         }
     }

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Threading;
 using System.Collections.ObjectModel;
-using Pro.ExControls.DataGrids;
 
 using Report.MainReport.Controls;
 using Report.Model.Config;
@@ -30,7 +29,6 @@ using System.Diagnostics;
 using Report.ExControls.Windows;
 using Report.Bll.BCommons;
 using Report.ExControls.Controls;
-using Report.MainReport.Controls.ReportChartEx;
 using Report.MainReport.ReportChart;
 using Jwsem.MainSDK.Models;
 using Report.Bll.BLLManager;
@@ -39,14 +37,8 @@ using Report.Model.CommEnum;
 using System.Windows.Media;
 using Jwsem.Tracking.model;
 using Jwsem.Tracking;
-using Report.MainReport.Manage.Helper;
-using Pro.Common.IO;
 using Report.Model.SQL.Model;
 using Report.Model.SQL.Enum;
-using Report.Bll.BLLManager.ShenmaBLLManager;
-using Report.MainReport.Command.Report.Common;
-using Report.Bll.BLLManager.ReportBLLManager;
-using Report.MainReport.Command.Minute;
 
 namespace Report.MainReport.View
 {
@@ -61,6 +53,15 @@ namespace Report.MainReport.View
         /// 权限配置
         /// </summary>
         internal PermissionConfig aPermissionConfig;
+
+        public ReportListManage()
+        {
+            InitializeComponent();
+            SearchData();
+            // The report screens below ask this screen for the host's report permission.
+            BaseReport.GetPermission = PermissionOption;
+            MinuteReport.GetPermission = PermissionOption;
+        }
 
         /// <summary>
         /// 增加账户到下拉框
@@ -350,7 +351,7 @@ namespace Report.MainReport.View
         /// <param name="e"></param>
         private void Button_OnlineDown_Click(object sender, RoutedEventArgs e)
         {
-            ReportCommand.SearchReport(new DBKey { DBType = EDBType.MReportFileNew, Key = manageAccount.VAccountID.ToString() }, FillReportListDataHandle, new object[] { Get_Filter() });
+            ReportCommand.SearchReport(new DBKey { DBType = EDBType.ReportClient, Key = manageAccount.VAccountID.ToString() }, FillReportListDataHandle, new object[] { Get_Filter() });
         }
 
         /// <summary>
@@ -369,7 +370,7 @@ namespace Report.MainReport.View
 
                     if (manageAccount != null)
                     {
-                        ReportCommand.SearchReport(new DBKey { DBType = EDBType.MReportFileNew, Key = manageAccount.VAccountID.ToString() },
+                        ReportCommand.SearchReport(new DBKey { DBType = EDBType.ReportClient, Key = manageAccount.VAccountID.ToString() },
                                                    FillReportListDataHandle, new object[] { Get_Filter() });
 
                         // After a new query the filter text is hidden and the header checkbox is
@@ -463,6 +464,7 @@ namespace Report.MainReport.View
                     // RefreshReportList needs manageAccount and returns when it is null.
                     LoadAccountList();
                     GetReportPermition();
+                    ShowReportTab();
                     RefreshReportList();
                     ShowCreateReportTip();
                 }
@@ -651,8 +653,8 @@ namespace Report.MainReport.View
                 // type, yields null. The chart methods treat a null filter as nothing to draw.
                 return new ReportFileFilter
                 {
-                    AccountId = this.gailanAccount.VAccountID,
-                    DeviceType = DeviceType.Pc,
+                    AccountId = this.manageAccount.VAccountID,
+                    DeviceType = (DeviceType)(int)this.cbDeviceType.SelectedValue,
                     StartDate = dp_ReportDateRange.SelectedStartDate,
                     EndDate = dp_ReportDateRange.SelectedEndDate,
                     ReportType = (ReportCatagory)((int)this.cbReportType.SelectedValue)
@@ -672,11 +674,11 @@ namespace Report.MainReport.View
         {
             try
             {
-                // Device is fixed to Pc here, whatever is chosen in the device combo box.
+                // The device is the one chosen in the overview's device combo box.
                 return new ReportFileFilter
                 {
                     AccountId = this.gailanAccount.VAccountID,
-                    DeviceType = DeviceType.Pc,
+                    DeviceType = (DeviceType)deviceType,
                     StartDate = dp_Gailan_Date.SelectedStartDate,
                     EndDate = dp_Gailan_Date.SelectedEndDate,
                 };
@@ -836,12 +838,12 @@ namespace Report.MainReport.View
                         }
                         break;
                     case "xls":
-                        fileType = Report.Model.FileExtension.Excel;
+                        fileType = Report.Model.FileExtension.xls;
                         if (aPermissionConfig != null && !aPermissionConfig.IsShowExcel)
                         {
                             if (!CheckManager.GeneralCheck())
                                 return;
-                            limitWindow = new FileTypeLimit(Report.Model.FileExtension.Excel);
+                            limitWindow = new FileTypeLimit(Report.Model.FileExtension.xls);
                         }
                         break;
                     default:
@@ -849,7 +851,7 @@ namespace Report.MainReport.View
                         // general check passes.
                         if (!CheckManager.GeneralCheck())
                             return;
-                        ReportLog.Report.Print.Error("未知的报告类型：" + e);
+                        ReportLog.Report.Print.Error("未知的报告类型：" + tag);
                         break;
                 }
 
@@ -1051,14 +1053,14 @@ namespace Report.MainReport.View
                     // The database row is deleted first. The grid row and the file on disk are
                     // removed only if that delete reports success, so a failed delete leaves
                     // everything in place.
-                    if (BReportFile.DeleteByUid(new DBKey { DBType = EDBType.MReportFileNew, Key = vFile.AccountID.ToString() }, vFile.FileUuid))
+                    if (BReportFile.DeleteByUid(new DBKey { DBType = EDBType.ReportClient, Key = vFile.AccountID.ToString() }, vFile.FileUuid))
                     {
                         //列表remove
                         reportFileList.Remove(vFile);
                         #region 删除逻辑文件
                         //删除历史文件,不管dbmate信息是否插入成功
                         //先查询是否存在在该路径,存在则删除
-                        string delFile = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, vFile.FileUuid + "." + vFile.FileExtension);
+                        string delFile = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, vFile.FileName + "." + vFile.FileExtension);
                         // A missing file is skipped without error, so deleting a row whose file
                         // was already removed still succeeds.
                         if (System.IO.File.Exists(delFile))
@@ -1088,7 +1090,7 @@ namespace Report.MainReport.View
             {
                 if (reportFile != null)
                 {
-                    string uidFileName = reportFile.FileUuid + "." + reportFile.FileExtension;                 
+                    string uidFileName = reportFile.FileName + "." + reportFile.FileExtension;                 
 
                     //先查询是否存在在该路径
                     string delFile = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, uidFileName);
@@ -1178,7 +1180,7 @@ namespace Report.MainReport.View
 
                 // Each row is deleted independently, so a failure on one row is logged inside
                 // DeleteOldReport and the remaining rows are still processed.
-                if (MessageDialog.Show("删除报告", "确认要删除选中的报告？", System.Windows.MessageBoxButton.YesNo) == System.Windows.MessageBoxResult.Yes)
+                if (MessageDialog.Show("确认要删除选中的报告？", "删除报告", System.Windows.MessageBoxButton.YesNo) == System.Windows.MessageBoxResult.Yes)
                 {
                     foreach (VReportFileNew rf in checkedReportList)
                     {
@@ -1206,12 +1208,12 @@ namespace Report.MainReport.View
                 }
                 else if (checkedReportList.Count == 0)
                 {
-                    MessageDialog.Show("打开文件夹", "选取一个任务");
+                    MessageDialog.Show("选取一个任务", "打开文件夹");
                     return;
                 }
                 else if (checkedReportList.Count > 1)
                 {
-                    MessageDialog.Show("打开文件夹", "一次只能打开一个任务");
+                    MessageDialog.Show("一次只能打开一个任务", "打开文件夹");
                     return;
                 }
                 OpenReport(checkedReportList[0]);
@@ -1243,12 +1245,12 @@ namespace Report.MainReport.View
                     return;
                 if (d.Count == 0)
                 {
-                    MessageDialog.Show("打开报表", "请选择1个报表进行打开");
+                    MessageDialog.Show("请选择1个报表进行打开", "打开报表");
                     return;
                 }
                 if (d.Count > 1)
                 {
-                    MessageDialog.Show("打开报表", "每次只能打开一个报表");
+                    MessageDialog.Show("每次只能打开一个报表", "打开报表");
                     return;
                 }
 
@@ -1261,13 +1263,12 @@ namespace Report.MainReport.View
                 //判断文件是否存在
                 if (!File.Exists(filePath))
                 {
-                    MessageDialog.Show("打开报表", "没有找到文件，打开失败");
+                    MessageDialog.Show("没有找到文件，打开失败", "打开报表");
                     return;
                 }
 
-                // Process.Start on a document path opens it with the program associated with its
-                // extension in the shell.
-                Process.Start(filePath);
+                // The shell opens the document with the program associated with its extension.
+                Process.Start(new ProcessStartInfo(filePath) { UseShellExecute = true });
             }
             catch (Exception ex)
             {
@@ -1331,7 +1332,7 @@ namespace Report.MainReport.View
                         {
                             // Single-row delete asks for confirmation per row. Batch delete asks
                             // once for all selected rows.
-                            if (MessageDialog.Show("删除消息", "确认删除该行报表？", System.Windows.MessageBoxButton.YesNo) == System.Windows.MessageBoxResult.Yes)
+                            if (MessageDialog.Show("确认删除该行报表？", "删除消息", System.Windows.MessageBoxButton.YesNo) == System.Windows.MessageBoxResult.Yes)
                             {
                                 DeleteOldReport(reportVM);
                             }
@@ -1588,15 +1589,15 @@ namespace Report.MainReport.View
         {
             InvokeHelper.InvokeOnCheck(Application.Current, () =>
             {
-                // The combo boxes show AttachBinderData and yield Value, and the casts of
+                // The combo boxes show Text and yield Value, and the casts of
                 // SelectedValue to int elsewhere depend on this.
-                cbReportType.DisplayMemberPath = "AttachBinderData";
+                cbReportType.DisplayMemberPath = "Text";
                 cbReportType.SelectedValuePath = "Value";; 
 
-                cbDeviceType.DisplayMemberPath = "AttachBinderData";
+                cbDeviceType.DisplayMemberPath = "Text";
                 cbDeviceType.SelectedValuePath = "Value"; ;
 
-                cbDeviceType_GaiLan.DisplayMemberPath = "AttachBinderData";
+                cbDeviceType_GaiLan.DisplayMemberPath = "Text";
                 cbDeviceType_GaiLan.SelectedValuePath = "Value"; ;
 
 
@@ -1681,7 +1682,7 @@ namespace Report.MainReport.View
                 return;
 
             DBKey key = new DBKey();
-            key.DBType = EDBType.MReportFileNew;
+            key.DBType = EDBType.ReportClient;
             key.Key = manageAccount.VAccountID.ToString();
             ThreadPool.QueueUserWorkItem(LoadReportList, key);
         }
@@ -1802,7 +1803,7 @@ namespace Report.MainReport.View
 
             //1、趋势图表
             DBKey Key = new DBKey();
-            Key.DBType = EDBType.MReportDayWeb;
+            Key.DBType = EDBType.AccountRpt;
             Key.Key = d.AccountId.ToString();
             // The four trend charts share one key and one filter and load in parallel on the
             // thread pool.
@@ -1829,7 +1830,7 @@ namespace Report.MainReport.View
             {
                 //计划消费top10
                 DBKey planKey = new DBKey();
-                planKey.DBType = EDBType.MReportDayWebTodayPlanTop20;
+                planKey.DBType = EDBType.PlanRpt;
                 planKey.Key = d.AccountId.ToString();
                 // The table holds a top-20 list, and the plan chart asks for the first 10 of it.
                 ThreadPool.QueueUserWorkItem(o => MyPlanTop.LoadChartData(planKey, d.DeviceType, d.StartDate, d.EndDate, 10));
@@ -1854,7 +1855,7 @@ namespace Report.MainReport.View
             {
                 //关键词top
                 DBKey keyKey = new DBKey();
-                keyKey.DBType = EDBType.MReportDayWebTodayKwordTop20;
+                keyKey.DBType = EDBType.KeywordRpt;
                 keyKey.Key = d.AccountId.ToString();
                 ThreadPool.QueueUserWorkItem(o => MyKeywordTop.LoadDataSource(keyKey, d.DeviceType, d.StartDate, d.EndDate));
             }
@@ -1878,7 +1879,7 @@ namespace Report.MainReport.View
             {
                 //搜索词消费top20
                 DBKey worKey = new DBKey();
-                worKey.DBType = EDBType.MReportDayWebTodayQueryWordTop20;
+                worKey.DBType = EDBType.QuerywordRpt;
                 worKey.Key = d.AccountId.ToString();
                 // The search-term chart asks for 20 entries.
                 ThreadPool.QueueUserWorkItem(o => MyQuerywordTop.LoadChartData(worKey, d.DeviceType, d.StartDate, d.EndDate, 20));
