@@ -144,6 +144,9 @@ namespace Report.Tests
             Replace(template, new MTemplate { TemIdeaID = 1, GroupID = 1, RDate = D1, RClick = 1 }, new MTemplate { TemIdeaID = 2, GroupID = 2, RDate = D1, RClick = 2 });
             var oneGroup = new List<SqlWhere> { template.GetWhereEqual(ESqlConnectionSign.And, "GroupID", 1L) };
             Assert.Equal(new object[] { 1L }, Rows(template.GetSelectSingleCommand(_conn, days, null, oneGroup, null, null), r => r["SumRClick"]));
+            // A sort on a table column needs no table name: the totals don't clash with it.
+            var byClicks = new List<SqlSort> { new SqlSort { ColumnName = "RClick", Order = ESqlOrder.Desc } };
+            Assert.Equal(new object[] { 2L, 1L }, Rows(template.GetSelectSingleCommand(_conn, days, null, null, byClicks, null), r => r["SumRClick"]));
         }
 
         [Fact]

@@ -290,8 +290,8 @@ namespace Report.MainReport.Windows
 
             mCommand.ReportValueEvent += task_report_value_changed;
 
-            mCommand.AsynExcute(new object[] { aDBKey, aMate });
             mTaskStatus = ETaskStatus.Start;
+            mCommand.AsynExcute(new object[] { aDBKey, aMate });
 
             // The command is registered as a background task after it starts. task_work removes it
             // when the work ends.

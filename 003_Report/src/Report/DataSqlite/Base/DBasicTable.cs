@@ -87,14 +87,15 @@ namespace Report.DataSqlite.Base
         /// Report query with totals: the rows (all, or those whose key is in IDs) joined to the sums of
         /// clicks, cost and impressions, with CTR and CPC, of their report key over the filter's dates
         /// (today's rows when it starts today), per day when the filter is single-day. The totals come
-        /// back as SumRClick, SumRCost, SumRImpression, SumRCtr and SumRCpc; the caller's conditions and
-        /// groups apply to the rows.
+        /// back as SumRClick, SumRCost, SumRImpression, SumRCtr and SumRCpc (names the table's own columns
+        /// don't clash with, so a sort on a table column needs no table name); the caller's conditions
+        /// and groups apply to the rows.
         /// </summary>
         public DbCommand GetSelectSingleCommand(DbConnection aConn, BaseReportFileFilter fileFilter, List<long> IDs, List<SqlWhere> aWhere, List<SqlSort> aSorts, List<SqlGroup> aGroups, params SqlColumn[] aColumns)
         {
             string lDate = fileFilter.IsSingleDay ? ", RDate" : "";
-            StringBuilder lSum = new StringBuilder("SELECT " + mReportKey + lDate + ", SUM(RClick) AS RClick, SUM(RCost) AS RCost, SUM(RImpression) AS RImpression, SUM(RClick) * "
-                + MyTools.CtrMultiples + " / SUM(RImpression) AS RCtr, SUM(RCost) / SUM(RClick) AS RCpc FROM " + mTableName);
+            StringBuilder lSum = new StringBuilder("SELECT " + mReportKey + lDate + ", SUM(RClick) AS SumRClick, SUM(RCost) AS SumRCost, SUM(RImpression) AS SumRImpression, SUM(RClick) * "
+                + MyTools.CtrMultiples + " / SUM(RImpression) AS SumRCtr, SUM(RCost) / SUM(RClick) AS SumRCpc FROM " + mTableName);
             SqlWhere lDateWhere = fileFilter.StartDate.Date == DateTime.Today
                 ? GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Today)
                 : GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", fileFilter.StartDate, fileFilter.EndDate);
@@ -103,7 +104,7 @@ namespace Report.DataSqlite.Base
             lSum.Append(" GROUP BY " + mReportKey + lDate);
 
             StringBuilder lSql = new StringBuilder("SELECT " + Columns(aColumns)
-                + ", b.RClick AS SumRClick, b.RCost AS SumRCost, b.RImpression AS SumRImpression, b.RCtr AS SumRCtr, b.RCpc AS SumRCpc FROM " + mTableName
+                + ", b.SumRClick, b.SumRCost, b.SumRImpression, b.SumRCtr, b.SumRCpc FROM " + mTableName
                 + " JOIN (" + lSum + ") b ON b." + mReportKey + "=" + mTableName + "." + mReportKey);
             if (fileFilter.IsSingleDay)
             {
