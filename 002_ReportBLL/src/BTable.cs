@@ -1,3 +1,4 @@
+using Pro.Common;
 using Report.Bll.BLLManager;
 using Report.Bll.Log;
 using Report.DataInterface.Basic;
@@ -34,7 +35,8 @@ namespace Report.Bll
 
         /// <summary>
         /// The grid's rows of the given keys over the filter's dates, each made by aRow from its model, in
-        /// the order of aUUIDs (a key may have several rows, one per day).
+        /// the order of aUUIDs (per day a key may have several rows, one per day; over a range its rows
+        /// all carry its totals, so one is shown).
         /// </summary>
         public static List<object> GridLoadData<T>(IBasic aDal, GridSelect aSelect, DBKey aKey, List<long> aUUIDs, BaseReportFileFilter aFilter, SqlColumn[] aColumns, Func<T, long> aRowKey, Func<T, object> aRow) where T : new()
         {
@@ -51,7 +53,7 @@ namespace Report.Bll
                     }
                 });
             }
-            return list.OrderBy(m => aUUIDs.IndexOf(aRowKey(m))).Select(aRow).ToList();
+            return (aFilter.IsSingleDay ? list : list.DistinctBy(aRowKey)).OrderBy(m => aUUIDs.IndexOf(aRowKey(m))).Select(aRow).ToList();
         }
 
         /// <summary>
@@ -151,22 +153,54 @@ namespace Report.Bll
         }
 
         /// <summary>
+        /// The totals over the filter's days that the plan, group and city report queries put beside a
+        /// row's own figures, by the figure each one is.
+        /// </summary>
+        public static readonly Dictionary<string, string> Totals = new Dictionary<string, string>
+        {
+            { "ALLCLICK", "RClick" }, { "ALLCOST", "RCost" }, { "ALLIMPRESSION", "RImpression" },
+            { "SumRClick", "RClick" }, { "SumRCost", "RCost" }, { "SumRImpression", "RImpression" },
+            { "Total_Click", "RClick" }, { "Total_Cost", "RCost" }, { "Total_Impression", "RImpression" },
+        };
+
+        /// <summary>
         /// Sets each column of the current row through the model's Set method of the same name: a "c_"
-        /// prefix and underscores are dropped (c_plan_id sets PlanID), and a uuid column is the ID.
+        /// prefix and underscores are dropped (c_plan_id sets PlanID), and a uuid column is the ID. A row
+        /// that carries its totals shows them as its clicks, cost and impressions, with its CTR and CPC
+        /// from them.
         /// </summary>
         public static void ReaderToModel(DbDataReader aReader, object aModel)
         {
+            Dictionary<string, double> lTotals = new Dictionary<string, double>();
             for (int i = 0; i < aReader.FieldCount; i++)
             {
                 string name = aReader.GetName(i);
-                name = (name.StartsWith("c_") ? name.Substring(2) : name).Replace("_", "");
-                MethodInfo set = aModel.GetType().GetMethod("Set" + (name.Equals("uuid", StringComparison.OrdinalIgnoreCase) ? "ID" : name),
-                    BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase, null, new[] { typeof(object) }, null);
-                if (set != null && !aReader.IsDBNull(i))
+                if (aReader.IsDBNull(i))
                 {
-                    set.Invoke(aModel, new[] { aReader.GetValue(i) });
+                    continue;
                 }
+                if (Totals.TryGetValue(name, out string lFigure))
+                {
+                    lTotals[lFigure] = Convert.ToDouble(aReader.GetValue(i));
+                    continue;
+                }
+                name = (name.StartsWith("c_") ? name.Substring(2) : name).Replace("_", "");
+                Set(aModel, name.Equals("uuid", StringComparison.OrdinalIgnoreCase) ? "ID" : name, aReader.GetValue(i));
             }
+            if (lTotals.Count == 3)
+            {
+                foreach (KeyValuePair<string, double> lTotal in lTotals)
+                {
+                    Set(aModel, lTotal.Key, lTotal.Value);
+                }
+                Set(aModel, "RCtr", lTotals["RImpression"] == 0 ? 0 : (long)(lTotals["RClick"] / lTotals["RImpression"] * MyTools.CtrMultiples));
+                Set(aModel, "RCpc", lTotals["RClick"] == 0 ? 0 : lTotals["RCost"] / lTotals["RClick"]);
+            }
+        }
+
+        private static void Set(object aModel, string aName, object aValue)
+        {
+            aModel.GetType().GetMethod("Set" + aName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase, null, new[] { typeof(object) }, null)?.Invoke(aModel, new[] { aValue });
         }
     }
 }

@@ -7,6 +7,7 @@ using Report.Bll.BLLManager;
 using Report.Bll.ReportDownload;
 using Report.Bll.TemplateReport;
 using Report.DataInterface.Basic;
+using Report.Model;
 using Report.Model.CommEnum;
 using Report.Model.Common;
 using Report.Model.ReportDB;
@@ -75,8 +76,8 @@ namespace Report.Tests
                 Assert.Equal(Sums(f => K(f, 5), f => f[6] == style && f[0] != D(0)),
                     Stored(BLLFactory.Template, m => (K(m.RDate, m.TemIdeaID), m.RImpression, m.RClick, m.RCost), m => m.TemplateID.ToString() == style));
             }
-            var ids = BTable.GetList(BLLFactory.Template, Key, null, null, null, null).Where(m => m.RDate == DateTime.Today.AddDays(-2)).Select(m => m.ID).Reverse().ToList();
-            var filter = new BaseReportFileFilter { StartDate = DateTime.Today.AddDays(-2), EndDate = DateTime.Today.AddDays(-2), IsSingleDay = true };
+            var ids = BTable.GetList(BLLFactory.Template, Key, null, null, null, null).Where(m => m.RDate == DateTime.Today.AddDays(-2) && m.TemplateID == 10).Select(m => m.ID).Reverse().ToList();
+            var filter = new BaseReportFileFilter { StartDate = DateTime.Today.AddDays(-2), EndDate = DateTime.Today.AddDays(-2), IsSingleDay = true, templateMold = TemplateMold.SeniorCss };
             Assert.Equal(ids, BTemplate.GridLoadData(Key, ids, filter, null).Cast<VTemplate>().Select(v => v.ID));
         }
 

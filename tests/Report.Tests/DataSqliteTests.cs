@@ -111,13 +111,13 @@ namespace Report.Tests
             var byCity = new BaseReportFileFilter { StartDate = D1, EndDate = D2, ReportLevel = BaseReportLevel.City };
             Assert.Equal(new[] { "7:10:50", "8:20:20", "7:40:50" }, Rows(city.GetSelectSingleCommand(_conn, byCity, null, null, new List<SqlSort> { city.GetSort("ID", ESqlOrder.Asc) }, null), r => $"{r["City_ID"]}:{r["R_Click"]}:{r["Total_Click"]}"));
 
-            // The shared family: per keyword totals over the range, per day when single-day.
+            // The shared family: over the range one row per keyword (its last), summed, with CTR and CPC of the sums; per day its rows.
             var keyword = new DKeyword();
             Replace(keyword, new MKeyword { KeywordID = 5, RDate = D1, RClick = 2, RImpression = 10, RCost = 4 }, new MKeyword { KeywordID = 5, RDate = D2, RClick = 3, RImpression = 10, RCost = 2 });
             var days = new BaseReportFileFilter { StartDate = D1, EndDate = D2 };
-            Assert.Equal(new[] { "2:5:6:2500:1.2", "3:5:6:2500:1.2" }, Rows(keyword.GetSelectSingleCommand(_conn, days, null, null, new List<SqlSort> { keyword.GetSort("ID", ESqlOrder.Asc) }, null), r => $"{r["RClick"]}:{r["SumRClick"]}:{r["SumRCost"]}:{r["SumRCtr"]}:{r["SumRCpc"]}"));
+            Assert.Equal(new[] { "2:5:6:20:2500:1.2" }, Rows(keyword.GetSelectSingleCommand(_conn, days, new List<long> { 2 }, null, null, null), r => $"{r["ID"]}:{r["RClick"]}:{r["RCost"]}:{r["RImpression"]}:{r["RCtr"]}:{r["RCpc"]}"));
             days.IsSingleDay = true;
-            Assert.Equal(new object[] { 3L }, Rows(keyword.GetSelectSingleCommand(_conn, days, new List<long> { 2 }, null, null, null), r => r["SumRClick"]));
+            Assert.Equal(new object[] { 3L }, Rows(keyword.GetSelectSingleCommand(_conn, days, new List<long> { 2 }, null, null, null), r => r["RClick"]));
 
             // Account totals over several days come back as one typed account row.
             var account = new DAccountRpt();
@@ -143,10 +143,10 @@ namespace Report.Tests
             var template = new DTemplate();
             Replace(template, new MTemplate { TemIdeaID = 1, GroupID = 1, RDate = D1, RClick = 1 }, new MTemplate { TemIdeaID = 2, GroupID = 2, RDate = D1, RClick = 2 });
             var oneGroup = new List<SqlWhere> { template.GetWhereEqual(ESqlConnectionSign.And, "GroupID", 1L) };
-            Assert.Equal(new object[] { 1L }, Rows(template.GetSelectSingleCommand(_conn, days, null, oneGroup, null, null), r => r["SumRClick"]));
-            // A sort on a table column needs no table name: the totals don't clash with it.
+            Assert.Equal(new object[] { 1L }, Rows(template.GetSelectSingleCommand(_conn, days, null, oneGroup, null, null), r => r["RClick"]));
+            // A sort on a column needs no table name.
             var byClicks = new List<SqlSort> { new SqlSort { ColumnName = "RClick", Order = ESqlOrder.Desc } };
-            Assert.Equal(new object[] { 2L, 1L }, Rows(template.GetSelectSingleCommand(_conn, days, null, null, byClicks, null), r => r["SumRClick"]));
+            Assert.Equal(new object[] { 2L, 1L }, Rows(template.GetSelectSingleCommand(_conn, days, null, null, byClicks, null), r => r["RClick"]));
         }
 
         [Fact]

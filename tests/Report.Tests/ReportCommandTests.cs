@@ -2,13 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Data.Common;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Report.Bll;
 using Report.Bll.BLLManager;
 using Report.Bll.PlanReport;
 using Report.Bll.ReportDB;
 using Report.MainReport.Command;
+using DataGridConfig = Report.MainReport.Config.DataGridConfig;
 using Report.MainReport.Model;
 using Report.MainReport.View.BaseReportControls;
 using Report.Model;
@@ -16,6 +19,7 @@ using Report.Model.CommEnum;
 using Report.Model.Common;
 using Report.Model.Config;
 using Report.Model.ReportDB;
+using Report.Model.SQL.Model;
 using Xunit;
 
 namespace Report.Tests
@@ -60,6 +64,45 @@ namespace Report.Tests
 
         static List<T> Stored<T>(Report.DataInterface.Basic.IBasicTable<T> aDal) where T : new() => BTable.GetList(aDal, Key, null, null, null, null);
 
+        /// <summary>
+        /// A level's grid as DataGridHelper fills it: the keys of the helper's index query (each once), then their rows.
+        /// Its panel is WPF, which does not run here, so the helper is made without one, holding what its constructor
+        /// and LoadDataByFilter would give it.
+        /// </summary>
+        static List<T> Grid<T>(Type aHelper, object aDal, SqlColumn aIndex, List<SqlSort> aSorts, BaseReportFileFilter aFilter)
+        {
+            object helper = RuntimeHelpers.GetUninitializedObject(aHelper);
+            object Call(string aMethod, params object[] aArgs) => aHelper.GetMethod(aMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(helper, aArgs);
+            if (aHelper == typeof(CenterCreativeHelper))
+            {
+                ((CenterCreativeHelper)helper).LoadDataByFilter(aFilter);
+                return Rows<T>(aIndex, aSorts, aHelper.GetField("wheres", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(helper),
+                    aWheres => Call("DataGridSelectIndexCommand", Key, aWheres, aSorts, aIndex), aKeys => Call("DataGridLoadData", Key, aKeys, null));
+            }
+            foreach ((string field, object value) in new[] { ("mDal", aDal), ("mIndexColumn", aIndex), ("mRecordReportFilter", aFilter) })
+            {
+                aHelper.BaseType.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(helper, value);
+            }
+            return Rows<T>(aIndex, aSorts, Call("GetWheres", aFilter), aWheres => Call("GridSelectIndexCommand", Key, aWheres, aSorts, aIndex), aKeys => Call("GridLoadData", Key, aKeys, null));
+        }
+
+        static List<T> Rows<T>(SqlColumn aIndex, List<SqlSort> aSorts, object aWheres, Func<object, object> aIndexCommand, Func<List<long>, object> aLoad)
+        {
+            List<long> keys = new List<long>();
+            using (DbDataReader reader = ((DbCommand)aIndexCommand(aWheres)).ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    long key = Convert.ToInt64(reader[0]);
+                    if (!keys.Contains(key))
+                    {
+                        keys.Add(key);
+                    }
+                }
+            }
+            return ((List<object>)aLoad(keys)).Cast<T>().ToList();
+        }
+
         [Fact]
         public void BaseReportDownloadStoresTheChosenLevelStyleOrMold()
         {
@@ -100,19 +143,65 @@ namespace Report.Tests
             Assert.Equal(planRows.OrderBy(l => l, StringComparer.Ordinal), Export(plan, new List<long> { 2 }));
             Assert.Equal(2, planRows.Count(l => l.Contains(",a7,P2,")));
 
+            // Over the range a ticked region or group is one line with its totals.
             var region = Filter(ReportMold.ProvinceReport, BaseReportLevel.BaseReport_Plan);
             Run("DownLoadBaseReport", region);
-            var ticked = Stored(BLLFactory.AccountRegion).Where(r => r.RegionID == 1).ToList();
-            var regionRows = ticked.Select(m =>
-            {
-                VRegion v = new VRegion();
-                v.CopyNew(m);
-                v.VAccountName = "a7";
-                v.VDateRange = region.StartDate.ToShortDateString() + " 到 " + region.EndDate.ToShortDateString();
-                return string.Join(",", CenterRegionHelper.GetContentData(v, region));
-            });
-            Assert.Equal(regionRows.OrderBy(l => l, StringComparer.Ordinal), Export(region, ticked.Select(r => r.ID).ToList()));
-            Assert.Equal(new[] { "P1,R1,100", "P2,R1,40" }, ticked.OrderBy(r => r.PlanID).Select(r => r.PlanName + "," + r.RegionName + "," + r.RImpression));
+            VRegion r1 = Grid<VRegion>(typeof(CenterRegionHelper), BLLFactory.AccountRegion, DataGridConfig.AccountRegion.IndexColumn, DataGridConfig.AccountRegion.DefaultSort, region).Single(r => r.RegionID == 1);
+            string range = region.StartDate.ToShortDateString() + " 到 " + region.EndDate.ToShortDateString();
+            r1.VAccountName = "a7";
+            r1.VDateRange = range;
+            Assert.Equal(new[] { string.Join(",", CenterRegionHelper.GetContentData(r1, region)) }, Export(region, new List<long> { r1.ID }));
+            Assert.Equal("R1 140 14 7", $"{r1.RegionName} {r1.RImpression} {r1.RClick} {r1.RCost}");
+
+            var group = Filter(ReportMold.DataReport, BaseReportLevel.BaseReport_Group);
+            Run("DownLoadBaseReport", group);
+            Assert.StartsWith(range + ",a7,P2,G21,90,9,10%,4.5,", Assert.Single(Export(group, new List<long> { 21 })));
+        }
+
+        // Over several days each plan, keyword and plan's city is one row with its figures summed over them, CTR and CPC from the sums.
+        [Fact]
+        public void SumGridsShowEachKeyOnceWithItsTotals()
+        {
+            File.AppendAllText(Path.Combine(Environment.GetEnvironmentVariable("ADS_PLATFORM_DATA"), "daily.csv"), D(-2) + ",7,2,P2,21,G21,211,k2,2001,c2,10,q1,2,R2,201,C3,10,1,0.5\n");
+            var plan = Filter(ReportMold.DataReport, BaseReportLevel.BaseReport_Plan);
+            Run("DownLoadBaseReport", plan);
+            Assert.Equal(new[] { "P1 130 13 6.5 10% 0.50", "P2 100 10 5 10% 0.50" }, Grid<VPlan>(typeof(CenterPlanHelper), BLLFactory.Plan, DataGridConfig.Plan.IndexColumn, DataGridConfig.Plan.DefaultSort, plan)
+                .Select(p => $"{p.PlanName} {p.RImpression} {p.RClick} {p.RCost} {p.VReportCtr} {p.VReportCpc}").OrderBy(l => l));
+
+            var keyword = Filter(ReportMold.DataReport, BaseReportLevel.BaseReport_Keyword);
+            Run("DownLoadBaseReport", keyword);
+            Assert.Equal(new[] { "k1 100 10 5", "k2 100 10 5", "k3 30 3 1.5" }, Grid<VKeyword>(typeof(CenterKeywordHelper), BLLFactory.Keyword, DataGridConfig.Keyword.IndexColumn, DataGridConfig.Keyword.DefaultSort, keyword)
+                .Select(k => $"{k.KeywordName} {k.RImpression} {k.RClick} {k.RCost}").OrderBy(l => l));
+
+            var city = Filter(ReportMold.CityReport, BaseReportLevel.BaseReport_Account);
+            Run("DownLoadBaseReport", city);
+            Assert.Equal(new[] { "P1 C1 100 1000", "P1 C3 30 1000", "P2 C1 40 1000", "P2 C3 60 1000" }, Grid<VCity>(typeof(CenterCityHelper), BLLFactory.CityReport, DataGridConfig.CityReport.IndexColumn, DataGridConfig.CityReport.DefaultSort, city)
+                .Select(c => $"{c.PlanName} {c.CityName} {c.RImpression} {c.RCtr}").OrderBy(l => l));
+        }
+
+        // 汇总 over one of the stored days counts that day alone.
+        [Fact]
+        public void GroupSumOverOneDayCountsThatDayOnly()
+        {
+            Run("DownLoadBaseReport", Filter(ReportMold.DataReport, BaseReportLevel.BaseReport_Group));
+            var day = Filter(ReportMold.DataReport, BaseReportLevel.BaseReport_Group);
+            day.StartDate = day.EndDate;
+            Assert.Equal(new[] { "G21 40 4 2" }, Grid<VGroup>(typeof(CenterGroupHelper), BLLFactory.Group, DataGridConfig.Group.IndexColumn, DataGridConfig.Group.DefaultSort, day)
+                .Select(g => $"{g.GroupName} {g.RImpression} {g.RClick} {g.RCost}"));
+        }
+
+        // Each creative style is stored apart; the grid shows the picked one's creatives only.
+        [Fact]
+        public void CreativeGridShowsThePickedStyleOnly()
+        {
+            var normal = Filter(ReportMold.DataReport, BaseReportLevel.BaseReport_Cretive);
+            var css = Filter(ReportMold.DataReport, BaseReportLevel.BaseReport_Cretive, aStyle: TemplateMold.SeniorCss);
+            Run("DownLoadBaseReport", normal);
+            Run("DownLoadBaseReport", css);
+            Assert.Equal(new[] { "c2 90", "c3 30" }, Grid<VTemplate>(typeof(CenterCreativeHelper), null, DataGridConfig.Template.IndexColumn, DataGridConfig.Template.DefaultSort, css)
+                .Select(t => t.TemIdeaDes + " " + t.RImpression).OrderBy(l => l));
+            Assert.Equal(new[] { "c1 100" }, Grid<VTemplate>(typeof(CenterCreativeHelper), null, DataGridConfig.Template.IndexColumn, DataGridConfig.Template.DefaultSort, normal)
+                .Select(t => t.TemIdeaDes + " " + t.RImpression));
         }
 
         [Fact]

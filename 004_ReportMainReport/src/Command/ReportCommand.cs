@@ -751,6 +751,8 @@ namespace Report.MainReport.Command
                             ExportReport.SaveDataToCSV(title, _CsvWriter);
                             _CsvWriter.NextRecord();
 
+                            // Over a range every day's row of a group carries the group's totals: one is written.
+                            HashSet<long> lGroups = new HashSet<long>();
                             var ids = TaskSplitHelper<long>.SplitCollectionsByPer(IDs, ReportConfig.TaskCount);
 
                             foreach (List<long> id in ids)
@@ -767,6 +769,8 @@ namespace Report.MainReport.Command
                                         MGroup model = new MGroup();
 
                                         BGroup.ReaderToModel(_Reader, model, null);
+                                        if (!accountFilter.IsSingleDay && !lGroups.Add(model.GroupID))
+                                            continue;
 
                                         VGroup viewModel = new VGroup();
                                         viewModel.CopyNew(model);
@@ -1182,7 +1186,7 @@ namespace Report.MainReport.Command
 
                             foreach (List<long> id in ids)
                             {
-                                BCityReport.GetDataReader(BLLFactory.CityReport.GetSelectSingleCommand(con, accountFilter, id, null, null, null, null),
+                                BCityReport.GetDataReader(BLLFactory.CityReport.GetSelectSingleCommand(con, CenterCityHelper.ByCity(accountFilter), id, null, null, null, null),
                                 _Reader =>
                                 {
                                     while (_Reader.Read())

@@ -93,8 +93,13 @@ namespace Report.MainReport.View.BaseReportControls
         private void NormalLevel_Selected(object d, RoutedEventArgs e)
         {
             // Checked also fires when IsChecked is set from code, including the IsChecked="True"
-            // on AccountLevel in the markup. Every level change resets the report type, creative
-            // and day rows below.
+            // on AccountLevel in the markup, which fires inside InitializeComponent before the rows
+            // below exist; those rows are declared as ResetAccountLevel leaves them. Every later
+            // level change resets the report type, creative and day rows below.
+            if (IsSingleDay == null)
+            {
+                return;
+            }
             switch ((d as RadioButton).Name)
             {
                 case "AccountLevel":

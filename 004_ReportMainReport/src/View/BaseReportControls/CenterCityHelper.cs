@@ -32,7 +32,7 @@ namespace Report.MainReport.View.BaseReportControls
 
         protected override List<object> GridLoadData(DBKey aKey, List<long> aUUIDs, SqlColumn[] aColumns)
         {
-            return BTable.GridLoadData<MCityReport>(BLLFactory.CityReport, BLLFactory.CityReport.GetSelectSingleCommand, aKey, aUUIDs, mRecordReportFilter, aColumns, Key, m =>
+            return BTable.GridLoadData<MCityReport>(BLLFactory.CityReport, BLLFactory.CityReport.GetSelectSingleCommand, aKey, aUUIDs, ByCity(mRecordReportFilter), aColumns, Key, m =>
             {
                 VCity row = new VCity();
                 row.CopyNew(m);
@@ -40,9 +40,24 @@ namespace Report.MainReport.View.BaseReportControls
             });
         }
 
+        /// <summary>
+        /// Over a range a plan's city is one row: its first row stands for its rows, which all carry its totals.
+        /// </summary>
         protected override DbCommand GridSelectIndexCommand(DBKey aKey, List<SqlWhere> aWheres, List<SqlSort> aSorts, SqlColumn aIndexColumn)
         {
-            return BTable.GridSelectIndexCommand(BLLFactory.CityReport.GetSelectSingleCommand, aKey, mRecordReportFilter, aWheres, aSorts, "ID", aIndexColumn);
+            return BLLFactory.CityReport.GetSelectSingleCommand(BLLFactory.DBManager.DbCon.GetConn(aKey), ByCity(mRecordReportFilter), null, aWheres, aSorts, null, new SqlColumn
+            {
+                ColumnName = mRecordReportFilter.IsSingleDay ? "ID" : "MIN(" + MCityReport.TableName + ".ID) OVER (PARTITION BY " + MCityReport.TableName + ".Plan_ID, " + MCityReport.TableName + ".City_ID)"
+            }, aIndexColumn);
+        }
+
+        /// <summary>
+        /// The filter as the city report query takes it: at the city level, so that each row carries its
+        /// own city's totals (of its plan).
+        /// </summary>
+        public static BaseReportFileFilter ByCity(BaseReportFileFilter aFilter)
+        {
+            return new BaseReportFileFilter { AccountId = aFilter.AccountId, StartDate = aFilter.StartDate, EndDate = aFilter.EndDate, IsSingleDay = aFilter.IsSingleDay, ReportMold = aFilter.ReportMold, ReportLevel = BaseReportLevel.City };
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data.Common;
 using System.Windows;
 using System.Windows.Input;
+using Report.Bll;
 using Report.DataInterface.Basic;
 using Report.ExControls.Windows;
 using Report.MainReport.Command;
@@ -287,7 +288,8 @@ namespace Report.MainReport.View.BaseReportControls
         }
 
         /// <summary>
-        /// 处理排序事件: by the column's table column, or back to the default order; the index is loaded again.
+        /// 处理排序事件: by the column's table column (a total by its name alone), or back to the default
+        /// order; the index is loaded again.
         /// </summary>
         private void GridDataSort(string sortMemberPath, ListSortDirection? sortDirection)
         {
@@ -301,7 +303,7 @@ namespace Report.MainReport.View.BaseReportControls
             }
             else
             {
-                sorts = new List<SqlSort> { new SqlSort { ColumnName = sortMemberPath, TableName = mIndexColumn.TableName, Order = sortDirection == ListSortDirection.Descending ? ESqlOrder.Desc : ESqlOrder.Asc } };
+                sorts = new List<SqlSort> { new SqlSort { ColumnName = sortMemberPath, TableName = BTable.Totals.ContainsKey(sortMemberPath) ? null : mIndexColumn.TableName, Order = sortDirection == ListSortDirection.Descending ? ESqlOrder.Desc : ESqlOrder.Asc } };
             }
             if (dbKey != null)
             {

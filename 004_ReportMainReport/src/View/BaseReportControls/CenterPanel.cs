@@ -13,6 +13,8 @@ namespace Report.MainReport.View.BaseReportControls
     /// grid (a tick-box column bound to the row's ProSelected, then the level's columns, each sorted by
     /// its table column), the grid's scroll bar, the no-data text (standing for the no-data picture,
     /// which is absent) and the select-all shortcut's bindings. The level's helper fills and drives it.
+    /// A figure of the plan, group and city reports is sorted by its total (see BTable.Totals), which
+    /// the row shows.
     /// </summary>
     public class CenterPanel : UserControl
     {
@@ -20,7 +22,7 @@ namespace Report.MainReport.View.BaseReportControls
 
         public ScrollBar MyScrollBar { get; } = new ScrollBar();
 
-        public CheckBox SelectAllCheck { get; } = new CheckBox { Content = "全选", IsThreeState = true, Margin = new Thickness(5) };
+        public CheckBox SelectAllCheck { get; } = new CheckBox { Content = "全选", Margin = new Thickness(5) };
 
         public TextBlock NoDataImage { get; } = new TextBlock { Text = "暂无数据", HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
 
@@ -79,7 +81,7 @@ namespace Report.MainReport.View.BaseReportControls
         {
             Column("日期", "VDataRange", MPlan.CRDate);
             Column("推广计划", "PlanName", MPlan.CPlanName);
-            Column("消费", "RCost", MPlan.CRCost);
+            Column("消费", "RCost", "ALLCOST");
         }
     }
 
@@ -89,7 +91,7 @@ namespace Report.MainReport.View.BaseReportControls
         {
             Column("日期", "VDataRange", MGroup.CnRDate);
             Column("推广单元", "GroupName", MGroup.CnGroupName);
-            Column("消费", "RCost", MGroup.CnRCost);
+            Column("消费", "RCost", "SumRCost");
         }
     }
 
@@ -166,9 +168,9 @@ namespace Report.MainReport.View.BaseReportControls
             NormalDataGrid = Column("推广计划", "PlanName", "Plan_Name");
             CityDataGrid = Column("省份", "ProvinceName", "Province_Name");
             Column("城市", "CityName", "City_Name");
-            Column("消费", "RCost", "R_Cost");
-            Column("点击", "RClick", "R_Click");
-            Column("展现", "RImpression", "R_Impression");
+            Column("消费", "RCost", "Total_Cost");
+            Column("点击", "RClick", "Total_Click");
+            Column("展现", "RImpression", "Total_Impression");
         }
     }
 

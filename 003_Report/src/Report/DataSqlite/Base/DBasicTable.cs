@@ -84,38 +84,41 @@ namespace Report.DataSqlite.Base
         }
 
         /// <summary>
-        /// Report query with totals: the rows (all, or those whose key is in IDs) joined to the sums of
-        /// clicks, cost and impressions, with CTR and CPC, of their report key over the filter's dates
-        /// (today's rows when it starts today), per day when the filter is single-day. The totals come
-        /// back as SumRClick, SumRCost, SumRImpression, SumRCtr and SumRCpc (names the table's own columns
-        /// don't clash with, so a sort on a table column needs no table name); the caller's conditions
-        /// and groups apply to the rows.
+        /// Report query: the rows of the filter's days that meet its and the caller's conditions; per day
+        /// as they are, over a range one row per report key: the key's last row with its clicks, cost and
+        /// impressions summed over the days and its CTR and CPC from those sums. The result bears the
+        /// table's name and columns, so the caller's sorts (the sums included) and the IDs (those rows')
+        /// apply to it.
         /// </summary>
         public DbCommand GetSelectSingleCommand(DbConnection aConn, BaseReportFileFilter fileFilter, List<long> IDs, List<SqlWhere> aWhere, List<SqlSort> aSorts, List<SqlGroup> aGroups, params SqlColumn[] aColumns)
         {
-            string lDate = fileFilter.IsSingleDay ? ", RDate" : "";
-            StringBuilder lSum = new StringBuilder("SELECT " + mReportKey + lDate + ", SUM(RClick) AS SumRClick, SUM(RCost) AS SumRCost, SUM(RImpression) AS SumRImpression, SUM(RClick) * "
-                + MyTools.CtrMultiples + " / SUM(RImpression) AS SumRCtr, SUM(RCost) / SUM(RClick) AS SumRCpc FROM " + mTableName);
-            SqlWhere lDateWhere = fileFilter.StartDate.Date == DateTime.Today
-                ? GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Today)
-                : GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", fileFilter.StartDate, fileFilter.EndDate);
+            StringBuilder lRows = new StringBuilder(fileFilter.IsSingleDay ? "SELECT * FROM " + mTableName
+                : "SELECT MAX(" + mKey + ") AS " + mKey + ", " + string.Join(", ", mColumns.Keys.Except(new[] { "RClick", "RCost", "RImpression", "RCtr", "RCpc" }))
+                + ", SUM(RClick) AS RClick, SUM(RCost) AS RCost, SUM(RImpression) AS RImpression, CAST(SUM(RClick) * " + MyTools.CtrMultiples
+                + ".0 / SUM(RImpression) AS INTEGER) AS RCtr, SUM(RCost) / SUM(RClick) AS RCpc FROM " + mTableName);
+            List<SqlWhere> lWhere = Wheres(fileFilter);
+            lWhere.AddRange(aWhere ?? new List<SqlWhere>());
             List<SQLiteParameter> lParams = new List<SQLiteParameter>();
-            SqlClauseBuilder.AppendWhere(lSum, new List<SqlWhere> { lDateWhere }, lParams);
-            lSum.Append(" GROUP BY " + mReportKey + lDate);
+            SqlClauseBuilder.AppendWhere(lRows, lWhere, lParams);
+            if (!fileFilter.IsSingleDay)
+            {
+                lRows.Append(" GROUP BY " + mReportKey);
+            }
+            List<SqlWhere> lIDs = IDs != null && IDs.Count > 0 ? new List<SqlWhere> { GetWhereContain(ESqlConnectionSign.And, mKey, IDs) } : null;
+            return Command(aConn, new StringBuilder("SELECT " + Columns(aColumns) + " FROM (" + lRows + ") AS " + mTableName), lIDs, aGroups, aSorts, lParams.ToArray());
+        }
 
-            StringBuilder lSql = new StringBuilder("SELECT " + Columns(aColumns)
-                + ", b.SumRClick, b.SumRCost, b.SumRImpression, b.SumRCtr, b.SumRCpc FROM " + mTableName
-                + " JOIN (" + lSum + ") b ON b." + mReportKey + "=" + mTableName + "." + mReportKey);
-            if (fileFilter.IsSingleDay)
+        /// <summary>
+        /// The filter's conditions on the report rows: its days (today's rows when it starts today).
+        /// </summary>
+        protected virtual List<SqlWhere> Wheres(BaseReportFileFilter aFilter)
+        {
+            return new List<SqlWhere>
             {
-                lSql.Append(" AND b.RDate=" + mTableName + ".RDate");
-            }
-            List<SqlWhere> lWhere = new List<SqlWhere>(aWhere ?? new List<SqlWhere>());
-            if (IDs != null && IDs.Count > 0)
-            {
-                lWhere.Add(GetWhereContain(ESqlConnectionSign.And, mKey, IDs));
-            }
-            return Command(aConn, lSql, lWhere, aGroups, aSorts, lParams.ToArray());
+                aFilter.StartDate.Date == DateTime.Today
+                    ? GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Today)
+                    : GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", aFilter.StartDate, aFilter.EndDate)
+            };
         }
         #endregion
 

@@ -1,7 +1,10 @@
+using Report.Model.Common;
 using Report.Model.ReportDB;
 using Report.Model.ReportDB.TableColumn;
 using Report.DataInterface.ReportDB.Basic;
 using Report.DataSqlite.Base;
+using Report.Model.SQL.Enum;
+using Report.Model.SQL.Model;
 using System;
 using System.Collections.Generic;
 
@@ -28,6 +31,16 @@ namespace Report.DataSqlite.ReportDB.Base
             { ETemplate.RCtr, m => m.GetRCtr() },
         }, ETemplate.TemIdeaID)
         {
+        }
+
+        /// <summary>
+        /// The filter's days and its creative style, which the download stores as the TemplateID.
+        /// </summary>
+        protected override List<SqlWhere> Wheres(BaseReportFileFilter aFilter)
+        {
+            List<SqlWhere> lWhere = base.Wheres(aFilter);
+            lWhere.Add(GetWhereEqual(ESqlConnectionSign.And, ETemplate.TemplateID, (int)aFilter.templateMold));
+            return lWhere;
         }
     }
 }
