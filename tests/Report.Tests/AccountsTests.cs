@@ -48,7 +48,13 @@ namespace Report.Tests
 
         static DbConnection Conn() => BLLFactory.DBManager.DbCon.GetConn(Key);
 
-        static object Scalar(string aSql) { var c = Conn().CreateCommand(); c.CommandText = aSql; return c.ExecuteScalar(); }
+        static object Scalar(string aSql, string aUuid = null, DBKey aKey = null)
+        {
+            var c = BLLFactory.DBManager.DbCon.GetConn(aKey ?? Key).CreateCommand();
+            c.CommandText = aSql;
+            c.Parameters.Add(new System.Data.SQLite.SQLiteParameter("@uuid", aUuid));
+            return c.ExecuteScalar();
+        }
 
         static void Exec(string aSql) { var c = Conn().CreateCommand(); c.CommandText = aSql; c.ExecuteNonQuery(); }
 
@@ -122,17 +128,21 @@ namespace Report.Tests
         [Fact]
         public void ReportFileCreateWritesEachFileTypeAndMarksItsTask()
         {
+            // The account's days as before, their clicks under two search terms: qb's summed over both days.
+            File.WriteAllText(Path.Combine(_dir, "daily.csv"), "date,accountId,planId,groupId,keywordId,creativeId,searchTerm,impressions,clicks,cost\n" + D(-3).ToString("yyyy-MM-dd") + ",7,1,1,1,1,qb,100,10,30\n"
+                + D(-2).ToString("yyyy-MM-dd") + ",7,2,2,2,2,qa,160,16,32\n" + D(-2).ToString("yyyy-MM-dd") + ",7,2,2,2,2,qb,40,4,8\n");
             var texts = new Dictionary<FileExtension, List<string>>();
             foreach (var type in new[] { FileExtension.xls, FileExtension.PPT, FileExtension.PDF })
             {
                 var mate = Task(7, type);
                 Assert.True(new ReportFileCreate(new TaskCommand(Key, "报告导出任务", null)).Create(mate, new TaskCommand(Key, "报告导出任务", null)));
-                Assert.Equal((long)ReportTaskState.Success, Scalar("SELECT TaskStatus FROM reporttask WHERE TaskUuid = '" + mate.TaskUuid + "'"));
+                Assert.Equal((long)ReportTaskState.Success, Scalar("SELECT TaskStatus FROM reporttask WHERE TaskUuid = @uuid", mate.TaskUuid));
                 texts[type] = new List<string>();
             }
             var book = new HSSFWorkbook(File.OpenRead(Path.Combine(BGlobalConfig.ReportFileFolder, "r" + FileExtension.xls + ".xls")));
             texts[FileExtension.xls].Add(book.GetSheet("优化建议对比表").GetRow(13).GetCell(18).StringCellValue);
             texts[FileExtension.xls].Add(book.GetSheet("优化建议对比表").GetRow(17).GetCell(24).StringCellValue);
+            Assert.Equal(new[] { "qa 16", "qb 14" }, new[] { 1, 2 }.Select(r => book.GetSheet("搜索词").GetRow(r)).Select(r => r.GetCell(0).StringCellValue + " " + r.GetCell(1).NumericCellValue));
             using var slides = PresentationDocument.Open(Path.Combine(BGlobalConfig.ReportFileFolder, "r" + FileExtension.PPT + ".pptx"), false);
             texts[FileExtension.PPT].AddRange(slides.PresentationPart.SlideParts.SelectMany(s => s.Slide.Descendants<DocumentFormat.OpenXml.Drawing.Text>()).SelectMany(t => t.Text.Split('\t')));
             foreach (PdfPage page in PdfReader.Open(Path.Combine(BGlobalConfig.ReportFileFolder, "r" + FileExtension.PDF + ".pdf"), PdfDocumentOpenMode.Import).Pages)
@@ -143,16 +153,14 @@ namespace Report.Tests
                 Assert.Contains("a7", text);
                 Assert.Contains("70.00", text);
             }
-            foreach (var figure in new[] { D(-2).ToString("yyyy-MM-dd"), "40.00", "57.14%" })
+            foreach (var figure in new[] { D(-2).ToString("yyyy-MM-dd"), "40.00", "57.14%", "qa", "16", "qb", "14" })
                 Assert.All(new[] { texts[FileExtension.PPT], texts[FileExtension.PDF] }, text => Assert.Contains(figure, text));
 
             // Account 8 has no credentials: the download fails and so does its task.
             var refused = Task(8, FileExtension.xls);
             var key8 = new DBKey { DBType = EDBType.SQLite, Key = "8" };
             Assert.False(new ReportFileCreate(new TaskCommand(key8, "报告导出任务", null)).Create(refused, new TaskCommand(key8, "报告导出任务", null)));
-            var status = BLLFactory.DBManager.DbCon.GetConn(key8).CreateCommand();
-            status.CommandText = "SELECT TaskStatus FROM reporttask WHERE TaskUuid = '" + refused.TaskUuid + "'";
-            Assert.Equal((long)ReportTaskState.Fail, status.ExecuteScalar());
+            Assert.Equal((long)ReportTaskState.Fail, Scalar("SELECT TaskStatus FROM reporttask WHERE TaskUuid = @uuid", refused.TaskUuid, key8));
             Assert.Equal(ReportTaskState.Fail, refused.TaskState);
         }
 

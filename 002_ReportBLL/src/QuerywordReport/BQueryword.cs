@@ -42,10 +42,24 @@ namespace Report.Bll.QuerywordReport
         }
 
         /// <summary>
-        /// The twenty search terms of most clicks in the sums stored for ranges within the days, each
-        /// with its summed clicks; null when the read failed.
+        /// The twenty search terms of most clicks over the days, from the per-day rows (the report's
+        /// download) summed per search term; null when the read failed.
         /// </summary>
         public static List<MSumQueryword> GetTop20(DBKey aKey, DateTime aStartDate, DateTime aEndDate)
+        {
+            List<MQueryword> list = BTable.GetList(BLLFactory.Queryword, aKey,
+                new List<SqlWhere> { BLLFactory.Queryword.GetWhereBetweenAnd(ESqlConnectionSign.And, EQueryword.RDate, aStartDate.Date, aEndDate.Date.AddDays(1).AddSeconds(-1)) },
+                new List<SqlSort> { new SqlSort { ColumnName = EQueryword.RClick, Order = ESqlOrder.Desc } },
+                new List<SqlGroup> { BLLFactory.Queryword.GetGroup(EQueryword.Queryword) },
+                new[] { new SqlColumn { ColumnName = "Queryword, SUM(RClick) AS RClick" } });
+            return list == null ? null : list.Take(20).Select(m => new MSumQueryword { Queryword = m.Queryword, RClick = m.RClick }).ToList();
+        }
+
+        /// <summary>
+        /// The twenty search terms of most clicks in the sums stored for ranges within the days (the
+        /// overview's download), each with its summed clicks; null when the read failed.
+        /// </summary>
+        public static List<MSumQueryword> GetSumTop20(DBKey aKey, DateTime aStartDate, DateTime aEndDate)
         {
             List<MSumQueryword> list = GetSumList(aKey,
                 new List<SqlWhere> { BLLFactory.SumQueryword.GetWhereBetweenAnd(ESqlConnectionSign.And, ESumQueryword.RStartDate, aStartDate.Date, aEndDate.Date.AddDays(1).AddSeconds(-1)),

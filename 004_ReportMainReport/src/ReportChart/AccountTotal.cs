@@ -28,12 +28,12 @@ namespace Report.MainReport.ReportChart
 
         public void SetAccountReport(AccountSevenCost aReport)
         {
-            InvokeHelper.InvokeOnCheck(this, () => report.Text = Line("所选日期", aReport));
+            InvokeHelper.InvokeOnCheck(this, () => report.Text = Line("所选日期", aReport, false));
         }
 
         public void SetLastAccountReport(AccountSevenCost aReport)
         {
-            InvokeHelper.InvokeOnCheck(this, () => lastReport.Text = Line("近7天", aReport));
+            InvokeHelper.InvokeOnCheck(this, () => lastReport.Text = Line("近7天", aReport, true));
         }
 
         public void Clear()
@@ -41,12 +41,16 @@ namespace Report.MainReport.ReportChart
             InvokeHelper.InvokeOnCheck(this, () => title.Text = report.Text = lastReport.Text = string.Empty);
         }
 
-        private static string Line(string aPeriod, AccountSevenCost aReport)
+        /// <summary>
+        /// A period's figures; the account's balance, budget, days left and status only where the read
+        /// carries them (the last seven days).
+        /// </summary>
+        private static string Line(string aPeriod, AccountSevenCost aReport, bool aAccountInfo)
         {
             if (aReport == null)
                 return aPeriod + "：-";
-            return string.Format("{0}：消费 {1:0.00}  展现 {2}  点击 {3}  日均消费 {4:0.00}  余额 {5:0.00}  预算 {6:0.00}  可用天数 {7:0.#}  状态 {8}",
-                aPeriod, aReport.RCost, aReport.RImpression, aReport.RClick, aReport.SevenCostAvg, aReport.Blance, aReport.Budget, aReport.LeftDays, aReport.AccStatus);
+            string line = string.Format("{0}：消费 {1:0.00}  展现 {2}  点击 {3}  日均消费 {4:0.00}", aPeriod, aReport.RCost, aReport.RImpression, aReport.RClick, aReport.SevenCostAvg);
+            return aAccountInfo ? line + string.Format("  余额 {0:0.00}  预算 {1:0.00}  可用天数 {2:0.#}  状态 {3}", aReport.Blance, aReport.Budget, aReport.LeftDays, aReport.AccStatus) : line;
         }
     }
 }

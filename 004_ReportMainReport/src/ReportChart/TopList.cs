@@ -100,7 +100,7 @@ namespace Report.MainReport.ReportChart
 
         public void LoadChartData(DBKey aKey, DeviceType aDeviceType, DateTime aStartDate, DateTime aEndDate, int aTop)
         {
-            Show(() => BQueryword.GetTop20(aKey, aStartDate, aEndDate)?.Take(aTop).Select(d => (d.Queryword, (double)d.RClick)));
+            Show(() => BQueryword.GetSumTop20(aKey, aStartDate, aEndDate)?.Take(aTop).Select(d => (d.Queryword, (double)d.RClick)));
         }
 
         public void ClearData()

@@ -1432,6 +1432,8 @@ namespace Report.MainReport.View
             // The BoxLabel's Tag is bound to FileUuid in the cell template, so it identifies the
             // row to toggle.
             string uid = box.Tag.ToString();
+            // The click stays with the box: the row is not selected by it, so SelectionChanged does not tick it again.
+            e.Handled = true;
             foreach (VReportFileNew viewModel in reportFileList)
             {
                 if (viewModel.FileUuid == uid)
@@ -1751,6 +1753,8 @@ namespace Report.MainReport.View
                     Tab_ReportManage.Visibility = Visibility.Collapsed;
                     Grid_ReportManage.Visibility = Visibility.Collapsed;
                 }
+                // The window opens on the first tab that shows.
+                TabControl_Report.SelectedItem = TabControl_Report.Items.Cast<TabItem>().First(t => t.Visibility == Visibility.Visible);
             }
 
         }

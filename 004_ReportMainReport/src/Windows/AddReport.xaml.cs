@@ -51,6 +51,9 @@ namespace Report.MainReport.Windows
             this.Button_Cancle.Click += OnCancleClick;
             this.textBox_SearchAll.TextChanged += textBox_SearchAll_TextChanged;
             this.textBox_Search.TextChanged += textBox_Search_TextChanged;
+            // 清空 empties the search box beside it; its list then shows all its accounts again.
+            this.Button_ClearAll.Click += (d, e) => this.textBox_SearchAll.Clear();
+            this.Button_Clear.Click += (d, e) => this.textBox_Search.Clear();
 
             this._allAccTimer = new DispatcherTimer();
             // Both timers use the same delay in milliseconds; they debounce typing so filtering
