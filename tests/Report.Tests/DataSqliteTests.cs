@@ -79,17 +79,11 @@ namespace Report.Tests
             {
                 dal.GetWhereEqual(ESqlConnectionSign.And, "PlanID", 1L),
                 dal.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", D1, D2),
-                dal.GetWhereContain(ESqlConnectionSign.And, "GroupID", new List<long> { 10, 11, 12 }),
-                dal.GetWhereNotContain(ESqlConnectionSign.And, "GroupID", new List<int> { 12 }),
-                dal.GetWhereLike(ESqlConnectionSign.And, "GroupName", "ab"),
+                dal.GetWhereContain(ESqlConnectionSign.And, "GroupID", new List<long> { 10, 11 }),
             };
             var cmd = dal.GetSelectCommand(_conn, where, new List<SqlSort> { dal.GetSort("GroupID", ESqlOrder.Desc) }, new List<SqlGroup> { dal.GetGroup("GroupID") },
                 new SqlColumn { ColumnName = "GroupID" }, new SqlColumn { ColumnName = "SUM(RClick)" });
             Assert.Equal(new[] { "11:4", "10:3" }, Rows(cmd, r => r[0] + ":" + r[1]));
-
-            // A delete with only a Like condition removes the matching rows, not the table.
-            dal.ExecuteNonQuery(dal.GetDeleteCommand(_conn, new List<SqlWhere> { dal.GetWhereLike(ESqlConnectionSign.And, "GroupName", "x") }));
-            Assert.Equal(5L, Scalar("select count(*) from grouprpt"));
         }
 
         [Fact]
@@ -163,15 +157,6 @@ namespace Report.Tests
             Assert.Equal(1L, Scalar("select count(*) from plan"));
         }
 
-        [Fact]
-        public void GetMaxIsZeroOnAnEmptyTableElseTheLargestValue()
-        {
-            var dal = new DInvalidClick();
-            Assert.Equal(0, dal.GetMax(_conn, "Clicks"));
-            Replace(dal, new MInvalidClick { RDate = D1, Clicks = 5 }, new MInvalidClick { RDate = D2, Clicks = 3 });
-            Assert.Equal(5, dal.GetMax(_conn, "Clicks"));
-        }
-
         static MGroup G(long plan, long group, string name, DateTime day, long click) => new MGroup { PlanID = plan, GroupID = group, GroupName = name, RDate = day, RClick = click };
         static MPlan P(long id, DateTime day, double cost, long click, long impression) => new MPlan { PlanID = id, RDate = day, RCost = cost, RClick = click, RImpression = impression };
         static MCityReport C(long plan, long city, DateTime day, long click) => new MCityReport { PlanID = plan, CityID = city, RDate = day, RClick = click };
@@ -189,7 +174,7 @@ namespace Report.Tests
         void RoundTrip<T>(IBasicTable<T> dal, T first, T second, string column, object expected)
         {
             Replace(dal, first, second);
-            Assert.Equal(new object[] { expected }, Rows(dal.GetSelectCommand(_conn, null, null, null, dal.GetColumns(column)), r => r[0]));
+            Assert.Equal(new object[] { expected }, Rows(dal.GetSelectCommand(_conn, null, null, null, new SqlColumn { ColumnName = column }), r => r[0]));
         }
 
         object Scalar(string sql)

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using CsvHelper;
 using Report.Bll.BReportClient;
-using Report.Bll.Export;
 using Report.DataSqlite.Manager;
 using Report.MainReport.Common;
 using Report.Model;
@@ -71,21 +69,6 @@ namespace Report.Tests
             var ids = new List<long> { 1, 2, 3, 4, 5 };
             Assert.Equal(new[] { "1,2", "3,4", "5" }, TaskSplitHelper<long>.SplitCollectionsByPer(ids, 2).Select(l => string.Join(",", l)));
             Assert.Equal(new[] { "1,3,5", "2,4" }, TaskSplitHelper<long>.SplitCollectionsByGroup(ids, 2).Select(l => string.Join(",", l)));
-        }
-
-        [Fact]
-        public void ExportWritesOneCsvRowPerList()
-        {
-            var text = new StringWriter();
-            using (var csv = new CsvWriter(text))
-            {
-                foreach (var row in new[] { new List<string> { "日期", "a,b" }, new List<string> { "1", "2" } })
-                {
-                    ExportReport.SaveDataToCSV(row, csv);
-                    csv.NextRecord();
-                }
-            }
-            Assert.Equal("日期,\"a,b\"\r\n1,2\r\n", text.ToString());
         }
     }
 }

@@ -2,7 +2,6 @@ namespace Report.Model.ReportDB
 {
     using System;
     using System.ComponentModel;
-    using Pro.Common;
     /// <summary>
     /// One day of one sublink's figures.
     /// </summary>
@@ -24,8 +23,6 @@ namespace Report.Model.ReportDB
         private long rCtr;
         private double rCpc;
 
-        public static readonly string TableName = "sublinkrpt";
-
         public long ID { get { return this.id; } set { this.id = value; this.NotifyPropertyChanged("ID"); } }
         public long AccountID { get { return this.accountID; } set { this.accountID = value; this.NotifyPropertyChanged("AccountID"); } }
         public string AccountName { get { return this.accountName; } set { this.accountName = value; this.NotifyPropertyChanged("AccountName"); } }
@@ -42,43 +39,6 @@ namespace Report.Model.ReportDB
         public long RCtr { get { return this.rCtr; } set { this.rCtr = value; this.NotifyPropertyChanged("RCtr"); } }
         public double RCpc { get { return this.rCpc; } set { this.rCpc = value; this.NotifyPropertyChanged("RCpc"); } }
 
-        /// <summary>
-        /// Field setters for row loading, raising no change notification. Keys, names and dates
-        /// are unboxed directly; the figures go through MyConvert, since SQL sums and ratios may
-        /// come back as either integer or real.
-        /// </summary>
-        public virtual void SetID(Object value) { this.id = (long)value; }
-        public virtual void SetAccountID(Object value) { this.accountID = (long)value; }
-        public virtual void SetAccountName(Object value) { this.accountName = (string)value; }
-        public virtual void SetSublinkID(Object value) { this.sublinkID = (long)value; }
-        public virtual void SetSublinkDes(Object value) { this.sublinkDes = (string)value; }
-        public virtual void SetPlanID(Object value) { this.planID = (long)value; }
-        public virtual void SetPlanName(Object value) { this.planName = (string)value; }
-        public virtual void SetGroupID(Object value) { this.groupID = (long)value; }
-        public virtual void SetGroupName(Object value) { this.groupName = (string)value; }
-        public virtual void SetRDate(Object value) { this.rDate = (DateTime)value; }
-        public virtual void SetRCost(Object value) { this.rCost = MyConvert.ToDouble(value); }
-        public virtual void SetRImpression(Object value) { this.rImpression = MyConvert.ToLong(value); }
-        public virtual void SetRClick(Object value) { this.rClick = MyConvert.ToLong(value); }
-        public virtual void SetRCtr(Object value) { this.rCtr = MyConvert.ToLong(value); }
-        public virtual void SetRCpc(Object value) { this.rCpc = MyConvert.ToDouble(value); }
-
-        public virtual long GetID() { return this.id; }
-        public virtual long GetAccountID() { return this.accountID; }
-        public virtual string GetAccountName() { return this.accountName; }
-        public virtual long GetSublinkID() { return this.sublinkID; }
-        public virtual string GetSublinkDes() { return this.sublinkDes; }
-        public virtual long GetPlanID() { return this.planID; }
-        public virtual string GetPlanName() { return this.planName; }
-        public virtual long GetGroupID() { return this.groupID; }
-        public virtual string GetGroupName() { return this.groupName; }
-        public virtual DateTime GetRDate() { return this.rDate; }
-        public virtual double GetRCost() { return this.rCost; }
-        public virtual long GetRImpression() { return this.rImpression; }
-        public virtual long GetRClick() { return this.rClick; }
-        public virtual long GetRCtr() { return this.rCtr; }
-        public virtual double GetRCpc() { return this.rCpc; }
-
         public event PropertyChangedEventHandler PropertyChanged;
 
         public void NotifyPropertyChanged(string info)
@@ -87,27 +47,6 @@ namespace Report.Model.ReportDB
             {
                 this.PropertyChanged.Invoke(this, new PropertyChangedEventArgs(info));
             }
-        }
-
-        /// <summary>
-        /// Resets every field but id, without notification.
-        /// </summary>
-        public void Create()
-        {
-            this.accountID = 0;
-            this.accountName = null;
-            this.sublinkID = 0;
-            this.sublinkDes = null;
-            this.planID = 0;
-            this.planName = null;
-            this.groupID = 0;
-            this.groupName = null;
-            this.rDate = new DateTime();
-            this.rCost = 0;
-            this.rImpression = 0;
-            this.rClick = 0;
-            this.rCtr = 0;
-            this.rCpc = 0;
         }
 
         /// <summary>
@@ -133,10 +72,6 @@ namespace Report.Model.ReportDB
                 this.RCtr = model.RCtr;
                 this.RCpc = model.RCpc;
             }
-        }
-
-        public MSublinkRpt()
-        {
         }
     }
 }

@@ -40,11 +40,6 @@ namespace Report.DataSqlite.Base
             return Command(aConn, new StringBuilder("DELETE FROM " + mTableName), aWhere, null, null);
         }
 
-        public DbCommand GetDeleteCommand(DbConnection aConn, long aUuid)
-        {
-            return Command(aConn, new StringBuilder("DELETE FROM " + mTableName + " WHERE " + mKey + "=@" + mKey), null, null, null, new SQLiteParameter("@" + mKey, aUuid));
-        }
-
         public DbCommand GetInsertCommand(DbConnection aConn)
         {
             return Write(aConn, "INSERT");
@@ -63,11 +58,6 @@ namespace Report.DataSqlite.Base
         public DbCommand GetUpdateCommand(DbConnection aConn, List<SqlWhere> aWhere, params string[] aColumns)
         {
             return Command(aConn, new StringBuilder("UPDATE " + mTableName + " SET " + string.Join(",", aColumns.Select(c => c + "=@" + c))), aWhere, null, null);
-        }
-
-        public DbCommand GetUpdateCommand(DbConnection aConn, long aUuid, params string[] aColumns)
-        {
-            return Command(aConn, new StringBuilder("UPDATE " + mTableName + " SET " + string.Join(",", aColumns.Select(c => c + "=@" + c)) + " WHERE " + mKey + "=@" + mKey), null, null, null, new SQLiteParameter("@" + mKey, aUuid));
         }
 
         /// <summary>
@@ -122,40 +112,15 @@ namespace Report.DataSqlite.Base
         }
         #endregion
 
-        public long GetMax(DbConnection aConn, string aColumn)
-        {
-            return MyConvert.ToLong(ExecuteScalar(aConn, "SELECT MAX(" + aColumn + ") FROM " + mTableName));
-        }
-
         #region 生成SqlWhere对象
         public SqlWhere GetWhereEqual(ESqlConnectionSign aConnectionSign, string aColumnName, object aValue)
         {
             return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.Equal, aValue);
         }
 
-        public SqlWhere GetWhereNotEqual(ESqlConnectionSign aConnectionSign, string aColumnName, object aValue)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.UnEqual, aValue);
-        }
-
-        public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, long aLeft, long aRight)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, new long[] { aLeft, aRight });
-        }
-
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, string aLeft, string aRight)
         {
             return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, new string[] { aLeft, aRight });
-        }
-
-        public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, int aLeft, int aRight)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, new int[] { aLeft, aRight });
-        }
-
-        public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, double aLeft, double aRight)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, new double[] { aLeft, aRight });
         }
 
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, DateTime aLeft, DateTime aRight)
@@ -167,51 +132,6 @@ namespace Report.DataSqlite.Base
         {
             return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.Contain, aValue.ToArray());
         }
-
-        public SqlWhere GetWhereContain(ESqlConnectionSign aConnectionSign, string aColumnName, List<int> aValue)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.Contain, aValue.ToArray());
-        }
-
-        public SqlWhere GetWhereContain(ESqlConnectionSign aConnectionSign, string aColumnName, List<string> aValue)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.Contain, aValue.ToArray());
-        }
-
-        public SqlWhere GetWhereNotContain(ESqlConnectionSign aConnectionSign, string aColumnName, List<int> aValue)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.NotContain, aValue.ToArray());
-        }
-
-        public SqlWhere GetWhereNotContain(ESqlConnectionSign aConnectionSign, string aColumnName, List<long> aValue)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.NotContain, aValue.ToArray());
-        }
-
-        public SqlWhere GetWhereNotContain(ESqlConnectionSign aConnectionSign, string aColumnName, List<string> aValue)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.NotContain, aValue.ToArray());
-        }
-
-        public SqlWhere GetWhereCustom(ESqlConnectionSign aConnectionSign, string aTag)
-        {
-            return GetWhere(mTableName, "", aConnectionSign, ESqlSearchSign.Custom, null, false, aTag);
-        }
-
-        public SqlWhere GetWhereLike(ESqlConnectionSign aConnectionSign, string aColumnName, string aValue)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.Like, "%" + aValue.Trim() + "%");
-        }
-
-        public SqlWhere GetWhereNotExists(ESqlConnectionSign aConnectionSign, string aColumnName, string aTag)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.NotExists, null, false, aTag);
-        }
-
-        public SqlWhere GetWhereNotLike(ESqlConnectionSign aConnectionSign, string aColumnName, string aValue)
-        {
-            return GetWhere(mTableName, aColumnName, aConnectionSign, ESqlSearchSign.NotLike, "%" + aValue.Trim() + "%");
-        }
         #endregion
 
         public SqlSort GetSort(string aColumnName, ESqlOrder aOrder)
@@ -222,12 +142,6 @@ namespace Report.DataSqlite.Base
         public SqlGroup GetGroup(string aColumnName)
         {
             return GetGroup(mTableName, aColumnName);
-        }
-
-        public SqlColumn[] GetColumns(params string[] aColumnName)
-        {
-            if (aColumnName == null || aColumnName.Length == 0) { return null; }
-            return aColumnName.Select(c => GetColumn(mTableName, c)).ToArray();
         }
 
         #region 域方法
