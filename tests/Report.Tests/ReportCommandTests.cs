@@ -76,20 +76,20 @@ namespace Report.Tests
             if (aHelper == typeof(CenterCreativeHelper))
             {
                 ((CenterCreativeHelper)helper).LoadDataByFilter(aFilter);
-                return Rows<T>(aIndex, aSorts, aHelper.GetField("wheres", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(helper),
-                    aWheres => Call("DataGridSelectIndexCommand", Key, aWheres, aSorts, aIndex), aKeys => Call("DataGridLoadData", Key, aKeys, null));
+                return Rows<T>(Call("DataGridSelectIndexCommand", Key, aHelper.GetField("wheres", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(helper), aSorts, aIndex),
+                    aKeys => Call("DataGridLoadData", Key, aKeys, null));
             }
             foreach ((string field, object value) in new[] { ("mDal", aDal), ("mIndexColumn", aIndex), ("mRecordReportFilter", aFilter) })
             {
                 aHelper.BaseType.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(helper, value);
             }
-            return Rows<T>(aIndex, aSorts, Call("GetWheres", aFilter), aWheres => Call("GridSelectIndexCommand", Key, aWheres, aSorts, aIndex), aKeys => Call("GridLoadData", Key, aKeys, null));
+            return Rows<T>(Call("GridSelectIndexCommand", Key, Call("GetWheres", aFilter), aSorts, aIndex), aKeys => Call("GridLoadData", Key, aKeys, null));
         }
 
-        static List<T> Rows<T>(SqlColumn aIndex, List<SqlSort> aSorts, object aWheres, Func<object, object> aIndexCommand, Func<List<long>, object> aLoad)
+        static List<T> Rows<T>(object aIndexCommand, Func<List<long>, object> aLoad)
         {
             List<long> keys = new List<long>();
-            using (DbDataReader reader = ((DbCommand)aIndexCommand(aWheres)).ExecuteReader())
+            using (DbDataReader reader = ((DbCommand)aIndexCommand).ExecuteReader())
             {
                 while (reader.Read())
                 {
