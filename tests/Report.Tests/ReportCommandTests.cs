@@ -143,8 +143,8 @@ namespace Report.Tests
             Assert.Equal(planRows.OrderBy(l => l, StringComparer.Ordinal), Export(plan, new List<long> { 2 }));
             Assert.Equal(2, planRows.Count(l => l.Contains(",a7,P2,")));
 
-            // Over the range a ticked region or group is one line with its totals.
-            var region = Filter(ReportMold.ProvinceReport, BaseReportLevel.BaseReport_Plan);
+            // Over the range a ticked region (across plans at account level) or group is one line with its totals.
+            var region = Filter(ReportMold.ProvinceReport, BaseReportLevel.BaseReport_Account);
             Run("DownLoadBaseReport", region);
             VRegion r1 = Grid<VRegion>(typeof(CenterRegionHelper), BLLFactory.AccountRegion, DataGridConfig.AccountRegion.IndexColumn, DataGridConfig.AccountRegion.DefaultSort, region).Single(r => r.RegionID == 1);
             string range = region.StartDate.ToShortDateString() + " 到 " + region.EndDate.ToShortDateString();
@@ -158,7 +158,7 @@ namespace Report.Tests
             Assert.StartsWith(range + ",a7,P2,G21,90,9,10%,4.5,", Assert.Single(Export(group, new List<long> { 21 })));
         }
 
-        // Over several days each plan, keyword and plan's city is one row with its figures summed over them, CTR and CPC from the sums.
+        // Over several days each plan, keyword, plan's city and plan's province is one row with its figures summed over them, CTR and CPC from the sums.
         [Fact]
         public void SumGridsShowEachKeyOnceWithItsTotals()
         {
@@ -177,6 +177,11 @@ namespace Report.Tests
             Run("DownLoadBaseReport", city);
             Assert.Equal(new[] { "P1 C1 100 1000", "P1 C3 30 1000", "P2 C1 40 1000", "P2 C3 60 1000" }, Grid<VCity>(typeof(CenterCityHelper), BLLFactory.CityReport, DataGridConfig.CityReport.IndexColumn, DataGridConfig.CityReport.DefaultSort, city)
                 .Select(c => $"{c.PlanName} {c.CityName} {c.RImpression} {c.RCtr}").OrderBy(l => l));
+
+            var region = Filter(ReportMold.ProvinceReport, BaseReportLevel.BaseReport_Plan);
+            Run("DownLoadBaseReport", region);
+            Assert.Equal(new[] { "P1 R1 100 10 5", "P1 R2 30 3 1.5", "P2 R1 40 4 2", "P2 R2 60 6 3" }, Grid<VRegion>(typeof(CenterRegionHelper), BLLFactory.AccountRegion, DataGridConfig.AccountRegion.IndexColumn, DataGridConfig.AccountRegion.DefaultSort, region)
+                .Select(r => $"{r.PlanName} {r.RegionName} {r.RImpression} {r.RClick} {r.RCost}").OrderBy(l => l));
         }
 
         // 汇总 over one of the stored days counts that day alone.

@@ -92,10 +92,18 @@ namespace Report.DataSqlite.Base
             SqlClauseBuilder.AppendWhere(lRows, lWhere, lParams);
             if (!fileFilter.IsSingleDay)
             {
-                lRows.Append(" GROUP BY " + mReportKey);
+                lRows.Append(" GROUP BY " + ReportKey(fileFilter));
             }
             List<SqlWhere> lIDs = IDs != null && IDs.Count > 0 ? new List<SqlWhere> { GetWhereContain(ESqlConnectionSign.And, mKey, IDs) } : null;
             return Command(aConn, new StringBuilder("SELECT " + Columns(aColumns) + " FROM (" + lRows + ") AS " + mTableName), lIDs, aGroups, aSorts, lParams.ToArray());
+        }
+
+        /// <summary>
+        /// The columns a range's rows are summed by.
+        /// </summary>
+        protected virtual string ReportKey(BaseReportFileFilter aFilter)
+        {
+            return mReportKey;
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using Report.Model;
+using Report.Model.Common;
 using Report.Model.ReportDB;
 using Report.Model.ReportDB.TableColumn;
 using Report.DataInterface.ReportDB.Basic;
@@ -23,6 +25,14 @@ namespace Report.DataSqlite.ReportDB.Base
             { EAccountRegion.RCpc, m => m.GetRCpc() },
         }, EAccountRegion.RegionID)
         {
+        }
+
+        /// <summary>
+        /// At plan level a province is summed per plan.
+        /// </summary>
+        protected override string ReportKey(BaseReportFileFilter aFilter)
+        {
+            return aFilter.ReportLevel == BaseReportLevel.BaseReport_Plan ? EAccountRegion.PlanID + ", " + EAccountRegion.RegionID : base.ReportKey(aFilter);
         }
     }
 }
