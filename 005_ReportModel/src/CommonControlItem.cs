@@ -78,16 +78,15 @@ namespace Report.Model
             if (typeof(CommonControlItem) == obj.GetType())
             {
                 var item = obj as CommonControlItem;
-                // This compares references, because Value is an object, so boxed numbers with the
-                // same value are not treated as equal.
-                if (this.Value == item._Value)
+                // Values are compared with Equals, so boxed numbers with the same value are equal.
+                if (Equals(this.Value, item._Value))
                     return 0;
-                // Text must not be null. Different items whose texts are equal return -1 from both
-                // sides, so the order is not stable.
+                // Text must not be null. Different items whose texts are equal compare as equal.
                 if (this.Text.CompareTo(item.Text) > 0)
                     return 1;
-                else
+                else if (this.Text.CompareTo(item.Text) < 0)
                     return -1;
+                return 0;
             }
             return 0;
         }

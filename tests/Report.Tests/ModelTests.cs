@@ -19,6 +19,7 @@ namespace Report.Tests
             var texts = CommonDataSource.DeviceTypeSource.Select(i => i.Text).ToList();
             Assert.Equal(new[] { "全部设备", "计算机", "移动设备" }, texts);
             Assert.Equal("", Pro.Common.EnumExtensions.GetAttachBinderData(DeviceType.none));
+            Assert.Equal("质量度报告", Pro.Common.EnumExtensions.GetAttachBinderData(ReportType.DataReport_Quality));
         }
 
         [Fact]

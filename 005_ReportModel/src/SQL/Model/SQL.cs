@@ -67,11 +67,11 @@ namespace Report.Model.SQL.Model
         }
         public override bool Equals(object obj) {
             // Exact type match only: a subclass instance never equals a SqlGroup. Equality is then
-            // decided by comparing hash codes of the quoted text.
+            // decided by comparing the quoted text.
             if(obj == null || typeof(SqlGroup) != obj.GetType()) {
                 return false;
             }
-            if(GetHashCode()==obj.GetHashCode()) {
+            if(ToString()==obj.ToString()) {
                 return true;
             }
             return false;

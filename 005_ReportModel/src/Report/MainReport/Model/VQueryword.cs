@@ -169,7 +169,7 @@ namespace Report.MainReport.Model
             if (model != null)
             {
                 this.ID = model.ID;
-                // The summary spans a date range, but only the start date is shown in VDateRange.
+                // The summary spans a date range; VDateRange shows its start and end dates.
                 this.RStartDate = model.RStartDate;
                 this.REndDate = model.REndDate;
                 // AccountID and AccountName are copied here, but VAccountName is left unchanged.
@@ -189,7 +189,7 @@ namespace Report.MainReport.Model
                 this.RCost = model.RCost;
                 this.RCtr = model.RCtr;
                 this.RCpc = model.RCpc;
-                VDateRange = model.RStartDate.ToShortDateString();
+                VDateRange = model.RStartDate.ToShortDateString() + " 到 " + model.REndDate.ToShortDateString();
                 // The display text is rebuilt from the rates just copied, which is unlike
                 // CopyDate.
                 SetMaxCpcCtr();
