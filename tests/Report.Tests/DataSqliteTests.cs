@@ -84,6 +84,36 @@ namespace Report.Tests
             var cmd = dal.GetSelectCommand(_conn, where, new List<SqlSort> { dal.GetSort("GroupID", ESqlOrder.Desc) }, new List<SqlGroup> { dal.GetGroup("GroupID") },
                 new SqlColumn { ColumnName = "GroupID" }, new SqlColumn { ColumnName = "SUM(RClick)" });
             Assert.Equal(new[] { "11:4", "10:3" }, Rows(cmd, r => r[0] + ":" + r[1]));
+            // Two ranges on one column, the same column first in two brackets and a list left out each bind their own values.
+            where = new List<SqlWhere> { dal.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", D1, D2), dal.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", D2, D2.AddDays(1)) };
+            Assert.Equal(new[] { "10:2" }, Grouped(dal, "GroupID", "RClick", where));
+            where = new List<SqlWhere> { dal.GetWhereEqual(ESqlConnectionSign.And, "PlanID", 1L), Bracket(dal.GetWhereEqual(ESqlConnectionSign.And, "PlanID", 1L)),
+                Bracket(dal.GetWhereEqual(ESqlConnectionSign.And, "PlanID", 2L), dal.GetWhereEqual(ESqlConnectionSign.OR, "GroupID", 12L)), dal.GetWhereNotContain(ESqlConnectionSign.And, "GroupID", new List<long> { 11 }) };
+            Assert.Equal(new[] { "12:8" }, Grouped(dal, "GroupID", "RClick", where));
+
+            // The other tables group before they sort too.
+            Replace(new DCityReport(), C(1, 7, D1, 10), C(1, 8, D1, 20), C(2, 7, D1, 40));
+            Assert.Equal(new[] { "8:20", "7:50" }, Grouped(new DCityReport(), "City_ID", "R_Click"));
+            Replace(new DInvalidClick(), new MInvalidClick { RDate = D1, Clicks = 5 }, new MInvalidClick { RDate = D2, Clicks = 5 }, new MInvalidClick { RDate = Today, Clicks = 3 });
+            Assert.Equal(new[] { "5:10", "3:3" }, Grouped(new DInvalidClick(), "Clicks", "Clicks"));
+            Replace(new DPlan(), P(1, D1, 1, 1, 1), P(1, D2, 2, 1, 1), P(2, D1, 4, 1, 1));
+            Assert.Equal(new[] { "2:4", "1:3" }, Grouped(new DPlan(), MPlan.CPlanID, MPlan.CRCost));
+        }
+
+        // A per-day filter that starts today reads today's rows.
+        [Fact]
+        public void ReportsFromTodayReadTodaysRows()
+        {
+            var today = new BaseReportFileFilter { StartDate = Today, EndDate = Today, IsSingleDay = true };
+            var group = new DGroup();
+            Replace(group, G(1, 10, "a", D1, 1), G(1, 10, "a", Today, 2));
+            Assert.Equal(new object[] { 2L }, Rows(group.GetSelectSingleCommand(_conn, today, null, null, null, null), r => r["SumRClick"]));
+            var city = new DCityReport();
+            Replace(city, C(1, 7, D1, 10), C(1, 7, Today, 20));
+            Assert.Equal(new object[] { 20L }, Rows(city.GetSelectSingleCommand(_conn, today, null, null, null, null), r => r["Total_Click"]));
+            var invalid = new DInvalidClick();
+            Replace(invalid, new MInvalidClick { RDate = D1, Clicks = 5 }, new MInvalidClick { RDate = Today, Clicks = 3 });
+            Assert.Equal(new object[] { 3L }, Rows(invalid.GetSelectSingleCommand(_conn, today, null, null, null, null), r => r["Clicks"]));
         }
 
         [Fact]
@@ -160,6 +190,13 @@ namespace Report.Tests
         static MGroup G(long plan, long group, string name, DateTime day, long click) => new MGroup { PlanID = plan, GroupID = group, GroupName = name, RDate = day, RClick = click };
         static MPlan P(long id, DateTime day, double cost, long click, long impression) => new MPlan { PlanID = id, RDate = day, RCost = cost, RClick = click, RImpression = impression };
         static MCityReport C(long plan, long city, DateTime day, long click) => new MCityReport { PlanID = plan, CityID = city, RDate = day, RClick = click };
+
+        static SqlWhere Bracket(params SqlWhere[] wheres) => new SqlWhere { Search = ESqlSearchSign.Bracket, Connection = ESqlConnectionSign.And, Wheres = wheres.ToList() };
+
+        // Each group's key and sum, the keys descending.
+        List<string> Grouped<T>(IBasicTable<T> dal, string column, string sum, List<SqlWhere> where = null) =>
+            Rows(dal.GetSelectCommand(_conn, where, new List<SqlSort> { dal.GetSort(column, ESqlOrder.Desc) }, new List<SqlGroup> { dal.GetGroup(column) },
+                new SqlColumn { ColumnName = column }, new SqlColumn { ColumnName = "SUM(" + sum + ")" }), r => r[0] + ":" + r[1]);
 
         void Replace<T>(IBasicTable<T> dal, params T[] rows)
         {

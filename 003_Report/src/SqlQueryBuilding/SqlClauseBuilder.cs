@@ -62,9 +62,9 @@ namespace SqlQueryBuilding
             String colu = QuoteIdentifier(where.ColumnName);
             String value = "";
 
-            if (parameters.Find(p => p.ParameterName == where.ColumnName) != null)
+            if (parameters.Find(p => p.ParameterName.StartsWith(where.ColumnName ?? String.Empty)) != null)
             {
-                value = where.ColumnName + s;
+                value = where.ColumnName + s + "_" + parameters.Count;
             }
             else
             {
@@ -168,6 +168,10 @@ namespace SqlQueryBuilding
                 //区间查找
                 case ESqlSearchSign.BetweenAnd:
                     {
+                        if (where.Value == null)
+                        {
+                            return;
+                        }
                         if (where.Value.GetType() == typeof(double[]))
                         {
                             var obj = (double[])where.Value;
