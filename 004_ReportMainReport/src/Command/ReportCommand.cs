@@ -69,9 +69,10 @@ namespace Report.MainReport.Command
                 List<MReportFile> listReportFile = Bll.BReportClient.BReportFile.GetReportFile(aKey, rff);
                 SearchCallBack?.Invoke(listReportFile, rff);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any query failure is swallowed without logging and the callback never runs.
+                // Any query failure is logged and the callback never runs.
+                ReportLog.Report.Print.Error(ex);
                 return;
             }
         }

@@ -101,9 +101,11 @@ namespace Report.MainReport.Utils
                     return isRun;
                 }
                 ActionResult actionRet = CreateReport(aTaskMate, aComm);
-                // Setting Finish stops the progress loop before the bar is forced to its final
-                // value below. Otherwise the loop could overwrite that value on its next tick.
+                // Setting Finish stops the progress loop, and the wait lets its last tick end before
+                // the bar is forced to its final value below. Otherwise the loop could overwrite
+                // that value.
                 _BeforeReportValueStep = DownloadReportValueStep.Complate;
+                _ReportThread.Join();
 
                 CreateReportViewModel createReport = new CreateReportViewModel
                 {
@@ -176,6 +178,7 @@ namespace Report.MainReport.Utils
                         SetReportValue(_ModelCreateBValue, _CreateBValue, praCreate);
 
                         _ModelCreateBeforeSubValue = 0.0;
+                        beforeStep = _BeforeReportValueStep;
                         // Steps with an ordinal below 3 get a 10-point span and later steps a
                         // 20-point span. The value set here becomes the maximum for the step being
                         // entered.
@@ -184,7 +187,6 @@ namespace Report.MainReport.Utils
                         else
                             _CreateBeforeBvalue = 20.0;
 
-                        beforeStep = _BeforeReportValueStep;
                         // The base offset on the bar is the step ordinal times 10. Model gets an
                         // extra 10, so with its ordinal it starts 10 points further on than its
                         // ordinal alone gives.
@@ -349,9 +351,10 @@ namespace Report.MainReport.Utils
                     return aReturn;
                 }
                 // The comparison period downloads account data only, because needExceptAcc is
-                // false. The result of the current-period download is overwritten here, so a
-                // failure there does not stop the run.
-                aReturn = DownLoadReport(aTaskMate, tConfig.DeviceType, tConfig.RelativeStartDate, tConfig.RelativeEndDate, false);
+                // false. It runs only when the current-period download succeeded, so a failure
+                // there is kept and fails the run.
+                if (aReturn.Status == ResultStatus.Success)
+                    aReturn = DownLoadReport(aTaskMate, tConfig.DeviceType, tConfig.RelativeStartDate, tConfig.RelativeEndDate, false);
                 _BeforeReportValueStep = DownloadReportValueStep.CreateData;
                 if (_Command.IsCancel)
                 {

@@ -351,6 +351,8 @@ namespace Report.MainReport.View
         /// <param name="e"></param>
         private void Button_OnlineDown_Click(object sender, RoutedEventArgs e)
         {
+            if (manageAccount == null)
+                return;
             ReportCommand.SearchReport(new DBKey { DBType = EDBType.ReportClient, Key = manageAccount.VAccountID.ToString() }, FillReportListDataHandle, new object[] { Get_Filter() });
         }
 
@@ -1706,15 +1708,18 @@ namespace Report.MainReport.View
                 // clears them.
                 if (fileList != null)
                 {
-                    // The clear and each add are marshalled separately to the UI thread, so the
-                    // grid fills row by row while the reload runs.
-                    InvokeHelper.InvokeOnCheck(this, () => reportFileList.Clear());
-                    foreach (MReportFile file in fileList)
+                    // The clear and the adds are marshalled to the UI thread as one action, so
+                    // overlapping reloads cannot interleave their rows.
+                    InvokeHelper.InvokeOnCheck(this, () =>
                     {
-                        VReportFileNew fileNew = new VReportFileNew();
-                        fileNew.Copy(file);
-                        InvokeHelper.InvokeOnCheck(this, () => reportFileList.Add(fileNew));
-                    }
+                        reportFileList.Clear();
+                        foreach (MReportFile file in fileList)
+                        {
+                            VReportFileNew fileNew = new VReportFileNew();
+                            fileNew.Copy(file);
+                            reportFileList.Add(fileNew);
+                        }
+                    });
                 }
             }
             catch (Exception ex)

@@ -291,12 +291,11 @@ namespace Report.MainReport.Windows
             mCommand.ReportValueEvent += task_report_value_changed;
 
             mTaskStatus = ETaskStatus.Start;
-            mCommand.AsynExcute(new object[] { aDBKey, aMate });
-
-            // The command is registered as a background task after it starts. task_work removes it
-            // when the work ends.
+            // The command is registered as a background task and marked running before it starts,
+            // so task_work's removal and task_complete's clearing come after them.
             MainManager.AddBackTask(mCommand);
             g_is_running = true;
+            mCommand.AsynExcute(new object[] { aDBKey, aMate });
         }
 
         private void btn_export_Click(object sender, RoutedEventArgs e)
@@ -834,9 +833,12 @@ namespace Report.MainReport.Windows
             catch (Exception e)
             {
                 ReportLog.Report.Print.Error(e);
-                // An exception marks the command as cancelled. The finally block still sets
-                // Completed, so a later close will not prompt.
+                // An exception marks the command as cancelled and completes it as failed, which
+                // releases the single-export lock. The finally block still sets Completed, so a
+                // later close will not prompt.
                 cmd.IsCancel = true;
+                mCommand.Complate(false, null);
+                MainManager.RemoveBackTask(mCommand);
             }
             finally
             {
@@ -879,6 +881,7 @@ namespace Report.MainReport.Windows
                 #region 任务结束
                 mCommand.CancelEvent -= task_cancel;
                 mCommand.CompleteEvent -= task_complete;
+                mCommand.HiddenEvent -= task_hide;
                 mCommand.ReportValueEvent -= task_report_value_changed;
                 mCommand.ReportMessageEvent -= task_report_message;
                 return;
