@@ -833,11 +833,12 @@ namespace Report.MainReport.Windows
             catch (Exception e)
             {
                 ReportLog.Report.Print.Error(e);
-                // An exception marks the command as cancelled and completes it as failed, which
-                // releases the single-export lock. The finally block still sets Completed, so a
-                // later close will not prompt.
+                // An exception marks the command as cancelled and, unless it already completed,
+                // completes it as failed, which releases the single-export lock. The finally block
+                // still sets Completed, so a later close will not prompt.
                 cmd.IsCancel = true;
-                mCommand.Complate(false, null);
+                if (!mCommand.IsComplate)
+                    mCommand.Complate(false, null);
                 MainManager.RemoveBackTask(mCommand);
             }
             finally
