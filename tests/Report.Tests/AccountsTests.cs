@@ -103,7 +103,8 @@ namespace Report.Tests
             var seven = BAccountRpt.GetSevenDaysReport(Key, new TaskCommand(Key, "报告下载", null));
             Assert.Equal(("a7", 7L, "正常状态", 1000.0, 50.0), (seven.AccName, seven.AccId, seven.AccStatus, seven.Blance, seven.Budget));
             Assert.Equal((70.0, 300L, 30L, 10.0, 28.0), (seven.RCost, seven.RImpression, seven.RClick, seven.SevenCostAvg, seven.LeftDays));
-            Assert.Equal(40, BAccountRpt.GetAccountReportFromDateRange(Key, D(-2), D(-2), new TaskCommand(Key, "报告下载", null)).RCost);
+            var day = BAccountRpt.GetAccountReportFromDateRange(Key, D(-2), D(-2), new TaskCommand(Key, "报告下载", null));
+            Assert.Equal((40.0, 40.0), (day.RCost, day.SevenCostAvg));
         }
 
         [Fact]

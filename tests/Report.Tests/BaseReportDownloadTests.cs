@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Report.Bll;
 using Report.Bll.BLLManager;
 using Report.Bll.ReportDownload;
@@ -10,6 +11,7 @@ using Report.DataInterface.Basic;
 using Report.Model;
 using Report.Model.CommEnum;
 using Report.Model.Common;
+using Report.Model.Config;
 using Report.Model.ReportDB;
 using Xunit;
 
@@ -87,6 +89,16 @@ namespace Report.Tests
             new QuerywordReportManage(Cmd()).Download(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(-1));
             Assert.Equal(Sums(f => K(f, 7, 4, 5), f => f[0] == D(-1)),
                 Stored(BLLFactory.Queryword, m => (K(m.RDate, m.Queryword, m.KeywordID, m.IdeaID), m.RImpression, m.RClick, m.RCost)));
+        }
+
+        // A file where the data folder should be: opening the database fails, and the writer lock is still given back.
+        [Fact]
+        public void DownloadThatCannotOpenTheDatabaseReleasesTheWriterLock()
+        {
+            File.WriteAllText(ReportConfig.ReportDataPath, "");
+            new GroupReportManage(Cmd()).Download(DateTime.Today, DateTime.Today);
+            File.Delete(ReportConfig.ReportDataPath);
+            Assert.True(Task.Run(() => new GroupReportManage(Cmd()).Download(DateTime.Today, DateTime.Today)).Wait(10000));
         }
 
         [Fact]

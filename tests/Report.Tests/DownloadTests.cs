@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Report.Bll.BLLManager;
 using Report.Bll.InvalidClickReport;
 using Report.Bll.PlanReport;
@@ -95,15 +96,17 @@ namespace Report.Tests
             Assert.Empty(BInvalidClick.GetList(Key(), null, null, null));
         }
 
-        // The file's delimiter is a hidden string (empty here), so reading it fails: the job gets as far as the file.
+        // The file's delimiter is a hidden string (empty here), so reading it fails: the job gets as far as the file,
+        // and its clearing of the table is rolled back with it, so a range stored before stays.
         [Fact]
         public void SumQuerywordReportFetchesTheRangeUpToYesterdayButParsesNoRow()
         {
+            Report.Bll.BTable.Insert(BLLFactory.SumQueryword, Key(), new List<Report.Model.ReportDB.MSumQueryword> { new() { RStartDate = DateTime.Today.AddDays(-9), REndDate = DateTime.Today.AddDays(-8), Queryword = "q" } });
             new SumQuerywordReportManage(Cmd()).Download(DateTime.Today.AddDays(-3), DateTime.Today);
             var text = Downloaded();
             Assert.StartsWith("date,accountId,account,planId,plan,groupId,group,creativeId,creative,keywordId,keyword,searchTerm,matchType,impressions", text);
             Assert.Contains(D(-3) + "~" + D(-1) + ",7,a7,1,,,,,,,,,,180,18,9.5,", text);
-            Assert.Empty(BQueryword.GetSumList(Key(), null, null, null));
+            Assert.Equal("q", Assert.Single(BQueryword.GetSumList(Key(), null, null, null)).Queryword);
         }
 
         [Fact]
@@ -136,6 +139,20 @@ namespace Report.Tests
             refused.Download(DateTime.Today.AddDays(-3), DateTime.Today.AddDays(-1));
             Assert.Empty(StoredAccount("8"));
             Assert.Empty(StoredAccount());
+        }
+
+        // A file where the data folder should be: opening the database fails, and the writer lock is still given back,
+        // so each download, from another thread, runs once the folder can be made.
+        [Fact]
+        public void DownloadThatCannotOpenTheDatabaseReleasesTheWriterLock()
+        {
+            File.WriteAllText(ReportConfig.ReportDataPath, "");
+            var downloads = new Action[] { () => new AccountReportManage(Cmd()).Download(DateTime.Today, DateTime.Today), () => new PlanReportManage(Cmd()).Download(DateTime.Today, DateTime.Today),
+                () => new InvalidRptManage(Cmd()).Download(DateTime.Today, DateTime.Today), () => new SumQuerywordReportManage(Cmd()).Download(DateTime.Today, DateTime.Today) };
+            foreach (var download in downloads) download();
+            File.Delete(ReportConfig.ReportDataPath);
+            Assert.All(downloads, download => Assert.True(Task.Run(download).Wait(10000)));
+            Assert.Single(StoredAccount());
         }
 
         [Fact]

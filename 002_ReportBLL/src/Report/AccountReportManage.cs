@@ -77,7 +77,7 @@ namespace Report.BLL.Report
                 {
                     // Past dates are checked only up to yesterday, and today is added as its own
                     // one-day range so it is always fetched again.
-                    var dic = GetNoFileDateListEx(key, aStartdate, aEnddate.AddDays(-1), 0);
+                    var dic = GetNoFileDateListEx(key, aStartdate, aEnddate.AddDays(-1), 0) ?? new Dictionary<DateTime, DateTime>();
                     dic[aEnddate] = aEnddate;
                     Download(dic);
                 }
@@ -101,20 +101,21 @@ namespace Report.BLL.Report
             }
             // 拿锁
             BLLFactory.DBManager.DBLock.AcquireWriter(key);
-            // 获取数据库连接
-            conn = BLLFactory.DBManager.DbCon.GetConn(key);
-            // 开启事务
-            DbTransaction transaction = conn.BeginTransaction();
-            // Helpers read the connection from the conn field, so it must be set before Delete and
-            // the download loop run.
+            DbTransaction transaction = null;
             try
             {
+                // 获取数据库连接
+                conn = BLLFactory.DBManager.DbCon.GetConn(key);
+                // 开启事务
+                transaction = conn.BeginTransaction();
+                // Helpers read the connection from the conn field, so it must be set before Delete
+                // and the download loop run.
                 //step 1
                 Delete();
 
-                // The progress denominator is fixed at 8 no matter how many ranges are passed;
-                // atExp counts finished ranges.
-                atTotal = 8;
+                // The progress denominator is the number of ranges passed; atExp counts finished
+                // ranges.
+                atTotal = aDicDate.Count;
                 atExp = 0;
                 foreach (var item in aDicDate)
                 {
@@ -129,8 +130,9 @@ namespace Report.BLL.Report
                     });
                 }
 
-                // The row for today with device type ENone is written even when every range
-                // failed, since failures are only logged.
+                // The row for today with device type ENone is written even when every range's
+                // request failed, since those failures are only logged; a failure while reading
+                // or storing a past days' file is passed up and rolls back.
                 var oReportDay = new MReportDay();
                 oReportDay.RDateTime = DateTime.Now.Date;
                 oReportDay.DeviceType = (long)DeviceType.none;
@@ -147,7 +149,7 @@ namespace Report.BLL.Report
             catch (Exception ex)
             {
                 // 异常回滚
-                transaction.Rollback();
+                transaction?.Rollback();
                 BllLog.Bll.Print.Error(ex);
             }
             finally
@@ -238,6 +240,7 @@ namespace Report.BLL.Report
             catch (Exception ex)
             {
                 BllLog.Bll.Print.Error(ex);
+                throw;
             }
             finally
             {
@@ -331,7 +334,7 @@ namespace Report.BLL.Report
                             }
                         }
 
-                        if (total != null)
+                        if (lstAccount.Count > 0)
                         {
                             BLLFactory.AccountRpt.SetParameter(cmdCurrent, total);
                             BLLFactory.AccountRpt.ExecuteNonQuery(cmdCurrent);
@@ -398,6 +401,8 @@ namespace Report.BLL.Report
             catch (Exception ex)
             {
                 BllLog.Bll.Print.Error(ex);
+                // A file read or stored only in part must not be committed.
+                throw;
             }
         }
 

@@ -61,9 +61,10 @@ namespace Report.BLL.Report
                 long taskId = response_Request.body.taskId;
 
                 ApiResult<getTaskStateResponse> response_State = new ApiResult<getTaskStateResponse>();
-                // The loop has no retry limit or timeout. It ends only when the task is done, a
-                // state call fails, the command is cancelled, or an exception is thrown.
-                while (true)
+                // The loop ends when the task is done, a state call fails, the command is cancelled,
+                // an exception is thrown, or the task is still not done after 300 polls (about ten
+                // minutes), as happens when it failed on the platform.
+                for (int tPoll = 0; tPoll < 300; tPoll++)
                 {
                     #region 检查任务状态
                     if (aCommand == null || aCommand.IsCancel)
@@ -89,12 +90,12 @@ namespace Report.BLL.Report
                     // therefore costs about 30 state calls.
                     Thread.Sleep(2000);
                 }
-                // The loop only breaks after a successful state call, so this check never fails as
-                // the code stands.
-                if (response_State.status != ResultStatus.Success)
+                // The loop only breaks after a successful state call that reports done; a task
+                // still not done after the last poll fails the download.
+                if (response_State.body.status != EnumTaskStatus.done.ToString())
                 {
-                    result.status = response_State.status;
-                    result.header = response_State.header;
+                    result.status = ResultStatus.Failure;
+                    result.header = BCommon.GetSystemFailure("报告任务未完成");
                     return result;
                 }
 

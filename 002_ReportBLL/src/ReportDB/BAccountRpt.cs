@@ -658,6 +658,8 @@ namespace Report.Bll.ReportDB
             catch (Exception ex)
             {
                 BllLog.Bll.Print.Error(ex);
+                // Passed on, so the caller does not take a failed read for days without data.
+                throw;
             }
         }
 
@@ -1011,8 +1013,9 @@ namespace Report.Bll.ReportDB
             }
             catch (Exception ex)
             {
-                // Any failure returns null, the same value as the "nothing to fetch" case, and
-                // nothing is logged.
+                // Any failure is logged and returns null, the same value as the "nothing to
+                // fetch" case.
+                BllLog.Bll.Print.Error(ex);
                 return null;
             }
         }
@@ -1084,6 +1087,7 @@ namespace Report.Bll.ReportDB
             }
             catch (Exception ex)
             {
+                BllLog.Bll.Print.Error(ex);
                 return null;
             }
         }
@@ -1156,6 +1160,7 @@ namespace Report.Bll.ReportDB
             }
             catch (Exception ex)
             {
+                BllLog.Bll.Print.Error(ex);
                 return null;
             }
         }
@@ -1261,8 +1266,8 @@ namespace Report.Bll.ReportDB
                     var sumCost = list.Select(acc => acc.RCost).Sum();
                     var sumImpression = list.Select(acc => acc.RImpression).Sum();
                     var sumClick = list.Select(acc => acc.RClick).Sum();
-                    // The sum is divided by 7 whatever the length of the requested range.
-                    var costAvg = Math.Round(sumCost / 7, 2);
+                    // The sum is divided by the number of days in the requested range.
+                    var costAvg = Math.Round(sumCost / ((endDate.Date - startDate.Date).Days + 1), 2);
                     eDto.SevenCostAvg = costAvg;
                     eDto.RCost = sumCost;
                     eDto.RImpression = sumImpression;

@@ -119,14 +119,15 @@ namespace Report.Bll.ReportDownload
             if (aDicDate == null || aDicDate.Count == 0) return;
 
             BLLFactory.DBManager.DBLock.AcquireWriter(_DBKey);
-            _Conn = BLLFactory.DBManager.DbCon.GetConn(_DBKey);
-            DbTransaction trans = _Conn.BeginTransaction();
+            DbTransaction trans = null;
             try
             {
+                _Conn = BLLFactory.DBManager.DbCon.GetConn(_DBKey);
+                trans = _Conn.BeginTransaction();
                 List<SqlWhere> wheres = Scope();
                 wheres.Add(_Dal.GetWhereEqual(ESqlConnectionSign.And, _DateColumn, DateTime.Now.Date));
                 _Dal.ExecuteNonQuery(_Dal.GetDeleteCommand(_Conn, wheres));
-                _TotalCount = 8;
+                _TotalCount = aDicDate.Count;
                 _Count = 0;
                 foreach (KeyValuePair<DateTime, DateTime> item in aDicDate)
                 {
@@ -147,7 +148,7 @@ namespace Report.Bll.ReportDownload
             }
             catch (Exception ex)
             {
-                trans.Rollback();
+                trans?.Rollback();
                 BllLog.Bll.Print.Error(ex);
             }
             finally
@@ -176,6 +177,8 @@ namespace Report.Bll.ReportDownload
             catch (Exception ex)
             {
                 BllLog.Bll.Print.Error(ex);
+                // A file read or stored only in part must not be committed.
+                throw;
             }
             finally
             {

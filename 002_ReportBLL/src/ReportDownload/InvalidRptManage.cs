@@ -126,7 +126,7 @@ namespace Report.Bll.ReportDownload
                     // Missing days are looked up only up to yesterday. Today is then added as its
                     // own entry, so today is always downloaded again even if rows for it exist.
                     Dictionary<DateTime, DateTime> _DateRes = GetMissingDateRange(_DBKey, aStartdate,
-                        aEnddate.AddDays(-1), 0);
+                        aEnddate.AddDays(-1), 0) ?? new Dictionary<DateTime, DateTime>();
                     // Keys from GetMissingDateRange are at most yesterday, so this key never
                     // overwrites one of them.
                     _DateRes[aEnddate] = aEnddate;
@@ -159,19 +159,22 @@ namespace Report.Bll.ReportDownload
 
             //锁
             BLLFactory.DBManager.DBLock.AcquireWriter(_DBKey);
-            //获得数据连接
-            _DbConnection = BLLFactory.DBManager.DbCon.GetConn(_DBKey);
 
-            DbTransaction _DbTransaction = _DbConnection.BeginTransaction();
+            DbTransaction _DbTransaction = null;
 
             try
             {
+                //获得数据连接
+                _DbConnection = BLLFactory.DBManager.DbCon.GetConn(_DBKey);
+
+                _DbTransaction = _DbConnection.BeginTransaction();
+
                 //删除缺失时间段
                 DeleteMissDate();
 
-                // The progress total is fixed at 8 whatever the number of ranges. Each finished
-                // range adds 1 to index, so two ranges report 2 of 8.
-                rowCount = 8 ;
+                // The progress total is the number of ranges. Each finished range adds 1 to index,
+                // so two ranges report 2 of 2.
+                rowCount = aDicDate.Count;
                 index = 0;
 
                 foreach (KeyValuePair<DateTime, DateTime> _DateKv in aDicDate)
@@ -207,7 +210,7 @@ namespace Report.Bll.ReportDownload
             catch (Exception ex)
             {
                 // Any failure rolls back the whole run and is only logged, not rethrown.
-                _DbTransaction.Rollback();
+                _DbTransaction?.Rollback();
                 BllLog.Bll.Print.Error(ex);
             }
             finally
@@ -318,6 +321,7 @@ namespace Report.Bll.ReportDownload
             catch (Exception ex)
             {
                 BllLog.Bll.Print.Error(ex);
+                throw;
             }
             finally
             {
@@ -401,6 +405,8 @@ namespace Report.Bll.ReportDownload
             catch (Exception ex)
             {
                 BllLog.Bll.Print.Error(ex);
+                // A file read or stored only in part must not be committed.
+                throw;
             }
         }
 
@@ -456,7 +462,10 @@ namespace Report.Bll.ReportDownload
 
                             MInvalidClick _Model = GetModel(_CsvReader);
 
-                            _Models.Add(_Model);
+                            if (_Model != null)
+                            {
+                                _Models.Add(_Model);
+                            }
                         }
 
                         if (_Models != null && _Models.Count > 0)

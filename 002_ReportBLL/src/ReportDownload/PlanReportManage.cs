@@ -93,7 +93,7 @@ namespace Report.Bll.ReportDownload
                     else
                     {
                         //如果 结束时间是今天，并且开始时间不是今天，必须要添加，然后将此次的日期保存数据库中
-                        Dictionary<DateTime, DateTime> dicDate = getTimeList(_DBKey, aStartdate, aEnddate.AddDays(-1), 0);
+                        Dictionary<DateTime, DateTime> dicDate = getTimeList(_DBKey, aStartdate, aEnddate.AddDays(-1), 0) ?? new Dictionary<DateTime, DateTime>();
                         dicDate[aEnddate] = aEnddate;
                         Download(dicDate);
                     }
@@ -119,16 +119,17 @@ namespace Report.Bll.ReportDownload
             // The writer lock is taken before the connection and the transaction and is released
             // in finally, so a failed download never leaves the database locked.
             BLLFactory.DBManager.DBLock.AcquireWriter(_DBKey);
-            _Conn = BLLFactory.DBManager.DbCon.GetConn(_DBKey);
-            DbTransaction trans = _Conn.BeginTransaction();
+            DbTransaction trans = null;
             try
             {
+                _Conn = BLLFactory.DBManager.DbCon.GetConn(_DBKey);
+                trans = _Conn.BeginTransaction();
                 // Today's rows are deleted inside the same transaction before the refetch, so a
                 // rollback restores them and a commit replaces them.
                 DelePlanTodayTrans();
-                // The progress total is fixed at 8, while DownloadPlan adds one step per date
-                // range.
-                _TotalCount = 8;
+                // The progress total is the number of date ranges, and DownloadPlan adds one step
+                // per date range.
+                _TotalCount = aDicDate.Count;
                 _Count = 0;
                 foreach (KeyValuePair<DateTime, DateTime> item in aDicDate)
                 {
@@ -157,7 +158,7 @@ namespace Report.Bll.ReportDownload
             }
             catch (Exception ex)
             {
-                trans.Rollback();
+                trans?.Rollback();
                 BllLog.Bll.Print.Error(ex);
             }
             finally
@@ -249,6 +250,7 @@ namespace Report.Bll.ReportDownload
             catch (Exception ex)
             {
                 BllLog.Bll.Print.Error(ex);
+                throw;
             }
             finally
             {
@@ -303,6 +305,8 @@ namespace Report.Bll.ReportDownload
             catch (Exception ex)
             {
                 BllLog.Bll.Print.Error(ex);
+                // A file read or stored only in part must not be committed.
+                throw;
             }
         }
 
@@ -551,8 +555,8 @@ namespace Report.Bll.ReportDownload
             }
             catch (Exception ex)
             {
-                // On error this returns null, which the first Download overload treats as nothing
-                // to fetch.
+                // On error this returns null, which the first Download overload treats as no
+                // missing day.
                 BllLog.Bll.Print.Error(ex);
                 return null;
             }

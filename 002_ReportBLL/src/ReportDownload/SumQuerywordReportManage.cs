@@ -191,18 +191,19 @@ namespace Report.Bll.ReportDownload
             // The writer lock is held for the whole transaction and is released in the finally
             // block on every path, including cancellation and exceptions.
             BLLFactory.DBManager.DBLock.AcquireWriter(_Key);
-            _Conn = BLLFactory.DBManager.DbCon.GetConn(_Key);
-            // All deletes and inserts from every window share this one transaction. Either the
-            // whole run is kept or none of it is.
-            var lTrans = _Conn.BeginTransaction();
+            DbTransaction lTrans = null;
             try
             {
+                _Conn = BLLFactory.DBManager.DbCon.GetConn(_Key);
+                // All deletes and inserts from every window share this one transaction. Either the
+                // whole run is kept or none of it is.
+                lTrans = _Conn.BeginTransaction();
                 //清空
                 Delete();
                 //设定进度条的最大值
-                _IMaxValue = 1 + 7;
+                _IMaxValue = aDicDate.Count;
                 // The progress counter goes up once per window in DownloadQueryword's finally
-                // block. The maximum stays fixed at 8 whatever the number of windows.
+                // block, up to the number of windows.
                 _IValue = 0;
                 foreach (var item in aDicDate)
                 {
@@ -221,13 +222,13 @@ namespace Report.Bll.ReportDownload
                     lTrans.Rollback();
                     return;
                 }
-                // A failure inside a single window is logged and swallowed lower down, so it does
-                // not stop this commit.
+                // A window whose request fails is only logged, so it does not stop this commit; a
+                // failure while reading or storing a window's file is passed up and rolls back.
                 lTrans.Commit();
             }
             catch (Exception ey)
             {
-                lTrans.Rollback();
+                lTrans?.Rollback();
                 BllLog.Bll.Print.Error(ey);
             }
             finally
@@ -295,7 +296,7 @@ namespace Report.Bll.ReportDownload
                 else
                 {
                     // Only the first failure entry is logged. If the header or Failures is empty,
-                    // this line throws, which the catch below logs.
+                    // this line throws, which the catch below logs and passes on.
                     BllLog.Bll.Print.Error(lResultReport.header.Failures[0].code +
                         "  调用客户报告出错  " + lResultReport.header.Failures[0].message);
                 }
@@ -304,6 +305,7 @@ namespace Report.Bll.ReportDownload
             catch (Exception e)
             {
                 BllLog.Bll.Print.Error(e);
+                throw;
             }
             finally
             {
@@ -384,6 +386,8 @@ namespace Report.Bll.ReportDownload
             catch (Exception ex)
             {
                 BllLog.Bll.Print.Error(ex);
+                // A file read or stored only in part must not be committed.
+                throw;
             }
         }
         /// <summary>

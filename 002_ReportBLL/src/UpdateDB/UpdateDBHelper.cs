@@ -168,7 +168,7 @@ namespace Report.Bll.UpdateDB
             DbTransaction tTransaction = tConn.BeginTransaction();
             try
             {
-                DbCommand tDbCommand = tConn.CreateCommand();
+                using DbCommand tDbCommand = tConn.CreateCommand();
                 tDbCommand.Connection = tConn;
                 foreach (var item in aCommandList)
                 {
@@ -202,7 +202,7 @@ namespace Report.Bll.UpdateDB
             try
             {
                 // Reads the highest version stored in the database's DatabaseVersion table.
-                DbCommand tDbCommand = BLLFactory.DBManager.DbCon.GetConn(aDBkey).CreateCommand();
+                using DbCommand tDbCommand = BLLFactory.DBManager.DbCon.GetConn(aDBkey).CreateCommand();
                 tDbCommand.CommandText = "select max(Version) from DatabaseVersion";
                 object tVersion = tDbCommand.ExecuteScalar();
                 if (tVersion == null || string.IsNullOrEmpty(tVersion.ToString()))
