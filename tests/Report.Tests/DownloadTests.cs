@@ -87,12 +87,16 @@ namespace Report.Tests
         }
 
         // The file's delimiter is a hidden string, so no row is parsed: the job gets as far as the file.
+        // Each range's file is read as its progress is reported: two fetched in one millisecond share a name.
         [Fact]
         public void InvalidClickReportFetchesEachRangeButParsesNoRow()
         {
-            new InvalidRptManage(Cmd()).Download(DateTime.Today.AddDays(-3), DateTime.Today);
-            Assert.Contains(D(-3) + ",15,1,0.5\n" + D(-2) + ",8,2,1\n", Downloaded());
-            Assert.Contains(D(0) + ",6,1,0.5\n", Downloaded());
+            var cmd = Cmd();
+            var fetched = new List<string>();
+            cmd.ReportValueEvent += (c, v, m, d) => fetched.Add(Downloaded());
+            new InvalidRptManage(cmd).Download(DateTime.Today.AddDays(-3), DateTime.Today);
+            Assert.Contains(D(-3) + ",15,1,0.5\n" + D(-2) + ",8,2,1\n", fetched[0]);
+            Assert.Contains(D(0) + ",6,1,0.5\n", fetched[1]);
             Assert.Empty(BInvalidClick.GetList(Key(), null, null, null));
         }
 
