@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
 using System.Linq;
+using Pro.Common;
 using DocumentFormat.OpenXml.Packaging;
 using NPOI.HSSF.UserModel;
 using PdfSharpCore.Pdf;
@@ -112,9 +113,9 @@ namespace Report.Tests
         {
             new PlanReportManage(new TaskCommand(Key, "报告下载", null)).Download(D(-3), D(-2));
             var config = new OptimizeReportConfig { CurrentStartDate = D(-3), CurrentEndDate = D(-2), RelativeStartDate = D(-5), RelativeEndDate = D(-4), FileName = "r", IsCircleDate = true };
-            var result = OptimizeReportExcel.CreateReportWork(new TaskMate { TaskAccountID = 7 }, config, out string path, new TaskCommand(Key, "报告导出任务", null));
+            var result = OptimizeReportExcel.CreateReportWork(new TaskMate { TaskAccountID = 7, TaskUuid = "u" }, config, out string path, new TaskCommand(Key, "报告导出任务", null));
             Assert.Equal(ResultStatus.Success, result.Status);
-            var book = new HSSFWorkbook(File.OpenRead(Path.Combine(BGlobalConfig.ReportFileFolder, "r.xls")));
+            var book = new HSSFWorkbook(File.OpenRead(Path.Combine(BGlobalConfig.ReportFileFolder, "u.xls")));
             var trend = book.GetSheet("PC&移动端消费趋势");
             Assert.Equal(new[] { 30.0, 40.0 }, new[] { 1, 2 }.Select(r => trend.GetRow(r).GetCell(1).NumericCellValue));
             Assert.Equal(D(-3), trend.GetRow(1).GetCell(0).DateCellValue);
@@ -124,7 +125,7 @@ namespace Report.Tests
             Assert.Equal(0.5714, book.GetSheet("计划优化前后对比").GetRow(1).GetCell(1).NumericCellValue);
         }
 
-        // One task per file type, each through the program's report-file maker: its file holds the figures and its task row is marked.
+        // One task per file type, each through the program's report-file maker: its file, named by its uuid as the report list opens it, holds the figures and its task row is marked.
         // The PDF's content streams are compressed; ContentReader decodes them. ASCII text is WinAnsi-encoded, so it reads back as CString.
         [Fact]
         public void ReportFileCreateWritesEachFileTypeAndMarksItsTask()
@@ -133,20 +134,22 @@ namespace Report.Tests
             File.WriteAllText(Path.Combine(_dir, "daily.csv"), "date,accountId,planId,groupId,keywordId,creativeId,searchTerm,impressions,clicks,cost\n" + D(-3).ToString("yyyy-MM-dd") + ",7,1,1,1,1,qb,100,10,30\n"
                 + D(-2).ToString("yyyy-MM-dd") + ",7,2,2,2,2,qa,160,16,32\n" + D(-2).ToString("yyyy-MM-dd") + ",7,2,2,2,2,qb,40,4,8\n");
             var texts = new Dictionary<FileExtension, List<string>>();
+            var files = new Dictionary<FileExtension, string>();
             foreach (var type in new[] { FileExtension.xls, FileExtension.PPT, FileExtension.PDF })
             {
                 var mate = Task(7, type);
                 Assert.True(new ReportFileCreate(new TaskCommand(Key, "报告导出任务", null)).Create(mate, new TaskCommand(Key, "报告导出任务", null)));
                 Assert.Equal((long)ReportTaskState.Success, Scalar("SELECT TaskStatus FROM reporttask WHERE TaskUuid = @uuid", mate.TaskUuid));
                 texts[type] = new List<string>();
+                files[type] = Path.Combine(BGlobalConfig.ReportFileFolder, mate.TaskUuid + "." + type.GetAttachBinderData());
             }
-            var book = new HSSFWorkbook(File.OpenRead(Path.Combine(BGlobalConfig.ReportFileFolder, "r" + FileExtension.xls + ".xls")));
+            var book = new HSSFWorkbook(File.OpenRead(files[FileExtension.xls]));
             texts[FileExtension.xls].Add(book.GetSheet("优化建议对比表").GetRow(13).GetCell(18).StringCellValue);
             texts[FileExtension.xls].Add(book.GetSheet("优化建议对比表").GetRow(17).GetCell(24).StringCellValue);
             Assert.Equal(new[] { "qa 16", "qb 14" }, new[] { 1, 2 }.Select(r => book.GetSheet("搜索词").GetRow(r)).Select(r => r.GetCell(0).StringCellValue + " " + r.GetCell(1).NumericCellValue));
-            using var slides = PresentationDocument.Open(Path.Combine(BGlobalConfig.ReportFileFolder, "r" + FileExtension.PPT + ".pptx"), false);
+            using var slides = PresentationDocument.Open(files[FileExtension.PPT], false);
             texts[FileExtension.PPT].AddRange(slides.PresentationPart.SlideParts.SelectMany(s => s.Slide.Descendants<DocumentFormat.OpenXml.Drawing.Text>()).SelectMany(t => t.Text.Split('\t')));
-            foreach (PdfPage page in PdfReader.Open(Path.Combine(BGlobalConfig.ReportFileFolder, "r" + FileExtension.PDF + ".pdf"), PdfDocumentOpenMode.Import).Pages)
+            foreach (PdfPage page in PdfReader.Open(files[FileExtension.PDF], PdfDocumentOpenMode.Import).Pages)
                 foreach (CObject o in ContentReader.ReadContent(page))
                     if (o is COperator op && op.Operands.Count > 0 && op.Operands[0] is CString text) texts[FileExtension.PDF].Add(text.Value);
             foreach (var text in texts.Values)

@@ -517,6 +517,7 @@ namespace Report.MainReport.Command
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void DoExportReport(TaskCommand d, params object[] param)
         {
+            bool result = false;
             try
             {
                 var akey = param[0] as DBKey;
@@ -533,33 +534,33 @@ namespace Report.MainReport.Command
                         switch (filter.ReportLevel)
                         {
                             case BaseReportLevel.BaseReport_Account:
-                                ExportAccountReport(akey, d, list, IDs, strFilePath, filter);
+                                result = ExportAccountReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
                             case BaseReportLevel.BaseReport_Plan:
-                                ExportPlanReport(akey, d, list, IDs, strFilePath, filter);
+                                result = ExportPlanReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
                             case BaseReportLevel.BaseReport_Group:
-                                ExportGroupReport(akey, d, list, IDs, strFilePath, filter);
+                                result = ExportGroupReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
                             case BaseReportLevel.BaseReport_Keyword:
-                                ExportKeywordReport(akey, d, list, IDs, strFilePath, filter);
+                                result = ExportKeywordReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
                             case BaseReportLevel.BaseReport_QueryWord:
-                                ExportQueryReport(akey, d, list, IDs, strFilePath, filter);
+                                result = ExportQueryReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
                             case BaseReportLevel.BaseReport_Cretive:
-                                ExportCreativeReport(akey, d, list, IDs, strFilePath, filter);
+                                result = ExportCreativeReport(akey, d, list, IDs, strFilePath, filter);
                                 break;
                         }
                         break;
                     case ReportMold.InvalidateReport:
-                        ExportInvalideReport(akey, d, list, IDs, strFilePath, filter);
+                        result = ExportInvalideReport(akey, d, list, IDs, strFilePath, filter);
                         break;
                     case ReportMold.ProvinceReport:
-                        ExportRegionReport(akey, d, list, IDs, strFilePath, filter);
+                        result = ExportRegionReport(akey, d, list, IDs, strFilePath, filter);
                         break;
                     case ReportMold.CityReport:
-                        ExportCityReport(akey, d, list, IDs, strFilePath, filter);
+                        result = ExportCityReport(akey, d, list, IDs, strFilePath, filter);
                         break;
                 }
             }
@@ -569,9 +570,8 @@ namespace Report.MainReport.Command
             }
             finally
             {
-                // Completion is always signalled true, even when the chosen exporter failed and
-                // returned false.
-                d.Complate(true,d.Data);
+                // Completion carries the chosen exporter's result, so a failed export is not shown as done.
+                d.Complate(result,d.Data);
             }
         }//DoExportReport
 

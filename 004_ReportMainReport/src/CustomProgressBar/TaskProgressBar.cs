@@ -7,8 +7,8 @@ namespace Report.MainReport.CustomProgressBar
 {
     /// <summary>
     /// The modal progress window of one task command: showing it starts the command, it shows the
-    /// command's progress and message, and it closes when the command completes. Cancel cancels
-    /// the command.
+    /// command's progress and message, and it closes when the command completes, telling of a
+    /// failure. Cancel cancels the command.
     /// </summary>
     public class TaskProgressBar : PopupWindow
     {
@@ -35,7 +35,11 @@ namespace Report.MainReport.CustomProgressBar
                 mBar.Value = value;
             });
             mCommand.ReportMessageEvent += (d, message) => InvokeHelper.InvokeOnCheck(this, () => mMessage.Text = message + "");
-            mCommand.CompleteEvent += (d, result, message, data) => Dispatcher.BeginInvoke(new System.Action(Close));
+            mCommand.CompleteEvent += (d, result, message, data) => Dispatcher.BeginInvoke(new System.Action(() =>
+            {
+                Close();
+                if (result == false && !d.IsCancel) MessageDialog.Show(message + "失败", "系统提示");
+            }));
         }
 
         /// <summary>

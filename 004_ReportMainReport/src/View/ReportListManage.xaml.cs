@@ -1062,7 +1062,7 @@ namespace Report.MainReport.View
                         #region 删除逻辑文件
                         //删除历史文件,不管dbmate信息是否插入成功
                         //先查询是否存在在该路径,存在则删除
-                        string delFile = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, vFile.FileName + "." + vFile.FileExtension);
+                        string delFile = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, vFile.FileUuid + "." + vFile.FileExtension);
                         // A missing file is skipped without error, so deleting a row whose file
                         // was already removed still succeeds.
                         if (System.IO.File.Exists(delFile))
@@ -1092,7 +1092,7 @@ namespace Report.MainReport.View
             {
                 if (reportFile != null)
                 {
-                    string uidFileName = reportFile.FileName + "." + reportFile.FileExtension;                 
+                    string uidFileName = reportFile.FileUuid + "." + reportFile.FileExtension;                 
 
                     //先查询是否存在在该路径
                     string delFile = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, uidFileName);
@@ -1257,9 +1257,9 @@ namespace Report.MainReport.View
                 }
 
                 VReportFileNew model = d[0];
-                // This path is built from FileName plus extension in the report folder, and the
+                // This path is built from the file's uuid plus extension in the report folder, and the
                 // file must exist before it is launched.
-                string fileNewName = model.FileName + "." + model.FileExtension;
+                string fileNewName = model.FileUuid + "." + model.FileExtension;
                 string filePath = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, fileNewName);
 
                 //判断文件是否存在

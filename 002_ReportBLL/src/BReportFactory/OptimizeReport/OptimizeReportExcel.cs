@@ -46,7 +46,7 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                 string aTempPath = BGlobalConfig.OptimizeNoCompeteSuggestReportExcel;
                 string aTempFile = "";
 
-                string aFileName = aReportInfo.FileName;
+                string aFileName = aTaskMate.TaskUuid;
 
                 //执行结果
                 if (!BCommon.InitReportFile(aTempPath, aFileName, Report.Model.FileExtension.xls.GetAttachBinderData(), out aTempFile))

@@ -76,7 +76,7 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                     }
                     aGraphics?.Dispose();
 
-                    string aFile = Path.Combine(BGlobalConfig.ReportFileFolder, aReportInfo.FileName + "." + Report.Model.FileExtension.PDF.GetAttachBinderData());
+                    string aFile = Path.Combine(BGlobalConfig.ReportFileFolder, aTaskMate.TaskUuid + "." + Report.Model.FileExtension.PDF.GetAttachBinderData());
                     Directory.CreateDirectory(BGlobalConfig.ReportFileFolder);
                     aDoc.Save(aFile);
                     aSavePath = aFile;

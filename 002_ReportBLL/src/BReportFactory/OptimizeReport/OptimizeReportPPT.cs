@@ -37,7 +37,7 @@ namespace Report.Bll.BReportFactory.OptimizeReport
             {
                 //模板
                 string aTempFile = "";
-                if (!BCommon.InitReportFile(BGlobalConfig.OptimizeNoCompeteSuggestReportPPT, aReportInfo.FileName, Report.Model.FileExtension.PPT.GetAttachBinderData(), out aTempFile))
+                if (!BCommon.InitReportFile(BGlobalConfig.OptimizeNoCompeteSuggestReportPPT, aTaskMate.TaskUuid, Report.Model.FileExtension.PPT.GetAttachBinderData(), out aTempFile))
                 {
                     return new ActionResult { Status = ResultStatus.Fail, ErrorMessage = "初始化模糊否定建议ppt报告模板出错" };
                 }
