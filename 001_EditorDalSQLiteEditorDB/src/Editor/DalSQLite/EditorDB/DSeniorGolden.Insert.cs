@@ -83,14 +83,14 @@ namespace Editor.DalSQLite.EditorDB
             // ExecuteScalar and keep it on the same connection as the insert.
             s.Append(@";SELECT last_insert_rowid()");
 
-            SQLiteCommand o = new SQLiteCommand();
+            SQLiteCommand cmd = new SQLiteCommand();
             // Any connection that is not a SQLiteConnection throws InvalidCastException here.
-            o.Connection = (SQLiteConnection)aConn;
-            o.CommandText = s.ToString();
+            cmd.Connection = (SQLiteConnection)aConn;
+            cmd.CommandText = s.ToString();
 
             
             // Comes back with no parameters, so executing it as is fails for every placeholder.
-            return o;
+            return cmd;
         }
 
         #endregion
