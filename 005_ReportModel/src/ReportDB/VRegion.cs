@@ -82,17 +82,17 @@ namespace Report.Model.ReportDB
                     // RCtr is stored scaled by MyTools.CtrMultiples; dividing by it and
                     // multiplying by 100 gives a percentage. If RCtr is 150 and CtrMultiples is
                     // 10000, the result is 1.5.
-                    double value = (double)RCtr / (double)MyTools.CtrMultiples * 100;
+                    double ctr = (double)RCtr / (double)MyTools.CtrMultiples * 100;
                     // A nonzero rate that would round to 0.00 is shown as "<0.01%" rather than as
                     // zero.
-                    if (value < 0.01) VRCtr = "<0.01%";
+                    if (ctr < 0.01) VRCtr = "<0.01%";
                     else
                     {
                         // Rounds to two decimals through a string and back, then caps the value at
                         // 100. The concatenation below then drops trailing zeros, so 1.50 is shown
                         // as "1.5%".
-                        value = MyConvert.ToDouble(value.ToString("F2")); if (value > 100) value = 100;
-                        VRCtr = value + "%";
+                        ctr = MyConvert.ToDouble(ctr.ToString("F2")); if (ctr > 100) ctr = 100;
+                        VRCtr = ctr + "%";
                     }
                 }
             }

@@ -40,7 +40,7 @@ namespace Report.Model.Runtime
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private Assembly OnAssemblyResolve(object o, ResolveEventArgs s)
+		private Assembly OnAssemblyResolve(object sender, ResolveEventArgs args)
 		{
 			
 			// Created lazily because the cache is first needed inside the resolve event, not at
@@ -51,19 +51,19 @@ namespace Report.Model.Runtime
 			}
 			// Only a cache miss builds a resource name, so each short name is loaded from
 			// resources at most once.
-			if (loadedAssemblies[GetShortName(s.Name.Trim())] == null)
+			if (loadedAssemblies[GetShortName(args.Name.Trim())] == null)
 			{
 				try
 				{
 					// Set before the MD5 provider is created.
 					System.Security.Cryptography.RSACryptoServiceProvider.
 						UseMachineKeyStore = true;
-					System.Security.Cryptography.MD5 md;
-					md = new System.Security.Cryptography.MD5CryptoServiceProvider();
+					System.Security.Cryptography.MD5 md5;
+					md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
 					// The resource name is a fixed prefix plus Base64 of the MD5 of the UTF-16
 					// short name. Renaming a bundled assembly changes its resource name too.
-					byte[] bytes = System.Text.Encoding.Unicode.GetBytes(GetShortName(s.Name.Trim()));
-					string name = I0CTZRXhuo5ha7Svk1.mgYZCWjUwhSfkDIcew.FWdXIOUAvB(13260) + Convert.ToBase64String(md.ComputeHash
+					byte[] bytes = System.Text.Encoding.Unicode.GetBytes(GetShortName(args.Name.Trim()));
+					string name = I0CTZRXhuo5ha7Svk1.mgYZCWjUwhSfkDIcew.FWdXIOUAvB(13260) + Convert.ToBase64String(md5.ComputeHash
 						(bytes));
 					Stream manifestResourceStream;
 					manifestResourceStream = System.Type.GetTypeFromHandle(
@@ -79,13 +79,13 @@ namespace Report.Model.Runtime
 							// Reads the whole stream in one call; the buffer size comes from the
 							// stream length.
 							binaryReader.BaseStream.Position = 0L;
-							byte[] array = new byte[manifestResourceStream.Length];
-							binaryReader.Read(array, 0, array.Length);
+							byte[] rawAssembly = new byte[manifestResourceStream.Length];
+							binaryReader.Read(rawAssembly, 0, rawAssembly.Length);
 							binaryReader.Close();
-							Assembly value = Assembly.Load(array);
+							Assembly assembly = Assembly.Load(rawAssembly);
 							// Keyed by the loaded assembly's own short name, which may differ from
 							// the requested one; a duplicate key throws and is swallowed.
-							loadedAssemblies.Add(GetShortName(value.FullName.Trim()), value);
+							loadedAssemblies.Add(GetShortName(assembly.FullName.Trim()), assembly);
 						}
 						catch
 						{
@@ -98,13 +98,13 @@ namespace Report.Model.Runtime
 			}
 			// Every failure leaves result null, so an unresolved request returns null instead of
 			// throwing out of the event.
-			string text = "";
+			string requestedName = "";
 			string key = "";
 			Assembly result = null;
 			try
 			{
-				text = s.Name.Trim();
-				key = GetShortName(text);
+				requestedName = args.Name.Trim();
+				key = GetShortName(requestedName);
 				if (loadedAssemblies[key] != null)
 				{
 					result = (Assembly)loadedAssemblies[key];
@@ -117,9 +117,9 @@ namespace Report.Model.Runtime
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private string GetShortName(string o)
+		private string GetShortName(string fullName)
 		{
-			string text = o.Trim();
+			string text = fullName.Trim();
 			int length;
 			// Cuts "Name, Version=..., Culture=..." down to "Name"; a name without a comma comes
 			// back whole, only trimmed.

@@ -270,21 +270,21 @@ namespace Report.MainReport.Model
                     // RCtr is stored scaled by MyTools.CtrMultiples, so dividing by it and
                     // multiplying by 100 gives a percentage. For example, if CtrMultiples were
                     // 10000, an RCtr of 250 would give 2.5.
-                    double t = (double)RCtr / (double)MyTools.CtrMultiples * (double)100.00;
+                    double ctr = (double)RCtr / (double)MyTools.CtrMultiples * (double)100.00;
                     // Positive rates that would round to 0.00 are shown as "<0.01%", so they are
                     // not confused with a true zero.
-                    if (t < 0.01)
+                    if (ctr < 0.01)
                         VReportCtr = "<0.01%";
                     else
                     {
                         // Rounding through text keeps two decimals, but the later concatenation
                         // drops trailing zeros, e.g. 2.50 is shown as "2.5%".
-                        t = MyConvert.ToDouble(t.ToString("0.00"));
+                        ctr = MyConvert.ToDouble(ctr.ToString("0.00"));
                         // The shown rate is capped at 100%, even if the stored value works out
                         // higher.
-                        if (t > 100.00)
-                            t = 100.00;
-                        VReportCtr = t + "%";
+                        if (ctr > 100.00)
+                            ctr = 100.00;
+                        VReportCtr = ctr + "%";
                     }
                 }
             }

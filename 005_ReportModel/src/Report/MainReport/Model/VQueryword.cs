@@ -121,19 +121,19 @@ namespace Report.MainReport.Model
                 {
                     // RCtr is divided by MyTools.CtrMultiples and multiplied by 100 to give a
                     // percentage, the same scaling as in the plan model.
-                    double t = (double)RCtr / (double)MyTools.CtrMultiples * (double)100.00;
+                    double ctr = (double)RCtr / (double)MyTools.CtrMultiples * (double)100.00;
                     // Positive rates below 0.01 are shown as "<0.01%" instead of rounding down to
                     // zero.
-                    if (t < 0.01)
+                    if (ctr < 0.01)
                         VRCtr = "<0.01%";
                     else
                     {
-                        t = MyConvert.ToDouble(t.ToString("0.00"));
+                        ctr = MyConvert.ToDouble(ctr.ToString("0.00"));
                         // The rate is capped at 100%, and trailing zeros are dropped when the
                         // number is turned into text, e.g. "2.5%".
-                        if (t > 100.00)
-                            t = 100.00;
-                        VRCtr = t + "%";
+                        if (ctr > 100.00)
+                            ctr = 100.00;
+                        VRCtr = ctr + "%";
                     }
                 }
             }
