@@ -88,7 +88,7 @@ namespace Report.Model.ReportDB
                     else
                     {
                         // Turns the stored, scaled RCtr back into a percentage before formatting.
-                        double ctr = ((double)RCtr / (double)MyTools.CtrMultiples) * 100;
+                        double ctr = ((double)RCtr / MyTools.CtrMultiples) * 100;
                         if (ctr < 0.01)
                         {
                             // Very small nonzero rates show as "<0.01%" rather than a misleading

@@ -81,7 +81,7 @@ namespace Report.Model.ReportDB
                         // Divides by MyTools.CtrMultiples and multiplies by 100 to get a
                         // percentage. For example, with 10000 and an RCtr of 5, the result is
                         // 0.05.
-                        double ctr = ((double)RCtr / (double)MyTools.CtrMultiples) * 100;
+                        double ctr = ((double)RCtr / MyTools.CtrMultiples) * 100;
                         if (ctr < 0.01)
                         {
                             // Rates above zero but under 0.01 would otherwise print as zero.

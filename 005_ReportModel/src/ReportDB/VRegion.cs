@@ -82,7 +82,7 @@ namespace Report.Model.ReportDB
                     // RCtr is stored scaled by MyTools.CtrMultiples; dividing by it and
                     // multiplying by 100 gives a percentage. If RCtr is 150 and CtrMultiples is
                     // 10000, the result is 1.5.
-                    double ctr = (double)RCtr / (double)MyTools.CtrMultiples * 100;
+                    double ctr = (double)RCtr / MyTools.CtrMultiples * 100;
                     // A nonzero rate that would round to 0.00 is shown as "<0.01%" rather than as
                     // zero.
                     if (ctr < 0.01) VRCtr = "<0.01%";

@@ -80,7 +80,7 @@ namespace Report.Model.ReportDB
                     {
                         // Converts the scaled RCtr to a percentage. For example, if
                         // MyTools.CtrMultiples is 10000 and RCtr is 250, the rate is 2.5.
-                        double ctr = ((double)RCtr / (double)MyTools.CtrMultiples) * 100;
+                        double ctr = ((double)RCtr / MyTools.CtrMultiples) * 100;
                         if (ctr < 0.01)
                         {
                             // Any rate above zero but under 0.01% would print as 0.00. This label

@@ -82,7 +82,7 @@ namespace Report.Model.ReportDB
                     {
                         // RCtr is stored scaled by MyTools.CtrMultiples. It is divided back and
                         // multiplied by 100 to give a percentage.
-                        double ctr = ((double)RCtr / (double)MyTools.CtrMultiples) * 100;
+                        double ctr = ((double)RCtr / MyTools.CtrMultiples) * 100;
                         if (ctr < 0.01)
                         {
                             // Nonzero rates under 0.01% would round to 0.00. This label keeps them

@@ -270,7 +270,7 @@ namespace Report.MainReport.Model
                     // RCtr is stored scaled by MyTools.CtrMultiples, so dividing by it and
                     // multiplying by 100 gives a percentage. For example, if CtrMultiples were
                     // 10000, an RCtr of 250 would give 2.5.
-                    double ctr = (double)RCtr / (double)MyTools.CtrMultiples * (double)100.00;
+                    double ctr = (double)RCtr / MyTools.CtrMultiples * 100.00;
                     // Positive rates that would round to 0.00 are shown as "<0.01%", so they are
                     // not confused with a true zero.
                     if (ctr < 0.01)

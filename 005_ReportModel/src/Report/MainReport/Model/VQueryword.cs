@@ -121,7 +121,7 @@ namespace Report.MainReport.Model
                 {
                     // RCtr is divided by MyTools.CtrMultiples and multiplied by 100 to give a
                     // percentage, the same scaling as in the plan model.
-                    double ctr = (double)RCtr / (double)MyTools.CtrMultiples * (double)100.00;
+                    double ctr = (double)RCtr / MyTools.CtrMultiples * 100.00;
                     // Positive rates below 0.01 are shown as "<0.01%" instead of rounding down to
                     // zero.
                     if (ctr < 0.01)
