@@ -23,8 +23,7 @@ namespace Report.Model.Runtime
 		
 		public EmbeddedAssemblyResolver()
 		{
-			AppDomain a = AppDomain.CurrentDomain;
-			a.AssemblyResolve += new ResolveEventHandler(OnAssemblyResolve);
+			AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(OnAssemblyResolve);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
