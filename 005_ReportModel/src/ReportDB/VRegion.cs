@@ -68,7 +68,7 @@ namespace Report.Model.ReportDB
         /// display fields keep whatever they held before.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void InitializeData()
+        private void FormatReportValues()
         {
             try
             {
@@ -110,10 +110,10 @@ namespace Report.Model.ReportDB
         {
             if (model != null)
             {
-                // Copy must run before InitializeData, which reads the freshly copied RCpc and
+                // Copy must run before FormatReportValues, which reads the freshly copied RCpc and
                 // RCtr.
                 Copy(model);
-                InitializeData();
+                FormatReportValues();
                 ProSelected = false;
             }
         }
