@@ -60,7 +60,7 @@ namespace Report.Model {
             #region 报表模板类型
             // Holds a single entry, so the template type dropdown offers only this category.
             OptimizeReportTypeSource = new ObservableCollection<CommonControlItem>() {
-                new CommonControlItem(){  Text=ReportCatagory.Optimize_Account.GetAttachBinderData(),Value=1}
+                new CommonControlItem(){  Text=ReportCatagory.Optimize_Account.GetAttachBinderData(),Value=(int)ReportCatagory.Optimize_Account}
             };
             #endregion
 
@@ -68,7 +68,7 @@ namespace Report.Model {
             // Holds only the "all devices" entry with Value 0, so selecting from this list never
             // narrows results by device.
             GL_DeviceTypeSource = new ObservableCollection<CommonControlItem>() {
-                new CommonControlItem(){ Text=DeviceType.all.GetAttachBinderData(),Value=0},
+                new CommonControlItem(){ Text=DeviceType.all.GetAttachBinderData(),Value=(int)DeviceType.all},
             };
             #endregion
 
@@ -76,9 +76,9 @@ namespace Report.Model {
             // Values do not follow list order: computer is 2 and mobile is 1, shown computer
             // first. Filtering must go by Value, never by index. 0 means all devices.
             DeviceTypeSource = new ObservableCollection<CommonControlItem>() {
-                new CommonControlItem(){ Text=DeviceType.all.GetAttachBinderData(),Value=0},
-                new CommonControlItem(){ Text=DeviceType.computer.GetAttachBinderData(),Value=2},
-                new CommonControlItem(){ Text=DeviceType.mobile.GetAttachBinderData(),Value=1},
+                new CommonControlItem(){ Text=DeviceType.all.GetAttachBinderData(),Value=(int)DeviceType.all},
+                new CommonControlItem(){ Text=DeviceType.computer.GetAttachBinderData(),Value=(int)DeviceType.computer},
+                new CommonControlItem(){ Text=DeviceType.mobile.GetAttachBinderData(),Value=(int)DeviceType.mobile},
             };
             #endregion
 
