@@ -15,27 +15,27 @@ namespace SqlQueryBuilding
         /// <summary>
         /// sql where语句
         /// </summary>
-        public static void AppendWhere(StringBuilder c, List<SqlWhere> where, List<SQLiteParameter> parameters)
+        public static void AppendWhere(StringBuilder sql, List<SqlWhere> where, List<SQLiteParameter> parameters)
         {
             if (where == null || where.Count == 0)
             {
                 return;
             }
 
-            StringBuilder w = new StringBuilder();
+            StringBuilder conditions = new StringBuilder();
 
-            SqlWhere(w, where, parameters);
+            SqlWhere(conditions, where, parameters);
 
-            if (w.Length == 0)
+            if (conditions.Length == 0)
             {
                 return;
             }
 
-            c.Append(" where ");
-            c.Append(w);
+            sql.Append(" where ");
+            sql.Append(conditions);
         }
 
-        static void SqlWhere(StringBuilder c, List<SqlWhere> where, List<SQLiteParameter> parameters)
+        static void SqlWhere(StringBuilder sql, List<SqlWhere> where, List<SQLiteParameter> parameters)
         {
             if (where == null || where.Count == 0)
             {
@@ -45,13 +45,13 @@ namespace SqlQueryBuilding
             {
                 if (i > 0)
                 {
-                    c.Append(where[i].Connection.ToString() + " ");
+                    sql.Append(where[i].Connection.ToString() + " ");
                 }
-                SqlWhere(c, where[i], parameters, "w" + i.ToString());
+                SqlWhere(sql, where[i], parameters, "w" + i.ToString());
             }
         }
 
-        static void SqlWhere(StringBuilder c, SqlWhere where, List<SQLiteParameter> parameters, String s)
+        static void SqlWhere(StringBuilder sql, SqlWhere where, List<SQLiteParameter> parameters, String suffix)
         {
             if (where == null)
             {
@@ -59,16 +59,16 @@ namespace SqlQueryBuilding
             }
 
             String table = String.IsNullOrEmpty(where.TableName) ? String.Empty : QuoteIdentifier(where.TableName) + ".";
-            String colu = QuoteIdentifier(where.ColumnName);
-            String value = "";
+            String column = QuoteIdentifier(where.ColumnName);
+            String paramName = "";
 
             if (parameters.Find(p => p.ParameterName.StartsWith(where.ColumnName ?? String.Empty)) != null)
             {
-                value = where.ColumnName + s + "_" + parameters.Count;
+                paramName = where.ColumnName + suffix + "_" + parameters.Count;
             }
             else
             {
-                value = where.ColumnName;
+                paramName = where.ColumnName;
             }
 
             //字段间比较
@@ -78,32 +78,32 @@ namespace SqlQueryBuilding
                 {
                     case ESqlSearchSign.Equal:
                         {
-                            c.Append(table + colu + " = " + where.Value + " ");
+                            sql.Append(table + column + " = " + where.Value + " ");
                         }
                         break;
                     case ESqlSearchSign.UnEqual:
                         {
-                            c.Append(table + colu + " != " + where.Value + " ");
+                            sql.Append(table + column + " != " + where.Value + " ");
                         }
                         break;
                     case ESqlSearchSign.Greater:
                         {
-                            c.Append(table + colu + " > " + where.Value + " ");
+                            sql.Append(table + column + " > " + where.Value + " ");
                         }
                         break;
                     case ESqlSearchSign.Lesser:
                         {
-                            c.Append(table + colu + " < " + where.Value + " ");
+                            sql.Append(table + column + " < " + where.Value + " ");
                         }
                         break;
                     case ESqlSearchSign.GreaterEqual:
                         {
-                            c.Append(table + colu + " >= " + where.Value + " ");
+                            sql.Append(table + column + " >= " + where.Value + " ");
                         }
                         break;
                     case ESqlSearchSign.LesserEqual:
                         {
-                            c.Append(table + colu + " <= " + where.Value + " ");
+                            sql.Append(table + column + " <= " + where.Value + " ");
                         }
                         break;
                 }
@@ -115,54 +115,54 @@ namespace SqlQueryBuilding
             {
                 case ESqlSearchSign.Equal:
                     {
-                        c.Append(table + colu + " = @" + value + " ");
+                        sql.Append(table + column + " = @" + paramName + " ");
 
-                        parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
+                        parameters.Add(new SQLiteParameter { ParameterName = paramName, Value = where.Value });
                     }
                     break;
                 case ESqlSearchSign.UnEqual:
                     {
-                        c.Append(table + colu + " <> @" + value + " ");
+                        sql.Append(table + column + " <> @" + paramName + " ");
 
-                        parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
+                        parameters.Add(new SQLiteParameter { ParameterName = paramName, Value = where.Value });
                     }
                     break;
                 case ESqlSearchSign.StringEqual:
                     {
-                        c.Append(table + colu + " = " + where.Value.SqlStringGetValue() + " ");
+                        sql.Append(table + column + " = " + where.Value.SqlStringGetValue() + " ");
                     }
                     break;
                 case ESqlSearchSign.StringNotEqual:
                     {
-                        c.Append(table + colu + " <> " + where.Value.SqlStringGetValue() + " ");
+                        sql.Append(table + column + " <> " + where.Value.SqlStringGetValue() + " ");
                     }
                     break;
                 case ESqlSearchSign.Greater:
                     {
-                        c.Append(table + colu + " > @" + value + " ");
+                        sql.Append(table + column + " > @" + paramName + " ");
 
-                        parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
+                        parameters.Add(new SQLiteParameter { ParameterName = paramName, Value = where.Value });
                     }
                     break;
                 case ESqlSearchSign.Lesser:
                     {
-                        c.Append(table + colu + " < @" + value + " ");
+                        sql.Append(table + column + " < @" + paramName + " ");
 
-                        parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
+                        parameters.Add(new SQLiteParameter { ParameterName = paramName, Value = where.Value });
                     }
                     break;
                 case ESqlSearchSign.GreaterEqual:
                     {
-                        c.Append(table + colu + " >= @" + value + " ");
+                        sql.Append(table + column + " >= @" + paramName + " ");
 
-                        parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
+                        parameters.Add(new SQLiteParameter { ParameterName = paramName, Value = where.Value });
                     }
                     break;
                 case ESqlSearchSign.LesserEqual:
                     {
-                        c.Append(table + colu + " <= @" + value + " ");
+                        sql.Append(table + column + " <= @" + paramName + " ");
 
-                        parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
+                        parameters.Add(new SQLiteParameter { ParameterName = paramName, Value = where.Value });
                     }
                     break;
                 //区间查找
@@ -174,76 +174,76 @@ namespace SqlQueryBuilding
                         }
                         if (where.Value.GetType() == typeof(double[]))
                         {
-                            var obj = (double[])where.Value;
-                            if (obj == null || obj.Length != 2)
+                            var bounds = (double[])where.Value;
+                            if (bounds == null || bounds.Length != 2)
                             {
                                 return;
                             }
-                            c.Append(table + colu + " >= @" + value + "Start AND " + table + colu + " <= @" + value + "End ");
+                            sql.Append(table + column + " >= @" + paramName + "Start AND " + table + column + " <= @" + paramName + "End ");
 
-                            parameters.Add(new SQLiteParameter { ParameterName = value + "Start", Value = obj[0] });
-                            parameters.Add(new SQLiteParameter { ParameterName = value + "End", Value = obj[1] });
+                            parameters.Add(new SQLiteParameter { ParameterName = paramName + "Start", Value = bounds[0] });
+                            parameters.Add(new SQLiteParameter { ParameterName = paramName + "End", Value = bounds[1] });
                         }
                         else if (where.Value.GetType() == typeof(String[]))
                         {
-                            var obj = (String[])where.Value;
-                            if (obj == null || obj.Length != 2)
+                            var bounds = (String[])where.Value;
+                            if (bounds == null || bounds.Length != 2)
                             {
                                 return;
                             }
-                            c.Append(table + colu + " >= @" + value + "Start AND " + table + colu + " <= @" + value + "End ");
+                            sql.Append(table + column + " >= @" + paramName + "Start AND " + table + column + " <= @" + paramName + "End ");
 
-                            parameters.Add(new SQLiteParameter { ParameterName = value + "Start", Value = obj[0] });
-                            parameters.Add(new SQLiteParameter { ParameterName = value + "End", Value = obj[1] });
+                            parameters.Add(new SQLiteParameter { ParameterName = paramName + "Start", Value = bounds[0] });
+                            parameters.Add(new SQLiteParameter { ParameterName = paramName + "End", Value = bounds[1] });
                         }
                         else if (where.Value.GetType() == typeof(int[]))
                         {
-                            var obj = (int[])where.Value;
-                            if (obj == null || obj.Length != 2)
+                            var bounds = (int[])where.Value;
+                            if (bounds == null || bounds.Length != 2)
                             {
                                 return;
                             }
-                            c.Append(table + colu + " >= @" + value + "Start AND " + table + colu + " <= @" + value + "End ");
+                            sql.Append(table + column + " >= @" + paramName + "Start AND " + table + column + " <= @" + paramName + "End ");
 
-                            parameters.Add(new SQLiteParameter { ParameterName = value + "Start", Value = obj[0] });
-                            parameters.Add(new SQLiteParameter { ParameterName = value + "End", Value = obj[1] });
+                            parameters.Add(new SQLiteParameter { ParameterName = paramName + "Start", Value = bounds[0] });
+                            parameters.Add(new SQLiteParameter { ParameterName = paramName + "End", Value = bounds[1] });
                         }
                         else if (where.Value.GetType() == typeof(long[]))
                         {
-                            var obj = (long[])where.Value;
-                            if (obj == null || obj.Length != 2)
+                            var bounds = (long[])where.Value;
+                            if (bounds == null || bounds.Length != 2)
                             {
                                 return;
                             }
-                            c.Append(table + colu + " >= @" + value + "Start AND " + table + colu + " <= @" + value + "End ");
+                            sql.Append(table + column + " >= @" + paramName + "Start AND " + table + column + " <= @" + paramName + "End ");
 
-                            parameters.Add(new SQLiteParameter { ParameterName = value + "Start", Value = obj[0] });
-                            parameters.Add(new SQLiteParameter { ParameterName = value + "End", Value = obj[1] });
+                            parameters.Add(new SQLiteParameter { ParameterName = paramName + "Start", Value = bounds[0] });
+                            parameters.Add(new SQLiteParameter { ParameterName = paramName + "End", Value = bounds[1] });
                         }
                         else
                         {
-                            var obj = (Object[])where.Value;
-                            if (obj == null || obj.Length != 2)
+                            var bounds = (Object[])where.Value;
+                            if (bounds == null || bounds.Length != 2)
                             {
                                 return;
                             }
-                            c.Append(table + colu + " >= @" + value + "Start AND " + table + colu + " <= @" + value + "End ");
+                            sql.Append(table + column + " >= @" + paramName + "Start AND " + table + column + " <= @" + paramName + "End ");
 
-                            parameters.Add(new SQLiteParameter { ParameterName = value + "Start", Value = obj[0] });
-                            parameters.Add(new SQLiteParameter { ParameterName = value + "End", Value = obj[1] });
+                            parameters.Add(new SQLiteParameter { ParameterName = paramName + "Start", Value = bounds[0] });
+                            parameters.Add(new SQLiteParameter { ParameterName = paramName + "End", Value = bounds[1] });
                         }
                     }
                     break;
                 //正空
                 case ESqlSearchSign.IsNull:
                     {
-                        c.Append(table + colu + " is null ");
+                        sql.Append(table + column + " is null ");
                     }
                     break;
                 //负空
                 case ESqlSearchSign.NotNull:
                     {
-                        c.Append(table + colu + " is not null ");
+                        sql.Append(table + column + " is not null ");
                     }
                     break;
                 //包括
@@ -254,9 +254,9 @@ namespace SqlQueryBuilding
                             return;
                         }
 
-                        StringBuilder o = sqlValues(where);
+                        StringBuilder inList = sqlValues(where);
 
-                        c.Append(table + colu + " in (" + o.ToString() + ") ");
+                        sql.Append(table + column + " in (" + inList.ToString() + ") ");
                     }
                     break;
                 //不包括
@@ -264,45 +264,45 @@ namespace SqlQueryBuilding
                     {
                         if (!String.IsNullOrEmpty(where.Tag))
                         {
-                            c.Append(table + colu + " not in (" + where.Tag + ") ");
+                            sql.Append(table + column + " not in (" + where.Tag + ") ");
                         }
                         else
                         {
-                            var objs = ((System.Collections.IEnumerable)where.Value).Cast<object>().ToArray();
-                            if (objs == null)
+                            var values = ((System.Collections.IEnumerable)where.Value).Cast<object>().ToArray();
+                            if (values == null)
                             {
                                 return;
                             }
                             StringBuilder builder = new StringBuilder();
-                            for (int i = 0; i < objs.Length; i++)
+                            for (int i = 0; i < values.Length; i++)
                             {
                                 if (i > 0)
                                 {
                                     builder.Append(",");
                                 }
-                                builder.Append(objs[i].SqlStringGetValue());
+                                builder.Append(values[i].SqlStringGetValue());
                             }
-                            c.Append(table + colu + " not in (" + builder.ToString() + ") ");
+                            sql.Append(table + column + " not in (" + builder.ToString() + ") ");
                         }
                     }
                     break;
                 case ESqlSearchSign.Like:
                 case ESqlSearchSign.NotLike:
                     {
-                        c.Append(table + colu + (where.Search == ESqlSearchSign.NotLike ? " not like @" : " like @") + value + " ");
+                        sql.Append(table + column + (where.Search == ESqlSearchSign.NotLike ? " not like @" : " like @") + paramName + " ");
 
-                        parameters.Add(new SQLiteParameter { ParameterName = value, Value = where.Value });
+                        parameters.Add(new SQLiteParameter { ParameterName = paramName, Value = where.Value });
                     }
                     break;
                 case ESqlSearchSign.NotExists:
                     {
-                        c.Append("NOT EXISTS(" + where.Tag + ") ");
+                        sql.Append("NOT EXISTS(" + where.Tag + ") ");
                     }
                     break;
                 //is special
                 case ESqlSearchSign.Exists:
                     {
-                        c.Append("EXISTS(" + where.Tag + ") ");
+                        sql.Append("EXISTS(" + where.Tag + ") ");
                     }
                     break;
                 //group the condition
@@ -312,17 +312,17 @@ namespace SqlQueryBuilding
                         {
                             return;
                         }
-                        c.Append("(");
+                        sql.Append("(");
 
-                        SqlWhere(c, where.Wheres, parameters);
+                        SqlWhere(sql, where.Wheres, parameters);
 
-                        c.Append(") ");
+                        sql.Append(") ");
                     }
                     break;
                 //custom condition
                 case ESqlSearchSign.Custom:
                     {
-                        c.Append("(" + where.Tag + ") ");
+                        sql.Append("(" + where.Tag + ") ");
                     }
                     break;
             }
@@ -338,32 +338,32 @@ namespace SqlQueryBuilding
             switch (where.Value.GetType().Name)
             {
                 case "Int32[]":
-                    var objs = where.Value as int[];
-                    if (objs != null)
+                    var intValues = where.Value as int[];
+                    if (intValues != null)
                     {
-                        for (int i = 0; i < objs.Length; i++)
+                        for (int i = 0; i < intValues.Length; i++)
                         {
-                            builder.Append(objs[i] + ",");
+                            builder.Append(intValues[i] + ",");
                         }
                     }
                     break;
                 case "Int64[]":
-                    var objs2 = where.Value as long[];
-                    if (objs2 != null)
+                    var longValues = where.Value as long[];
+                    if (longValues != null)
                     {
-                        for (int i = 0; i < objs2.Length; i++)
+                        for (int i = 0; i < longValues.Length; i++)
                         {
-                            builder.Append(objs2[i] + ",");
+                            builder.Append(longValues[i] + ",");
                         }
                     }
                     break;
                 default:
-                    var objs3 = where.Value as object[];
-                    if (objs3 != null)
+                    var objectValues = where.Value as object[];
+                    if (objectValues != null)
                     {
-                        for (int i = 0; i < objs3.Length; i++)
+                        for (int i = 0; i < objectValues.Length; i++)
                         {
-                            builder.Append(objs3[i].SqlStringGetValue() + ",");
+                            builder.Append(objectValues[i].SqlStringGetValue() + ",");
                         }
                     }
                     break;
@@ -426,7 +426,7 @@ namespace SqlQueryBuilding
         /// <summary>
         /// 添加排序字段
         /// </summary>
-        public static void AppendOrderBy(StringBuilder c, List<SqlSort> sorts)
+        public static void AppendOrderBy(StringBuilder sql, List<SqlSort> sorts)
         {
             if (sorts == null || sorts.Count == 0)
             {
@@ -444,7 +444,7 @@ namespace SqlQueryBuilding
                 builder.Remove(builder.Length - 1, 1);
             }
             builder.Append(" ");
-            c.Append(builder);
+            sql.Append(builder);
         }
         #endregion
 
@@ -493,7 +493,7 @@ namespace SqlQueryBuilding
             return builder.ToString();
         }
 
-        public static void AppendGroupBy(StringBuilder c, List<SqlGroup> groups)
+        public static void AppendGroupBy(StringBuilder sql, List<SqlGroup> groups)
         {
             if (groups == null || groups.Count == 0)
             {
@@ -511,25 +511,25 @@ namespace SqlQueryBuilding
                 builder.Remove(builder.Length - 1, 1);
             }
             builder.Append(" ");
-            c.Append(builder);
+            sql.Append(builder);
         }
         #endregion
 
         #region other
 
-        public static String QuoteIdentifier(string c)
+        public static String QuoteIdentifier(string identifier)
         {
-            return "\"" + (c ?? String.Empty).Replace("\"", "\"\"") + "\"";
+            return "\"" + (identifier ?? String.Empty).Replace("\"", "\"\"") + "\"";
         }
 
-        public static String FormatDateValue(DateTime c)
+        public static String FormatDateValue(DateTime date)
         {
-            return c.ToString("yyyy-MM-dd");
+            return date.ToString("yyyy-MM-dd");
         }
 
-        public static String FormatDateTimeValue(DateTime c)
+        public static String FormatDateTimeValue(DateTime dateTime)
         {
-            return c.ToString("yyyy-MM-dd HH:mm:ss");
+            return dateTime.ToString("yyyy-MM-dd HH:mm:ss");
         }
         #endregion
     }
