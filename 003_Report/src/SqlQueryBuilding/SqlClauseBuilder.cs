@@ -378,7 +378,7 @@ namespace SqlQueryBuilding
         #endregion
 
         #region order sort
-        static String SortWhere(SqlSort sqlSort)
+        static String OrderByTerm(SqlSort sqlSort)
         {
             if (sqlSort == null || String.IsNullOrEmpty(sqlSort.ColumnName))
             {
@@ -413,7 +413,7 @@ namespace SqlQueryBuilding
             builder.Append(" order by ");
             foreach (var item in sorts)
             {
-                builder.Append(SortWhere(item) + ",");
+                builder.Append(OrderByTerm(item) + ",");
             }
             if (builder.ToString().EndsWith(","))
             {
@@ -437,7 +437,7 @@ namespace SqlQueryBuilding
             builder.Append(" order by ");
             foreach (var item in sorts)
             {
-                builder.Append(SortWhere(item) + ",");
+                builder.Append(OrderByTerm(item) + ",");
             }
             if (builder.ToString().EndsWith(","))
             {
@@ -449,7 +449,7 @@ namespace SqlQueryBuilding
         #endregion
 
         #region group by
-        static String GroupWhere(SqlGroup groupBy)
+        static String GroupByTerm(SqlGroup groupBy)
         {
             if (groupBy == null || String.IsNullOrEmpty(groupBy.ColumnName))
             {
@@ -483,7 +483,7 @@ namespace SqlQueryBuilding
             builder.Append(" group by ");
             foreach (var item in groups)
             {
-                builder.Append(GroupWhere(item) + ",");
+                builder.Append(GroupByTerm(item) + ",");
             }
             if (builder.ToString().EndsWith(","))
             {
@@ -504,7 +504,7 @@ namespace SqlQueryBuilding
             builder.Append(" group by ");
             foreach (var item in groups)
             {
-                builder.Append(GroupWhere(item) + ",");
+                builder.Append(GroupByTerm(item) + ",");
             }
             if (builder.ToString().EndsWith(","))
             {
