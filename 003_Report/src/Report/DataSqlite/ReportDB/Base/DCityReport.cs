@@ -605,18 +605,18 @@ public class DCityReport : DBasic, ICityReport
         if (fileFilter.IsSingleDay)
         {
             // 如果只有一天，还需要联合多一个日期为条件
-            SqlGroup lbGroup2 = new SqlGroup();
-            lbGroup2.ColumnName = "R_Date";
-            lbGroup2.TableName = MCityReport.TableName;
-            lbAppendGroups.Add(lbGroup2);
+            SqlGroup lbDateGroup = new SqlGroup();
+            lbDateGroup.ColumnName = "R_Date";
+            lbDateGroup.TableName = MCityReport.TableName;
+            lbAppendGroups.Add(lbDateGroup);
         }
 
         if (fileFilter.ReportLevel == BaseReportLevel.City)
         {
-            SqlGroup lbGroup3 = new SqlGroup();
-            lbGroup3.ColumnName = "City_ID";
-            lbGroup3.TableName = MCityReport.TableName;
-            lbAppendGroups.Add(lbGroup3);
+            SqlGroup lbCityGroup = new SqlGroup();
+            lbCityGroup.ColumnName = "City_ID";
+            lbCityGroup.TableName = MCityReport.TableName;
+            lbAppendGroups.Add(lbCityGroup);
         }
 
         // A new instance is created only to build the date condition. It uses the same TableName

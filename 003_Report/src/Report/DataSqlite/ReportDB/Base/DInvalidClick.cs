@@ -198,15 +198,15 @@ namespace Report.DataSqlite.ReportDB.Base
             }
             else
             {
-                foreach (var aCol in aColumns)
+                foreach (var col in aColumns)
                 {
-                    if (string.IsNullOrEmpty(aCol.TableName))
+                    if (string.IsNullOrEmpty(col.TableName))
                     {
-                        sql.Append(aCol.ColumnName + ",");
+                        sql.Append(col.ColumnName + ",");
                     }
                     else
                     {
-                        sql.Append(aCol.TableName + "." + aCol.ColumnName + ",");
+                        sql.Append(col.TableName + "." + col.ColumnName + ",");
                     }
                 }
                 #region 清理多余逗号、空格
@@ -260,13 +260,13 @@ namespace Report.DataSqlite.ReportDB.Base
             Parameters = new List<SQLiteParameter>();
             sql.Append(" UPDATE " + MInvalidClick.TableName + " SET ");
 
-            foreach (var aCol in aColumns)
+            foreach (var col in aColumns)
             {
                 // Each column is bound by a parameter with the same name. The caller must
                 // therefore supply a value for every listed column under that exact name, for
                 // example through SetParameter with the same column list. The column names are
                 // inserted into the SQL text exactly as given.
-                sql.Append(aCol + " = @" + aCol + ",");
+                sql.Append(col + " = @" + col + ",");
             }
             #region 清理多余逗号、空格
             // This removes the comma left after the last SET item.
@@ -310,9 +310,9 @@ namespace Report.DataSqlite.ReportDB.Base
             Parameters = new List<SQLiteParameter>();
             sql.Append(" UPDATE " + MInvalidClick.TableName + " SET ");
 
-            foreach (var aCol in aColumns)
+            foreach (var col in aColumns)
             {
-                sql.Append(aCol + " = @" + aCol + ",");
+                sql.Append(col + " = @" + col + ",");
             }
             #region 清理多余逗号、空格
             sql.Remove(sql.Length - 1, 1);
@@ -639,37 +639,37 @@ namespace Report.DataSqlite.ReportDB.Base
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetParameter(System.Data.Common.DbCommand aComm, MInvalidClick aModel, params string[] aColumns)
         {
-            foreach (var aCol in aColumns)
+            foreach (var col in aColumns)
             {
                 // Column names are compared exactly, including case. A name that matches none of
                 // these branches is skipped without setting any parameter. ID is accepted here
                 // even though the full-row SetParameter never binds it.
-                if (aCol == "ID")
+                if (col == "ID")
                 {
                     base.SetParameter(aComm, "ID", aModel.GetID());
                     continue;
                 }
-                if (aCol == "RDate")
+                if (col == "RDate")
                 {
                     base.SetParameter(aComm, "RDate", aModel.GetRDate());
                     continue;
                 }
-                if (aCol == "Clicks")
+                if (col == "Clicks")
                 {
                     base.SetParameter(aComm, "Clicks", aModel.GetClicks());
                     continue;
                 }
-                if (aCol == "InvalidClicks")
+                if (col == "InvalidClicks")
                 {
                     base.SetParameter(aComm, "InvalidClicks", aModel.GetInvalidClicks());
                     continue;
                 }
-                if (aCol == "InvalidCost")
+                if (col == "InvalidCost")
                 {
                     base.SetParameter(aComm, "InvalidCost", aModel.GetInvalidCost());
                     continue;
                 }
-                if (aCol == "InvalidCtr")
+                if (col == "InvalidCtr")
                 {
                     base.SetParameter(aComm, "InvalidCtr", aModel.GetInvalidCtr());
                     continue;
@@ -764,15 +764,15 @@ namespace Report.DataSqlite.ReportDB.Base
                 {
                     // Each requested column ends with a comma, and no comma is removed afterwards,
                     // because the Stat columns always follow.
-                    foreach (var aCol in aColumns)
+                    foreach (var col in aColumns)
                     {
-                        if (string.IsNullOrEmpty(aCol.TableName))
+                        if (string.IsNullOrEmpty(col.TableName))
                         {
-                            sqlSelect.Append(aCol.ColumnName + ",");
+                            sqlSelect.Append(col.ColumnName + ",");
                         }
                         else
                         {
-                            sqlSelect.Append(" " + aCol.TableName + "." + aCol.ColumnName + ",");
+                            sqlSelect.Append(" " + col.TableName + "." + col.ColumnName + ",");
                         }
                     }
                 }
@@ -812,18 +812,18 @@ namespace Report.DataSqlite.ReportDB.Base
                     }
                     else
                     {
-                        string str = string.Empty;
+                        string ids = string.Empty;
                         // The loop joins the IDs with commas and leaves no trailing comma. For
                         // example, IDs 3, 8 and 12 produce "3,8,12".
                         for (int i = 0; i < IDs.Count; i++)
                         {
-                            str += IDs[i].ToString();
+                            ids += IDs[i].ToString();
                             if (i < IDs.Count - 1)
                             {
-                                str += ",";
+                                ids += ",";
                             }
                         }
-                        sqlSelect.Append(" WHERE Stat.ID IN (" + str + ") ");
+                        sqlSelect.Append(" WHERE Stat.ID IN (" + ids + ") ");
                     }
                 }
                 #endregion
@@ -833,13 +833,13 @@ namespace Report.DataSqlite.ReportDB.Base
                 #endregion
                 #endregion
 
-                SQLiteCommand aComm = new SQLiteCommand();
-                aComm.Connection = aConn as SQLiteConnection;
-                aComm.CommandText = sqlSelect.ToString();
+                SQLiteCommand comm = new SQLiteCommand();
+                comm.Connection = aConn as SQLiteConnection;
+                comm.CommandText = sqlSelect.ToString();
 
-                aComm.Parameters.AddRange(Parameters.ToArray());
+                comm.Parameters.AddRange(Parameters.ToArray());
 
-                return aComm;
+                return comm;
             }
             #endregion
         }

@@ -39,7 +39,7 @@ namespace Report.DataSqlite.ReportDB.Base
 StringBuilder();
             // Soft delete: rows matching the filter are flagged as deleted instead of removed. The
             // hard delete by key is the overload below.
-            lCommSb.Append("UPDATE " + MPlan.TableName + " SET " + MPlan.CIsdeleted + "=1 "); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); SqlClauseBuilder.AppendWhere(lCommSb, aWhere, lCommParms); lCommSb.Append(";"); DbCommand lResuly = new SQLiteCommand(); lResuly.Connection = aConn; lResuly.CommandText = lCommSb.ToString(); lResuly.Parameters.AddRange(lCommParms.ToArray()); return lResuly; }
+            lCommSb.Append("UPDATE " + MPlan.TableName + " SET " + MPlan.CIsdeleted + "=1 "); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); SqlClauseBuilder.AppendWhere(lCommSb, aWhere, lCommParms); lCommSb.Append(";"); DbCommand lResult = new SQLiteCommand(); lResult.Connection = aConn; lResult.CommandText = lCommSb.ToString(); lResult.Parameters.AddRange(lCommParms.ToArray()); return lResult; }
         /// <summary>
         /// 功能：获取删除指令
         /// </summary>
@@ -51,21 +51,21 @@ StringBuilder();
         {
             // Hard delete: the row whose key equals aUuid is removed for good. The parameter name
             // is given without "@", and SQLite still matches it to "@" + CUuid.
-            StringBuilder lCommSb = new StringBuilder(); lCommSb.Append("DELETE FROM " + MPlan.TableName + " WHERE "); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); lCommSb.Append(MPlan.CUuid + "=@" + MPlan.CUuid + ";"); lCommParms.Add(new SQLiteParameter() { ParameterName = MPlan.CUuid, Value = aUuid }); DbCommand lResuly = new SQLiteCommand(); lResuly.Connection = aConn; lResuly.CommandText = lCommSb.ToString(); lResuly.Parameters.AddRange(lCommParms.ToArray()); return lResuly; }
+            StringBuilder lCommSb = new StringBuilder(); lCommSb.Append("DELETE FROM " + MPlan.TableName + " WHERE "); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); lCommSb.Append(MPlan.CUuid + "=@" + MPlan.CUuid + ";"); lCommParms.Add(new SQLiteParameter() { ParameterName = MPlan.CUuid, Value = aUuid }); DbCommand lResult = new SQLiteCommand(); lResult.Connection = aConn; lResult.CommandText = lCommSb.ToString(); lResult.Parameters.AddRange(lCommParms.ToArray()); return lResult; }
         /// <summary>
         /// 功能：获取插入指令
         /// </summary>
         /// <param name="aConn">数据库连接</param>
         /// <returns>已经绑定sqlparameter.parametername的command</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DbCommand GetInsertCommand(DbConnection aConn) { StringBuilder lCommSb = new StringBuilder(); lCommSb.Append("INSERT INTO " + MPlan.TableName + " "); lCommSb.Append("("); lCommSb.Append(MPlan.CPlanID + ","); lCommSb.Append(MPlan.CPlanName + ","); lCommSb.Append(MPlan.CRDate + ","); lCommSb.Append(MPlan.CRCost + ","); lCommSb.Append(MPlan.CRImpression + ","); lCommSb.Append(MPlan.CRClick + ","); lCommSb.Append(MPlan.CRCtr + ","); lCommSb.Append(MPlan.CRCpc + ", "); lCommSb.Append(MPlan.CIsdeleted + ")"); lCommSb.Append(" VALUES "); lCommSb.Append("("); lCommSb.Append("@" + MPlan.CPlanID + ","); lCommSb.Append("@" + MPlan.CPlanName + ","); lCommSb.Append("@" + MPlan.CRDate + ","); lCommSb.Append("@" + MPlan.CRCost + ","); lCommSb.Append("@" + MPlan.CRImpression + ","); lCommSb.Append("@" + MPlan.CRClick + ","); lCommSb.Append("@" + MPlan.CRCtr + ","); lCommSb.Append("@" + MPlan.CRCpc + ", "); lCommSb.Append("0)"); lCommSb.Append(";"); DbCommand lResuly = new SQLiteCommand(); lResuly.Connection = aConn; lResuly.CommandText = lCommSb.ToString(); return lResuly; }
+        public DbCommand GetInsertCommand(DbConnection aConn) { StringBuilder lCommSb = new StringBuilder(); lCommSb.Append("INSERT INTO " + MPlan.TableName + " "); lCommSb.Append("("); lCommSb.Append(MPlan.CPlanID + ","); lCommSb.Append(MPlan.CPlanName + ","); lCommSb.Append(MPlan.CRDate + ","); lCommSb.Append(MPlan.CRCost + ","); lCommSb.Append(MPlan.CRImpression + ","); lCommSb.Append(MPlan.CRClick + ","); lCommSb.Append(MPlan.CRCtr + ","); lCommSb.Append(MPlan.CRCpc + ", "); lCommSb.Append(MPlan.CIsdeleted + ")"); lCommSb.Append(" VALUES "); lCommSb.Append("("); lCommSb.Append("@" + MPlan.CPlanID + ","); lCommSb.Append("@" + MPlan.CPlanName + ","); lCommSb.Append("@" + MPlan.CRDate + ","); lCommSb.Append("@" + MPlan.CRCost + ","); lCommSb.Append("@" + MPlan.CRImpression + ","); lCommSb.Append("@" + MPlan.CRClick + ","); lCommSb.Append("@" + MPlan.CRCtr + ","); lCommSb.Append("@" + MPlan.CRCpc + ", "); lCommSb.Append("0)"); lCommSb.Append(";"); DbCommand lResult = new SQLiteCommand(); lResult.Connection = aConn; lResult.CommandText = lCommSb.ToString(); return lResult; }
         /// <summary>
         /// 功能：获取替换指令
         /// </summary>
         /// <param name="aConn">数据库连接</param>
         /// <returns>已经绑定sqlparameter.parametername的command</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DbCommand GetReplaceCommand(DbConnection aConn) { StringBuilder lCommSb = new StringBuilder(); lCommSb.Append("REPLACE INTO " + MPlan.TableName + " "); lCommSb.Append("("); lCommSb.Append(MPlan.CPlanID + ","); lCommSb.Append(MPlan.CPlanName + ","); lCommSb.Append(MPlan.CRDate + ","); lCommSb.Append(MPlan.CRCost + ","); lCommSb.Append(MPlan.CRImpression + ","); lCommSb.Append(MPlan.CRClick + ","); lCommSb.Append(MPlan.CRCtr + ","); lCommSb.Append(MPlan.CRCpc + ", "); lCommSb.Append(MPlan.CIsdeleted + ")"); lCommSb.Append(" VALUES "); lCommSb.Append("("); lCommSb.Append("@" + MPlan.CPlanID + ","); lCommSb.Append("@" + MPlan.CPlanName + ","); lCommSb.Append("@" + MPlan.CRDate + ","); lCommSb.Append("@" + MPlan.CRCost + ","); lCommSb.Append("@" + MPlan.CRImpression + ","); lCommSb.Append("@" + MPlan.CRClick + ","); lCommSb.Append("@" + MPlan.CRCtr + ","); lCommSb.Append("@" + MPlan.CRCpc + ", "); lCommSb.Append("0)"); lCommSb.Append(";"); DbCommand lResuly = new SQLiteCommand(); lResuly.Connection = aConn; lResuly.CommandText = lCommSb.ToString(); return lResuly; }
+        public DbCommand GetReplaceCommand(DbConnection aConn) { StringBuilder lCommSb = new StringBuilder(); lCommSb.Append("REPLACE INTO " + MPlan.TableName + " "); lCommSb.Append("("); lCommSb.Append(MPlan.CPlanID + ","); lCommSb.Append(MPlan.CPlanName + ","); lCommSb.Append(MPlan.CRDate + ","); lCommSb.Append(MPlan.CRCost + ","); lCommSb.Append(MPlan.CRImpression + ","); lCommSb.Append(MPlan.CRClick + ","); lCommSb.Append(MPlan.CRCtr + ","); lCommSb.Append(MPlan.CRCpc + ", "); lCommSb.Append(MPlan.CIsdeleted + ")"); lCommSb.Append(" VALUES "); lCommSb.Append("("); lCommSb.Append("@" + MPlan.CPlanID + ","); lCommSb.Append("@" + MPlan.CPlanName + ","); lCommSb.Append("@" + MPlan.CRDate + ","); lCommSb.Append("@" + MPlan.CRCost + ","); lCommSb.Append("@" + MPlan.CRImpression + ","); lCommSb.Append("@" + MPlan.CRClick + ","); lCommSb.Append("@" + MPlan.CRCtr + ","); lCommSb.Append("@" + MPlan.CRCpc + ", "); lCommSb.Append("0)"); lCommSb.Append(";"); DbCommand lResult = new SQLiteCommand(); lResult.Connection = aConn; lResult.CommandText = lCommSb.ToString(); return lResult; }
         /// <summary>
         /// 功能：根据sqlwhere，sqlsort，sqlgroup生成对应的查询指令
         /// </summary>
@@ -76,7 +76,7 @@ StringBuilder();
         /// <param name="aColumns">要查询的columns(可为null)</param>
         /// <returns>已经绑定sqlparameter.parametername的command</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DbCommand GetSelectCommand(DbConnection aConn, List<SqlWhere> aWhere, List<SqlSort> aSorts, List<SqlGroup> aGroups, params SqlColumn[] aColumns) { StringBuilder lCommSb = new StringBuilder(); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); lCommSb.Append("SELECT "); if (aColumns == null || aColumns.Length == 0) { lCommSb.Append(MPlan.TableName + ".* "); } else { SqlColumn[] lColumns = aColumns; for (int i = 0; i < lColumns.Length; i++) { SqlColumn tmpColumn = lColumns[i]; if (String.IsNullOrEmpty(tmpColumn.TableName)) lCommSb.Append(tmpColumn.ColumnName + ","); else lCommSb.Append(tmpColumn.TableName + "." + tmpColumn.ColumnName + ","); } lCommSb.Remove(lCommSb.Length - 1, 1); } lCommSb.Append(" FROM " + MPlan.TableName); SqlClauseBuilder.AppendWhere(lCommSb, aWhere, lCommParms); SqlClauseBuilder.AppendGroupBy(lCommSb, aGroups); SqlClauseBuilder.AppendOrderBy(lCommSb, aSorts); lCommSb.Append(";"); DbCommand lResuly = new SQLiteCommand(); lResuly.Connection = aConn; lResuly.CommandText = lCommSb.ToString(); lResuly.Parameters.AddRange(lCommParms.ToArray()); return lResuly; }
+        public DbCommand GetSelectCommand(DbConnection aConn, List<SqlWhere> aWhere, List<SqlSort> aSorts, List<SqlGroup> aGroups, params SqlColumn[] aColumns) { StringBuilder lCommSb = new StringBuilder(); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); lCommSb.Append("SELECT "); if (aColumns == null || aColumns.Length == 0) { lCommSb.Append(MPlan.TableName + ".* "); } else { SqlColumn[] lColumns = aColumns; for (int i = 0; i < lColumns.Length; i++) { SqlColumn tmpColumn = lColumns[i]; if (String.IsNullOrEmpty(tmpColumn.TableName)) lCommSb.Append(tmpColumn.ColumnName + ","); else lCommSb.Append(tmpColumn.TableName + "." + tmpColumn.ColumnName + ","); } lCommSb.Remove(lCommSb.Length - 1, 1); } lCommSb.Append(" FROM " + MPlan.TableName); SqlClauseBuilder.AppendWhere(lCommSb, aWhere, lCommParms); SqlClauseBuilder.AppendGroupBy(lCommSb, aGroups); SqlClauseBuilder.AppendOrderBy(lCommSb, aSorts); lCommSb.Append(";"); DbCommand lResult = new SQLiteCommand(); lResult.Connection = aConn; lResult.CommandText = lCommSb.ToString(); lResult.Parameters.AddRange(lCommParms.ToArray()); return lResult; }
         /// <summary>
         /// 功能：更新指令
         /// </summary>
@@ -85,7 +85,7 @@ StringBuilder();
         /// <param name="aColumns">要更新的columns参数,不含"@"前缀</param>
         /// <returns>已经绑定sqlparameter.parametername的command</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DbCommand GetUpdateCommand(DbConnection aConn, List<SqlWhere> aWhere, params string[] aColumns) { if (aColumns == null || aColumns.Length == 0) { return new SQLiteCommand() { Connection = (SQLiteConnection)aConn, CommandText = string.Empty }; } StringBuilder lCommSb = new StringBuilder(); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); lCommSb.Append("UPDATE " + MPlan.TableName + " SET "); foreach (string tmpcolumn in aColumns) { lCommSb.Append(tmpcolumn + "=@" + tmpcolumn + ","); } lCommSb.Remove(lCommSb.Length - 1, 1); SqlClauseBuilder.AppendWhere(lCommSb, aWhere, lCommParms); lCommSb.Append(";"); DbCommand lResuly = new SQLiteCommand(); lResuly.Connection = aConn; lResuly.CommandText = lCommSb.ToString(); lResuly.Parameters.AddRange(lCommParms.ToArray()); return lResuly; }
+        public DbCommand GetUpdateCommand(DbConnection aConn, List<SqlWhere> aWhere, params string[] aColumns) { if (aColumns == null || aColumns.Length == 0) { return new SQLiteCommand() { Connection = (SQLiteConnection)aConn, CommandText = string.Empty }; } StringBuilder lCommSb = new StringBuilder(); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); lCommSb.Append("UPDATE " + MPlan.TableName + " SET "); foreach (string tmpcolumn in aColumns) { lCommSb.Append(tmpcolumn + "=@" + tmpcolumn + ","); } lCommSb.Remove(lCommSb.Length - 1, 1); SqlClauseBuilder.AppendWhere(lCommSb, aWhere, lCommParms); lCommSb.Append(";"); DbCommand lResult = new SQLiteCommand(); lResult.Connection = aConn; lResult.CommandText = lCommSb.ToString(); lResult.Parameters.AddRange(lCommParms.ToArray()); return lResult; }
         /// <summary>
         /// 功能：更新指令
         /// </summary>
@@ -94,7 +94,7 @@ StringBuilder();
         /// <param name="aColumns">要更新的columns参数,不含"@"前缀</param>
         /// <returns>已经绑定sqlparameter.parametername的command</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DbCommand GetUpdateCommand(DbConnection aConn, long aUuid, params string[] aColumns) { if (aColumns == null || aColumns.Length == 0) { return new SQLiteCommand() { Connection = (SQLiteConnection)aConn, CommandText = string.Empty }; } StringBuilder lCommSb = new StringBuilder(); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); lCommSb.Append("UPDATE " + MPlan.TableName + " SET "); foreach (string tmpcolumn in aColumns) { lCommSb.Append(tmpcolumn + "=@" + tmpcolumn + ","); } lCommSb.Remove(lCommSb.Length - 1, 1); lCommSb.Append(" WHERE "); lCommSb.Append(MPlan.CUuid + "=@" + MPlan.CUuid + ";"); lCommParms.Add(new SQLiteParameter() { ParameterName = MPlan.CUuid, Value = aUuid }); DbCommand lResuly = new SQLiteCommand(); lResuly.Connection = aConn; lResuly.CommandText = lCommSb.ToString(); lResuly.Parameters.AddRange(lCommParms.ToArray()); return lResuly; }
+        public DbCommand GetUpdateCommand(DbConnection aConn, long aUuid, params string[] aColumns) { if (aColumns == null || aColumns.Length == 0) { return new SQLiteCommand() { Connection = (SQLiteConnection)aConn, CommandText = string.Empty }; } StringBuilder lCommSb = new StringBuilder(); List<SQLiteParameter> lCommParms = new List<SQLiteParameter>(); lCommSb.Append("UPDATE " + MPlan.TableName + " SET "); foreach (string tmpcolumn in aColumns) { lCommSb.Append(tmpcolumn + "=@" + tmpcolumn + ","); } lCommSb.Remove(lCommSb.Length - 1, 1); lCommSb.Append(" WHERE "); lCommSb.Append(MPlan.CUuid + "=@" + MPlan.CUuid + ";"); lCommParms.Add(new SQLiteParameter() { ParameterName = MPlan.CUuid, Value = aUuid }); DbCommand lResult = new SQLiteCommand(); lResult.Connection = aConn; lResult.CommandText = lCommSb.ToString(); lResult.Parameters.AddRange(lCommParms.ToArray()); return lResult; }
         /// <summary>
         /// 功能：获取恢复指令
         /// </summary>
@@ -113,11 +113,11 @@ StringBuilder();
             SqlClauseBuilder.AppendWhere(lCommSb, aWhere, lCommParms);
             lCommSb.Append(";");
 
-            DbCommand lResuly = new SQLiteCommand();
-            lResuly.Connection = aConn;
-            lResuly.CommandText = lCommSb.ToString();
-            lResuly.Parameters.AddRange(lCommParms.ToArray());
-            return lResuly;
+            DbCommand lResult = new SQLiteCommand();
+            lResult.Connection = aConn;
+            lResult.CommandText = lCommSb.ToString();
+            lResult.Parameters.AddRange(lCommParms.ToArray());
+            return lResult;
         }
 
         /// <summary>
@@ -511,11 +511,11 @@ left join
             // Ordering is applied to the outer query, so sort columns must be names visible on the
             // derived table, such as the aliases ALLCOST or CTR.
             SqlClauseBuilder.AppendOrderBy(lResultSb, aSorts);
-            DbCommand lResuly = new SQLiteCommand();
-            lResuly.Connection = aConn;
-            lResuly.CommandText = lResultSb.ToString();
-            lResuly.Parameters.AddRange(lCommParms.ToArray());
-            return lResuly;
+            DbCommand lResult = new SQLiteCommand();
+            lResult.Connection = aConn;
+            lResult.CommandText = lResultSb.ToString();
+            lResult.Parameters.AddRange(lCommParms.ToArray());
+            return lResult;
         }
 
     }
