@@ -80,7 +80,7 @@ namespace Report.DataSqlite.ReportDB.Base
         [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Data.Common.DbCommand GetInsertCommand(System.Data.Common.DbConnection aConn)
         {
-            StringBuilder sql = default(StringBuilder);
+            StringBuilder sql;
 
             #region StringBuilder
             {
@@ -129,7 +129,7 @@ namespace Report.DataSqlite.ReportDB.Base
         [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Data.Common.DbCommand GetReplaceCommand(System.Data.Common.DbConnection aConn)
         {
-            StringBuilder sql = default(StringBuilder);
+            StringBuilder sql;
 
             #region StringBuilder
             {
@@ -706,7 +706,7 @@ namespace Report.DataSqlite.ReportDB.Base
                 // example, 30 invalid clicks out of 1200 clicks with a multiplier of 100 gives 30
                 // * 100 / 1200. When SUM(Clicks) is 0 the divisor is zero, and SQLite returns NULL
                 // for that column instead of raising an error.
-                sqlStat.Append(string.Concat(new object[] { sumInvalidClicks, " * ", Pro.Common.MyTools.CtrMultiples, " / ", sumClicks, " AS InvalidCtr" }));
+                sqlStat.Append(sumInvalidClicks + " * " + MyTools.CtrMultiples + " / " + sumClicks + " AS InvalidCtr");
                 sqlStat.Append(",");
                 // MAX(RDate) and MAX(ID) give the Stat row a date and an ID to join on. With
                 // grouping by ID these are simply the row's own values. Without grouping, the
