@@ -254,9 +254,7 @@ namespace SqlQueryBuilding
                             return;
                         }
 
-                        StringBuilder inList = sqlValues(where);
-
-                        sql.Append(table + column + " in (" + inList.ToString() + ") ");
+                        sql.Append(table + column + " in (" + sqlValues(where).ToString() + ") ");
                     }
                     break;
                 //不包括

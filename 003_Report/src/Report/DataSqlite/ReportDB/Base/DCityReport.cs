@@ -286,8 +286,7 @@ public class DCityReport : DBasic, ICityReport
     {
         // Column and table names are put into the text through string.Format. When the table is
         // empty, MAX returns null, and MyConvert.ToLong decides the result.
-        string lbSql = string.Format("select max({0}) from {1} ;", aColumn, TableName);
-        return MyConvert.ToLong(ExecuteScalar(aConn, lbSql));
+        return MyConvert.ToLong(ExecuteScalar(aConn, string.Format("select max({0}) from {1} ;", aColumn, TableName)));
     }
 
     /// <summary>
@@ -474,8 +473,7 @@ public class DCityReport : DBasic, ICityReport
             List<SqlColumn> lbList = new List<SqlColumn>();
             foreach (string lbColumnName in aColumnName)
             {
-                SqlColumn lbSqlColumn = GetColumn(TableName, lbColumnName);
-                lbList.Add(lbSqlColumn);
+                lbList.Add(GetColumn(TableName, lbColumnName));
             }
             return lbList.ToArray();
         }
@@ -628,13 +626,11 @@ public class DCityReport : DBasic, ICityReport
         // which depend on the current culture.
         if (fileFilter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
         {
-            SqlWhere lbWhere = lbDCityReport.GetWhereEqual(Report.Model.SQL.Enum.ESqlConnectionSign.And, "R_Date", DateTime.Now.Date);
-            lbAppendWheres.Add(lbWhere);
+            lbAppendWheres.Add(lbDCityReport.GetWhereEqual(Report.Model.SQL.Enum.ESqlConnectionSign.And, "R_Date", DateTime.Now.Date));
         }
         else
         {
-            SqlWhere lbWhere = lbDCityReport.GetWhereBetweenAnd(Report.Model.SQL.Enum.ESqlConnectionSign.And, "R_Date", fileFilter.StartDate, fileFilter.EndDate);
-            lbAppendWheres.Add(lbWhere);
+            lbAppendWheres.Add(lbDCityReport.GetWhereBetweenAnd(Report.Model.SQL.Enum.ESqlConnectionSign.And, "R_Date", fileFilter.StartDate, fileFilter.EndDate));
         }
         // WHERE must be appended before GROUP BY so the subquery text comes out in valid SQL
         // order. The parameters collected here belong to the inner query, but they are attached to

@@ -311,10 +311,9 @@ namespace Report.DataSqlite.ReportDB.Base
         /// <param name="aColumn">字段名</param>
         public Int64 GetMax(DbConnection aConn, string aColumn)
         {
-            var lSql = string.Format("SELECT MAX({0}) FROM {1}", aColumn, mTableName);
             // aColumn is placed into the SQL as raw text, so it must be a column name. MAX on an
             // empty table returns NULL, which is then passed to MyConvert.ToLong.
-            return MyConvert.ToLong(ExecuteScalar(aConn, lSql));
+            return MyConvert.ToLong(ExecuteScalar(aConn, string.Format("SELECT MAX({0}) FROM {1}", aColumn, mTableName)));
         }
         #endregion
 
@@ -549,8 +548,7 @@ namespace Report.DataSqlite.ReportDB.Base
             var lList = new List<SqlColumn>();
             foreach (string item in aColumnName)
             {
-                SqlColumn lColumn = GetColumn(mTableName, item);
-                lList.Add(lColumn);
+                lList.Add(GetColumn(mTableName, item));
             }
             return lList.ToArray();
         }
@@ -689,15 +687,13 @@ namespace Report.DataSqlite.ReportDB.Base
             // only today's rows, and the end date is ignored.
             if (fileFilter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
             {
-                SqlWhere lDateWhere = lGroupData.GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Now.Date);
-                lWhere.Add(lDateWhere);
+                lWhere.Add(lGroupData.GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Now.Date));
             }
             else
             {
                 // In every other case the totals cover RDate from StartDate to EndDate, using the
                 // mixed date and date-time formats of the DateTime BetweenAnd helper.
-                SqlWhere lDateWhere = lGroupData.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", fileFilter.StartDate, fileFilter.EndDate);
-                lWhere.Add(lDateWhere);
+                lWhere.Add(lGroupData.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", fileFilter.StartDate, fileFilter.EndDate));
             }
             // Only the parameters created for the date filter are bound. The aWhere and aGroups
             // arguments are not applied to this command.

@@ -340,8 +340,7 @@ namespace Report.DataSqlite.ReportDB.Base
         public long GetMax(DbConnection aConn, string aColumn)
         {
             // The column name is inserted into the SQL text as given, and no parameters are bound.
-            string sql = string.Format(" SELECT MAX( {0} ) FROM {1} ", aColumn, TableName);
-            return MyConvert.ToLong(this.ExecuteScalar(aConn, sql, new DbParameter[0]));
+            return MyConvert.ToLong(this.ExecuteScalar(aConn, string.Format(" SELECT MAX( {0} ) FROM {1} ", aColumn, TableName), new DbParameter[0]));
         }
 
         /// <summary>
@@ -616,8 +615,7 @@ namespace Report.DataSqlite.ReportDB.Base
             List<SqlColumn> tListReturn = new List<SqlColumn>();
             foreach (var item in aColumnName)
             {
-                var tCol = base.GetColumn(this.TableName, item);
-                tListReturn.Add(tCol);
+                tListReturn.Add(base.GetColumn(this.TableName, item));
             }
             return tListReturn.ToArray();
         }
@@ -736,15 +734,13 @@ namespace Report.DataSqlite.ReportDB.Base
                 db = new DInvalidClick();
                 if (fileFilter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    SqlWhere w = db.GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Now.Date);
-                    tWheres.Add(w);
+                    tWheres.Add(db.GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Now.Date));
                 }
                 else
                 {
                     // On any start day other than the current one, rows whose RDate falls between
                     // the filter's start and end dates are selected.
-                    SqlWhere w = db.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", fileFilter.StartDate, fileFilter.EndDate);
-                    tWheres.Add(w);
+                    tWheres.Add(db.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", fileFilter.StartDate, fileFilter.EndDate));
                 }
 
                 //固化统计数据

@@ -132,8 +132,7 @@ StringBuilder();
             // The column name is formatted straight into the SQL text, so aColumn must be a real
             // column name and not user input. MAX over an empty table is NULL, and the result is
             // passed through MyConvert.ToLong.
-            string lCommText = string.Format("SELECT MAX({0}) FROM {1};", aColumn, mDefTabName);
-            return MyConvert.ToLong(ExecuteScalar(aConn, lCommText, new DbParameter[] { }));
+            return MyConvert.ToLong(ExecuteScalar(aConn, string.Format("SELECT MAX({0}) FROM {1};", aColumn, mDefTabName), new DbParameter[] { }));
         }
 
         /// <summary>
@@ -361,8 +360,7 @@ StringBuilder();
             List<SqlColumn> lResult = new List<SqlColumn>();
             foreach (string tmpColumn in aColumnName)
             {
-                SqlColumn lSqlColumn = GetColumn(mDefTabName, tmpColumn);
-                lResult.Add(lSqlColumn);
+                lResult.Add(GetColumn(mDefTabName, tmpColumn));
             }
             return lResult.ToArray();
         }
@@ -430,15 +428,13 @@ left join
             // range from StartDate to EndDate.
             if(fileFilter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
             {
-                SqlWhere lSqlWhereEqual = iPlan.GetWhereEqual(ESqlConnectionSign.And, MFile.CFileDate,
-                    DateTime.Now.Date);
-                lSqlWheres.Add(lSqlWhereEqual);                             
+                lSqlWheres.Add(iPlan.GetWhereEqual(ESqlConnectionSign.And, MFile.CFileDate,
+                    DateTime.Now.Date));
             }
             else
             {
-                SqlWhere lSqlWhereBetweenAnd = iPlan.GetWhereBetweenAnd(ESqlConnectionSign.And, MFile.CFileDate,
-                    fileFilter.StartDate, fileFilter.EndDate);
-                lSqlWheres.Add(lSqlWhereBetweenAnd);
+                lSqlWheres.Add(iPlan.GetWhereBetweenAnd(ESqlConnectionSign.And, MFile.CFileDate,
+                    fileFilter.StartDate, fileFilter.EndDate));
             }
 
             // The WHERE is applied to the inner query; the outer query adds the ID filter, sums
