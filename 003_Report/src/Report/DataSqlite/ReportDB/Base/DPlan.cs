@@ -167,8 +167,8 @@ StringBuilder();
         /// <returns>已经绑定sqlwhere的对象</returns>
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, long aLeft, long aRight)
-        {long[] lRight = new long[] { aLeft, aRight };
-            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lRight, false, "");}
+        {long[] lBounds = new long[] { aLeft, aRight };
+            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lBounds, false, "");}
 
 
         /// <summary>
@@ -181,8 +181,8 @@ StringBuilder();
         /// <returns>已经绑定sqlwhere的对象</returns>
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, string aLeft, string aRight)
-        {string[] lRight = new string[] { aLeft, aRight };
-            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lRight, false, "");}
+        {string[] lBounds = new string[] { aLeft, aRight };
+            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lBounds, false, "");}
 
 
         /// <summary>
@@ -195,8 +195,8 @@ StringBuilder();
         /// <returns>已经绑定sqlwhere的对象</returns>
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, int aLeft, int aRight)
-        {int[] lRight = new int[] { aLeft, aRight };
-            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lRight, false, "");}
+        {int[] lBounds = new int[] { aLeft, aRight };
+            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lBounds, false, "");}
         /// <summary>
         /// 功能：获取sqlwhere_between开头sqlwhere
         /// </summary>
@@ -207,8 +207,8 @@ StringBuilder();
         /// <returns>已经绑定sqlwhere的对象</returns>
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, double aLeft, double aRight)
-        {double[] lRight = new double[] { aLeft, aRight };
-            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lRight, false, "");}
+        {double[] lBounds = new double[] { aLeft, aRight };
+            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lBounds, false, "");}
         /// <summary>
         /// 功能：获取sqlwhere_between开头sqlwhere
         /// </summary>
@@ -219,8 +219,8 @@ StringBuilder();
         /// <returns>已经绑定sqlwhere的对象</returns>
 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SqlWhere GetWhereBetweenAnd(ESqlConnectionSign aConnectionSign, string aColumnName, DateTime aLeft, DateTime aRight)
-        {string[] lRight = new string[] { SqlClauseBuilder.FormatDateValue(aLeft), SqlClauseBuilder.FormatDateTimeValue(aRight) };
-            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lRight, false, "");}
+        {string[] lBounds = new string[] { SqlClauseBuilder.FormatDateValue(aLeft), SqlClauseBuilder.FormatDateTimeValue(aRight) };
+            return GetWhere(mDefTabName, aColumnName, aConnectionSign, ESqlSearchSign.BetweenAnd, lBounds, false, "");}
         /// <summary>
         /// 功能：获取sqlwhere_contain开头sqlwhere
         /// </summary>
