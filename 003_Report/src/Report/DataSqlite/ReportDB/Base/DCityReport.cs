@@ -286,8 +286,7 @@ public class DCityReport : DBasic, ICityReport
     {
         // Column and table names are put into the text through string.Format. When the table is
         // empty, MAX returns null, and MyConvert.ToLong decides the result.
-        string lbSql = string.Format("select max({0}) from {1} ;", aColumn, TableName);
-        return MyConvert.ToLong(ExecuteScalar(aConn, lbSql));
+        return MyConvert.ToLong(ExecuteScalar(aConn, string.Format("select max({0}) from {1} ;", aColumn, TableName)));
     }
 
     /// <summary>
@@ -474,8 +473,7 @@ public class DCityReport : DBasic, ICityReport
             List<SqlColumn> lbList = new List<SqlColumn>();
             foreach (string lbColumnName in aColumnName)
             {
-                SqlColumn lbSqlColumn = GetColumn(TableName, lbColumnName);
-                lbList.Add(lbSqlColumn);
+                lbList.Add(GetColumn(TableName, lbColumnName));
             }
             return lbList.ToArray();
         }
@@ -605,18 +603,18 @@ public class DCityReport : DBasic, ICityReport
         if (fileFilter.IsSingleDay)
         {
             // 如果只有一天，还需要联合多一个日期为条件
-            SqlGroup lbGroup2 = new SqlGroup();
-            lbGroup2.ColumnName = "R_Date";
-            lbGroup2.TableName = MCityReport.TableName;
-            lbAppendGroups.Add(lbGroup2);
+            SqlGroup lbDateGroup = new SqlGroup();
+            lbDateGroup.ColumnName = "R_Date";
+            lbDateGroup.TableName = MCityReport.TableName;
+            lbAppendGroups.Add(lbDateGroup);
         }
 
         if (fileFilter.ReportLevel == BaseReportLevel.City)
         {
-            SqlGroup lbGroup3 = new SqlGroup();
-            lbGroup3.ColumnName = "City_ID";
-            lbGroup3.TableName = MCityReport.TableName;
-            lbAppendGroups.Add(lbGroup3);
+            SqlGroup lbCityGroup = new SqlGroup();
+            lbCityGroup.ColumnName = "City_ID";
+            lbCityGroup.TableName = MCityReport.TableName;
+            lbAppendGroups.Add(lbCityGroup);
         }
 
         // A new instance is created only to build the date condition. It uses the same TableName
@@ -628,13 +626,11 @@ public class DCityReport : DBasic, ICityReport
         // which depend on the current culture.
         if (fileFilter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
         {
-            SqlWhere lbWhere = lbDCityReport.GetWhereEqual(Report.Model.SQL.Enum.ESqlConnectionSign.And, "R_Date", DateTime.Now.Date);
-            lbAppendWheres.Add(lbWhere);
+            lbAppendWheres.Add(lbDCityReport.GetWhereEqual(Report.Model.SQL.Enum.ESqlConnectionSign.And, "R_Date", DateTime.Now.Date));
         }
         else
         {
-            SqlWhere lbWhere = lbDCityReport.GetWhereBetweenAnd(Report.Model.SQL.Enum.ESqlConnectionSign.And, "R_Date", fileFilter.StartDate, fileFilter.EndDate);
-            lbAppendWheres.Add(lbWhere);
+            lbAppendWheres.Add(lbDCityReport.GetWhereBetweenAnd(Report.Model.SQL.Enum.ESqlConnectionSign.And, "R_Date", fileFilter.StartDate, fileFilter.EndDate));
         }
         // WHERE must be appended before GROUP BY so the subquery text comes out in valid SQL
         // order. The parameters collected here belong to the inner query, but they are attached to

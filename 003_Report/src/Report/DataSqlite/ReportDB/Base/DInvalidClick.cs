@@ -80,7 +80,7 @@ namespace Report.DataSqlite.ReportDB.Base
         [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Data.Common.DbCommand GetInsertCommand(System.Data.Common.DbConnection aConn)
         {
-            StringBuilder sql = default(StringBuilder);
+            StringBuilder sql;
 
             #region StringBuilder
             {
@@ -129,7 +129,7 @@ namespace Report.DataSqlite.ReportDB.Base
         [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Data.Common.DbCommand GetReplaceCommand(System.Data.Common.DbConnection aConn)
         {
-            StringBuilder sql = default(StringBuilder);
+            StringBuilder sql;
 
             #region StringBuilder
             {
@@ -198,15 +198,15 @@ namespace Report.DataSqlite.ReportDB.Base
             }
             else
             {
-                foreach (var aCol in aColumns)
+                foreach (var col in aColumns)
                 {
-                    if (string.IsNullOrEmpty(aCol.TableName))
+                    if (string.IsNullOrEmpty(col.TableName))
                     {
-                        sql.Append(aCol.ColumnName + ",");
+                        sql.Append(col.ColumnName + ",");
                     }
                     else
                     {
-                        sql.Append(aCol.TableName + "." + aCol.ColumnName + ",");
+                        sql.Append(col.TableName + "." + col.ColumnName + ",");
                     }
                 }
                 #region 清理多余逗号、空格
@@ -260,13 +260,13 @@ namespace Report.DataSqlite.ReportDB.Base
             Parameters = new List<SQLiteParameter>();
             sql.Append(" UPDATE " + MInvalidClick.TableName + " SET ");
 
-            foreach (var aCol in aColumns)
+            foreach (var col in aColumns)
             {
                 // Each column is bound by a parameter with the same name. The caller must
                 // therefore supply a value for every listed column under that exact name, for
                 // example through SetParameter with the same column list. The column names are
                 // inserted into the SQL text exactly as given.
-                sql.Append(aCol + " = @" + aCol + ",");
+                sql.Append(col + " = @" + col + ",");
             }
             #region 清理多余逗号、空格
             // This removes the comma left after the last SET item.
@@ -310,9 +310,9 @@ namespace Report.DataSqlite.ReportDB.Base
             Parameters = new List<SQLiteParameter>();
             sql.Append(" UPDATE " + MInvalidClick.TableName + " SET ");
 
-            foreach (var aCol in aColumns)
+            foreach (var col in aColumns)
             {
-                sql.Append(aCol + " = @" + aCol + ",");
+                sql.Append(col + " = @" + col + ",");
             }
             #region 清理多余逗号、空格
             sql.Remove(sql.Length - 1, 1);
@@ -340,8 +340,7 @@ namespace Report.DataSqlite.ReportDB.Base
         public long GetMax(DbConnection aConn, string aColumn)
         {
             // The column name is inserted into the SQL text as given, and no parameters are bound.
-            string sql = string.Format(" SELECT MAX( {0} ) FROM {1} ", aColumn, TableName);
-            return MyConvert.ToLong(this.ExecuteScalar(aConn, sql, new DbParameter[0]));
+            return MyConvert.ToLong(this.ExecuteScalar(aConn, string.Format(" SELECT MAX( {0} ) FROM {1} ", aColumn, TableName), new DbParameter[0]));
         }
 
         /// <summary>
@@ -616,8 +615,7 @@ namespace Report.DataSqlite.ReportDB.Base
             List<SqlColumn> tListReturn = new List<SqlColumn>();
             foreach (var item in aColumnName)
             {
-                var tCol = base.GetColumn(this.TableName, item);
-                tListReturn.Add(tCol);
+                tListReturn.Add(base.GetColumn(this.TableName, item));
             }
             return tListReturn.ToArray();
         }
@@ -639,37 +637,37 @@ namespace Report.DataSqlite.ReportDB.Base
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetParameter(System.Data.Common.DbCommand aComm, MInvalidClick aModel, params string[] aColumns)
         {
-            foreach (var aCol in aColumns)
+            foreach (var col in aColumns)
             {
                 // Column names are compared exactly, including case. A name that matches none of
                 // these branches is skipped without setting any parameter. ID is accepted here
                 // even though the full-row SetParameter never binds it.
-                if (aCol == "ID")
+                if (col == "ID")
                 {
                     base.SetParameter(aComm, "ID", aModel.GetID());
                     continue;
                 }
-                if (aCol == "RDate")
+                if (col == "RDate")
                 {
                     base.SetParameter(aComm, "RDate", aModel.GetRDate());
                     continue;
                 }
-                if (aCol == "Clicks")
+                if (col == "Clicks")
                 {
                     base.SetParameter(aComm, "Clicks", aModel.GetClicks());
                     continue;
                 }
-                if (aCol == "InvalidClicks")
+                if (col == "InvalidClicks")
                 {
                     base.SetParameter(aComm, "InvalidClicks", aModel.GetInvalidClicks());
                     continue;
                 }
-                if (aCol == "InvalidCost")
+                if (col == "InvalidCost")
                 {
                     base.SetParameter(aComm, "InvalidCost", aModel.GetInvalidCost());
                     continue;
                 }
-                if (aCol == "InvalidCtr")
+                if (col == "InvalidCtr")
                 {
                     base.SetParameter(aComm, "InvalidCtr", aModel.GetInvalidCtr());
                     continue;
@@ -706,7 +704,7 @@ namespace Report.DataSqlite.ReportDB.Base
                 // example, 30 invalid clicks out of 1200 clicks with a multiplier of 100 gives 30
                 // * 100 / 1200. When SUM(Clicks) is 0 the divisor is zero, and SQLite returns NULL
                 // for that column instead of raising an error.
-                sqlStat.Append(string.Concat(new object[] { sumInvalidClicks, " * ", Pro.Common.MyTools.CtrMultiples, " / ", sumClicks, " AS InvalidCtr" }));
+                sqlStat.Append(sumInvalidClicks + " * " + MyTools.CtrMultiples + " / " + sumClicks + " AS InvalidCtr");
                 sqlStat.Append(",");
                 // MAX(RDate) and MAX(ID) give the Stat row a date and an ID to join on. With
                 // grouping by ID these are simply the row's own values. Without grouping, the
@@ -736,15 +734,13 @@ namespace Report.DataSqlite.ReportDB.Base
                 db = new DInvalidClick();
                 if (fileFilter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                 {
-                    SqlWhere w = db.GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Now.Date);
-                    tWheres.Add(w);
+                    tWheres.Add(db.GetWhereEqual(ESqlConnectionSign.And, "RDate", DateTime.Now.Date));
                 }
                 else
                 {
                     // On any start day other than the current one, rows whose RDate falls between
                     // the filter's start and end dates are selected.
-                    SqlWhere w = db.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", fileFilter.StartDate, fileFilter.EndDate);
-                    tWheres.Add(w);
+                    tWheres.Add(db.GetWhereBetweenAnd(ESqlConnectionSign.And, "RDate", fileFilter.StartDate, fileFilter.EndDate));
                 }
 
                 //固化统计数据
@@ -764,15 +760,15 @@ namespace Report.DataSqlite.ReportDB.Base
                 {
                     // Each requested column ends with a comma, and no comma is removed afterwards,
                     // because the Stat columns always follow.
-                    foreach (var aCol in aColumns)
+                    foreach (var col in aColumns)
                     {
-                        if (string.IsNullOrEmpty(aCol.TableName))
+                        if (string.IsNullOrEmpty(col.TableName))
                         {
-                            sqlSelect.Append(aCol.ColumnName + ",");
+                            sqlSelect.Append(col.ColumnName + ",");
                         }
                         else
                         {
-                            sqlSelect.Append(" " + aCol.TableName + "." + aCol.ColumnName + ",");
+                            sqlSelect.Append(" " + col.TableName + "." + col.ColumnName + ",");
                         }
                     }
                 }
@@ -812,18 +808,18 @@ namespace Report.DataSqlite.ReportDB.Base
                     }
                     else
                     {
-                        string str = string.Empty;
+                        string ids = string.Empty;
                         // The loop joins the IDs with commas and leaves no trailing comma. For
                         // example, IDs 3, 8 and 12 produce "3,8,12".
                         for (int i = 0; i < IDs.Count; i++)
                         {
-                            str += IDs[i].ToString();
+                            ids += IDs[i].ToString();
                             if (i < IDs.Count - 1)
                             {
-                                str += ",";
+                                ids += ",";
                             }
                         }
-                        sqlSelect.Append(" WHERE Stat.ID IN (" + str + ") ");
+                        sqlSelect.Append(" WHERE Stat.ID IN (" + ids + ") ");
                     }
                 }
                 #endregion
@@ -833,13 +829,13 @@ namespace Report.DataSqlite.ReportDB.Base
                 #endregion
                 #endregion
 
-                SQLiteCommand aComm = new SQLiteCommand();
-                aComm.Connection = aConn as SQLiteConnection;
-                aComm.CommandText = sqlSelect.ToString();
+                SQLiteCommand comm = new SQLiteCommand();
+                comm.Connection = aConn as SQLiteConnection;
+                comm.CommandText = sqlSelect.ToString();
 
-                aComm.Parameters.AddRange(Parameters.ToArray());
+                comm.Parameters.AddRange(Parameters.ToArray());
 
-                return aComm;
+                return comm;
             }
             #endregion
         }
