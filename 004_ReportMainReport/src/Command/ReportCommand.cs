@@ -1255,10 +1255,10 @@ namespace Report.MainReport.Command
             {
                 // Start and end are both the current moment; MinAccountReportManage decides what
                 // range this yields.
-                DateTime aData = DateTime.Now;
+                DateTime bDate = DateTime.Now;
                 DateTime eDate = DateTime.Now;
 
-                rptList = new MinAccountReportManage(d).Download(aData, eDate);
+                rptList = new MinAccountReportManage(d).Download(bDate, eDate);
             }
             catch (Exception ex)
             {
@@ -1297,13 +1297,13 @@ namespace Report.MainReport.Command
 
             try
             {
-                DateTime aData = DateTime.Now;
+                DateTime bDate = DateTime.Now;
                 DateTime eDate = DateTime.Now;
 
                 //执行Task
                 Parallel.ForEach(listkey, key =>
                 {
-                    var rptList = new MinAccountReportManage(new TaskCommand(key, string.Empty, null)).Download(aData, eDate);
+                    var rptList = new MinAccountReportManage(new TaskCommand(key, string.Empty, null)).Download(bDate, eDate);
                     // The dictionary key is the account id parsed from the DBKey string; two keys
                     // with the same Key text overwrite each other, the later writer winning.
                     _rptList[MyConvert.ToLong(key.Key)] = rptList;

@@ -398,21 +398,21 @@ namespace Report.MainReport.Utils
                         aReturn = new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "主动停止" };
                         return aReturn;
                     }
-                    SqlWhere here1 = new SqlWhere()
+                    SqlWhere uuidWhere = new SqlWhere()
                     {
                         ColumnName = MReportTask.Column_TaskUuid,
                         Search = ESqlSearchSign.Equal,
                         Connection = ESqlConnectionSign.And,
                         Value = aTaskMate.TaskUuid
                     };
-                    BReportTask.Update(tDbKey, new List<SqlWhere>() { here1 }, new List<MReportTask>() { sTask }, new string[] { MReportTask.Column_TaskStatus });
+                    BReportTask.Update(tDbKey, new List<SqlWhere>() { uuidWhere }, new List<MReportTask>() { sTask }, new string[] { MReportTask.Column_TaskStatus });
                 }
                 else
                 {
                     aTaskMate.TaskState = ReportTaskState.Fail;
                     aTaskMate.ReportFileInfo = null;
                     aTaskMate.TaskRemark = aReturn.ErrorMessage;
-                    MReportTask err2 = new MReportTask()
+                    MReportTask failTask = new MReportTask()
                     {
                         TaskUuid = aTaskMate.TaskUuid,
                         TaskStatus = (int)ReportTaskState.Fail,
@@ -420,7 +420,7 @@ namespace Report.MainReport.Utils
                     };
                     // On failure, the update is filtered by task UUID and writes only the status
                     // and the remark.
-                    SqlWhere here2 = new SqlWhere()
+                    SqlWhere uuidWhere = new SqlWhere()
                     {
                         ColumnName = MReportTask.Column_TaskUuid,
                         Search = ESqlSearchSign.Equal,
@@ -429,8 +429,8 @@ namespace Report.MainReport.Utils
                     };
                     BReportTask.Update(
                                            tDbKey,
-                                           new List<SqlWhere>() { here2 },
-                                           new List<MReportTask>() { err2 },
+                                           new List<SqlWhere>() { uuidWhere },
+                                           new List<MReportTask>() { failTask },
                                            new string[] { MReportTask.Column_TaskStatus, MReportTask.Column_Remark });
                 }
                 return aReturn;

@@ -283,8 +283,8 @@ namespace Report.MainReport.View
         /// <summary>
         /// 账户选择下拉框处理
         /// </summary>
-        /// <param name="d"></param>
-        private void Gailan_AccountSelect_SelectedItemChanged(long d)
+        /// <param name="aAccountID"></param>
+        private void Gailan_AccountSelect_SelectedItemChanged(long aAccountID)
         {
             try
             {
@@ -295,7 +295,7 @@ namespace Report.MainReport.View
 
                     // First throws if no account matches the selected id, and the catch below logs
                     // that case. The null check after it does not cover it.
-                    this.gailanAccount = accountList.First(d2 => d2.VAccountID == Gailan_AccountSelect.SelectedItem.AccounID);
+                    this.gailanAccount = accountList.First(d => d.VAccountID == Gailan_AccountSelect.SelectedItem.AccounID);
                     if (this.gailanAccount == null)
                         return;
 
@@ -359,14 +359,14 @@ namespace Report.MainReport.View
         /// <summary>
         /// 执行下载
         /// </summary>
-        /// <param name="d"></param>
-        private void StartDownLoadReport(long d)
+        /// <param name="aAccountID"></param>
+        private void StartDownLoadReport(long aAccountID)
         {
             try
             {
                 if (cbAccountList.SelectedItem != null)
                 {
-                    manageAccount = accountList.First(d2 => d2.VAccountID == cbAccountList.SelectedItem.AccounID);
+                    manageAccount = accountList.First(d => d.VAccountID == cbAccountList.SelectedItem.AccounID);
                     if (manageAccount == null)
                         return;
 
@@ -504,10 +504,10 @@ namespace Report.MainReport.View
                 {
                     account = accountList.First(d => d.VAccountID == Gailan_AccountSelect.SelectedItem.AccounID);
                     //如果不是离线就需要检测是否登录
-                    CheckLoginResult resutl = Report.Bll.BLLManager.AccountManager.CheckClientLoginStatus(account.VAccountID, true);
+                    CheckLoginResult loginResult = Report.Bll.BLLManager.AccountManager.CheckClientLoginStatus(account.VAccountID, true);
                     // Continues only when the account is online through single or enterprise
                     // login. Any other login result stops the download.
-                    if (resutl.ResultType != LoginResultType.SingleLoginOnline && resutl.ResultType != LoginResultType.EnterpriseLoginOnline)
+                    if (loginResult.ResultType != LoginResultType.SingleLoginOnline && loginResult.ResultType != LoginResultType.EnterpriseLoginOnline)
                         return;
                 }
                 else
@@ -1095,14 +1095,14 @@ namespace Report.MainReport.View
                     string uidFileName = reportFile.FileUuid + "." + reportFile.FileExtension;                 
 
                     //先查询是否存在在该路径
-                    string delFile = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, uidFileName);
+                    string filePath = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, uidFileName);
 
-                    if (System.IO.File.Exists(delFile))
+                    if (System.IO.File.Exists(filePath))
                     {
 
                         // If the report file exists, explorer opens with it highlighted. Otherwise
                         // only the report folder is opened.
-                        OpenDirectory(delFile);
+                        OpenDirectory(filePath);
                     }
                     else
                     {
@@ -1811,19 +1811,19 @@ namespace Report.MainReport.View
                 return;
 
             //1、趋势图表
-            DBKey Key = new DBKey();
-            Key.DBType = EDBType.AccountRpt;
-            Key.Key = d.AccountId.ToString();
+            DBKey accountKey = new DBKey();
+            accountKey.DBType = EDBType.AccountRpt;
+            accountKey.Key = d.AccountId.ToString();
             // The four trend charts share one key and one filter and load in parallel on the
             // thread pool.
-            ThreadPool.QueueUserWorkItem(o => MyAccountCost.LoadChartData(Key, d.DeviceType, d.StartDate, d.EndDate));
+            ThreadPool.QueueUserWorkItem(o => MyAccountCost.LoadChartData(accountKey, d.DeviceType, d.StartDate, d.EndDate));
 
             // 2、绘制展现趋势
-            ThreadPool.QueueUserWorkItem(o => MyAccountView.LoadChartData(Key, d.DeviceType, d.StartDate, d.EndDate));
+            ThreadPool.QueueUserWorkItem(o => MyAccountView.LoadChartData(accountKey, d.DeviceType, d.StartDate, d.EndDate));
             //3、绘制点击趋势
-            ThreadPool.QueueUserWorkItem(o => MyAccountClick.LoadChartData(Key, d.DeviceType, d.StartDate, d.EndDate));
+            ThreadPool.QueueUserWorkItem(o => MyAccountClick.LoadChartData(accountKey, d.DeviceType, d.StartDate, d.EndDate));
             //4、绘制点击率趋势
-            ThreadPool.QueueUserWorkItem(o => MyAccountCtr.LoadChartData(Key, d.DeviceType, d.StartDate, d.EndDate));
+            ThreadPool.QueueUserWorkItem(o => MyAccountCtr.LoadChartData(accountKey, d.DeviceType, d.StartDate, d.EndDate));
         }
 
 
@@ -1863,10 +1863,10 @@ namespace Report.MainReport.View
             try
             {
                 //关键词top
-                DBKey keyKey = new DBKey();
-                keyKey.DBType = EDBType.KeywordRpt;
-                keyKey.Key = d.AccountId.ToString();
-                ThreadPool.QueueUserWorkItem(o => MyKeywordTop.LoadDataSource(keyKey, d.DeviceType, d.StartDate, d.EndDate));
+                DBKey keywordKey = new DBKey();
+                keywordKey.DBType = EDBType.KeywordRpt;
+                keywordKey.Key = d.AccountId.ToString();
+                ThreadPool.QueueUserWorkItem(o => MyKeywordTop.LoadDataSource(keywordKey, d.DeviceType, d.StartDate, d.EndDate));
             }
             catch (Exception ex)
             {
@@ -1887,11 +1887,11 @@ namespace Report.MainReport.View
             try
             {
                 //搜索词消费top20
-                DBKey worKey = new DBKey();
-                worKey.DBType = EDBType.QuerywordRpt;
-                worKey.Key = d.AccountId.ToString();
+                DBKey querywordKey = new DBKey();
+                querywordKey.DBType = EDBType.QuerywordRpt;
+                querywordKey.Key = d.AccountId.ToString();
                 // The search-term chart asks for 20 entries.
-                ThreadPool.QueueUserWorkItem(o => MyQuerywordTop.LoadChartData(worKey, d.DeviceType, d.StartDate, d.EndDate, 20));
+                ThreadPool.QueueUserWorkItem(o => MyQuerywordTop.LoadChartData(querywordKey, d.DeviceType, d.StartDate, d.EndDate, 20));
             }
             catch (Exception ex)
             {

@@ -100,14 +100,14 @@ namespace Report.MainReport.Windows
                 {
                     var _list = _allAccount.ToList();
                     var _remove = new List<MoudleAccountViewModel>();
-                    foreach (var itme in aHadAcc)
+                    foreach (var hadItem in aHadAcc)
                     {
                         // Matching is by VAccountID, not by reference, because the caller's items
                         // and the models built above are different instances. A chosen account
                         // that is not in the automated list stays in the chosen list.
-                        var idel = _list.Find(d => d.VAccountID == itme.VAccountID);
-                        if (idel != null)
-                            _remove.Add(idel);
+                        var listed = _list.Find(d => d.VAccountID == hadItem.VAccountID);
+                        if (listed != null)
+                            _remove.Add(listed);
                     }
                     _list.RemoveAll(d => _remove.Contains(d));
                     // The filtered list replaces the collection object, so anything that held the

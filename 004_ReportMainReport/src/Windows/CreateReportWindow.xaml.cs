@@ -321,8 +321,8 @@ namespace Report.MainReport.Windows
 
             // An export is only attempted after an automatic or normal login success for the
             // account. Any other result returns without a message here.
-            var LoginMyCameraResult = Report.Bll.BLLManager.AccountManager.CheckClientLoginStatus(selectMoudleAccountViewModel.VAccountID, true);
-            if (LoginMyCameraResult.ResultType != Pro.PlatformShenma.LoginResultType.AutoSucess && LoginMyCameraResult.ResultType != Pro.PlatformShenma.LoginResultType.Sucess)
+            var loginResult = Report.Bll.BLLManager.AccountManager.CheckClientLoginStatus(selectMoudleAccountViewModel.VAccountID, true);
+            if (loginResult.ResultType != Pro.PlatformShenma.LoginResultType.AutoSucess && loginResult.ResultType != Pro.PlatformShenma.LoginResultType.Sucess)
             {
                 return;
             }

@@ -799,11 +799,11 @@ namespace Report.MainReport.View.BaseReportControls
                                     // Each child is cast with as and used directly, so only
                                     // RadioButtons may live in ProvinceAndCity. If neither is
                                     // checked, the report type keeps its previous value.
-                                    foreach (var obj1 in ProvinceAndCity.Children)
+                                    foreach (var placeChild in ProvinceAndCity.Children)
                                     {
-                                        RadioButton temp = obj1 as RadioButton;
-                                        var check1 = temp.IsChecked;
-                                        if (check1 != null && ((bool)check1))
+                                        RadioButton temp = placeChild as RadioButton;
+                                        var placeCheck = temp.IsChecked;
+                                        if (placeCheck != null && ((bool)placeCheck))
                                         {
                                             if (temp.Name.Equals("Province"))
                                             {
@@ -842,8 +842,8 @@ namespace Report.MainReport.View.BaseReportControls
                     var temp = visibleChild as RadioButton;
                     if (temp.Visibility == Visibility.Visible)
                     {
-                        var check1 = temp.IsChecked;
-                        if (check1 != null && (bool)check1)
+                        var check = temp.IsChecked;
+                        if (check != null && (bool)check)
                         {
                             switch (temp.Name)
                             {
@@ -883,8 +883,8 @@ namespace Report.MainReport.View.BaseReportControls
                     var temp = visibleChild as RadioButton;
                     if (temp.Visibility == Visibility.Visible)
                     {
-                        var check1 = temp.IsChecked;
-                        if (check1 != null && (bool)check1)
+                        var check = temp.IsChecked;
+                        if (check != null && (bool)check)
                         {
                             switch (temp.Name)
                             {
@@ -933,10 +933,10 @@ namespace Report.MainReport.View.BaseReportControls
             // Every panel is collapsed so the one made visible afterwards is the only one shown.
             foreach (var obj in BaseReportControls.Children)
             {
-                var obj1 = obj as UserControl;
-                if (obj1 != null)
+                var panel = obj as UserControl;
+                if (panel != null)
                 {
-                    obj1.Visibility = Visibility.Collapsed;
+                    panel.Visibility = Visibility.Collapsed;
                 }
             }
         }

@@ -642,17 +642,17 @@ namespace Report.MainReport.View.BaseReportControls
                     // AccountName and then AccountID, both in the chosen direction.
                     if (sortMemberPath == "VAccountInfo")
                     {
-                        var s = new SqlSort();
-                        s.ColumnName = Report.Model.ReportDB.TableColumn.ETemplate.AccountName;
-                        s.Order = order;
-                        s.TableName = MTemplate.TableName;
-                        sorts.Add(s);
+                        var nameSort = new SqlSort();
+                        nameSort.ColumnName = Report.Model.ReportDB.TableColumn.ETemplate.AccountName;
+                        nameSort.Order = order;
+                        nameSort.TableName = MTemplate.TableName;
+                        sorts.Add(nameSort);
 
-					    var s3 = new SqlSort();
-                        s3.ColumnName = Report.Model.ReportDB.TableColumn.ETemplate.AccountID;
-                        s3.Order = order;
-                        s3.TableName = MTemplate.TableName;
-                        sorts.Add(s3);
+					    var idSort = new SqlSort();
+                        idSort.ColumnName = Report.Model.ReportDB.TableColumn.ETemplate.AccountID;
+                        idSort.Order = order;
+                        idSort.TableName = MTemplate.TableName;
+                        sorts.Add(idSort);
                     }
                     else
                     {

@@ -210,13 +210,13 @@ namespace Report.MainReport.View.MinReport
                 }
                 // The current account is handed to the dialog as its existing selection. When none
                 // is set, null is passed.
-                ObservableCollection<MoudleAccountViewModel> result0 = null;
+                ObservableCollection<MoudleAccountViewModel> hadAccounts = null;
                 if (mAcc != null)
                 {
-                    result0 = new ObservableCollection<MoudleAccountViewModel>();
-                    result0.Add(mAcc);
+                    hadAccounts = new ObservableCollection<MoudleAccountViewModel>();
+                    hadAccounts.Add(mAcc);
                 }
-                var addWindow = new Windows.AddReport(result0, 1)
+                var addWindow = new Windows.AddReport(hadAccounts, 1)
                 {   //设置为模态窗体
                     Owner = Application.Current.MainWindow,
                     WindowStartupLocation = WindowStartupLocation.CenterOwner
@@ -240,10 +240,10 @@ namespace Report.MainReport.View.MinReport
                         StartRefreshTimer();
                     }
                     var dbKeyList = new List<DBKey>();
-                    foreach (var q0 in result)
+                    foreach (var account in result)
                     {
                         // One union key per chosen account, keyed by its account ID as text.
-                        var mDbKey = new DBKey { DBType = EDBType.AccountRpt, Key = q0.VAccountID.ToString() };
+                        var mDbKey = new DBKey { DBType = EDBType.AccountRpt, Key = account.VAccountID.ToString() };
                         dbKeyList.Add(mDbKey);
                     }
                     // LoadChartData is passed as the callback, so the chart is rebuilt once the
@@ -306,15 +306,15 @@ namespace Report.MainReport.View.MinReport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void DateComboxLeft_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            string mTitle = ""; if (dateComboxLeft.SelectedItem != null)
+            string title = ""; if (dateComboxLeft.SelectedItem != null)
             {
                 // The items in RDataTypeSource are expected to be CommonControlItem. Any other
                 // type makes item null, and the exception is not caught here.
                 var item = dateComboxLeft.SelectedItem as CommonControlItem;
                 leftDateType = (ERDateTypeEnum)item.Value;
-                mTitle = item.Text;
+                title = item.Text;
             }
-            Action_chart1(mTitle, leftDateType);
+            Action_chart1(title, leftDateType);
         }
         /// <summary>
         ///选择时间 事件
@@ -322,13 +322,13 @@ namespace Report.MainReport.View.MinReport
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void DateComboxRight_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            string mTitle = ""; if (dateComboxRight.SelectedItem != null)
+            string title = ""; if (dateComboxRight.SelectedItem != null)
             {
                 var item = dateComboxRight.SelectedItem as CommonControlItem;
                 rightDateType = (ERDateTypeEnum)item.Value;
-                mTitle = item.Text;
+                title = item.Text;
             }
-            Action_chart2(mTitle, rightDateType);
+            Action_chart2(title, rightDateType);
         }
         #endregion
 
@@ -423,13 +423,13 @@ namespace Report.MainReport.View.MinReport
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void Action_chart1(string mTitle, ERDateTypeEnum mType)
+        void Action_chart1(string aTitle, ERDateTypeEnum aType)
         {
             try
             {
                 // LoadChartData also runs on the timer's thread pool thread, so series changes are
                 // marshalled to the chart's dispatcher.
-                InvokeHelper.InvokeOnCheck(MinReportChart, () => SetSeriesData(leftSeries, mTitle, mType), DispatcherPriority.Normal);
+                InvokeHelper.InvokeOnCheck(MinReportChart, () => SetSeriesData(leftSeries, aTitle, aType), DispatcherPriority.Normal);
             }
             catch (Exception ex)
             {
@@ -437,14 +437,14 @@ namespace Report.MainReport.View.MinReport
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void Action_chart2(string mTitle, ERDateTypeEnum mType)
+        void Action_chart2(string aTitle, ERDateTypeEnum aType)
         {
             try
             {
 
                 // Same as the left series: the update is marshalled to the UI thread because
                 // callers may be on the timer thread.
-                InvokeHelper.InvokeOnCheck(this, () => SetSeriesData(rightSeries, mTitle, mType), DispatcherPriority.Normal);
+                InvokeHelper.InvokeOnCheck(this, () => SetSeriesData(rightSeries, aTitle, aType), DispatcherPriority.Normal);
             }
             catch (Exception ex)
             {
@@ -455,16 +455,16 @@ namespace Report.MainReport.View.MinReport
         /// <summary>
         /// 按维度 填充曲线数据
         /// </summary>
-        void SetSeriesData(LineSeries series, string mTitle, ERDateTypeEnum mType)
+        void SetSeriesData(LineSeries series, string aTitle, ERDateTypeEnum aType)
         {
             try
             {
-                series.Title = mTitle;
+                series.Title = aTitle;
                 // Values is replaced rather than refilled, because the measures differ in element
                 // type: long for clicks and impressions, double for cost, click rate and cost per
                 // click.
                 series.Values = null;
-                switch (mType)
+                switch (aType)
                 {
                     case ERDateTypeEnum.Click:
                         var clicks = new ChartValues<long>();
