@@ -130,7 +130,7 @@ namespace Report.MainReport.Windows
             mFileExtension = aFileExtension;
             mPermissionConfig = aPermissionConfig;
             ReportStatus = new VReportFileNew();
-            cbAccount.SelectedItemChanged += cbAccount_SelectionChanged_1;
+            cbAccount.SelectedItemChanged += cbAccount_SelectedItemChanged;
             initView();
             IsRadioButtonBInding();
         }
@@ -176,7 +176,7 @@ namespace Report.MainReport.Windows
 
         private void btn_cancel_Click(object sender, RoutedEventArgs e)
         {
-            Close_2();
+            CloseOnDispatcher();
         }
 
         /// <summary>
@@ -252,7 +252,7 @@ namespace Report.MainReport.Windows
             DatePicker_Custom.EndDate = DateTime.Now;
         }
 
-        private void cbAccount_SelectionChanged_1(long selectID)
+        private void cbAccount_SelectedItemChanged(long selectID)
         {
             if (cbAccount.SelectedItem != null)
             {
@@ -465,7 +465,7 @@ namespace Report.MainReport.Windows
 
             // The window is hidden, not closed, before the command starts. task_work closes it
             // once the export finishes, and Window_Closing then completes the command.
-            Hide_2();
+            HideOnDispatcher();
 
             //~ 开始执行任务队列
             RestartCommand(aDBKey, aMate);
@@ -945,7 +945,7 @@ namespace Report.MainReport.Windows
             Hide();
         }
 
-        private void Hide_2()
+        private void HideOnDispatcher()
         {
             try
             {
@@ -974,11 +974,11 @@ namespace Report.MainReport.Windows
             }
         }
 
-        private void Close_2()
+        private void CloseOnDispatcher()
         {
             try
             {
-                this.Dispatcher.Invoke(new Action(() => Close_1()), null);
+                this.Dispatcher.Invoke(new Action(() => CloseDispatched()), null);
             }
             catch (Exception ex)
             {
@@ -986,7 +986,7 @@ namespace Report.MainReport.Windows
             }
         }
 
-        private void Close_1()
+        private void CloseDispatched()
         {
             Close();
         }

@@ -249,7 +249,7 @@ namespace Report.MainReport.View.MinReport
                     // LoadChartData is passed as the callback, so the chart is rebuilt once the
                     // refreshed data has been stored.
                     ReportCommand.RefreshSingeReport(dbKeyList, EditDataSource, LoadChartData);
-                    InvokeHelper.Invoke(ImageAwesome_Spinner, Action_IA, DispatcherPriority.Normal);
+                    InvokeHelper.Invoke(ImageAwesome_Spinner, Action_ShowSpinner, DispatcherPriority.Normal);
                     //账户名
                     InvokeHelper.Invoke(this, () =>
                     {
@@ -314,7 +314,7 @@ namespace Report.MainReport.View.MinReport
                 leftDateType = (ERDateTypeEnum)item.Value;
                 title = item.Text;
             }
-            Action_chart1(title, leftDateType);
+            Action_LeftChart(title, leftDateType);
         }
         /// <summary>
         ///选择时间 事件
@@ -328,7 +328,7 @@ namespace Report.MainReport.View.MinReport
                 rightDateType = (ERDateTypeEnum)item.Value;
                 title = item.Text;
             }
-            Action_chart2(title, rightDateType);
+            Action_RightChart(title, rightDateType);
         }
         #endregion
 
@@ -423,7 +423,7 @@ namespace Report.MainReport.View.MinReport
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void Action_chart1(string aTitle, ERDateTypeEnum aType)
+        void Action_LeftChart(string aTitle, ERDateTypeEnum aType)
         {
             try
             {
@@ -437,7 +437,7 @@ namespace Report.MainReport.View.MinReport
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void Action_chart2(string aTitle, ERDateTypeEnum aType)
+        void Action_RightChart(string aTitle, ERDateTypeEnum aType)
         {
             try
             {
@@ -521,8 +521,8 @@ namespace Report.MainReport.View.MinReport
                 }
                 // Both series are refilled with the measure currently selected on each side, so a
                 // reload keeps the user's choice.
-                Action_chart1(Pro.Common.EnumExtensions.GetAttachBinderData(leftDateType), leftDateType);
-                Action_chart2(Pro.Common.EnumExtensions.GetAttachBinderData(rightDateType), rightDateType);
+                Action_LeftChart(Pro.Common.EnumExtensions.GetAttachBinderData(leftDateType), leftDateType);
+                Action_RightChart(Pro.Common.EnumExtensions.GetAttachBinderData(rightDateType), rightDateType);
 
                 List<string> _AxisLabels = new List<string>();
                 for (DateTime dt = start; dt <= end; dt = dt.AddMinutes(1))
@@ -545,13 +545,13 @@ namespace Report.MainReport.View.MinReport
             {
                 // This runs in finally so the spinner shown by EditAccount_Click is hidden on
                 // every path, including errors and empty data.
-                InvokeHelper.Invoke(ImageAwesome_Spinner, Action_IA1, DispatcherPriority.Normal);
+                InvokeHelper.Invoke(ImageAwesome_Spinner, Action_HideSpinner, DispatcherPriority.Normal);
             }
         }
 
         #region UI 操作
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void Action_IA()
+        void Action_ShowSpinner()
         {
             ImageAwesome_Spinner.Visibility = Visibility.Visible;
         }
@@ -572,7 +572,7 @@ namespace Report.MainReport.View.MinReport
             MinReportChart.ToolTip = "";
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void Action_IA1()
+        void Action_HideSpinner()
         {
             ImageAwesome_Spinner.Visibility = Visibility.Collapsed;
         }
