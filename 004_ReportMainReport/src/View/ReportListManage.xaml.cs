@@ -1048,7 +1048,7 @@ namespace Report.MainReport.View
         {
             try
             {
-                VReportFileNew vFile = reportFile as VReportFileNew;
+                VReportFileNew vFile = reportFile;
                 if (vFile != null)
                 {
                     #region 逻辑表删除
@@ -1370,7 +1370,7 @@ namespace Report.MainReport.View
                             // DataGrid's own SelectedItems.
                             if (viewModel.ProSelected == true)
                             {
-                                reportList.Add((VReportFileNew)viewModel);
+                                reportList.Add(viewModel);
                             }
                         }
 

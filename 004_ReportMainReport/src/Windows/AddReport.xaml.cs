@@ -93,7 +93,7 @@ namespace Report.MainReport.Windows
                         model.VAccountName = item.AccName;
                         model.VAccountID = item.AccID;
                         model.VOnlineStatus = item.ShenmaData.OnlineStatus;
-                        _allAccount.Add(model as MoudleAccountViewModel);
+                        _allAccount.Add(model);
                     }
                 }
                 if (aHadAcc != null && aHadAcc.Count > 0)

@@ -557,7 +557,7 @@ namespace Report.MainReport.View.BaseReportControls
             MAccountSelect selectAccount = null;
             if (brAccountList.SelectedItem != null)
             {
-                selectAccount = brAccountList.SelectedItem as MAccountSelect;
+                selectAccount = brAccountList.SelectedItem;
                 var check_result = BLLManager.AccountManager.CheckClientLoginStatus(selectAccount.AccounID,true);
                 // The check silently stops the view when the account is not logged in or already
                 // has a task running. No panel is changed and no download starts.
@@ -629,7 +629,7 @@ namespace Report.MainReport.View.BaseReportControls
                 // MAccountSelect ends the method without clearing anything.
                 if (brAccountList.SelectedItem != null)
                 {
-                    _currAccount = brAccountList.SelectedItem as MAccountSelect;
+                    _currAccount = brAccountList.SelectedItem;
                     if (_currAccount == null)
                     {
                         return;
