@@ -212,25 +212,22 @@ namespace Report.MainReport.Command
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void GetReportBody(TaskCommand d, ReportFileFilter e)
         {
-            var mCommand = d;
-            var reportFileFilter = e;
-
             //执行任务
             Parallel.Invoke(
                 //推广计划列表
                 () =>
                 {
-                    new PlanReportManage(mCommand).Download(reportFileFilter.StartDate, reportFileFilter.EndDate);
+                    new PlanReportManage(d).Download(e.StartDate, e.EndDate);
                 },
                 //关键词列表
                 () =>
                 {
-                    new KeywordReportManage(mCommand).Download(reportFileFilter.StartDate, reportFileFilter.EndDate);
+                    new KeywordReportManage(d).Download(e.StartDate, e.EndDate);
                 },
                 //搜索词概况
                 () =>
                 {
-                    new SumQuerywordReportManage(mCommand).Download(reportFileFilter.StartDate, reportFileFilter.EndDate);
+                    new SumQuerywordReportManage(d).Download(e.StartDate, e.EndDate);
                 }
             );
         }
@@ -496,8 +493,7 @@ namespace Report.MainReport.Command
 
                 // ShowDialog returns a nullable bool; only an explicit true starts the export, so
                 // Cancel and closing the dialog both return false.
-                var showResult = saveFileDialog.ShowDialog();
-                if (showResult == true)
+                if (saveFileDialog.ShowDialog() == true)
                 {
                     TaskProgressBar tpb = new TaskProgressBar(new TaskCommand(new DBKey() { DBType = EDBType.SQLite, Key = fileFilter.AccountId.ToString() }, "导出", DoExportReport));
                     // Argument order must match the indexes read in DoExportReport: key, titles,
@@ -1384,8 +1380,7 @@ namespace Report.MainReport.Command
                 saveFileDialog.Filter = "CSV文件(*.csv)|*.csv|所有文件(*.*)|*.*";
                 saveFileDialog.RestoreDirectory = true;
 
-                var showResult = saveFileDialog.ShowDialog();
-                if (showResult == true)
+                if (saveFileDialog.ShowDialog() == true)
                 {
                     TaskProgressBar tpb = new TaskProgressBar(new TaskCommand(new DBKey() { DBType = EDBType.SQLite, Key = aMacc.VAccountID.ToString() }, "分账户一页报告导出", Export));
                     tpb.ShowDialog(aTitle, saveFileDialog.FileName, aRptList);
@@ -1431,8 +1426,7 @@ namespace Report.MainReport.Command
                                 // truncated file.
                                 if (d.IsCancel)
                                     return;
-                                List<string> contendata = SameAccountGrid.GetContentData(t);
-                                ExportReport.SaveDataToCSV(contendata, _CsvWriter);
+                                ExportReport.SaveDataToCSV(SameAccountGrid.GetContentData(t), _CsvWriter);
                                 _CsvWriter.NextRecord();
 
                                 _TaskCurrentCount++;

@@ -259,7 +259,6 @@ namespace Report.MainReport.Utils
         /// </summary>
         public ActionResult DownLoadReport(TaskMate aTaskMate, DeviceType aDevice, DateTime aStartData, DateTime aEndData, bool needExceptAcc = true)
         {
-            ActionResult aReturn = new ActionResult();
             try
             {
                 if (_Command.IsCancel)

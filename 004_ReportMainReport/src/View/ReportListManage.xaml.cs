@@ -1551,9 +1551,7 @@ namespace Report.MainReport.View
         {
             try
             {
-                DependencyObject depObj = Mouse.DirectlyOver as DependencyObject;
-                UIElement element = depObj as UIElement;
-                return FindParent<T>(element);
+                return FindParent<T>(Mouse.DirectlyOver as UIElement);
             }
             catch (Exception ex)
             {

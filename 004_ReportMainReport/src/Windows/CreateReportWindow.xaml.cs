@@ -70,15 +70,11 @@ namespace Report.MainReport.Windows
         {
             add
             {
-                Action<TaskCommand, double, double, object> oldevent = repor_value_changed_event;
-                Action<TaskCommand, double, double, object> newevent = (Action<TaskCommand, double, double, object>)Delegate.Combine(oldevent, value);
-                repor_value_changed_event = newevent;
+                repor_value_changed_event = (Action<TaskCommand, double, double, object>)Delegate.Combine(repor_value_changed_event, value);
             }
             remove
             {
-                Action<TaskCommand, double, double, object> oldevent = repor_value_changed_event;
-                Action<TaskCommand, double, double, object> newevent = (Action<TaskCommand, double, double, object>)Delegate.Remove(oldevent, value);
-                repor_value_changed_event = newevent;
+                repor_value_changed_event = (Action<TaskCommand, double, double, object>)Delegate.Remove(repor_value_changed_event, value);
             }
         }
 
@@ -87,15 +83,11 @@ namespace Report.MainReport.Windows
         {
             add
             {
-                Action<TaskCommand, bool> oldevent = add_file_finished_event;
-                Action<TaskCommand, bool> newevent = (Action<TaskCommand, bool>)Delegate.Combine(oldevent, value);
-                add_file_finished_event = newevent;
+                add_file_finished_event = (Action<TaskCommand, bool>)Delegate.Combine(add_file_finished_event, value);
             }
             remove
             {
-                Action<TaskCommand, bool> oldevent = add_file_finished_event;
-                Action<TaskCommand, bool> newevent = (Action<TaskCommand, bool>)Delegate.Remove(oldevent, value);
-                add_file_finished_event = newevent;
+                add_file_finished_event = (Action<TaskCommand, bool>)Delegate.Remove(add_file_finished_event, value);
             }
         }
 
@@ -104,15 +96,11 @@ namespace Report.MainReport.Windows
         {
             add
             {
-                Action<MReportFile> oldevent = add_file_event;
-                Action<MReportFile> newevent = (Action<MReportFile>)Delegate.Combine(oldevent, value);
-                add_file_event = newevent;
+                add_file_event = (Action<MReportFile>)Delegate.Combine(add_file_event, value);
             }
             remove
             {
-                Action<MReportFile> oldevent = add_file_event;
-                Action<MReportFile> newevent = (Action<MReportFile>)Delegate.Remove(oldevent, value);
-                add_file_event = newevent;
+                add_file_event = (Action<MReportFile>)Delegate.Remove(add_file_event, value);
             }
         }
 

@@ -146,8 +146,7 @@ namespace Report.MainReport.View.BaseReportControls
                 if (ownerCenterControl != null)
                 {
                     // A null parameter queues a clear, not a load.
-                    LIFOTaskState state = new LIFOTaskState(null);
-                    mAddLoadTask.AddTask(state);
+                    mAddLoadTask.AddTask(new LIFOTaskState(null));
                 }
             }
             catch (Exception e)
@@ -168,13 +167,11 @@ namespace Report.MainReport.View.BaseReportControls
                 {
                     if (akey == null)
                     {
-                        LIFOTaskState state = new LIFOTaskState(null);
-                        mAddLoadTask.AddTask(state);
+                        mAddLoadTask.AddTask(new LIFOTaskState(null));
                     }
                     else
                     {
-                        LIFOTaskState state = new LIFOTaskState(new object[] { akey });
-                        mAddLoadTask.AddTask(state);
+                        mAddLoadTask.AddTask(new LIFOTaskState(new object[] { akey }));
                     }
                 }
             }
@@ -737,13 +734,11 @@ namespace Report.MainReport.View.BaseReportControls
                     // and EndDate are selected.
                     if (filter.StartDate.ToShortDateString().Equals(DateTime.Now.ToShortDateString()))
                     {
-                        SqlWhere swhere = BLLFactory.Template.GetWhereEqual(ESqlConnectionSign.And, Report.Model.ReportDB.TableColumn.ETemplate.RDate, DateTime.Now.Date);
-                        wheres.Add(swhere);
+                        wheres.Add(BLLFactory.Template.GetWhereEqual(ESqlConnectionSign.And, Report.Model.ReportDB.TableColumn.ETemplate.RDate, DateTime.Now.Date));
                     }
                     else
                     {
-                        SqlWhere swhere = BLLFactory.Template.GetWhereBetweenAnd(ESqlConnectionSign.And, Report.Model.ReportDB.TableColumn.ETemplate.RDate, filter.StartDate, filter.EndDate);
-                        wheres.Add(swhere);
+                        wheres.Add(BLLFactory.Template.GetWhereBetweenAnd(ESqlConnectionSign.And, Report.Model.ReportDB.TableColumn.ETemplate.RDate, filter.StartDate, filter.EndDate));
                     }
 
                     ToDisplayCenter(key);

@@ -243,8 +243,7 @@ namespace Report.MainReport.View.MinReport
                     foreach (var account in result)
                     {
                         // One union key per chosen account, keyed by its account ID as text.
-                        var mDbKey = new DBKey { DBType = EDBType.AccountRpt, Key = account.VAccountID.ToString() };
-                        dbKeyList.Add(mDbKey);
+                        dbKeyList.Add(new DBKey { DBType = EDBType.AccountRpt, Key = account.VAccountID.ToString() });
                     }
                     // LoadChartData is passed as the callback, so the chart is rebuilt once the
                     // refreshed data has been stored.
