@@ -182,7 +182,7 @@ namespace Report.MainReport.Utils
                         // Steps with an ordinal below 3 get a 10-point span and later steps a
                         // 20-point span. The value set here becomes the maximum for the step being
                         // entered.
-                        if ((int)beforeStep < 3)
+                        if (beforeStep < DownloadReportValueStep.CreateFile)
                             _CreateBeforeBvalue = 10.0;
                         else
                             _CreateBeforeBvalue = 20.0;
@@ -204,7 +204,7 @@ namespace Report.MainReport.Utils
                     SetReportValue(_ModelCreateBValue, _CreateBValue, createReport);
 
                     //[0--10]
-                    if ((int)beforeStep < 2)//下载的这一步							
+                    if (beforeStep < DownloadReportValueStep.CreateData)//下载的这一步							
                     {
                         //先走到本步骤一半的距离
                         var tStep = (_CreateBeforeBvalue - _ModelCreateBeforeSubValue) / 2;

@@ -918,12 +918,12 @@ namespace Report.MainReport.View
                     // status column of the grid shows.
                     if (e)
                     {
-                        reportFile.FileStatus = 3;
+                        reportFile.FileStatus = (int)ReportFileState.Success;
                         reportFile.Remark = "生成成功";
                     }
                     else
                     {
-                        reportFile.FileStatus = 4;
+                        reportFile.FileStatus = (int)ReportFileState.Fail;
                         reportFile.Remark = "生成失败";
                     }
                 }
