@@ -275,7 +275,7 @@ namespace Report.MainReport.Config
           };
       }
       /// <summary>
-      /// Campaign-level setup. The grid shows only Name and Cost, while Click, Cpc and Inviwes are
+      /// Campaign-level setup. The grid shows only Name and Cost, while Click, Cpc and Impression are
       /// listed only under ReportColumns.
       /// </summary>
       public class Plan
@@ -332,7 +332,7 @@ namespace Report.MainReport.Config
       }
       /// <summary>
       /// Ad-group setup. The grid shows the group name and Cost, while ReportColumns adds Click, Cpc
-      /// and Inviwes.
+      /// and Impression.
       /// </summary>
       public class Group
       {
@@ -389,7 +389,7 @@ namespace Report.MainReport.Config
           };
       }
         /// <summary>
-        /// Creative-level setup, laid out the same way as Account: name, cost, clicks and Inviwes
+        /// Creative-level setup, laid out the same way as Account: name, cost, clicks and impressions
         /// in the grid, with Cpc added in ReportColumns.
         /// </summary>
         public class Template

@@ -101,7 +101,7 @@ namespace Report.MainReport.Utils
                     return isRun;
                 }
                 ActionResult actionRet = CreateReport(aTaskMate, aComm);
-                // Setting Finish stops the progress loop, and the wait lets its last tick end before
+                // Setting Complate stops the progress loop, and the wait lets its last tick end before
                 // the bar is forced to its final value below. Otherwise the loop could overwrite
                 // that value.
                 _BeforeReportValueStep = DownloadReportValueStep.Complate;
@@ -159,7 +159,7 @@ namespace Report.MainReport.Utils
                 int beforeSubStep = 0;
 
                 // The loop polls the step field set by Create and CreateReport every 100 ms. It
-                // ends only when the step becomes Finish, or when the command is cancelled or
+                // ends only when the step becomes Complate, or when the command is cancelled or
                 // completed.
                 while (_BeforeReportValueStep != DownloadReportValueStep.Complate)
                 {
@@ -187,7 +187,7 @@ namespace Report.MainReport.Utils
                         else
                             _CreateBeforeBvalue = 20.0;
 
-                        // The base offset on the bar is the step ordinal times 10. Model gets an
+                        // The base offset on the bar is the step ordinal times 10. SaveData gets an
                         // extra 10, so with its ordinal it starts 10 points further on than its
                         // ordinal alone gives.
                         beforeSubStep = ((int)beforeStep) * 10;
@@ -454,8 +454,8 @@ namespace Report.MainReport.Utils
                 }
                 if (aTaskMate.TaskStatusCallback != null) aTaskMate.TaskStatusCallback(aTaskMate);
                 #endregion
-                // Entering the Model step here switches the progress loop to the save step, which
-                // reads the real saved-step values. Create later overrides this with Finish.
+                // Entering the SaveData step here switches the progress loop to the save step, which
+                // reads the real saved-step values. Create later overrides this with Complate.
                 _BeforeReportValueStep = DownloadReportValueStep.SaveData;
             } 
         }

@@ -807,7 +807,7 @@ namespace Report.MainReport.Windows
 
                 //~ 更新界面
                 ReportStatus.Copy(aTaskMate.ReportFileInfo);
-                // The status is marked Completed before the close is dispatched. That way
+                // The status is marked End before the close is dispatched. That way
                 // Window_Closing completes the command with the stored result instead of
                 // prompting.
                 mTaskStatus = ETaskStatus.End;
@@ -823,7 +823,7 @@ namespace Report.MainReport.Windows
                 ReportLog.Report.Print.Error(e);
                 // An exception marks the command as cancelled and, unless it already completed,
                 // completes it as failed, which releases the single-export lock. The finally block
-                // still sets Completed, so a later close will not prompt.
+                // still sets End, so a later close will not prompt.
                 cmd.IsCancel = true;
                 if (!mCommand.IsComplate)
                     mCommand.Complate(false, null);

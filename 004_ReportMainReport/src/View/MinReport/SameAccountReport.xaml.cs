@@ -28,7 +28,7 @@ namespace Report.MainReport.View.MinReport
 {
     #region 单个账户
     /// <summary>
-    /// SameReport.xaml 的交互逻辑
+    /// SameAccountReport.xaml 的交互逻辑
     /// </summary>
     public partial class SameAccountReport : UserControl
     {
