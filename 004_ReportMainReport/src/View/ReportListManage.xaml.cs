@@ -637,8 +637,8 @@ namespace Report.MainReport.View
             // The filter text shows the report type, device and date range as
             // yyyy-MM-dd~yyyy-MM-dd, for example 2000-01-01~2000-01-07.
             string filterText = string.Format("报表类型：{0}，设备：{1}，时间：{2}",
-                EnumExtensions.GetAttachBinderData(d.ReportType),
-                EnumExtensions.GetAttachBinderData(d.DeviceType),
+                d.ReportType.GetAttachBinderData(),
+                d.DeviceType.GetAttachBinderData(),
                 d.StartDate.ToString("yyyy-MM-dd") + "~" + d.EndDate.ToString("yyyy-MM-dd"));
             FileFilter.FilterTextContext = filterText;
             FileFilter.FilterTextVisibility = Visibility.Visible;
@@ -1307,7 +1307,7 @@ namespace Report.MainReport.View
                     dataList = reportFileList.Where(m => m.FileUuid == id).ToList();
                     // FileUuid is expected to be unique. If several rows share it, only the first
                     // is acted on.
-                    if (dataList != null && Enumerable.Count<VReportFileNew>(dataList) > 0)
+                    if (dataList != null && dataList.Count() > 0)
                     {
                         reportVM = dataList[0];
                     }

@@ -520,8 +520,8 @@ namespace Report.MainReport.View.MinReport
                 }
                 // Both series are refilled with the measure currently selected on each side, so a
                 // reload keeps the user's choice.
-                Action_LeftChart(Pro.Common.EnumExtensions.GetAttachBinderData(leftDateType), leftDateType);
-                Action_RightChart(Pro.Common.EnumExtensions.GetAttachBinderData(rightDateType), rightDateType);
+                Action_LeftChart(leftDateType.GetAttachBinderData(), leftDateType);
+                Action_RightChart(rightDateType.GetAttachBinderData(), rightDateType);
 
                 List<string> _AxisLabels = new List<string>();
                 for (DateTime dt = start; dt <= end; dt = dt.AddMinutes(1))
