@@ -193,15 +193,15 @@ namespace Report.MainReport.Command
         /// 获取右侧日期区间的数据
         /// </summary>
         /// <param name="aAccountId"></param>
-        /// <param name="aDate"></param>
-        /// <param name="aDate2"></param>
+        /// <param name="aStartDate"></param>
+        /// <param name="aEndDate"></param>
         /// <returns></returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static AccountSevenCost GetRBanner(long aAccountId, DateTime aDate, DateTime aDate2, TaskCommand aTaskCommand)
+        private static AccountSevenCost GetRBanner(long aAccountId, DateTime aStartDate, DateTime aEndDate, TaskCommand aTaskCommand)
         {
             try
             {
-                return BAccountRpt.GetAccountReportFromDateRange(new DBKey() { DBType = EDBType.SQLite, Key = aAccountId.ToString() }, aDate, aDate2, aTaskCommand);
+                return BAccountRpt.GetAccountReportFromDateRange(new DBKey() { DBType = EDBType.SQLite, Key = aAccountId.ToString() }, aStartDate, aEndDate, aTaskCommand);
             }
             catch (Exception ex)
             {
