@@ -193,15 +193,15 @@ namespace Report.MainReport.Command
         /// 获取右侧日期区间的数据
         /// </summary>
         /// <param name="aAccountId"></param>
-        /// <param name="aDate"></param>
-        /// <param name="aDate2"></param>
+        /// <param name="aStartDate"></param>
+        /// <param name="aEndDate"></param>
         /// <returns></returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static AccountSevenCost GetRBanner(long aAccountId, DateTime aDate, DateTime aDate2, TaskCommand aTaskCommand)
+        private static AccountSevenCost GetRBanner(long aAccountId, DateTime aStartDate, DateTime aEndDate, TaskCommand aTaskCommand)
         {
             try
             {
-                return BAccountRpt.GetAccountReportFromDateRange(new DBKey() { DBType = EDBType.SQLite, Key = aAccountId.ToString() }, aDate, aDate2, aTaskCommand);
+                return BAccountRpt.GetAccountReportFromDateRange(new DBKey() { DBType = EDBType.SQLite, Key = aAccountId.ToString() }, aStartDate, aEndDate, aTaskCommand);
             }
             catch (Exception ex)
             {
@@ -212,25 +212,22 @@ namespace Report.MainReport.Command
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void GetReportBody(TaskCommand d, ReportFileFilter e)
         {
-            var mCommand = d;
-            var reportFileFilter = e;
-
             //执行任务
             Parallel.Invoke(
                 //推广计划列表
                 () =>
                 {
-                    new PlanReportManage(mCommand).Download(reportFileFilter.StartDate, reportFileFilter.EndDate);
+                    new PlanReportManage(d).Download(e.StartDate, e.EndDate);
                 },
                 //关键词列表
                 () =>
                 {
-                    new KeywordReportManage(mCommand).Download(reportFileFilter.StartDate, reportFileFilter.EndDate);
+                    new KeywordReportManage(d).Download(e.StartDate, e.EndDate);
                 },
                 //搜索词概况
                 () =>
                 {
-                    new SumQuerywordReportManage(mCommand).Download(reportFileFilter.StartDate, reportFileFilter.EndDate);
+                    new SumQuerywordReportManage(d).Download(e.StartDate, e.EndDate);
                 }
             );
         }
@@ -496,8 +493,7 @@ namespace Report.MainReport.Command
 
                 // ShowDialog returns a nullable bool; only an explicit true starts the export, so
                 // Cancel and closing the dialog both return false.
-                var showResult = saveFileDialog.ShowDialog();
-                if (showResult == true)
+                if (saveFileDialog.ShowDialog() == true)
                 {
                     TaskProgressBar tpb = new TaskProgressBar(new TaskCommand(new DBKey() { DBType = EDBType.SQLite, Key = fileFilter.AccountId.ToString() }, "导出", DoExportReport));
                     // Argument order must match the indexes read in DoExportReport: key, titles,
@@ -1255,10 +1251,10 @@ namespace Report.MainReport.Command
             {
                 // Start and end are both the current moment; MinAccountReportManage decides what
                 // range this yields.
-                DateTime aData = DateTime.Now;
+                DateTime bDate = DateTime.Now;
                 DateTime eDate = DateTime.Now;
 
-                rptList = new MinAccountReportManage(d).Download(aData, eDate);
+                rptList = new MinAccountReportManage(d).Download(bDate, eDate);
             }
             catch (Exception ex)
             {
@@ -1297,13 +1293,13 @@ namespace Report.MainReport.Command
 
             try
             {
-                DateTime aData = DateTime.Now;
+                DateTime bDate = DateTime.Now;
                 DateTime eDate = DateTime.Now;
 
                 //执行Task
                 Parallel.ForEach(listkey, key =>
                 {
-                    var rptList = new MinAccountReportManage(new TaskCommand(key, string.Empty, null)).Download(aData, eDate);
+                    var rptList = new MinAccountReportManage(new TaskCommand(key, string.Empty, null)).Download(bDate, eDate);
                     // The dictionary key is the account id parsed from the DBKey string; two keys
                     // with the same Key text overwrite each other, the later writer winning.
                     _rptList[MyConvert.ToLong(key.Key)] = rptList;
@@ -1384,8 +1380,7 @@ namespace Report.MainReport.Command
                 saveFileDialog.Filter = "CSV文件(*.csv)|*.csv|所有文件(*.*)|*.*";
                 saveFileDialog.RestoreDirectory = true;
 
-                var showResult = saveFileDialog.ShowDialog();
-                if (showResult == true)
+                if (saveFileDialog.ShowDialog() == true)
                 {
                     TaskProgressBar tpb = new TaskProgressBar(new TaskCommand(new DBKey() { DBType = EDBType.SQLite, Key = aMacc.VAccountID.ToString() }, "分账户一页报告导出", Export));
                     tpb.ShowDialog(aTitle, saveFileDialog.FileName, aRptList);
@@ -1431,8 +1426,7 @@ namespace Report.MainReport.Command
                                 // truncated file.
                                 if (d.IsCancel)
                                     return;
-                                List<string> contendata = SameAccountGrid.GetContentData(t);
-                                ExportReport.SaveDataToCSV(contendata, _CsvWriter);
+                                ExportReport.SaveDataToCSV(SameAccountGrid.GetContentData(t), _CsvWriter);
                                 _CsvWriter.NextRecord();
 
                                 _TaskCurrentCount++;

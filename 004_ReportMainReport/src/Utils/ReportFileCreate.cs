@@ -101,7 +101,7 @@ namespace Report.MainReport.Utils
                     return isRun;
                 }
                 ActionResult actionRet = CreateReport(aTaskMate, aComm);
-                // Setting Finish stops the progress loop, and the wait lets its last tick end before
+                // Setting Complate stops the progress loop, and the wait lets its last tick end before
                 // the bar is forced to its final value below. Otherwise the loop could overwrite
                 // that value.
                 _BeforeReportValueStep = DownloadReportValueStep.Complate;
@@ -159,7 +159,7 @@ namespace Report.MainReport.Utils
                 int beforeSubStep = 0;
 
                 // The loop polls the step field set by Create and CreateReport every 100 ms. It
-                // ends only when the step becomes Finish, or when the command is cancelled or
+                // ends only when the step becomes Complate, or when the command is cancelled or
                 // completed.
                 while (_BeforeReportValueStep != DownloadReportValueStep.Complate)
                 {
@@ -182,12 +182,12 @@ namespace Report.MainReport.Utils
                         // Steps with an ordinal below 3 get a 10-point span and later steps a
                         // 20-point span. The value set here becomes the maximum for the step being
                         // entered.
-                        if ((int)beforeStep < 3)
+                        if (beforeStep < DownloadReportValueStep.CreateFile)
                             _CreateBeforeBvalue = 10.0;
                         else
                             _CreateBeforeBvalue = 20.0;
 
-                        // The base offset on the bar is the step ordinal times 10. Model gets an
+                        // The base offset on the bar is the step ordinal times 10. SaveData gets an
                         // extra 10, so with its ordinal it starts 10 points further on than its
                         // ordinal alone gives.
                         beforeSubStep = ((int)beforeStep) * 10;
@@ -204,7 +204,7 @@ namespace Report.MainReport.Utils
                     SetReportValue(_ModelCreateBValue, _CreateBValue, createReport);
 
                     //[0--10]
-                    if ((int)beforeStep < 2)//下载的这一步							
+                    if (beforeStep < DownloadReportValueStep.CreateData)//下载的这一步							
                     {
                         //先走到本步骤一半的距离
                         var tStep = (_CreateBeforeBvalue - _ModelCreateBeforeSubValue) / 2;
@@ -259,7 +259,6 @@ namespace Report.MainReport.Utils
         /// </summary>
         public ActionResult DownLoadReport(TaskMate aTaskMate, DeviceType aDevice, DateTime aStartData, DateTime aEndData, bool needExceptAcc = true)
         {
-            ActionResult aReturn = new ActionResult();
             try
             {
                 if (_Command.IsCancel)
@@ -398,21 +397,21 @@ namespace Report.MainReport.Utils
                         aReturn = new ActionResult() { Status = ResultStatus.Fail, ErrorMessage = "主动停止" };
                         return aReturn;
                     }
-                    SqlWhere here1 = new SqlWhere()
+                    SqlWhere uuidWhere = new SqlWhere()
                     {
                         ColumnName = MReportTask.Column_TaskUuid,
                         Search = ESqlSearchSign.Equal,
                         Connection = ESqlConnectionSign.And,
                         Value = aTaskMate.TaskUuid
                     };
-                    BReportTask.Update(tDbKey, new List<SqlWhere>() { here1 }, new List<MReportTask>() { sTask }, new string[] { MReportTask.Column_TaskStatus });
+                    BReportTask.Update(tDbKey, new List<SqlWhere>() { uuidWhere }, new List<MReportTask>() { sTask }, new string[] { MReportTask.Column_TaskStatus });
                 }
                 else
                 {
                     aTaskMate.TaskState = ReportTaskState.Fail;
                     aTaskMate.ReportFileInfo = null;
                     aTaskMate.TaskRemark = aReturn.ErrorMessage;
-                    MReportTask err2 = new MReportTask()
+                    MReportTask failTask = new MReportTask()
                     {
                         TaskUuid = aTaskMate.TaskUuid,
                         TaskStatus = (int)ReportTaskState.Fail,
@@ -420,7 +419,7 @@ namespace Report.MainReport.Utils
                     };
                     // On failure, the update is filtered by task UUID and writes only the status
                     // and the remark.
-                    SqlWhere here2 = new SqlWhere()
+                    SqlWhere uuidWhere = new SqlWhere()
                     {
                         ColumnName = MReportTask.Column_TaskUuid,
                         Search = ESqlSearchSign.Equal,
@@ -429,8 +428,8 @@ namespace Report.MainReport.Utils
                     };
                     BReportTask.Update(
                                            tDbKey,
-                                           new List<SqlWhere>() { here2 },
-                                           new List<MReportTask>() { err2 },
+                                           new List<SqlWhere>() { uuidWhere },
+                                           new List<MReportTask>() { failTask },
                                            new string[] { MReportTask.Column_TaskStatus, MReportTask.Column_Remark });
                 }
                 return aReturn;
@@ -455,8 +454,8 @@ namespace Report.MainReport.Utils
                 }
                 if (aTaskMate.TaskStatusCallback != null) aTaskMate.TaskStatusCallback(aTaskMate);
                 #endregion
-                // Entering the Model step here switches the progress loop to the save step, which
-                // reads the real saved-step values. Create later overrides this with Finish.
+                // Entering the SaveData step here switches the progress loop to the save step, which
+                // reads the real saved-step values. Create later overrides this with Complate.
                 _BeforeReportValueStep = DownloadReportValueStep.SaveData;
             } 
         }

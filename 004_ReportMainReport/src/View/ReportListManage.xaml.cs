@@ -283,8 +283,8 @@ namespace Report.MainReport.View
         /// <summary>
         /// 账户选择下拉框处理
         /// </summary>
-        /// <param name="d"></param>
-        private void Gailan_AccountSelect_SelectedItemChanged(long d)
+        /// <param name="aAccountID"></param>
+        private void Gailan_AccountSelect_SelectedItemChanged(long aAccountID)
         {
             try
             {
@@ -295,7 +295,7 @@ namespace Report.MainReport.View
 
                     // First throws if no account matches the selected id, and the catch below logs
                     // that case. The null check after it does not cover it.
-                    this.gailanAccount = accountList.First(d2 => d2.VAccountID == Gailan_AccountSelect.SelectedItem.AccounID);
+                    this.gailanAccount = accountList.First(d => d.VAccountID == Gailan_AccountSelect.SelectedItem.AccounID);
                     if (this.gailanAccount == null)
                         return;
 
@@ -359,14 +359,14 @@ namespace Report.MainReport.View
         /// <summary>
         /// 执行下载
         /// </summary>
-        /// <param name="d"></param>
-        private void StartDownLoadReport(long d)
+        /// <param name="aAccountID"></param>
+        private void StartDownLoadReport(long aAccountID)
         {
             try
             {
                 if (cbAccountList.SelectedItem != null)
                 {
-                    manageAccount = accountList.First(d2 => d2.VAccountID == cbAccountList.SelectedItem.AccounID);
+                    manageAccount = accountList.First(d => d.VAccountID == cbAccountList.SelectedItem.AccounID);
                     if (manageAccount == null)
                         return;
 
@@ -504,10 +504,10 @@ namespace Report.MainReport.View
                 {
                     account = accountList.First(d => d.VAccountID == Gailan_AccountSelect.SelectedItem.AccounID);
                     //如果不是离线就需要检测是否登录
-                    CheckLoginResult resutl = Report.Bll.BLLManager.AccountManager.CheckClientLoginStatus(account.VAccountID, true);
+                    CheckLoginResult loginResult = Report.Bll.BLLManager.AccountManager.CheckClientLoginStatus(account.VAccountID, true);
                     // Continues only when the account is online through single or enterprise
                     // login. Any other login result stops the download.
-                    if (resutl.ResultType != LoginResultType.SingleLoginOnline && resutl.ResultType != LoginResultType.EnterpriseLoginOnline)
+                    if (loginResult.ResultType != LoginResultType.SingleLoginOnline && loginResult.ResultType != LoginResultType.EnterpriseLoginOnline)
                         return;
                 }
                 else
@@ -637,8 +637,8 @@ namespace Report.MainReport.View
             // The filter text shows the report type, device and date range as
             // yyyy-MM-dd~yyyy-MM-dd, for example 2000-01-01~2000-01-07.
             string filterText = string.Format("报表类型：{0}，设备：{1}，时间：{2}",
-                EnumExtensions.GetAttachBinderData(d.ReportType),
-                EnumExtensions.GetAttachBinderData(d.DeviceType),
+                d.ReportType.GetAttachBinderData(),
+                d.DeviceType.GetAttachBinderData(),
                 d.StartDate.ToString("yyyy-MM-dd") + "~" + d.EndDate.ToString("yyyy-MM-dd"));
             FileFilter.FilterTextContext = filterText;
             FileFilter.FilterTextVisibility = Visibility.Visible;
@@ -918,12 +918,12 @@ namespace Report.MainReport.View
                     // status column of the grid shows.
                     if (e)
                     {
-                        reportFile.FileStatus = 3;
+                        reportFile.FileStatus = (int)ReportFileState.Success;
                         reportFile.Remark = "生成成功";
                     }
                     else
                     {
-                        reportFile.FileStatus = 4;
+                        reportFile.FileStatus = (int)ReportFileState.Fail;
                         reportFile.Remark = "生成失败";
                     }
                 }
@@ -1048,7 +1048,7 @@ namespace Report.MainReport.View
         {
             try
             {
-                VReportFileNew vFile = reportFile as VReportFileNew;
+                VReportFileNew vFile = reportFile;
                 if (vFile != null)
                 {
                     #region 逻辑表删除
@@ -1095,14 +1095,14 @@ namespace Report.MainReport.View
                     string uidFileName = reportFile.FileUuid + "." + reportFile.FileExtension;                 
 
                     //先查询是否存在在该路径
-                    string delFile = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, uidFileName);
+                    string filePath = System.IO.Path.Combine(BGlobalConfig.ReportFileFolder, uidFileName);
 
-                    if (System.IO.File.Exists(delFile))
+                    if (System.IO.File.Exists(filePath))
                     {
 
                         // If the report file exists, explorer opens with it highlighted. Otherwise
                         // only the report folder is opened.
-                        OpenDirectory(delFile);
+                        OpenDirectory(filePath);
                     }
                     else
                     {
@@ -1307,7 +1307,7 @@ namespace Report.MainReport.View
                     dataList = reportFileList.Where(m => m.FileUuid == id).ToList();
                     // FileUuid is expected to be unique. If several rows share it, only the first
                     // is acted on.
-                    if (dataList != null && Enumerable.Count<VReportFileNew>(dataList) > 0)
+                    if (dataList != null && dataList.Count() > 0)
                     {
                         reportVM = dataList[0];
                     }
@@ -1370,7 +1370,7 @@ namespace Report.MainReport.View
                             // DataGrid's own SelectedItems.
                             if (viewModel.ProSelected == true)
                             {
-                                reportList.Add((VReportFileNew)viewModel);
+                                reportList.Add(viewModel);
                             }
                         }
 
@@ -1551,9 +1551,7 @@ namespace Report.MainReport.View
         {
             try
             {
-                DependencyObject depObj = Mouse.DirectlyOver as DependencyObject;
-                UIElement element = depObj as UIElement;
-                return FindParent<T>(element);
+                return FindParent<T>(Mouse.DirectlyOver as UIElement);
             }
             catch (Exception ex)
             {
@@ -1811,19 +1809,19 @@ namespace Report.MainReport.View
                 return;
 
             //1、趋势图表
-            DBKey Key = new DBKey();
-            Key.DBType = EDBType.AccountRpt;
-            Key.Key = d.AccountId.ToString();
+            DBKey accountKey = new DBKey();
+            accountKey.DBType = EDBType.AccountRpt;
+            accountKey.Key = d.AccountId.ToString();
             // The four trend charts share one key and one filter and load in parallel on the
             // thread pool.
-            ThreadPool.QueueUserWorkItem(o => MyAccountCost.LoadChartData(Key, d.DeviceType, d.StartDate, d.EndDate));
+            ThreadPool.QueueUserWorkItem(o => MyAccountCost.LoadChartData(accountKey, d.DeviceType, d.StartDate, d.EndDate));
 
             // 2、绘制展现趋势
-            ThreadPool.QueueUserWorkItem(o => MyAccountView.LoadChartData(Key, d.DeviceType, d.StartDate, d.EndDate));
+            ThreadPool.QueueUserWorkItem(o => MyAccountView.LoadChartData(accountKey, d.DeviceType, d.StartDate, d.EndDate));
             //3、绘制点击趋势
-            ThreadPool.QueueUserWorkItem(o => MyAccountClick.LoadChartData(Key, d.DeviceType, d.StartDate, d.EndDate));
+            ThreadPool.QueueUserWorkItem(o => MyAccountClick.LoadChartData(accountKey, d.DeviceType, d.StartDate, d.EndDate));
             //4、绘制点击率趋势
-            ThreadPool.QueueUserWorkItem(o => MyAccountCtr.LoadChartData(Key, d.DeviceType, d.StartDate, d.EndDate));
+            ThreadPool.QueueUserWorkItem(o => MyAccountCtr.LoadChartData(accountKey, d.DeviceType, d.StartDate, d.EndDate));
         }
 
 
@@ -1863,10 +1861,10 @@ namespace Report.MainReport.View
             try
             {
                 //关键词top
-                DBKey keyKey = new DBKey();
-                keyKey.DBType = EDBType.KeywordRpt;
-                keyKey.Key = d.AccountId.ToString();
-                ThreadPool.QueueUserWorkItem(o => MyKeywordTop.LoadDataSource(keyKey, d.DeviceType, d.StartDate, d.EndDate));
+                DBKey keywordKey = new DBKey();
+                keywordKey.DBType = EDBType.KeywordRpt;
+                keywordKey.Key = d.AccountId.ToString();
+                ThreadPool.QueueUserWorkItem(o => MyKeywordTop.LoadDataSource(keywordKey, d.DeviceType, d.StartDate, d.EndDate));
             }
             catch (Exception ex)
             {
@@ -1887,11 +1885,11 @@ namespace Report.MainReport.View
             try
             {
                 //搜索词消费top20
-                DBKey worKey = new DBKey();
-                worKey.DBType = EDBType.QuerywordRpt;
-                worKey.Key = d.AccountId.ToString();
+                DBKey querywordKey = new DBKey();
+                querywordKey.DBType = EDBType.QuerywordRpt;
+                querywordKey.Key = d.AccountId.ToString();
                 // The search-term chart asks for 20 entries.
-                ThreadPool.QueueUserWorkItem(o => MyQuerywordTop.LoadChartData(worKey, d.DeviceType, d.StartDate, d.EndDate, 20));
+                ThreadPool.QueueUserWorkItem(o => MyQuerywordTop.LoadChartData(querywordKey, d.DeviceType, d.StartDate, d.EndDate, 20));
             }
             catch (Exception ex)
             {

@@ -70,15 +70,11 @@ namespace Report.MainReport.Windows
         {
             add
             {
-                Action<TaskCommand, double, double, object> oldevent = repor_value_changed_event;
-                Action<TaskCommand, double, double, object> newevent = (Action<TaskCommand, double, double, object>)Delegate.Combine(oldevent, value);
-                repor_value_changed_event = newevent;
+                repor_value_changed_event = (Action<TaskCommand, double, double, object>)Delegate.Combine(repor_value_changed_event, value);
             }
             remove
             {
-                Action<TaskCommand, double, double, object> oldevent = repor_value_changed_event;
-                Action<TaskCommand, double, double, object> newevent = (Action<TaskCommand, double, double, object>)Delegate.Remove(oldevent, value);
-                repor_value_changed_event = newevent;
+                repor_value_changed_event = (Action<TaskCommand, double, double, object>)Delegate.Remove(repor_value_changed_event, value);
             }
         }
 
@@ -87,15 +83,11 @@ namespace Report.MainReport.Windows
         {
             add
             {
-                Action<TaskCommand, bool> oldevent = add_file_finished_event;
-                Action<TaskCommand, bool> newevent = (Action<TaskCommand, bool>)Delegate.Combine(oldevent, value);
-                add_file_finished_event = newevent;
+                add_file_finished_event = (Action<TaskCommand, bool>)Delegate.Combine(add_file_finished_event, value);
             }
             remove
             {
-                Action<TaskCommand, bool> oldevent = add_file_finished_event;
-                Action<TaskCommand, bool> newevent = (Action<TaskCommand, bool>)Delegate.Remove(oldevent, value);
-                add_file_finished_event = newevent;
+                add_file_finished_event = (Action<TaskCommand, bool>)Delegate.Remove(add_file_finished_event, value);
             }
         }
 
@@ -104,15 +96,11 @@ namespace Report.MainReport.Windows
         {
             add
             {
-                Action<MReportFile> oldevent = add_file_event;
-                Action<MReportFile> newevent = (Action<MReportFile>)Delegate.Combine(oldevent, value);
-                add_file_event = newevent;
+                add_file_event = (Action<MReportFile>)Delegate.Combine(add_file_event, value);
             }
             remove
             {
-                Action<MReportFile> oldevent = add_file_event;
-                Action<MReportFile> newevent = (Action<MReportFile>)Delegate.Remove(oldevent, value);
-                add_file_event = newevent;
+                add_file_event = (Action<MReportFile>)Delegate.Remove(add_file_event, value);
             }
         }
 
@@ -130,7 +118,7 @@ namespace Report.MainReport.Windows
             mFileExtension = aFileExtension;
             mPermissionConfig = aPermissionConfig;
             ReportStatus = new VReportFileNew();
-            cbAccount.SelectedItemChanged += cbAccount_SelectionChanged_1;
+            cbAccount.SelectedItemChanged += cbAccount_SelectedItemChanged;
             initView();
             IsRadioButtonBInding();
         }
@@ -176,7 +164,7 @@ namespace Report.MainReport.Windows
 
         private void btn_cancel_Click(object sender, RoutedEventArgs e)
         {
-            Close_2();
+            CloseOnDispatcher();
         }
 
         /// <summary>
@@ -252,7 +240,7 @@ namespace Report.MainReport.Windows
             DatePicker_Custom.EndDate = DateTime.Now;
         }
 
-        private void cbAccount_SelectionChanged_1(long selectID)
+        private void cbAccount_SelectedItemChanged(long selectID)
         {
             if (cbAccount.SelectedItem != null)
             {
@@ -321,8 +309,8 @@ namespace Report.MainReport.Windows
 
             // An export is only attempted after an automatic or normal login success for the
             // account. Any other result returns without a message here.
-            var LoginMyCameraResult = Report.Bll.BLLManager.AccountManager.CheckClientLoginStatus(selectMoudleAccountViewModel.VAccountID, true);
-            if (LoginMyCameraResult.ResultType != Pro.PlatformShenma.LoginResultType.AutoSucess && LoginMyCameraResult.ResultType != Pro.PlatformShenma.LoginResultType.Sucess)
+            var loginResult = Report.Bll.BLLManager.AccountManager.CheckClientLoginStatus(selectMoudleAccountViewModel.VAccountID, true);
+            if (loginResult.ResultType != Pro.PlatformShenma.LoginResultType.AutoSucess && loginResult.ResultType != Pro.PlatformShenma.LoginResultType.Sucess)
             {
                 return;
             }
@@ -465,7 +453,7 @@ namespace Report.MainReport.Windows
 
             // The window is hidden, not closed, before the command starts. task_work closes it
             // once the export finishes, and Window_Closing then completes the command.
-            Hide_2();
+            HideOnDispatcher();
 
             //~ 开始执行任务队列
             RestartCommand(aDBKey, aMate);
@@ -819,7 +807,7 @@ namespace Report.MainReport.Windows
 
                 //~ 更新界面
                 ReportStatus.Copy(aTaskMate.ReportFileInfo);
-                // The status is marked Completed before the close is dispatched. That way
+                // The status is marked End before the close is dispatched. That way
                 // Window_Closing completes the command with the stored result instead of
                 // prompting.
                 mTaskStatus = ETaskStatus.End;
@@ -835,7 +823,7 @@ namespace Report.MainReport.Windows
                 ReportLog.Report.Print.Error(e);
                 // An exception marks the command as cancelled and, unless it already completed,
                 // completes it as failed, which releases the single-export lock. The finally block
-                // still sets Completed, so a later close will not prompt.
+                // still sets End, so a later close will not prompt.
                 cmd.IsCancel = true;
                 if (!mCommand.IsComplate)
                     mCommand.Complate(false, null);
@@ -945,7 +933,7 @@ namespace Report.MainReport.Windows
             Hide();
         }
 
-        private void Hide_2()
+        private void HideOnDispatcher()
         {
             try
             {
@@ -974,11 +962,11 @@ namespace Report.MainReport.Windows
             }
         }
 
-        private void Close_2()
+        private void CloseOnDispatcher()
         {
             try
             {
-                this.Dispatcher.Invoke(new Action(() => Close_1()), null);
+                this.Dispatcher.Invoke(new Action(() => CloseDispatched()), null);
             }
             catch (Exception ex)
             {
@@ -986,7 +974,7 @@ namespace Report.MainReport.Windows
             }
         }
 
-        private void Close_1()
+        private void CloseDispatched()
         {
             Close();
         }
