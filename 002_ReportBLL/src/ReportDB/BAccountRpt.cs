@@ -89,8 +89,8 @@ namespace Report.Bll.ReportDB
                         int topX = -1;
                         int x = topX;
                         int y = topX;
-                        if (dicpost.TryGetValue(((MAccountRpt)xm).ID, out topX)) x = topX;
-                        if (dicpost.TryGetValue(((MAccountRpt)ym).ID, out topX)) y = topX;
+                        if (dicpost.TryGetValue(xm.ID, out topX)) x = topX;
+                        if (dicpost.TryGetValue(ym.ID, out topX)) y = topX;
                         if (x > y) return 1;
                         if (x < y) return -1;
                         return 0;
@@ -230,7 +230,7 @@ namespace Report.Bll.ReportDB
                             // fields.
                             ReaderToModel(reader, tmodel, null);
                             vmodel.CopyNew(tmodel);
-                            ((MAccountRpt)vmodel).AccountName = fileFilter.AccountName;
+                            vmodel.AccountName = fileFilter.AccountName;
                             // Every row gets the whole filter range as its display label, because
                             // these rows are aggregates over that range.
                             vmodel.VDataRange = fileFilter.StartDate.ToShortDateString() + "到" + fileFilter.EndDate.ToShortDateString();
@@ -345,7 +345,7 @@ namespace Report.Bll.ReportDB
                                 tmodel.RCost = MyConvert.ToDouble(t);
                             }
                             vmodel.CopyNew(tmodel);
-                            ((MAccountRpt)vmodel).AccountName = fileFilter.AccountName;
+                            vmodel.AccountName = fileFilter.AccountName;
                             // A row without a date is labelled with today's date.
                             if (tmodel.RDate == default(DateTime))
                             {

@@ -5,7 +5,6 @@ using Report.BLL.Report;
 using Report.Bll.BLLManager;
 using Report.Bll.Log;
 using Report.Bll.ReportDB;
-using Report.DataInterface.Basic;
 using Report.Model.Common;
 using Report.Model.CommEnum;
 using Report.Model.ReportDB;
@@ -135,8 +134,8 @@ namespace Report.Bll.ReportDownload
             try
             {
                 // A null condition list passes no filter to the delete command.
-                var cmd = BLLFactory.AccountRpt.GetDeleteCommand(dbconn, (List<SqlWhere>)null);
-                ((IBasic)BLLFactory.AccountRpt).ExecuteNonQuery(cmd);
+                var cmd = BLLFactory.AccountRpt.GetDeleteCommand(dbconn, null);
+                BLLFactory.AccountRpt.ExecuteNonQuery(cmd);
             }
             catch (Exception ex)
             {
@@ -155,7 +154,7 @@ namespace Report.Bll.ReportDownload
                 SqlWhere whe = BLLFactory.AccountRpt.GetWhereEqual(ESqlConnectionSign.And, "RDate", MyConvert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd"), ""));
                 lwhere.Add(whe);
                 var cmd = BLLFactory.AccountRpt.GetDeleteCommand(dbconn, lwhere);
-                ((IBasic)BLLFactory.AccountRpt).ExecuteNonQuery(cmd);
+                BLLFactory.AccountRpt.ExecuteNonQuery(cmd);
             }
             catch (Exception ex)
             {
@@ -313,7 +312,7 @@ namespace Report.Bll.ReportDownload
                     if (sumdata != null)
                     {
                         BLLFactory.AccountRpt.SetParameter(dbcmd, sumdata);
-                        ((IBasic)BLLFactory.AccountRpt).ExecuteNonQuery(dbcmd);
+                        BLLFactory.AccountRpt.ExecuteNonQuery(dbcmd);
                     }
                 }
             }

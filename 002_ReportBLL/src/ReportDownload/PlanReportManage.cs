@@ -45,9 +45,9 @@ namespace Report.Bll.ReportDownload
         /// <param name="aComm">线程进度条界面</param>
         public PlanReportManage(TaskCommand aComm)
         {
-            // The CSV delimiter is the text of the EnumDescription.Plan enum value, and both
+            // The CSV delimiter is EnumDescription.Plan, and both
             // reader methods use it.
-            Separator = EnumDescription.Plan.ToString();
+            Separator = EnumDescription.Plan;
             Encode = Encoding.UTF8;
             _Comm = aComm;
             _Header = BLLManager.AuthHeaderFactory.GetAuthHeaderByID(aComm.Key.Key);
@@ -392,7 +392,7 @@ namespace Report.Bll.ReportDownload
                                     // CPC is recomputed from the summed values, for example a cost
                                     // of 12.5 over 5 clicks gives 2.5. An average of the per-row
                                     // CPCs would not be used.
-                                    m.RCpc = (double)m.RCost / m.RClick;
+                                    m.RCpc = m.RCost / m.RClick;
                                 }
 
                                 //真正保存的数据

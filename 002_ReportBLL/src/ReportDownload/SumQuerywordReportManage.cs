@@ -6,7 +6,6 @@ namespace Report.Bll.ReportDownload
     using Report.BLL.Report;
     using Report.Bll.BLLManager;
     using Report.Bll.Log;
-    using Report.DataInterface.Basic;
     using Report.DataSqlite;
     using Report.Model;
     using Report.Model.Common;
@@ -245,7 +244,7 @@ namespace Report.Bll.ReportDownload
             try
             {
                 var lCmmd = BLLFactory.SumQueryword.GetDeleteCommand(_Conn, null);
-                ((IBasic)BLLFactory.SumQueryword).ExecuteNonQuery(lCmmd);
+                BLLFactory.SumQueryword.ExecuteNonQuery(lCmmd);
             }
             catch (Exception ex)
             {
@@ -376,7 +375,7 @@ namespace Report.Bll.ReportDownload
                             {
                                 BLLFactory.SumQueryword.SetParameter(
                                     lCmmd, lMSumQueryword);
-                                ((IBasic)BLLFactory.SumQueryword).ExecuteNonQuery(lCmmd);
+                                BLLFactory.SumQueryword.ExecuteNonQuery(lCmmd);
                             }
                         }
                         #endregion
@@ -449,7 +448,7 @@ namespace Report.Bll.ReportDownload
                 {
                     // Cost per click is the cost divided by clicks, kept as a double. For example,
                     // a cost of 12.5 over 5 clicks gives 2.5.
-                    lModel.RCpc = ((double)lModel.RCost / lModel.RClick);
+                    lModel.RCpc = (lModel.RCost / lModel.RClick);
                 }
                 return lModel;
             }

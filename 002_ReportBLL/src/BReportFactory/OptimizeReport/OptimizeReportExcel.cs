@@ -399,7 +399,7 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                         }
 
                         double d1 = BCommon.GetDoubleValue(iCost_PC, 2);
-                        double d2 = BCommon.GetDoubleValue((double)iCtr_PC, 4);
+                        double d2 = BCommon.GetDoubleValue(iCtr_PC, 4);
 
                         aBExcelHelper.SetTableValue("点击花费趋势", iRow1, "A", aDate);
                         aBExcelHelper.SetTableValue("点击花费趋势", iRow1, "B", d1);
