@@ -726,8 +726,7 @@ namespace Report.Bll.ReportDB
                     // result set throws and is logged, which leaves the model partly filled.
                     foreach (SqlColumn column in aColumns)
                     {
-                        Object o = null;
-                         o =  aReader[column.ColumnName];
+                        Object o = aReader[column.ColumnName];
                         switch (column.ColumnName)
                         {
                             case "ID":

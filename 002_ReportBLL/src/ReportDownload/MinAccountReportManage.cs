@@ -67,10 +67,8 @@ namespace Report.Bll.ReportDownload
         {
             try
             {
-                DateTime eDate = aEnddate;
-                DateTime sDate = aStartdate;
                 Dictionary<DateTime, DateTime> diDate = new Dictionary<DateTime, DateTime>();
-                diDate[sDate] = eDate;
+                diDate[aStartdate] = aEnddate;
                 return Download(diDate);
             }
             catch (Exception ex)

@@ -138,8 +138,7 @@ namespace Report.Bll.ReportDownload
                     // The loop variables are copied into locals before the lambda captures them.
                     // Each Parallel.Invoke call holds a single action, so the ranges are fetched
                     // one after another.
-                    Action[] tasks = new Action[] { () => DownloadPlan(_StartDate, _EndDate) };
-                    Parallel.Invoke(tasks);
+                    Parallel.Invoke(() => DownloadPlan(_StartDate, _EndDate));
                 }
                 MReportDay mReportDay = new MReportDay();
                 // Today's date is recorded with DeviceType 1 even when the requested range does
