@@ -130,35 +130,35 @@ namespace Report.Bll.ReportDownload
                 lDicdate[lStartDate] = lEndDate;
                 Dictionary<DateTime, DateTime> lDic =
                 new Dictionary<DateTime, DateTime>();
-                foreach (var ltem in lDicdate)
+                foreach (var lItem in lDicdate)
                 {
                     // A range longer than 30 days is cut into consecutive windows of at most 30
                     // days, each starting 30 days after the previous one. For example, a span from
                     // day 0 to day 73 gives day 0 to 29, day 30 to 59 and day 60 to 73. The last
                     // window is clipped to the requested end date.
-                    if ((ltem.Value.Date - ltem.Key.Date).Days > 30)
+                    if ((lItem.Value.Date - lItem.Key.Date).Days > 30)
                     {
-                        DateTime time = ltem.Key;
+                        DateTime time = lItem.Key;
                         // Adding one day makes the end date itself still start a window. This
                         // matters when the final window would be a single day.
-                        while (time < ltem.Value.AddDays(1))
+                        while (time < lItem.Value.AddDays(1))
                         {
                             // The window end is start plus 29, so each window holds 30 calendar
                             // days inclusive.
-                            if (time.AddDays(29) < ltem.Value)
+                            if (time.AddDays(29) < lItem.Value)
                             {
                                 lDic[time] = time.AddDays(29);
                             }
                             else
                             {
-                                lDic[time] = ltem.Value;
+                                lDic[time] = lItem.Value;
                             }
                             time = time.AddDays(30);
                         }
                     }
                     else
                     {
-                        lDic[ltem.Key] = ltem.Value;
+                        lDic[lItem.Key] = lItem.Value;
                     }
                 }
                 if (lDic != null && lDic.Count > 0)
@@ -289,7 +289,7 @@ namespace Report.Bll.ReportDownload
                     {
                         // The response body is treated as a path to a local CSV file, which is
                         // read with UTF-8 encoding.
-                        CsvReader(lResultReport.body.ToString(), aStartDate, aEndDate);
+                        ReadCsvFile(lResultReport.body.ToString(), aStartDate, aEndDate);
                     }
                 }
                 else
@@ -321,7 +321,7 @@ namespace Report.Bll.ReportDownload
         /// <param name="aStartDate"></param>
         /// <param name="aEndDate"></param>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		void CsvReader(string aFilePath, DateTime aStartDate, DateTime aEndDate)
+		void ReadCsvFile(string aFilePath, DateTime aStartDate, DateTime aEndDate)
         {
 			try
             {
