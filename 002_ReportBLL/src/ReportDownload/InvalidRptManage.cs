@@ -39,7 +39,7 @@ namespace Report.Bll.ReportDownload
         /// <summary>
         /// ApiHeader管理
         /// </summary>
-        ApiHeader MyaApiHeader;
+        ApiHeader MyApiHeader;
 
         /// <summary>
         /// 数据库连接
@@ -76,7 +76,7 @@ namespace Report.Bll.ReportDownload
         {
             MyTaskCommand = aComm;
 
-            MyaApiHeader = BLLManager.AuthHeaderFactory.GetAuthHeaderByID(aComm.Key.Key);
+            MyApiHeader = BLLManager.AuthHeaderFactory.GetAuthHeaderByID(aComm.Key.Key);
             _DBKey = new DBKey();
             _DBKey.DBType = Model.CommEnum.EDBType.InvalidClickRpt;
             _DBKey.Key = aComm.Key.Key;
@@ -272,7 +272,7 @@ namespace Report.Bll.ReportDownload
             {
                 // Without an auth header for this key nothing is requested, but the finally block
                 // still advances progress.
-                if (MyaApiHeader == null)
+                if (MyApiHeader == null)
                 {
                     return;
                 }
@@ -295,7 +295,7 @@ namespace Report.Bll.ReportDownload
 
                 BReportHelper _BReport = new BReportHelper();
                 // On success the body is treated as the path of the downloaded CSV file.
-                ApiResult<object> _Result = _BReport.DownloadCustom(MyTaskCommand, MyaApiHeader, _ReportRequest);
+                ApiResult<object> _Result = _BReport.DownloadCustom(MyTaskCommand, MyApiHeader, _ReportRequest);
 
                 if (_Result.status == Jwsem.shenmaapi.ResultStatus.Success)
                 {
@@ -511,18 +511,18 @@ namespace Report.Bll.ReportDownload
         /// <summary>
         /// 读取一行数据
         /// </summary>
-        /// <param name="textReaderPublic"></param>
+        /// <param name="aCsvReader"></param>
         /// <returns></returns>
-        private MInvalidClick GetModel(CsvReader textReaderPublic)
+        private MInvalidClick GetModel(CsvReader aCsvReader)
         {
             try
             {
                 // Columns are read by position: date, total clicks, invalid clicks, invalid cost.
                 // The header names are not consulted.
-                string RDate = textReaderPublic.GetField<string>(0); //日期
-                long Clicks = textReaderPublic.GetField<long>(1); //总点击次数
-                long InvalidClicks = textReaderPublic.GetField<long>(2); //无效点击次数
-                double InvalidCost = textReaderPublic.GetField<double>(3); //无效花费
+                string RDate = aCsvReader.GetField<string>(0); //日期
+                long Clicks = aCsvReader.GetField<long>(1); //总点击次数
+                long InvalidClicks = aCsvReader.GetField<long>(2); //无效点击次数
+                double InvalidCost = aCsvReader.GetField<double>(3); //无效花费
 
                 MInvalidClick _Mode = new MInvalidClick()
                 {
@@ -567,21 +567,21 @@ namespace Report.Bll.ReportDownload
                 //用于保存所有缺失的日期段（以列表形式）
                 List<DateTime> missingDateRanges = new List<DateTime>();
 
-                DateTime Tar = aStartDate.Date;
-                DateTime Tar2 = new DateTime(Tar.Year, Tar.Month, Tar.Day);
-                DateTime Tar3 = aEndDate.Date;
-                DateTime Tar4 = new DateTime(Tar3.Year, Tar3.Month, Tar3.Day);
+                DateTime startDay = aStartDate.Date;
+                DateTime firstDate = new DateTime(startDay.Year, startDay.Month, startDay.Day);
+                DateTime endDay = aEndDate.Date;
+                DateTime lastDate = new DateTime(endDay.Year, endDay.Month, endDay.Day);
 
 
-                DateTime Tar5 = Tar2;
+                DateTime refetchAfter = firstDate;
 
-                // With aDays 0, Tar5 stays at the start date and every day is checked against the
+                // With aDays 0, refetchAfter stays at the start date and every day is checked against the
                 // database. With aDays N, days after today minus N count as missing even when rows
                 // exist.
                 if (aDays != 0)
                 {
-                    Tar5 = DateTime.Now.Date.AddDays(-aDays).Date;
-                    Tar5 = new DateTime(Tar5.Year, Tar5.Month, Tar5.Day);
+                    refetchAfter = DateTime.Now.Date.AddDays(-aDays).Date;
+                    refetchAfter = new DateTime(refetchAfter.Year, refetchAfter.Month, refetchAfter.Day);
                 }
 
                 Dictionary<DateTime, DateTime> _SDic = new Dictionary<DateTime, DateTime>();
@@ -609,23 +609,23 @@ namespace Report.Bll.ReportDownload
                 }
 
                 //正序遍历每一天
-                for (DateTime endDate = Tar2; endDate <= Tar4; endDate = endDate.AddDays(1))
+                for (DateTime day = firstDate; day <= lastDate; day = day.AddDays(1))
                 {
                     //开始时间
                     DateTime startDate;
 
                     //是否存在指定日期段中某天
-                    if (!_SDic.TryGetValue(endDate.Date, out startDate))
+                    if (!_SDic.TryGetValue(day.Date, out startDate))
                     {
-                        if (aDays != 0 && endDate > Tar5)
+                        if (aDays != 0 && day > refetchAfter)
                         {
-                            missingDateRanges.Add(endDate);
+                            missingDateRanges.Add(day);
                         }
                         else
                         {
-                            if (!_EDic.TryGetValue(endDate.Date, out startDate))
+                            if (!_EDic.TryGetValue(day.Date, out startDate))
                             {
-                                missingDateRanges.Add(endDate);
+                                missingDateRanges.Add(day);
                             }
                         }
                     }
