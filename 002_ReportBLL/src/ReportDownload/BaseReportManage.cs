@@ -57,7 +57,7 @@ namespace Report.Bll.ReportDownload
         }
 
         /// <summary>读取CSV文件的一行 (null drops the row).</summary>
-        protected abstract TModel Read(CsvReader a);
+        protected abstract TModel Read(CsvReader aReader);
 
         /// <summary>Conditions that pick this download's rows out of the table (none: all of them).</summary>
         protected virtual List<SqlWhere> Scope()
@@ -190,9 +190,9 @@ namespace Report.Bll.ReportDownload
         /// <summary>
         /// 从csv文件中读取数据，保存到表中。
         /// </summary>
-        private void Save(string a)
+        private void Save(string aFilePath)
         {
-            using (var sr = new StreamReader(a, Encoding.UTF8))
+            using (var sr = new StreamReader(aFilePath, Encoding.UTF8))
             using (var reader = new CsvReader(sr))
             {
                 reader.Configuration.Delimiter = ",";

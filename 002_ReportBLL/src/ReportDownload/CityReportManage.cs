@@ -16,20 +16,20 @@ namespace Report.Bll.ReportDownload
         }
 
         // date, accountId, account, planId, plan, region, cityId, city, impressions, clicks, cost, ctr, cpc
-        protected override MCityReport Read(CsvReader a)
+        protected override MCityReport Read(CsvReader aReader)
         {
             MCityReport m = new MCityReport();
-            m.RDate = MyConvert.ToDateTime(a.GetField<string>(0), "");
-            m.PlanID = a.GetField<long>(3);
-            m.PlanName = a.GetField<string>(4);
-            m.ProvinceName = a.GetField<string>(5);
-            m.CityID = a.GetField<long>(6);
-            m.CityName = a.GetField<string>(7);
-            m.RImpression = a.GetField<long>(8);
-            m.RClick = a.GetField<long>(9);
-            m.RCost = a.GetField<double>(10);
+            m.RDate = MyConvert.ToDateTime(aReader.GetField<string>(0), "");
+            m.PlanID = aReader.GetField<long>(3);
+            m.PlanName = aReader.GetField<string>(4);
+            m.ProvinceName = aReader.GetField<string>(5);
+            m.CityID = aReader.GetField<long>(6);
+            m.CityName = aReader.GetField<string>(7);
+            m.RImpression = aReader.GetField<long>(8);
+            m.RClick = aReader.GetField<long>(9);
+            m.RCost = aReader.GetField<double>(10);
             m.RCtr = Ctr(m.RClick, m.RImpression);
-            m.RCpc = a.GetField<double>(12);
+            m.RCpc = aReader.GetField<double>(12);
             return m;
         }
     }

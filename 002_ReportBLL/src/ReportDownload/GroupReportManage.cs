@@ -16,19 +16,19 @@ namespace Report.Bll.ReportDownload
         }
 
         // date, accountId, account, planId, plan, groupId, group, impressions, clicks, cost, ctr, cpc
-        protected override MGroup Read(CsvReader a)
+        protected override MGroup Read(CsvReader aReader)
         {
             MGroup m = new MGroup();
-            m.RDate = MyConvert.ToDateTime(a.GetField<string>(0), "");
-            m.PlanID = a.GetField<long>(3);
-            m.PlanName = a.GetField<string>(4);
-            m.GroupID = a.GetField<long>(5);
-            m.GroupName = a.GetField<string>(6);
-            m.RImpression = a.GetField<long>(7);
-            m.RClick = a.GetField<long>(8);
-            m.RCost = a.GetField<double>(9);
+            m.RDate = MyConvert.ToDateTime(aReader.GetField<string>(0), "");
+            m.PlanID = aReader.GetField<long>(3);
+            m.PlanName = aReader.GetField<string>(4);
+            m.GroupID = aReader.GetField<long>(5);
+            m.GroupName = aReader.GetField<string>(6);
+            m.RImpression = aReader.GetField<long>(7);
+            m.RClick = aReader.GetField<long>(8);
+            m.RCost = aReader.GetField<double>(9);
             m.RCtr = Ctr(m.RClick, m.RImpression);
-            m.RCpc = a.GetField<double>(11);
+            m.RCpc = aReader.GetField<double>(11);
             return m;
         }
     }

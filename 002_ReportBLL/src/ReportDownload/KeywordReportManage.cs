@@ -17,21 +17,21 @@ namespace Report.Bll.ReportDownload
         }
 
         // date, accountId, account, planId, plan, groupId, group, keywordId, keyword, impressions, clicks, cost, ctr, cpc
-        protected override MKeyword Read(CsvReader a)
+        protected override MKeyword Read(CsvReader aReader)
         {
             MKeyword m = new MKeyword();
-            m.RDate = MyConvert.ToDateTime(a.GetField<string>(0), "");
-            m.PlanID = a.GetField<long>(3);
-            m.PlanName = a.GetField<string>(4);
-            m.GroupID = a.GetField<long>(5);
-            m.GroupName = a.GetField<string>(6);
-            m.KeywordID = a.GetField<long>(7);
-            m.KeywordName = a.GetField<string>(8);
-            m.RImpression = a.GetField<long>(9);
-            m.RClick = a.GetField<long>(10);
-            m.RCost = a.GetField<double>(11);
+            m.RDate = MyConvert.ToDateTime(aReader.GetField<string>(0), "");
+            m.PlanID = aReader.GetField<long>(3);
+            m.PlanName = aReader.GetField<string>(4);
+            m.GroupID = aReader.GetField<long>(5);
+            m.GroupName = aReader.GetField<string>(6);
+            m.KeywordID = aReader.GetField<long>(7);
+            m.KeywordName = aReader.GetField<string>(8);
+            m.RImpression = aReader.GetField<long>(9);
+            m.RClick = aReader.GetField<long>(10);
+            m.RCost = aReader.GetField<double>(11);
             m.RCtr = Ctr(m.RClick, m.RImpression);
-            m.RCpc = a.GetField<double>(13);
+            m.RCpc = aReader.GetField<double>(13);
             return m;
         }
     }

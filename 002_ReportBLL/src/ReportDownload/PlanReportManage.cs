@@ -264,13 +264,13 @@ namespace Report.Bll.ReportDownload
         /// <summary>
         /// 从csv文件中读取计划信息，保存到MPlan。
         /// </summary>
-        /// <param name="a"></param>
-        private void ConvertToPlanModel(string a)
+        /// <param name="aFilePath"></param>
+        private void ConvertToPlanModel(string aFilePath)
         {
             try
             {
                 if (_Comm.IsCancel || _Comm.IsComplate) return;
-                using (var sr = new StreamReader(a, Encode))
+                using (var sr = new StreamReader(aFilePath, Encode))
                 using (var reader = new CsvReader(sr))
                 {
                     if (_Comm.IsCancel || _Comm.IsComplate) return;
@@ -312,13 +312,13 @@ namespace Report.Bll.ReportDownload
         /// <summary>
         /// 从csv文件中读取今天的计划信息，按计划合并后保存到MPlan。
         /// </summary>
-        /// <param name="a"></param>
-        private void ConvertToPlanTodayModel(string a)
+        /// <param name="aFilePath"></param>
+        private void ConvertToPlanTodayModel(string aFilePath)
         {
             try
             {
                 if (_Comm.IsCancel || _Comm.IsComplate) return;
-                using (var sr = new StreamReader(a, Encode))
+                using (var sr = new StreamReader(aFilePath, Encode))
                 using (var reader = new CsvReader(sr))
                 {
                     if (_Comm.IsCancel || _Comm.IsComplate) return;
@@ -414,21 +414,21 @@ namespace Report.Bll.ReportDownload
         /// <summary>
         /// 读取CSV数据。
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="aReader"></param>
         /// <returns></returns>
-        private MPlan ReadPlan(CsvReader a)
+        private MPlan ReadPlan(CsvReader aReader)
         {
             try
             {
                 MPlan m = new MPlan();
                 // Fields are read by position: 0 is the date, 3 to 7 are the campaign ID, name,
                 // impressions, clicks and cost, and 9 is CPC. Columns 1, 2 and 8 are not read.
-                m.RDate = MyConvert.ToDateTime(a.GetField<string>(0), "");
-                m.PlanID = a.GetField<long>(3);
-                m.PlanName = a.GetField<string>(4);
-                m.RImpression = a.GetField<long>(5);
-                m.RClick = a.GetField<long>(6);
-                m.RCost = a.GetField<double>(7);
+                m.RDate = MyConvert.ToDateTime(aReader.GetField<string>(0), "");
+                m.PlanID = aReader.GetField<long>(3);
+                m.PlanName = aReader.GetField<string>(4);
+                m.RImpression = aReader.GetField<long>(5);
+                m.RClick = aReader.GetField<long>(6);
+                m.RCost = aReader.GetField<double>(7);
                 //CTR=点击数/展示量。比如：146/30= 4.8667%，那么在数据库中，记录4.8667*10000=48667。
                 if (m.RClick == 0 || m.RImpression == 0)
                 {
@@ -440,7 +440,7 @@ namespace Report.Bll.ReportDownload
                 }
                 // For rows saved one by one, CPC comes straight from the file, while CTR is
                 // computed above.
-                m.RCpc = a.GetField<double>(9);
+                m.RCpc = aReader.GetField<double>(9);
                 return m;
             }
             catch (Exception ex)

@@ -18,26 +18,26 @@ namespace Report.Bll.ReportDownload
 
         // date, accountId, account, planId, plan, groupId, group, creativeId, creative, keywordId, keyword, searchTerm,
         // matchType, impressions, clicks, cost, ctr, cpc
-        protected override MQueryword Read(CsvReader a)
+        protected override MQueryword Read(CsvReader aReader)
         {
             MQueryword m = new MQueryword();
-            m.RDate = MyConvert.ToDateTime(a.GetField<string>(0), "");
-            m.AccountID = a.GetField<long>(1);
-            m.AccountName = a.GetField<string>(2);
-            m.PlanID = a.GetField<long>(3);
-            m.PlanName = a.GetField<string>(4);
-            m.GroupID = a.GetField<long>(5);
-            m.GroupName = a.GetField<string>(6);
-            m.IdeaID = a.GetField<long>(7);
-            m.IdeaName = a.GetField<string>(8);
-            m.KeywordID = a.GetField<long>(9);
-            m.Keyword = a.GetField<string>(10);
-            m.Queryword = a.GetField<string>(11);
-            m.RImpression = a.GetField<long>(13);
-            m.RClick = a.GetField<long>(14);
-            m.RCost = a.GetField<double>(15);
+            m.RDate = MyConvert.ToDateTime(aReader.GetField<string>(0), "");
+            m.AccountID = aReader.GetField<long>(1);
+            m.AccountName = aReader.GetField<string>(2);
+            m.PlanID = aReader.GetField<long>(3);
+            m.PlanName = aReader.GetField<string>(4);
+            m.GroupID = aReader.GetField<long>(5);
+            m.GroupName = aReader.GetField<string>(6);
+            m.IdeaID = aReader.GetField<long>(7);
+            m.IdeaName = aReader.GetField<string>(8);
+            m.KeywordID = aReader.GetField<long>(9);
+            m.Keyword = aReader.GetField<string>(10);
+            m.Queryword = aReader.GetField<string>(11);
+            m.RImpression = aReader.GetField<long>(13);
+            m.RClick = aReader.GetField<long>(14);
+            m.RCost = aReader.GetField<double>(15);
             m.RCtr = Ctr(m.RClick, m.RImpression);
-            m.RCpc = a.GetField<double>(17);
+            m.RCpc = aReader.GetField<double>(17);
             return m;
         }
     }

@@ -17,19 +17,19 @@ namespace Report.Bll.ReportDownload
         }
 
         // date, accountId, account, planId, plan, regionId, region, impressions, clicks, cost, ctr, cpc
-        protected override MAccountRegion Read(CsvReader a)
+        protected override MAccountRegion Read(CsvReader aReader)
         {
             MAccountRegion m = new MAccountRegion();
-            m.RDate = MyConvert.ToDateTime(a.GetField<string>(0), "");
-            m.PlanID = a.GetField<long>(3);
-            m.PlanName = a.GetField<string>(4);
-            m.RegionID = a.GetField<long>(5);
-            m.RegionName = a.GetField<string>(6);
-            m.RImpression = a.GetField<long>(7);
-            m.RClick = a.GetField<long>(8);
-            m.RCost = a.GetField<double>(9);
+            m.RDate = MyConvert.ToDateTime(aReader.GetField<string>(0), "");
+            m.PlanID = aReader.GetField<long>(3);
+            m.PlanName = aReader.GetField<string>(4);
+            m.RegionID = aReader.GetField<long>(5);
+            m.RegionName = aReader.GetField<string>(6);
+            m.RImpression = aReader.GetField<long>(7);
+            m.RClick = aReader.GetField<long>(8);
+            m.RCost = aReader.GetField<double>(9);
             m.RCtr = Ctr(m.RClick, m.RImpression);
-            m.RCpc = a.GetField<double>(11);
+            m.RCpc = aReader.GetField<double>(11);
             return m;
         }
     }

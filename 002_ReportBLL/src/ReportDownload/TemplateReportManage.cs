@@ -43,24 +43,24 @@ namespace Report.Bll.ReportDownload
         }
 
         // date, accountId, account, planId, plan, groupId, group, creativeId, creative, impressions, clicks, cost, ctr, cpc
-        protected override MTemplate Read(CsvReader a)
+        protected override MTemplate Read(CsvReader aReader)
         {
             MTemplate m = new MTemplate();
-            m.RDate = MyConvert.ToDateTime(a.GetField<string>(0), "");
-            m.AccountID = a.GetField<long>(1);
-            m.AccountName = a.GetField<string>(2);
+            m.RDate = MyConvert.ToDateTime(aReader.GetField<string>(0), "");
+            m.AccountID = aReader.GetField<long>(1);
+            m.AccountName = aReader.GetField<string>(2);
             m.TemplateID = _TemplateMold;
-            m.PlanID = a.GetField<long>(3);
-            m.PlanName = a.GetField<string>(4);
-            m.GroupID = a.GetField<long>(5);
-            m.GroupName = a.GetField<string>(6);
-            m.TemIdeaID = a.GetField<long>(7);
-            m.TemIdeaDes = a.GetField<string>(8);
-            m.RImpression = a.GetField<long>(9);
-            m.RClick = a.GetField<long>(10);
-            m.RCost = a.GetField<double>(11);
+            m.PlanID = aReader.GetField<long>(3);
+            m.PlanName = aReader.GetField<string>(4);
+            m.GroupID = aReader.GetField<long>(5);
+            m.GroupName = aReader.GetField<string>(6);
+            m.TemIdeaID = aReader.GetField<long>(7);
+            m.TemIdeaDes = aReader.GetField<string>(8);
+            m.RImpression = aReader.GetField<long>(9);
+            m.RClick = aReader.GetField<long>(10);
+            m.RCost = aReader.GetField<double>(11);
             m.RCtr = Ctr(m.RClick, m.RImpression);
-            m.RCpc = a.GetField<double>(13);
+            m.RCpc = aReader.GetField<double>(13);
             return m;
         }
     }
