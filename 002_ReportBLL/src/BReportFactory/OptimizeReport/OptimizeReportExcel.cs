@@ -88,11 +88,11 @@ namespace Report.Bll.BReportFactory.OptimizeReport
 
                 //填充账户的投放数据
                 MAccountRpt aValueAccount = new MAccountRpt();
-                MAccountRpt aValueAccount_Now = new MAccountRpt();
+                MAccountRpt aValueAccount_Ref = new MAccountRpt();
                 MAccountRpt aValueAccount_PC = new MAccountRpt();
-                MAccountRpt aValueAccount_PC_Now = new MAccountRpt();
+                MAccountRpt aValueAccount_PC_Ref = new MAccountRpt();
 
-                double iCtr1, iCtr2, iCtr1_PC;
+                double iCtrPC, iCtrRef, iCtrAll;
                 double iBudget1, iBudSum1, iPercent1, iOther1, iBudget2, iBudSum2, iPercent2, iOther2;
 
                 // A null or empty list leaves that MAccountRpt at its defaults, so its cost,
@@ -122,31 +122,31 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                 if (aData.RefList_AccountRpt != null && aData.RefList_AccountRpt.Count > 0)
                 {
                     double iCost = aData.RefList_AccountRpt.Select(acc => acc.RCost).Sum();
-                    aValueAccount_Now.RCost = iCost;
+                    aValueAccount_Ref.RCost = iCost;
                     long iImc = aData.RefList_AccountRpt.Select(acc => acc.RImpression).Sum();
-                    aValueAccount_Now.RImpression = iImc;
+                    aValueAccount_Ref.RImpression = iImc;
                     long iClick = aData.RefList_AccountRpt.Select(acc => acc.RClick).Sum();
-                    aValueAccount_Now.RClick = iClick;
-                    aValueAccount_Now.RCtr = SafeDivide(aValueAccount_Now.RClick, aValueAccount_Now.RImpression);
-                    aValueAccount_Now.RCpc = SafeDivide(aValueAccount_Now.RCost, aValueAccount_Now.RClick);
+                    aValueAccount_Ref.RClick = iClick;
+                    aValueAccount_Ref.RCtr = SafeDivide(aValueAccount_Ref.RClick, aValueAccount_Ref.RImpression);
+                    aValueAccount_Ref.RCpc = SafeDivide(aValueAccount_Ref.RCost, aValueAccount_Ref.RClick);
                 }
                 if (aData.RefList_AccountRpt_PC != null && aData.RefList_AccountRpt_PC.Count > 0)
                 {
                     double iCost = aData.RefList_AccountRpt_PC.Select(acc => acc.RCost).Sum();
-                    aValueAccount_PC_Now.RCost = iCost;
+                    aValueAccount_PC_Ref.RCost = iCost;
                     long iImc = aData.RefList_AccountRpt_PC.Select(acc => acc.RImpression).Sum();
-                    aValueAccount_PC_Now.RImpression = iImc;
+                    aValueAccount_PC_Ref.RImpression = iImc;
                     long iClick = aData.RefList_AccountRpt_PC.Select(acc => acc.RClick).Sum();
-                    aValueAccount_PC_Now.RClick = iClick;
-                    aValueAccount_PC_Now.RCtr = SafeDivide(aValueAccount_PC_Now.RClick, aValueAccount_PC_Now.RImpression);
-                    aValueAccount_PC_Now.RCpc = SafeDivide(aValueAccount_PC_Now.RCost, aValueAccount_PC_Now.RClick);
+                    aValueAccount_PC_Ref.RClick = iClick;
+                    aValueAccount_PC_Ref.RCtr = SafeDivide(aValueAccount_PC_Ref.RClick, aValueAccount_PC_Ref.RImpression);
+                    aValueAccount_PC_Ref.RCpc = SafeDivide(aValueAccount_PC_Ref.RCost, aValueAccount_PC_Ref.RClick);
                 }
 
                 // Each CTR is rounded to 4 decimals before it is shown or compared. The change
                 // ratio at column 5 is computed from these rounded values.
-                iCtr1 = BCommon.GetDoubleValue(aValueAccount_PC.RCtr, 4);
-                iCtr1_PC = BCommon.GetDoubleValue(aValueAccount.RCtr, 4);
-                iCtr2 = BCommon.GetDoubleValue(aValueAccount_Now.RCtr, 4);
+                iCtrPC = BCommon.GetDoubleValue(aValueAccount_PC.RCtr, 4);
+                iCtrAll = BCommon.GetDoubleValue(aValueAccount.RCtr, 4);
+                iCtrRef = BCommon.GetDoubleValue(aValueAccount_Ref.RCtr, 4);
 
                 iBudget1 = 0d;
                 iBudSum1 = 0d;
@@ -169,7 +169,7 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                 // between iPercent1 and iPercent2.
                 iBudget2 = BCommon.GetDoubleValue(aData.AccountSevenRpt.Budget, 2);
                 iBudSum2 = iDays * aData.AccountSevenRpt.Budget;
-                iPercent2 = BCommon.GetDoubleValue(SafeDivide(aValueAccount_Now.RCost, iBudSum2), 4);
+                iPercent2 = BCommon.GetDoubleValue(SafeDivide(aValueAccount_Ref.RCost, iBudSum2), 4);
 
 
                 //填充PC和mobile端的表
@@ -197,108 +197,108 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                 try
                 {
                     //每个工作表标识
-                    string Sheet1 = "优化建议对比表";
-                    string Sheet2 = "";
+                    string suggestSheet = "优化建议对比表";
+                    string headAccountName = "";
                     //sheet 2
                     if (aData.AccountSevenRpt != null)
                     {
-                        Sheet2 = aData.AccountSevenRpt.AccName;
+                        headAccountName = aData.AccountSevenRpt.AccName;
                     }
-                    string Cell1 = "A1";
-                    StringBuilder aSbCell2 = new StringBuilder();
-                    aSbCell2.AppendLine("统计时段：" + aReportInfo.CurrentStartDate.ToString("yyyy年MM月dd日") + "  至  " + aReportInfo.CurrentEndDate.ToString("yyyy年MM月dd日"));
-                    aSbCell2.AppendLine("账户名称：" + Sheet2);
-                    string Cell2 = aSbCell2.ToString();
-                    aBExcelHelper.SetTextValue(Sheet1, 0, Cell1);
-                    aBExcelHelper.SetTextValue(Sheet1, 1, Cell2);
+                    string firstBoxText = "A1";
+                    StringBuilder aSbSecondBox = new StringBuilder();
+                    aSbSecondBox.AppendLine("统计时段：" + aReportInfo.CurrentStartDate.ToString("yyyy年MM月dd日") + "  至  " + aReportInfo.CurrentEndDate.ToString("yyyy年MM月dd日"));
+                    aSbSecondBox.AppendLine("账户名称：" + headAccountName);
+                    string secondBoxText = aSbSecondBox.ToString();
+                    aBExcelHelper.SetTextValue(suggestSheet, 0, firstBoxText);
+                    aBExcelHelper.SetTextValue(suggestSheet, 1, secondBoxText);
 
-                    string cell1 = "T12";
-                    string col1 = "A";
-                    int row1 = 0;
-                    Object val1;
-                    string value1 = aData.AccountSevenRpt.AccName;
-                    string value2 = aData.AccountSevenRpt.AccStatus;
-                    string value3 = "";
-                    value3 = BCommon.GetDoubleString(aData.AccountSevenRpt.Budget, 0) + "(元)";
-                    string value4 = BCommon.GetDoubleString(aData.AccountSevenRpt.Blance, 2);
-                    string value5 = BCommon.GetDoubleString(aData.AccountSevenRpt.SevenCostAvg, 2);
-                    string value6 = aData.AccountSevenRpt.LeftDaysString;
+                    string anchorCell = "T12";
+                    string accountCol = "A";
+                    int accountRow = 0;
+                    Object accountValue;
+                    string accountName = aData.AccountSevenRpt.AccName;
+                    string accountStatus = aData.AccountSevenRpt.AccStatus;
+                    string budgetText = "";
+                    budgetText = BCommon.GetDoubleString(aData.AccountSevenRpt.Budget, 0) + "(元)";
+                    string balanceText = BCommon.GetDoubleString(aData.AccountSevenRpt.Blance, 2);
+                    string costAvgText = BCommon.GetDoubleString(aData.AccountSevenRpt.SevenCostAvg, 2);
+                    string leftDaysText = aData.AccountSevenRpt.LeftDaysString;
 
-                    col1 = "S";
-                    row1 = 13;
-                    val1 = "";
+                    accountCol = "S";
+                    accountRow = 13;
+                    accountValue = "";
                     // This label always covers the seven days ending yesterday, relative to the
                     // run date, not the report dates. A run on 3.10 gives [3.3-3.9].
                     string unit = "[" + DateTime.Now.Date.AddDays(-7).ToString("M.d") + "-" + DateTime.Now.Date.AddDays(-1).ToString("M.d") + "]";
-                    aBExcelHelper.SetTableValue(cell1, 11, col1, 1, 4, unit);
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 1, 0, value1);
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 1, 1, value2);
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 1, 2, value3);
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 1, 3, value4);
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 1, 4, value5);
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 1, 5, value6);
+                    aBExcelHelper.SetTableValue(anchorCell, 11, accountCol, 1, 4, unit);
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 1, 0, accountName);
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 1, 1, accountStatus);
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 1, 2, budgetText);
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 1, 3, balanceText);
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 1, 4, costAvgText);
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 1, 5, leftDaysText);
 
                     //账户整体优化前后数值
-                    col1 = "X";
-                    row1 = 16;
-                    val1 = sDateOld;
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 0, 0, val1);
-                    val1 = sDateNow;
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 1, 0, val1);
-                    val1 = BCommon.GetDoubleString(aValueAccount_PC.RCost, 2);
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 2, 1, val1);
-                    val1 = aValueAccount_PC.RImpression.ToString();
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 2, 2, val1);
-                    val1 = aValueAccount_PC.RClick.ToString();
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 2, 3, val1);
-                    val1 = BCommon.GetDoubleString(aValueAccount_PC.RCpc, 2);
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 2, 4, val1);
-                    val1 = BCommon.GetRatioString(iCtr1);
-                    aBExcelHelper.SetTableValue(cell1, row1, col1, 2, 5, val1);
+                    accountCol = "X";
+                    accountRow = 16;
+                    accountValue = sDateOld;
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 0, 0, accountValue);
+                    accountValue = sDateNow;
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 1, 0, accountValue);
+                    accountValue = BCommon.GetDoubleString(aValueAccount_PC.RCost, 2);
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 2, 1, accountValue);
+                    accountValue = aValueAccount_PC.RImpression.ToString();
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 2, 2, accountValue);
+                    accountValue = aValueAccount_PC.RClick.ToString();
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 2, 3, accountValue);
+                    accountValue = BCommon.GetDoubleString(aValueAccount_PC.RCpc, 2);
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 2, 4, accountValue);
+                    accountValue = BCommon.GetRatioString(iCtrPC);
+                    aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 2, 5, accountValue);
 
                     if (aReportInfo.IsCircleDate)
                     {
                         // The relative change is (List total − Ref total) / Ref total. For
                         // example, a cost of 1200 against 1000 gives 0.2. When the Ref value is 0,
                         // the change reads 0 through SafeDivide.
-                        val1 = BCommon.GetRelativeCircleString(SafeDivide(aValueAccount.RCost - aValueAccount_Now.RCost, aValueAccount_Now.RCost));
-                        aBExcelHelper.SetTableValue(cell1, row1, col1, 3, 1, val1);
-                        val1 = BCommon.GetRelativeCircleString(SafeDivide(aValueAccount.RImpression - aValueAccount_Now.RImpression, aValueAccount_Now.RImpression));
-                        aBExcelHelper.SetTableValue(cell1, row1, col1, 3, 2, val1);
-                        val1 = BCommon.GetRelativeCircleString(SafeDivide(aValueAccount.RClick - aValueAccount_Now.RClick, aValueAccount_Now.RClick));
-                        aBExcelHelper.SetTableValue(cell1, row1, col1, 3, 3, val1);
-                        val1 = BCommon.GetRelativeCircleString(SafeDivide(aValueAccount.RCpc - aValueAccount_Now.RCpc, aValueAccount_Now.RCpc));
-                        aBExcelHelper.SetTableValue(cell1, row1, col1, 3, 4, val1);
+                        accountValue = BCommon.GetRelativeCircleString(SafeDivide(aValueAccount.RCost - aValueAccount_Ref.RCost, aValueAccount_Ref.RCost));
+                        aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 3, 1, accountValue);
+                        accountValue = BCommon.GetRelativeCircleString(SafeDivide(aValueAccount.RImpression - aValueAccount_Ref.RImpression, aValueAccount_Ref.RImpression));
+                        aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 3, 2, accountValue);
+                        accountValue = BCommon.GetRelativeCircleString(SafeDivide(aValueAccount.RClick - aValueAccount_Ref.RClick, aValueAccount_Ref.RClick));
+                        aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 3, 3, accountValue);
+                        accountValue = BCommon.GetRelativeCircleString(SafeDivide(aValueAccount.RCpc - aValueAccount_Ref.RCpc, aValueAccount_Ref.RCpc));
+                        aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 3, 4, accountValue);
                         // This change uses the CTR of the full account list against the Ref list.
-                        // Row 2, column 5, above it shows iCtr1, which comes from the PC list.
-                        val1 = BCommon.GetRelativeCircleString(SafeDivide(iCtr1_PC - iCtr2, iCtr2));
-                        aBExcelHelper.SetTableValue(cell1, row1, col1, 3, 5, val1);
+                        // Row 2, column 5, above it shows iCtrPC, which comes from the PC list.
+                        accountValue = BCommon.GetRelativeCircleString(SafeDivide(iCtrAll - iCtrRef, iCtrRef));
+                        aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 3, 5, accountValue);
                     }
                     else
                     {
                         // Without a previous period, column 0 of the change row is cleared instead
                         // of filling the ratio cells.
-                        aBExcelHelper.SetTableValue(cell1, row1, col1, 3, 0, "");
+                        aBExcelHelper.SetTableValue(anchorCell, accountRow, accountCol, 3, 0, "");
                     }
 
                     //预算维护表
-                    string col2 = "D";
-                    int row2 = 25;
-                    Object val2 = null;
-                    col2 = "V";
-                    row2 = 26;
-                    val2 = "";
-                    val2 = sDateOld;
-                    aBExcelHelper.SetTableValue(cell1, row2, col2, 0, 0, val2);
-                    val2 = sDateNow;
-                    aBExcelHelper.SetTableValue(cell1, row2, col2, 1, 0, val2);
+                    string budgetCol = "D";
+                    int budgetRow = 25;
+                    Object budgetValue = null;
+                    budgetCol = "V";
+                    budgetRow = 26;
+                    budgetValue = "";
+                    budgetValue = sDateOld;
+                    aBExcelHelper.SetTableValue(anchorCell, budgetRow, budgetCol, 0, 0, budgetValue);
+                    budgetValue = sDateNow;
+                    aBExcelHelper.SetTableValue(anchorCell, budgetRow, budgetCol, 1, 0, budgetValue);
 
-                    val2 = BCommon.GetDoubleString(iBudget1, 0);
-                    aBExcelHelper.SetTableValue(cell1, row2, col2, 2, 1, val2);
-                    val2 = BCommon.GetRatioString(iPercent1);
-                    aBExcelHelper.SetTableValue(cell1, row2, col2, 2, 2, val2);
-                    val2 = iOther1.ToString();
-                    aBExcelHelper.SetTableValue(cell1, row2, col2, 2, 3, val2);
+                    budgetValue = BCommon.GetDoubleString(iBudget1, 0);
+                    aBExcelHelper.SetTableValue(anchorCell, budgetRow, budgetCol, 2, 1, budgetValue);
+                    budgetValue = BCommon.GetRatioString(iPercent1);
+                    aBExcelHelper.SetTableValue(anchorCell, budgetRow, budgetCol, 2, 2, budgetValue);
+                    budgetValue = iOther1.ToString();
+                    aBExcelHelper.SetTableValue(anchorCell, budgetRow, budgetCol, 2, 3, budgetValue);
 
                     if (aReportInfo.IsCircleDate)
                     {
@@ -306,33 +306,33 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                         // comes out as 0. iOther1 and iOther2 both stay 0, so their change is also
                         // 0.
                         double _temp = iBudget1 - iBudget2;
-                        val2 = BCommon.GetRelativeCircleString(iBudget2 == 0 ? 0 : _temp / iBudget2);
-                        aBExcelHelper.SetTableValue(cell1, row2, col2, 3, 1, val2);
+                        budgetValue = BCommon.GetRelativeCircleString(iBudget2 == 0 ? 0 : _temp / iBudget2);
+                        aBExcelHelper.SetTableValue(anchorCell, budgetRow, budgetCol, 3, 1, budgetValue);
                         _temp = iPercent1 - iPercent2;
-                        val2 = BCommon.GetRelativeCircleString(iPercent2 == 0 ? 0 : _temp / iPercent2);
-                        aBExcelHelper.SetTableValue(cell1, row2, col2, 3, 2, val2);
+                        budgetValue = BCommon.GetRelativeCircleString(iPercent2 == 0 ? 0 : _temp / iPercent2);
+                        aBExcelHelper.SetTableValue(anchorCell, budgetRow, budgetCol, 3, 2, budgetValue);
                         _temp = iOther1 - iOther2;
-                        val2 = BCommon.GetRelativeCircleString(iOther2 == 0 ? 0 : _temp / iOther2);
-                        aBExcelHelper.SetTableValue(cell1, row2, col2, 3, 3, val2);
+                        budgetValue = BCommon.GetRelativeCircleString(iOther2 == 0 ? 0 : _temp / iOther2);
+                        aBExcelHelper.SetTableValue(anchorCell, budgetRow, budgetCol, 3, 3, budgetValue);
                     }
                     else
                     {
                         // Same as the account table: without a previous period, only a blank is
                         // written to the change row.
-                        aBExcelHelper.SetTableValue(cell1, row2, col2, 3, 0, "");
+                        aBExcelHelper.SetTableValue(anchorCell, budgetRow, budgetCol, 3, 0, "");
                     }
 
                     //客户优化前后预算费比例
 
-                    val2 = BCommon.GetDoubleValue(iPercent1, 4);
+                    budgetValue = BCommon.GetDoubleValue(iPercent1, 4);
                     // The chart sheet reads the used share from B11 and the remainder from B13 as
                     // raw fractions, not percent strings.
-                    aBExcelHelper.SetTableValue("图表4", 2, "B11", val2);
+                    aBExcelHelper.SetTableValue("图表4", 2, "B11", budgetValue);
                     // The remainder of the budget is 1 minus the share used. For example, 0.35
                     // used gives 0.65. If spend exceeds the budget, the share is above 1 and this
                     // value turns negative.
-                    val2 = BCommon.GetDoubleValue(1 - iPercent1, 4);
-                    aBExcelHelper.SetTableValue("图表4", 2, "B13", val2);
+                    budgetValue = BCommon.GetDoubleValue(1 - iPercent1, 4);
+                    aBExcelHelper.SetTableValue("图表4", 2, "B13", budgetValue);
 
                     //消费趋势
                     int iRow = 2;
@@ -398,12 +398,12 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                             iCtr_PC = BCommon.GetDoubleValue(SafeDivide(iClick_PC, iImp_PC), 4);
                         }
 
-                        double d1 = BCommon.GetDoubleValue(iCost_PC, 2);
-                        double d2 = BCommon.GetDoubleValue(iCtr_PC, 4);
+                        double iRoundCost = BCommon.GetDoubleValue(iCost_PC, 2);
+                        double iRoundCtr = BCommon.GetDoubleValue(iCtr_PC, 4);
 
                         aBExcelHelper.SetTableValue("点击花费趋势", iRow1, "A", aDate);
-                        aBExcelHelper.SetTableValue("点击花费趋势", iRow1, "B", d1);
-                        aBExcelHelper.SetTableValue("点击花费趋势", iRow1, "C", d2);
+                        aBExcelHelper.SetTableValue("点击花费趋势", iRow1, "B", iRoundCost);
+                        aBExcelHelper.SetTableValue("点击花费趋势", iRow1, "C", iRoundCtr);
 
                         aDateTime1 = aDateTime1.AddDays(1);
                         iRow1++;
@@ -418,9 +418,9 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                         {
                             // This is the plan's share of the account cost. For example, 250 of
                             // 1000 gives 0.25. It is 0 when the account total is 0.
-                            double iCost = BCommon.GetDoubleValue(BCommon.GetDoubleValue(SafeDivide(item.RCost, aValueAccount.RCost), 4), 4);
+                            double iShare = BCommon.GetDoubleValue(BCommon.GetDoubleValue(SafeDivide(item.RCost, aValueAccount.RCost), 4), 4);
                             aBExcelHelper.SetTableValue("计划优化前后对比", iRowCount, "A", item.PlanName);
-                            aBExcelHelper.SetTableValue("计划优化前后对比", iRowCount, "B", iCost);
+                            aBExcelHelper.SetTableValue("计划优化前后对比", iRowCount, "B", iShare);
                             iRowCount++;
                         }
 
@@ -433,18 +433,18 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                         int nIndex = 0;
                         foreach (MPlan item in aData.List_PlanRpt)
                         {
-                            string value1_ = BCommon.GetDoubleString(item.RCost, 2);
-                            string value2_ = item.RClick.ToString();
-                            string value3_ = item.RImpression.ToString();
-                            string value6_ = BCommon.GetRatioString(BCommon.GetDoubleValue(SafeDivide(item.RCost, aValueAccount.RCost), 4));
+                            string costText = BCommon.GetDoubleString(item.RCost, 2);
+                            string clickText = item.RClick.ToString();
+                            string impressionText = item.RImpression.ToString();
+                            string shareText = BCommon.GetRatioString(BCommon.GetDoubleValue(SafeDivide(item.RCost, aValueAccount.RCost), 4));
 
                             int row = nIndex + 1;
-                            aBExcelHelper.SetTableValue(cell1, iOffsetRow, Sheet, row, 1, item.PlanName);
-                            aBExcelHelper.SetTableValue(cell1, iOffsetRow, Sheet, row, 2, value1_);
+                            aBExcelHelper.SetTableValue(anchorCell, iOffsetRow, Sheet, row, 1, item.PlanName);
+                            aBExcelHelper.SetTableValue(anchorCell, iOffsetRow, Sheet, row, 2, costText);
 
-                            aBExcelHelper.SetTableValue(cell1, iOffsetRow, Sheet, row, 3, value6_);
-                            aBExcelHelper.SetTableValue(cell1, iOffsetRow, Sheet, row, 4, value2_);
-                            aBExcelHelper.SetTableValue(cell1, iOffsetRow, Sheet, row, 5, value3_);
+                            aBExcelHelper.SetTableValue(anchorCell, iOffsetRow, Sheet, row, 3, shareText);
+                            aBExcelHelper.SetTableValue(anchorCell, iOffsetRow, Sheet, row, 4, clickText);
+                            aBExcelHelper.SetTableValue(anchorCell, iOffsetRow, Sheet, row, 5, impressionText);
                             nIndex++;
                         }
                     }
@@ -466,19 +466,19 @@ namespace Report.Bll.BReportFactory.OptimizeReport
                             aBExcelHelper.SetTableValue("关键词优化前后对比", nRow, "B", iCost_);
                             nRow++;
 
-                            string value1_ = BCommon.GetDoubleString(item.RCost, 2);
-                            string value2_ = item.RClick.ToString();
-                            string value3_ = item.RImpression.ToString();
+                            string costText = BCommon.GetDoubleString(item.RCost, 2);
+                            string clickText = item.RClick.ToString();
+                            string impressionText = item.RImpression.ToString();
                             // The keyword's share is measured against the full account cost, the
                             // same base used for plans.
-                            string value6_ = BCommon.GetRatioString(BCommon.GetDoubleValue(SafeDivide(item.RCost, aValueAccount.RCost), 4));
+                            string shareText = BCommon.GetRatioString(BCommon.GetDoubleValue(SafeDivide(item.RCost, aValueAccount.RCost), 4));
 
                             int row = nIndex + 1;
-                            aBExcelHelper.SetTableValue(cell1, iOffsetRow, Sheet, row, 1, item.KeywordName);
-                            aBExcelHelper.SetTableValue(cell1, iOffsetRow, Sheet, row, 2, value1_);
-                            aBExcelHelper.SetTableValue(cell1, iOffsetRow, Sheet, row, 3, value6_);
-                            aBExcelHelper.SetTableValue(cell1, iOffsetRow, Sheet, row, 4, value2_);
-                            aBExcelHelper.SetTableValue(cell1, iOffsetRow, Sheet, row, 5, value3_);
+                            aBExcelHelper.SetTableValue(anchorCell, iOffsetRow, Sheet, row, 1, item.KeywordName);
+                            aBExcelHelper.SetTableValue(anchorCell, iOffsetRow, Sheet, row, 2, costText);
+                            aBExcelHelper.SetTableValue(anchorCell, iOffsetRow, Sheet, row, 3, shareText);
+                            aBExcelHelper.SetTableValue(anchorCell, iOffsetRow, Sheet, row, 4, clickText);
+                            aBExcelHelper.SetTableValue(anchorCell, iOffsetRow, Sheet, row, 5, impressionText);
                             nIndex++;
                         }
                     }
