@@ -974,17 +974,17 @@ namespace Report.Bll.ReportDB
                                 // This is a direct unboxing cast, so RCpc must come back as a
                                 // double. A DBNull or any other type throws and ends up in the
                                 // catch that returns null.
-                                var value = (Double)reader["RCpc"];
+                                var cpc = (Double)reader["RCpc"];
 
                                 // Cost per click is kept to two decimal places.
-                                value = Math.Round(value, 2);
+                                cpc = Math.Round(cpc, 2);
 
-                                moReport.RCpc = value;
+                                moReport.RCpc = cpc;
                                 // RCtr is read as Int64 and converted by MyTools.ConvertCtrToPer,
                                 // so the stored click rate and the returned RCtr are in different
                                 // units.
-                                var value1 = (Int64)reader["RCtr"];
-                                moReport.RCtr = MyTools.ConvertCtrToPer(value1);
+                                var storedCtr = (Int64)reader["RCtr"];
+                                moReport.RCtr = MyTools.ConvertCtrToPer(storedCtr);
                                 pcReports.Add(moReport);
                                 DateTime tmpRDate = moReport.RDate.Date;
                                 // Each day that has a stored row is removed from the map; the days
@@ -1058,11 +1058,11 @@ namespace Report.Bll.ReportDB
                                 moReport.SetRClick(reader["RClick"]);
                                 // Same conversion as the PC report: RCpc is rounded to two places
                                 // and RCtr is converted from an Int64.
-                                var value = (Double)reader["RCpc"];
-                                value = Math.Round(value, 2);
-                                moReport.RCpc = value;
-                                var value1 = (Int64)reader["RCtr"];
-                                moReport.RCtr = MyTools.ConvertCtrToPer(value1);
+                                var cpc = (Double)reader["RCpc"];
+                                cpc = Math.Round(cpc, 2);
+                                moReport.RCpc = cpc;
+                                var storedCtr = (Int64)reader["RCtr"];
+                                moReport.RCtr = MyTools.ConvertCtrToPer(storedCtr);
                                 moReports.Add(moReport);
                                 DateTime tmpRDate = moReport.RDate.Date;
                                 // Removing the matched day leaves only the days that have no
@@ -1133,12 +1133,12 @@ namespace Report.Bll.ReportDB
                                 moReport.SetRCost(reader[ReportFileFilter.RPT_RESCOST]);
                                 moReport.SetRImpression(reader[ReportFileFilter.RPT_RESIMPRESSION]);
                                 moReport.SetRClick(reader[ReportFileFilter.RPT_RESCLICK]);
-                                var value = (Double)reader[ReportFileFilter.RPT_RESCPC];
-                                value = Math.Round(value, 2);
+                                var cpc = (Double)reader[ReportFileFilter.RPT_RESCPC];
+                                cpc = Math.Round(cpc, 2);
 
-                                moReport.RCpc = value;
-                                var value1 = (Int64)reader[ReportFileFilter.RPT_RESCTR];
-                                moReport.RCtr = MyTools.ConvertCtrToPer(value1);
+                                moReport.RCpc = cpc;
+                                var storedCtr = (Int64)reader[ReportFileFilter.RPT_RESCTR];
+                                moReport.RCtr = MyTools.ConvertCtrToPer(storedCtr);
                                 moReports.Add(moReport);
                                 dateMap.Remove(moReport.RDate.Date);
                             }
