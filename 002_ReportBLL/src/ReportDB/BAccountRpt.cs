@@ -89,8 +89,8 @@ namespace Report.Bll.ReportDB
                         int topX = -1;
                         int x = topX;
                         int y = topX;
-                        if (dicpost.TryGetValue(((MAccountRpt)xm).ID, out topX)) x = topX;
-                        if (dicpost.TryGetValue(((MAccountRpt)ym).ID, out topX)) y = topX;
+                        if (dicpost.TryGetValue(xm.ID, out topX)) x = topX;
+                        if (dicpost.TryGetValue(ym.ID, out topX)) y = topX;
                         if (x > y) return 1;
                         if (x < y) return -1;
                         return 0;
@@ -230,7 +230,7 @@ namespace Report.Bll.ReportDB
                             // fields.
                             ReaderToModel(reader, tmodel, null);
                             vmodel.CopyNew(tmodel);
-                            ((MAccountRpt)vmodel).AccountName = fileFilter.AccountName;
+                            vmodel.AccountName = fileFilter.AccountName;
                             // Every row gets the whole filter range as its display label, because
                             // these rows are aggregates over that range.
                             vmodel.VDataRange = fileFilter.StartDate.ToShortDateString() + "到" + fileFilter.EndDate.ToShortDateString();
@@ -345,7 +345,7 @@ namespace Report.Bll.ReportDB
                                 tmodel.RCost = MyConvert.ToDouble(t);
                             }
                             vmodel.CopyNew(tmodel);
-                            ((MAccountRpt)vmodel).AccountName = fileFilter.AccountName;
+                            vmodel.AccountName = fileFilter.AccountName;
                             // A row without a date is labelled with today's date.
                             if (tmodel.RDate == default(DateTime))
                             {
@@ -726,8 +726,7 @@ namespace Report.Bll.ReportDB
                     // result set throws and is logged, which leaves the model partly filled.
                     foreach (SqlColumn column in aColumns)
                     {
-                        Object o = null;
-                         o =  aReader[column.ColumnName];
+                        Object o = aReader[column.ColumnName];
                         switch (column.ColumnName)
                         {
                             case "ID":
@@ -975,17 +974,17 @@ namespace Report.Bll.ReportDB
                                 // This is a direct unboxing cast, so RCpc must come back as a
                                 // double. A DBNull or any other type throws and ends up in the
                                 // catch that returns null.
-                                var value = (Double)reader["RCpc"];
+                                var cpc = (Double)reader["RCpc"];
 
                                 // Cost per click is kept to two decimal places.
-                                value = Math.Round(value, 2);
+                                cpc = Math.Round(cpc, 2);
 
-                                moReport.RCpc = value;
+                                moReport.RCpc = cpc;
                                 // RCtr is read as Int64 and converted by MyTools.ConvertCtrToPer,
                                 // so the stored click rate and the returned RCtr are in different
                                 // units.
-                                var value1 = (Int64)reader["RCtr"];
-                                moReport.RCtr = MyTools.ConvertCtrToPer(value1);
+                                var storedCtr = (Int64)reader["RCtr"];
+                                moReport.RCtr = MyTools.ConvertCtrToPer(storedCtr);
                                 pcReports.Add(moReport);
                                 DateTime tmpRDate = moReport.RDate.Date;
                                 // Each day that has a stored row is removed from the map; the days
@@ -1059,11 +1058,11 @@ namespace Report.Bll.ReportDB
                                 moReport.SetRClick(reader["RClick"]);
                                 // Same conversion as the PC report: RCpc is rounded to two places
                                 // and RCtr is converted from an Int64.
-                                var value = (Double)reader["RCpc"];
-                                value = Math.Round(value, 2);
-                                moReport.RCpc = value;
-                                var value1 = (Int64)reader["RCtr"];
-                                moReport.RCtr = MyTools.ConvertCtrToPer(value1);
+                                var cpc = (Double)reader["RCpc"];
+                                cpc = Math.Round(cpc, 2);
+                                moReport.RCpc = cpc;
+                                var storedCtr = (Int64)reader["RCtr"];
+                                moReport.RCtr = MyTools.ConvertCtrToPer(storedCtr);
                                 moReports.Add(moReport);
                                 DateTime tmpRDate = moReport.RDate.Date;
                                 // Removing the matched day leaves only the days that have no
@@ -1134,12 +1133,12 @@ namespace Report.Bll.ReportDB
                                 moReport.SetRCost(reader[ReportFileFilter.RPT_RESCOST]);
                                 moReport.SetRImpression(reader[ReportFileFilter.RPT_RESIMPRESSION]);
                                 moReport.SetRClick(reader[ReportFileFilter.RPT_RESCLICK]);
-                                var value = (Double)reader[ReportFileFilter.RPT_RESCPC];
-                                value = Math.Round(value, 2);
+                                var cpc = (Double)reader[ReportFileFilter.RPT_RESCPC];
+                                cpc = Math.Round(cpc, 2);
 
-                                moReport.RCpc = value;
-                                var value1 = (Int64)reader[ReportFileFilter.RPT_RESCTR];
-                                moReport.RCtr = MyTools.ConvertCtrToPer(value1);
+                                moReport.RCpc = cpc;
+                                var storedCtr = (Int64)reader[ReportFileFilter.RPT_RESCTR];
+                                moReport.RCtr = MyTools.ConvertCtrToPer(storedCtr);
                                 moReports.Add(moReport);
                                 dateMap.Remove(moReport.RDate.Date);
                             }
